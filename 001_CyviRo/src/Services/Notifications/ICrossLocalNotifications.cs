@@ -1,0 +1,10 @@
+namespace CyviRo.Services.Notifications
+{
+    public interface ICrossLocalNotifications
+    {
+        /// <summary>
+        /// The single local notification manager for the platform.
+        /// </summary>
+        ILocalNotifications LocalNotifyManager { get; }
+    }
+}

@@ -1,0 +1,27 @@
+using CyviRo.Models.DanhSachButPhe.ResponseModel;
+using CyviRo.Services.Base;
+using CyviRo.Services.BinhLuan;
+using CyviRo.Services.DanhSachButPhe;
+using CyviRo.Services.QuanLyVanBan;
+using CyviRo.UserDialogs;
+using CyviRo.ViewModels.Dashboard.DanhSachButPhe;
+using CyviRo.Views.QuanLyVanBan;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CyviRo.Views.Dashboard.DanhSachButPhe
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ButPheVanBanView : ContentPage
+    {
+        /// <summary>
+        /// Sets no BindingContext, so every XAML binding stays empty until the caller assigns a
+        /// view model.
+        /// </summary>
+        public ButPheVanBanView()
+        {
+            InitializeComponent();
+        }
+    }
+}

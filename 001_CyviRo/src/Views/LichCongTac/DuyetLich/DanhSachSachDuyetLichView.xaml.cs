@@ -1,0 +1,21 @@
+using Prism.Unity;
+using CyviRo.Extensions;
+using CyviRo.ViewModels;
+using CyviRo.ViewModels.Base;
+using CyviRo.ViewModels.LichTuan.DuyetLich;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace CyviRo.Views.LichCongTac.DuyetLich
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class DanhSachSachDuyetLichView : ContentPage
+    {
+        public DanhSachSachDuyetLichView()
+        {
+            // Card buttons reach page commands through listIso's BindingContext, so renaming
+            // listIso breaks them.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using Xamarin.Forms.Xaml;
+using CyviRo.CustomRenderers;
+using Syncfusion.SfCalendar.XForms;
+using CyviRo.Util;
+using CyviRo.Converters;
+using CyviRo.Extensions;
+using Xamarin.Forms;
+using CyviRo.ViewModels;
+
+namespace CyviRo.Views.Modal{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CalendarMutiDateView: Xamarin.Forms.ContentPage{
+        public CalendarMutiDateView(){
+            InitializeComponent();
+            var test=BindingContext;
+            
+        }
+        private void Button_Clicked(object sender, EventArgs e){
+            // Runs before the Button's bound GoSelectedRange command, since Xamarin.Forms raises
+            // Clicked before executing Command, so the calendar's handler acts first.
+            calendar.GetSelectedDateHandler(this,new EventArgs());
+        }
+
+
+    }
+}

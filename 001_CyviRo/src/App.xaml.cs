@@ -7,15 +7,9 @@ using CyviRo.Interfaces;
 using CyviRo.Models;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
-using CyviRo.Models.JsonObject;
 using CyviRo.Models.SQLite.LichSuChats;
 using CyviRo.Services.Notifications;
-using CyviRo.ViewModels.GuiThongBao.Details;
 using CyviRo.Views;
-using CyviRo.Views.Chats.LichSu;
-using CyviRo.Views.Chats.LichSu.Room;
-using CyviRo.Views.Home;
-using CyviRo.Views.QuanTriHeThong;
 using Prism;
 using Prism.Ioc;
 using Prism.Unity;
@@ -30,9 +24,14 @@ using Prism.Navigation;
 using Acr.UserDialogs;
 using Xamarin.Essentials;
 using CyviRo.HttpConnect;
-using CyviRo.Views.CongViec;
 using Syncfusion.Licensing;
 using System.Threading.Tasks;
+using CyviRo.Models.Login;
+using CyviRo.Models.SQLite.DanhBa;
+using CyviRo.ViewModels.Dashboard;
+using CyviRo.ViewModels.Member;
+using CyviRo.Views.Dashboard;
+using CyviRo.Views.Member;
 
 namespace CyviRo
 {
@@ -76,6 +75,21 @@ namespace CyviRo
         public static ICommon _common;
         public static ConnectServices _connectAPI;
         public App(IPlatformInitializer initializer) : base(initializer) { }
+
+        protected override void RegisterTypes(IContainerRegistry containerRegistry)
+        {
+            containerRegistry.Register<ICommon, Common>();
+            containerRegistry.Register<IAppSettings, AppSettings>();
+            containerRegistry.Register<IHistorySQLite, HistorySQLite>();
+            containerRegistry.Register<IDanhBaSQLite, DanhBaSQLite>();
+            containerRegistry.Register<Ilogin, LoginSQLite>();
+
+            containerRegistry.RegisterForNavigation<NavigationPage>();
+            containerRegistry.RegisterForNavigation<LoginView, LoginViewModel>();
+            containerRegistry.RegisterForNavigation<LoginWithRememberView, LoginWithRememberViewModel>();
+            containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
+            containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
+        }
 
         protected override async void OnInitialized()
         {
@@ -276,7 +290,7 @@ namespace CyviRo
                                          {
                                              await goPageChat(valueItem);
                                          }
-                                     });
+                                     }, null);
                                 }
                                 else
                                     MessagingCenter.Send<objdata>(item, "sendMessage_History");
@@ -294,7 +308,7 @@ namespace CyviRo
                                      valueItem["text"], "", async (re) =>
                                      {
 
-                                     });
+                                     }, null);
                             }
                         }
                     }

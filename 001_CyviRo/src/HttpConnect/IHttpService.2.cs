@@ -5,11 +5,6 @@ using System.Threading.Tasks;
 
 namespace CyviRo.HttpConnect
 {
-    /// <summary>
-    /// The sender is the concrete HttpService, not the interface.
-    /// </summary>
-    public delegate void ConnectionFailedHandler(HttpService sender, ExceptionEventArgs args);
-
     public interface IHttpService
     {
 

@@ -8,7 +8,6 @@ using CyviRo.Commons;
 using CyviRo.Interfaces;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
-using CyviRo.Models.IdeaSimulation;
 using CyviRo.Models.Media;
 using CyviRo.Models.SQLite.DanhBa;
 using CyviRo.Models.SQLite.LichSuChats;

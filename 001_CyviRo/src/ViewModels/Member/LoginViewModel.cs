@@ -11,9 +11,7 @@ using System;
 using System.Diagnostics;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using CyviRo.Common;
 using CyviRo.Models.Login;
-using static CyviRo.Common.UserDialogUtils;
 using Application = Xamarin.Forms.Application;
 
 namespace CyviRo.ViewModels.Member

@@ -1,7 +1,6 @@
 using Prism.Navigation;
 using CyviRo.Commons;
 using CyviRo.Commons.Settings;
-using CyviRo.InjectionUser;
 using CyviRo.Models.Login;
 using System;
 using System.Collections.Generic;

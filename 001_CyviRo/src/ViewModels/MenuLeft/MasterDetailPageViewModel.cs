@@ -8,7 +8,6 @@ using CyviRo.Interfaces;
 using CyviRo.Models.Login;
 using CyviRo.Models.Setting;
 using CyviRo.Models.SQLite.LichSuChats;
-using CyviRo.Views.CongViecQuanTrong;
 using System;
 using System.Collections.ObjectModel;
 using System.Diagnostics;

@@ -2,7 +2,6 @@ using Plugin.Calendars;
 using Plugin.Calendars.Abstractions;
 using Prism.Navigation;
 using CyviRo.Commons;
-using CyviRo.CustomRenderer;
 using CyviRo.Models.DashBoard.NhacViec;
 using CyviRo.Models.LichCongTac;
 using System;

@@ -2,7 +2,6 @@ using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Navigation;
 using CyviRo.Models.DashBoard.NhacViec;
-using CyviRo.Views.Common;
 using System;
 using Xamarin.Forms;
 

@@ -1,6 +1,3 @@
-using CyviRo.Models.DashBoard.ChiSoHaiLong;
-using CyviRo.Models.DashBoard.ThongKe;
-using CyviRo.Views.Common;
 using Prism.Commands;
 using Prism.Mvvm;
 using Prism.Navigation;

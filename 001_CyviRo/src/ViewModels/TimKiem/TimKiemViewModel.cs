@@ -6,8 +6,6 @@ using CyviRo.HttpConnect;
 using CyviRo.InfiniteScrolling;
 using CyviRo.Models.DashBoard.VanBan;
 using CyviRo.Models.timkiem;
-using CyviRo.ModelView.MenuDashboard;
-using CyviRo.Resources;
 using CyviRo.Views;
 using Syncfusion.SfCalendar.XForms;
 using System;

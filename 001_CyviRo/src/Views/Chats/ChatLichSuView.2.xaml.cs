@@ -7,10 +7,8 @@ using CyviRo.Models;
 using CyviRo.CustomRenderers;
 using CyviRo.Services;
 using Prism.Navigation;
-using CyviRo.Utilities;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
-using CyviRo.Constants;
 using CyviRo.Extensions;
 namespace CyviRo.Views.Chats
 {

@@ -1,8 +1,5 @@
 using Xamarin.Forms;
-using CyviRo.Utilitys;
 using CyviRo.Models.Chats;
-using CyviRo.Binders;
-using CyviRo.HamChungs;
 using CyviRo.ViewModels.Chats;
 
 namespace CyviRo.Views.Chats

@@ -2,9 +2,6 @@ using System.Net.Http;
 using System.Runtime.InteropServices.ComTypes;
 using Acr.UserDialogs;
 using CyviRo.Extensions.DashBoard;
-using CyviRo.Models.Dashboard;
-using CyviRo.Services.Dashboard;
-using CyviRo.Views.Reponsitories.Dashboard;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,5 @@
 using PanCardView.EventArgs;
 using CyviRo.Extensions.DashBoard;
-using CyviRo.Utilities;
-using CyviRo.ViewModels.Main;
 using Syncfusion.SfCalendar.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;

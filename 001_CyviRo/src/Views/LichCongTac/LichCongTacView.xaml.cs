@@ -1,9 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CyviRo.Model.EForm;
-using CyviRo.Settings;
-using CyviRo.Views.LichCongTac.LichCongTacChild;
 using CyviRo.CustomRenderers;
 
 namespace CyviRo.Views.LichCongTac

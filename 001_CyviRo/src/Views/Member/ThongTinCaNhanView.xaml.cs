@@ -1,5 +1,3 @@
-using CyviRo.Entities;
-using CyviRo.Entities.Inputs;
 using CyviRo.ViewModels.Member;
 using Xamarin.Essentials;
 using Xamarin.Forms;

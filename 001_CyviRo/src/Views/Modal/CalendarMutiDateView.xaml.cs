@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms.Xaml;
 using CyviRo.CustomRenderers;
 using Syncfusion.SfCalendar.XForms;
-using CyviRo.Util;
 using CyviRo.Converters;
 using CyviRo.Extensions;
 using Xamarin.Forms;

@@ -1,14 +1,7 @@
 using Xamarin.Forms.Xaml;
-using CyviRo.Helper;
-using CyviRo.Media;
 using Syncfusion.SfCalendar.XForms;
 using CyviRo.Services;
-using CyviRo.ModelViews.TimKiem;
-using CyviRo.Models.DanhMuc.DonViLicHCT;
-using CyviRo.Models.CauHinh.QuyenThaoTac;
 using Xamarin.Essentials;
-using CyviRo.Models.DanhMuc.LoaiLich;
-using CyviRo.Models.TimKiem;
 namespace CyviRo.Views.TimKiem
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]

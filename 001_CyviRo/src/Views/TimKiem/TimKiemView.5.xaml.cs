@@ -2,7 +2,6 @@ using System;
 using CyviRo.Converters;
 using CyviRo.Effects;
 using CyviRo.InfiniteScrolling;
-using CyviRo.Models.TimKiem;
 using CyviRo.ViewModels.TimKiem;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,4 @@
 using CarouselView.FormsPlugin.Abstractions;
-using CyviRo.DataModels;
 using CyviRo.Services;
 using System;
 using Xamarin.Forms;

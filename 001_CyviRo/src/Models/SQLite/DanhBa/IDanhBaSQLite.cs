@@ -8,8 +8,6 @@ namespace CyviRo.Models.SQLite.DanhBa
     {
         Task<List<DanhBaObject>> GetItemsAsync();
 
-        Task<List<DanhBaObject>> GetItemsNotDoneAsync();
-
         Task<DanhBaObject> GetItemAsync(int userid);
 
         /// <summary>
@@ -18,8 +16,6 @@ namespace CyviRo.Models.SQLite.DanhBa
         int SaveItemAsync(List<DanhBaObject> items);
 
         Task<int> UpdateItemAsync(List<DanhBaObject> items);
-
-        Task<List<DanhBaObject>> DeleteItemAsync(int userid);
 
         /// <summary>
         /// Also synchronous; returns the number of rows removed.

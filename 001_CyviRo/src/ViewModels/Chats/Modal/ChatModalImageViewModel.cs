@@ -6,10 +6,7 @@ using CyviRo.Commons;
 using Prism.AppModel;
 using Xamarin.Essentials;
 using System.Net.Http;
-using CyviRo.Models.PhanAnhHienTruong;
 using System.Linq;
-using CyviRo.Models.TrinhKy;
-using CyviRo.Services.Chats;
 using Xamarin.Forms;
 using CyviRo.Interfaces;
 

@@ -8,11 +8,7 @@ using CyviRo.Commons;
 using Prism.AppModel;
 using Xamarin.Essentials;
 using System.Net.Http;
-using CyviRo.Models.PhanAnhHienTruong;
-using CyviRo.Models.TrinhKy;
-using CyviRo.Services.Chats;
 using Xamarin.Forms;
-using CyviRo.Models.PhanAnhHienTruong.Chats;
 using CyviRo.Models.SQLite.DanhBa;
 using CyviRo.Models.Chats;
 

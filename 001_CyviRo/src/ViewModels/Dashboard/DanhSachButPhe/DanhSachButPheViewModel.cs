@@ -7,15 +7,11 @@ using Prism.Navigation;
 using CyviRo.InfiniteScrolling;
 using CyviRo.Services;
 using CyviRo.Commons.Settings;
-using CyviRo.Models.BaoCaoCongViec;
-using CyviRo.Models.PhongBan;
 using CyviRo.Commons;
 using Prism.Navigation.Xaml;
 using CyviRo.Models;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
-using CyviRo.Models.LichTuan;
-using CyviRo.Resources;
 using CyviRo.Models.DashBoard.VanBan;
 
 namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe

@@ -1,9 +1,7 @@
 using Newtonsoft.Json;
 using Prism.Navigation;
 using CyviRo.Commons;
-using CyviRo.Commons.Configs;
 using CyviRo.Commons.Settings;
-using CyviRo.Commons.Utils;
 using CyviRo.Models.DashBoard.ThongKe_DB;
 using System;
 using System.Collections.Generic;

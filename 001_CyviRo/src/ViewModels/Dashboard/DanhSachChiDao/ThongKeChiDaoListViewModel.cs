@@ -11,10 +11,8 @@ using CyviRo.Commons;
 using CyviRo.Models.DashBoard.VanBan;
 using CyviRo.Commons.Settings;
 using CyviRo.Models.DashBoard;
-using CyviRo.Services.Location;
 using static CyviRo.Commons.Settings.ThongBao;
 using CyviRo.Models.DashBoard.ChiDao;
-using CyviRo.Services.MessageServices;
 
 namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
 {

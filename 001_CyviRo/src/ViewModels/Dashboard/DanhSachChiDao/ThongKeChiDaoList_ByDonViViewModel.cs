@@ -10,10 +10,8 @@ using CyviRo.Commons;
 using CyviRo.Models.DashBoard.VanBan;
 using CyviRo.Commons.Settings;
 using CyviRo.Models.DashBoard;
-using CyviRo.Services.Location;
 using static CyviRo.Commons.Settings.ThongBao;
 using CyviRo.Models.DashBoard.ThongKe_DB;
-using CyviRo.Services.MessageServices;
 using CyviRo.InfiniteScrolling;
 
 namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao

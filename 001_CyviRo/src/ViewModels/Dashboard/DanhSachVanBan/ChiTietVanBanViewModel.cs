@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Input;
 using Xamarin.Forms;
-using static CyviRo.Commons.Util;
 using Xamarin.Essentials;
 using Plugin.Clipboard;
 using CyviRo.Models.DashBoard.VanBan;

@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using Prism.Navigation;
-using CyviRo.ConnectWS;
 using CyviRo.Models.LichCongTac;
 using Syncfusion.SfCalendar.XForms;
 using System;

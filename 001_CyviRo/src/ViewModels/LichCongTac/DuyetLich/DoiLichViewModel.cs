@@ -1,5 +1,4 @@
 using Prism.Navigation;
-using CyviRo.Models.Common;
 using CyviRo.Models.LichCongTac;
 using System;
 using System.Collections.ObjectModel;

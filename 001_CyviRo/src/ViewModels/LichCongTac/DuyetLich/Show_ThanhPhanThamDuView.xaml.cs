@@ -1,6 +1,5 @@
 using Plugin.Connectivity;
 using Prism.Navigation;
-using CyviRo.Models.Common;
 using CyviRo.Models.LichCongTac;
 using CyviRo.Models.Setting;
 using System;

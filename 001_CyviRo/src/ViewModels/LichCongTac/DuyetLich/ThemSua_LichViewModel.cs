@@ -3,7 +3,6 @@ using Prism.Events;
 using Prism.Ioc;
 using Prism.Navigation;
 using CyviRo.Models.LichCongTac;
-using CyviRo.Shared;
 using CyviRo.Views;
 using CyviRo.Views.LichCongTac.DuyetLich;
 using System;

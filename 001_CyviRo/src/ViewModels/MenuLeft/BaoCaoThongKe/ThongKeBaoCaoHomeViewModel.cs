@@ -2,7 +2,6 @@ using Acr.UserDialogs;
 using Prism.Common;
 using Prism.Events;
 using Prism.Navigation;
-using CyviRo.Common;
 using CyviRo.Commons;
 using CyviRo.Commons.Settings;
 using CyviRo.Models.MenuModel;
@@ -11,7 +10,6 @@ using CyviRo.Views;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
-using static CyviRo.Common.UserDialogUtils;
 namespace CyviRo.ViewModels.MenuLeft.BaoCaoThongKe
 {
     public class ThongKeBaoCaoHomeViewModel : ViewModelBase

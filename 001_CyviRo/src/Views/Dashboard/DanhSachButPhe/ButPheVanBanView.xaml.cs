@@ -1,11 +1,4 @@
-using CyviRo.Models.DanhSachButPhe.ResponseModel;
-using CyviRo.Services.Base;
-using CyviRo.Services.BinhLuan;
-using CyviRo.Services.DanhSachButPhe;
-using CyviRo.Services.QuanLyVanBan;
-using CyviRo.UserDialogs;
 using CyviRo.ViewModels.Dashboard.DanhSachButPhe;
-using CyviRo.Views.QuanLyVanBan;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,9 +2,6 @@ using Xamarin.Forms;
 using CyviRo.Services;
 using CyviRo.Models;
 using Syncfusion.SfProgressBar.XForms;
-using CyviRo.Views.VanThu_ChuyenVien.Pages.QuyTrinh;
-using CyviRo.Views.DanhMuc;
-using CyviRo.Views.Dashboard.ChiTietVanBan;
 using Plugin.FirebasePushNotification;
 using Acr.UserDialogs;
 

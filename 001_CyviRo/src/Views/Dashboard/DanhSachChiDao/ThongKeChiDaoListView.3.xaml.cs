@@ -1,5 +1,4 @@
 using Prism.Navigation;
-using CyviRo.Base;
 using CyviRo.ViewModels;
 using CyviRo.ViewModels.Dashboard.DanhSachChiDao;
 using Xamarin.Essentials;

@@ -1,8 +1,6 @@
 using System;
 using Syncfusion.SfCalendar.XForms;
 using Xamarin.Forms;
-using CyviRo.Views.Partial;
-using CyviRo.Helpers;
 using CyviRo.Extensions;
 using CyviRo.InfiniteScrolling;
 using CyviRo.Converters;

@@ -1,8 +1,6 @@
 using Prism.Unity;
 using CyviRo.Extensions;
 using CyviRo.ViewModels;
-using CyviRo.ViewModels.Base;
-using CyviRo.ViewModels.LichTuan.DuyetLich;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,4 +1,3 @@
-using CyviRo.ModelView.BaoCaoThongKe;
 using Syncfusion.XForms.Buttons;
 using System;
 using Xamarin.Forms;

@@ -46,6 +46,11 @@ namespace ApiServer
             ContactEndpoints.Map(app);
             ChatEndpoints.Map(app);
             FileEndpoints.Map(app);
+            DashboardEndpoints.Map(app);
+            DocumentEndpoints.Map(app);
+            DirectiveEndpoints.Map(app);
+            ScheduleEndpoints.Map(app);
+            SearchEndpoints.Map(app);
             return app;
         }
 

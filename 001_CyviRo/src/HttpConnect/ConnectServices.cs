@@ -167,6 +167,24 @@ namespace CyviRo.HttpConnect
             => Get<string>("DownloadFileBase64", null, "url", url);
         #endregion
 
+        #region -- dashboard, statistics and reminders --
+        #endregion
+
+        #region -- documents --
+        #endregion
+
+        #region -- annotations and forwarding --
+        #endregion
+
+        #region -- directives --
+        #endregion
+
+        #region -- work schedule --
+        #endregion
+
+        #region -- important tasks, reports and search --
+        #endregion
+
         #region -- transport --
         private Task<T> Get<T>(string action, T failure, params string[] args) => Send(false, action, failure, args);
 

@@ -1,0 +1,12 @@
+namespace ApiServer
+{
+    /// <summary>
+    /// Directives: lists, detail, create, edit, delete.
+    /// </summary>
+    public static class DirectiveEndpoints
+    {
+        public static void Map(WebApplication app)
+        {
+        }
+    }
+}

@@ -567,7 +567,7 @@ namespace CyviRo.Host
         void ItemRow(ItemsView view, object item, int depth)
         {
             var selectable = view as SelectableItemsView;
-            var carousel = view as CarouselView;
+            var carousel = view as Xamarin.Forms.CarouselView;
             bool selected = selectable != null
                 && (Equals(selectable.SelectedItem, item) || selectable.SelectedItems?.Contains(item) == true)
                 || carousel != null && Equals(carousel.CurrentItem, item);

@@ -87,6 +87,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<LoginView, LoginViewModel>();
             containerRegistry.RegisterForNavigation<LoginWithRememberView, LoginWithRememberViewModel>();
+            containerRegistry.RegisterForNavigation<Login_CodeKichHoatView, Login_CodeKichHoatViewModel>();
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
         }

@@ -29,7 +29,7 @@ namespace CyviRo.ViewModels.Member
                         ICommon _common = new Common();
                         IAppSettings _appSetting = new AppSettings();
                         loginVM = new LoginViewModel(Naviga, _common, _appSetting);
-                        string userEn = _common.EncodeTo64("SALT_PREFIX_" + item.UseName);
+                        string userEn = _common.EncodeTo64("IXVITEC_" + item.UseName);
                         _common.ShowLoading("");
                         loginVM.checkLogin(userEn, item.PassWord, false);
                         _common.HideLoading();

@@ -89,6 +89,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<LoginWithRememberView, LoginWithRememberViewModel>();
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.LichCongTacView, ViewModels.LichCongTac.LichCongTacViewModel>();
         }
 
         protected override async void OnInitialized()

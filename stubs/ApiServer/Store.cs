@@ -315,6 +315,9 @@ namespace ApiServer
         public int? CanBoID_ChuTri { get; set; }
         public int LoaiLichID { get; set; }
         public string ThanhPhanThamDu { get; set; }
+        /// <summary>Attendee codes, each followed by a comma: inside the unit (user ids), outside.</summary>
+        public string ThanhPhanTrongID { get; set; }
+        public string ThanhPhanNgoaiID { get; set; }
         /// <summary>0 pending, 1 approved, 2 approval cancelled.</summary>
         public int TrangThaiDuyet { get; set; }
         public int? NguoiDuyetID { get; set; }

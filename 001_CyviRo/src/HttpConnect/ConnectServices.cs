@@ -180,6 +180,11 @@ namespace CyviRo.HttpConnect
         #endregion
 
         #region -- work schedule --
+        /// <summary>
+        /// Approved entries from this week on: loaiLich "User" (mine), "PH" (my department), "DV" (the unit).
+        /// </summary>
+        public Task<List<Models.LichCongTac.LichCongLamViecModel>> LichCongTac(string loaiLich)
+            => Get<List<Models.LichCongTac.LichCongLamViecModel>>("LichCongTac", null, "loaiLich", loaiLich);
         #endregion
 
         #region -- important tasks, reports and search --

@@ -150,7 +150,7 @@ namespace CyviRo.ViewModels.LichCongTac
                         var abc = from u in data
                                   orderby u.ngayhopStr
                                   group u by u.NgayHop into gr
-                                  select new Grouping<string, LichCongLamViecModel>(gr.Key, gr.OrderBy(x => x.giohop));
+                                  select new Grouping<string, LichCongLamViecModel>(gr.Key, gr.OrderBy(x => x.GioHop));
 
                         ListLichCongTac = new ObservableCollection<Grouping<string, LichCongLamViecModel>>(abc);
                     }

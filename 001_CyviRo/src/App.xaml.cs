@@ -93,6 +93,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
             containerRegistry.RegisterForNavigation<MasterDetailPage_MainView, MasterDetailPageViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.LichCongTacView, ViewModels.LichCongTac.LichCongTacViewModel>();
         }
 
         protected override async void OnInitialized()

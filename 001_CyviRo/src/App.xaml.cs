@@ -32,6 +32,8 @@ using CyviRo.ViewModels.Dashboard;
 using CyviRo.ViewModels.Member;
 using CyviRo.Views.Dashboard;
 using CyviRo.Views.Member;
+using CyviRo.Views.DanhBa;
+using CyviRo.ViewModels.DanhBa;
 
 namespace CyviRo
 {
@@ -89,6 +91,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<LoginWithRememberView, LoginWithRememberViewModel>();
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
+            containerRegistry.RegisterForNavigation<DanhBaView, DanhBaViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -99,6 +99,12 @@ namespace CyviRo.HttpConnect
 
         public Task<List<ListChucVu>> GetListChucVu(string loaiDanhMuc = "DM_CHUCVU", string donViID = null, string userID = null)
             => Get<List<ListChucVu>>("GetListChucVu", null, "loaiDanhMuc", loaiDanhMuc, "donviID", donViID, "userID", userID);
+
+        /// <summary>
+        /// The departments of the signed-in user's unit: DonViID is the department's id, intPhongBan its head count.
+        /// </summary>
+        public Task<List<ListDonVi>> GetListdonVi()
+            => Get<List<ListDonVi>>("GetListdonVi", null);
         #endregion
 
         #region -- chat --

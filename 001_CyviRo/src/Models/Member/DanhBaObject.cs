@@ -46,12 +46,12 @@ namespace CyviRo.Models.Member
         }
 
         /// <summary>
-        /// Group key of the contact list: the department name, as in ListUser.
+        /// Group key of the contact lists, which order by FullName: its initial (null without a name).
         /// </summary>
         [Ignore]
         public string NameSort
         {
-            get { return TenPhongBan; }
+            get { return string.IsNullOrEmpty(FullName) ? null : FullName.Substring(0, 1).ToUpper(); }
         }
     }
 }

@@ -34,6 +34,8 @@ using CyviRo.Views.Dashboard;
 using CyviRo.Views.Member;
 using CyviRo.Views.MenuLeft;
 using CyviRo.ViewModels.MenuLeft;
+using CyviRo.Views.DanhBa;
+using CyviRo.ViewModels.DanhBa;
 
 namespace CyviRo
 {
@@ -94,6 +96,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
             containerRegistry.RegisterForNavigation<MasterDetailPage_MainView, MasterDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<Views.LichCongTac.LichCongTacView, ViewModels.LichCongTac.LichCongTacViewModel>();
+            containerRegistry.RegisterForNavigation<DanhBaView, DanhBaViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -89,6 +89,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<LoginWithRememberView, LoginWithRememberViewModel>();
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.TimKiem.TimKiemView, CyviRo.ViewModels.TimKiem.TimKiemViewModel>();
         }
 
         protected override async void OnInitialized()

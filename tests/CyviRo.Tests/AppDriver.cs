@@ -66,6 +66,26 @@ namespace CyviRo.Tests
             return int.Parse(line.TrimStart().Split('.')[0]);
         }
 
+        /// <summary>
+        /// Signs the seed user in as a saved session does (the settings), then opens path with the
+        /// visible page's navigation, as that page's view model would.
+        /// </summary>
+        public string Open(string userName, string path)
+        {
+            var u = Server.Users.First(x => x.UserName == userName);
+            HeadlessPlatform.Ui.Invoke(() =>
+            {
+                var s = CyviRo.App._appSetting;
+                s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID.ToString(); s.PhanQuyen = u.PhanQuyen;
+                s.UserName = u.UserName; s.FullName = u.HoTen; s.IsLogin = true;
+                var vm = Prism.Common.PageUtilities.GetCurrentPage(App.MainPage).BindingContext;
+                var nav = (Prism.Navigation.INavigationService)vm.GetType().GetProperty("NavigationService",
+                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(vm);
+                nav.NavigateAsync(path);
+            });
+            return Do("wait");
+        }
+
         public async ValueTask DisposeAsync()
         {
             await server.StopAsync();

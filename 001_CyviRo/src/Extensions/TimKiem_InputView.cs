@@ -11,6 +11,9 @@ namespace CyviRo.Extensions
         public static readonly BindableProperty PlaceholderTextProperty =
             BindableProperty.Create(nameof(PlaceholderText), typeof(string), typeof(TimKiem_InputView), "Tìm kiếm");
 
+        public static readonly BindableProperty TextProperty =
+            BindableProperty.Create(nameof(Text), typeof(string), typeof(TimKiem_InputView), null, BindingMode.TwoWay);
+
         public static readonly BindableProperty TappedTimKiemProperty =
             BindableProperty.Create(nameof(TappedTimKiem), typeof(ICommand), typeof(TimKiem_InputView));
 
@@ -18,6 +21,12 @@ namespace CyviRo.Extensions
         {
             get { return (string)GetValue(PlaceholderTextProperty); }
             set { SetValue(PlaceholderTextProperty, value); }
+        }
+
+        public string Text
+        {
+            get { return (string)GetValue(TextProperty); }
+            set { SetValue(TextProperty, value); }
         }
 
         public ICommand TappedTimKiem
@@ -30,6 +39,7 @@ namespace CyviRo.Extensions
         {
             var entry = new Entry { HorizontalOptions = LayoutOptions.FillAndExpand, ReturnType = ReturnType.Search };
             entry.SetBinding(Entry.PlaceholderProperty, new Binding(nameof(PlaceholderText), source: this));
+            entry.SetBinding(Entry.TextProperty, new Binding(nameof(Text), BindingMode.TwoWay, source: this));
             var button = new Button { Text = "Tìm" };
             entry.Completed += (s, e) => TappedTimKiem?.Execute(entry.Text);
             button.Clicked += (s, e) => TappedTimKiem?.Execute(entry.Text);

@@ -5,7 +5,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
+using CyviRo.Models.DashBoard.VanBan;
 using CyviRo.Models.Member;
+using CyviRo.Models.timkiem;
 using Newtonsoft.Json;
 
 namespace CyviRo.HttpConnect
@@ -183,6 +185,32 @@ namespace CyviRo.HttpConnect
         #endregion
 
         #region -- important tasks, reports and search --
+        public Task<List<LoaiVanBan_Model>> Get_ListLoaiVanBan()
+            => Get<List<LoaiVanBan_Model>>("Get_ListLoaiVanBan", null);
+
+        /// <summary>
+        /// The departments of unit donViID.
+        /// </summary>
+        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
+            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
+
+        public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDungByPhongBan(string phongBanID)
+            => Get<List<NguoiDung_ByDonViPhongBan_Model>>("GetDanhSachNguoiDungByPhongBan", null, "phongBanID", phongBanID);
+
+        /// <summary>
+        /// Incoming ("I": vbden) or outgoing (vbdi) documents of the unit, a page of 10; dates are
+        /// dd/MM/yyyy or null.
+        /// </summary>
+        public Task<VanBanSearch_Model> TimKiemVanBan(string soKyHieu, string trichYeu, string tuNgay, string denNgay, string loaiVanBan, string phongBanID, string nguoiXuLyID, bool flag, string coQuanID, string loaiVanBanID, int pageIndex)
+            => Get<VanBanSearch_Model>("TimKiemVanBan", null, "soKyHieu", soKyHieu, "trichYeu", trichYeu, "tuNgay", tuNgay, "denNgay", denNgay,
+                "loaiVanBan", loaiVanBan, "phongBanID", phongBanID, "nguoiXuLyID", nguoiXuLyID, "flag", flag.ToString(), "coQuanID", coQuanID,
+                "loaiVanBanID", loaiVanBanID, "pageIndex", pageIndex.ToString());
+
+        /// <summary>
+        /// Case files of the unit by receipt number, a page of 10; dates are dd/MM/yyyy or null.
+        /// </summary>
+        public Task<List<HoSoTimKiem_Model>> TimKiemHoSo(string soBienNhan, string tuNgay, string denNgay, int pageIndex)
+            => Get<List<HoSoTimKiem_Model>>("TimKiemHoSo", null, "soBienNhan", soBienNhan, "tuNgay", tuNgay, "denNgay", denNgay, "pageIndex", pageIndex.ToString());
         #endregion
 
         #region -- transport --

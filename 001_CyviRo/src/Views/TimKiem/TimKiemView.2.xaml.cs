@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace CyviRo.Views.TimKiem
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TimKiemView : ContentPage
     {        
         private int OldQueryLenght = 0;
@@ -25,11 +24,6 @@ namespace CyviRo.Views.TimKiem
         private Frame FrameTimKiem;
         private Button btn_vanbandi;
         private Button btn_vanbanden;
-
-        public TimKiemView()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {
@@ -67,7 +61,7 @@ namespace CyviRo.Views.TimKiem
                 Text = "\uE6A2",
                 FontSize = 20,
                 TextColor = Color.Blue,
-                FontFamily = (string)Application.Current.Resources["Themify"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["Themify"],
                 BackgroundColor = Color.Transparent
             };
             filterButton.Clicked += Button_Clicked;
@@ -110,6 +104,9 @@ namespace CyviRo.Views.TimKiem
             resultGrid.Children.Add(list);
 
             listVBDi = CreateResultList("DanhSachVanBan_di", "O");
+            // The attachment rows find this list by its name.
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, new Xamarin.Forms.Internals.NameScope());
+            Xamarin.Forms.Internals.NameScope.GetNameScope(this).RegisterName("listVBDi", listVBDi);
             var vanBanDiTemplate = new DataTemplate();
             var vanBanDiLoader = new VanBanDiTemplate
             {
@@ -194,7 +191,7 @@ namespace CyviRo.Views.TimKiem
                 Text = "check_circle",
                 BackgroundColor = Color.Transparent,
                 Padding = new Thickness(0),
-                FontFamily = (string)Application.Current.Resources["MaterialIcons"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["MaterialIcons"],
                 TextColor = Color.Green,
                 FontSize = 50
             };
@@ -208,7 +205,7 @@ namespace CyviRo.Views.TimKiem
                 Text = "highlight_off",
                 BackgroundColor = Color.Transparent,
                 Padding = new Thickness(0),
-                FontFamily = (string)Application.Current.Resources["MaterialIcons"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["MaterialIcons"],
                 TextColor = Color.Red,
                 FontSize = 50
             };
@@ -289,7 +286,7 @@ namespace CyviRo.Views.TimKiem
                 FontSize = 30,
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalTextAlignment = TextAlignment.Center,
-                FontFamily = (string)Application.Current.Resources["MaterialIcons"]
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["MaterialIcons"]
             };
             Grid.SetColumn(arrowLabel, 1);
             dateGrid.Children.Add(arrowLabel);
@@ -397,21 +394,6 @@ namespace CyviRo.Views.TimKiem
             var tap = new TapGestureRecognizer();
             tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("GoPageCalendarView"));
             return tap;
-        }
-
-        private void Button_Clicked(object sender, EventArgs e)
-        {
-            
-        }
-
-        private void btn_vanbandi_Clicked(object sender, EventArgs e)
-        {
-            
-        }
-
-        private void btn_vanbanden_Clicked(object sender, EventArgs e)
-        {
-            
         }
     }
 }

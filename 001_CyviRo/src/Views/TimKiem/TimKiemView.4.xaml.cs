@@ -1,17 +1,12 @@
+using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.SfCalendar.XForms;
 using CyviRo.Services;
 using Xamarin.Essentials;
 namespace CyviRo.Views.TimKiem
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TimKiemView : Xamarin.Forms.ContentPage
     {
-        public TimKiemView()
-        {
-            InitializeComponent();
-        }
-
         private object FindResource(string key)
         {
             // Page resources win over application resources; if neither holds the key, the
@@ -40,7 +35,7 @@ namespace CyviRo.Views.TimKiem
                 var icon = new Xamarin.Forms.Label
                 {
                     Text = "attach_file",
-                    FontFamily = (string)FindResource("MaterialIcons"),
+                    FontFamily = (Xamarin.Forms.OnPlatform<string>)FindResource("MaterialIcons"),
                     TextColor = (Xamarin.Forms.Color)FindResource("ColorPrimary"),
                     VerticalOptions = Xamarin.Forms.LayoutOptions.CenterAndExpand,
                     HorizontalOptions = Xamarin.Forms.LayoutOptions.CenterAndExpand,

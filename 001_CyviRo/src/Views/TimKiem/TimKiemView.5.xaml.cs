@@ -8,25 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace CyviRo.Views.TimKiem
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TimKiemView : ContentPage
     {
-        public TimKiemView()
-        {
-	        InitializeComponent ();
-        }
-
-        /// <summary>
-        /// Looks in the page's own resources first and falls back to the application's. The
-        /// fallback indexer throws if the key is missing from both.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            return Application.Current.Resources[key];
-        }
-
         /// <summary>
         /// Builds one outgoing-document row. Every binding path is relative to the row item, except
         /// the two commands that reach the page view model through listVBDi.
@@ -159,7 +142,7 @@ namespace CyviRo.Views.TimKiem
                 Margin = new Thickness(4),
                 Padding = new Thickness(0),
                 Text = "description",
-                FontFamily = (string)FindResource("MaterialIcons"),
+                FontFamily = (OnPlatform<string>)FindResource("MaterialIcons"),
                 FontSize = 24,
                 TextColor = Color.FromHex("#757575"),
                 BorderColor = Color.White,

@@ -5,6 +5,14 @@ namespace CyviRo.Views.TimKiem
 
     public partial class TimKiemView : ContentPage
     {
+        /// <summary>
+        /// One attachment row of a result (the item template of Lst_FileDinhKem).
+        /// </summary>
+        private object CreateFileDinhKemView()
+        {
+            return new u.v { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        }
+
         private sealed partial class u
         {
             internal sealed class v
@@ -32,7 +40,7 @@ namespace CyviRo.Views.TimKiem
                     Label iconLabel = new Label
                     {
                         Text = "attach_file",
-                        FontFamily = (string)FindResource("MaterialIcons"),
+                        FontFamily = (OnPlatform<string>)FindResource("MaterialIcons"),
                         TextColor = (Color)FindResource("ColorPrimary"),
                         VerticalOptions = LayoutOptions.CenterAndExpand,
                         HorizontalOptions = LayoutOptions.CenterAndExpand,

@@ -97,6 +97,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<MasterDetailPage_MainView, MasterDetailPageViewModel>();
             containerRegistry.RegisterForNavigation<Views.LichCongTac.LichCongTacView, ViewModels.LichCongTac.LichCongTacViewModel>();
             containerRegistry.RegisterForNavigation<DanhBaView, DanhBaViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.TimKiem.TimKiemView, CyviRo.ViewModels.TimKiem.TimKiemViewModel>();
         }
 
         protected override async void OnInitialized()

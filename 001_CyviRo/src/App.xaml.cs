@@ -89,6 +89,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<LoginWithRememberView, LoginWithRememberViewModel>();
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatLichSuView, CyviRo.ViewModels.Chats.ChatLichSuVM>();
         }
 
         protected override async void OnInitialized()

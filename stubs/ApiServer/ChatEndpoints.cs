@@ -34,7 +34,25 @@ namespace ApiServer
                 }
                 return rows;
             });
+
+            // The users of the unit with a device signed in.
+            app.Api("GetListUserOnline", (a, db) =>
+            {
+                int donvi = a.I("donviID");
+                var online = db.DeviceTokens.Where(d => d.Online).Select(d => d.UserID).ToHashSet();
+                return db.Users.Where(u => !u.IsDeleted && u.DonViID == donvi && online.Contains(u.UserID)).Select(u => ListUser(db, u)).ToList();
+            });
         }
+
+        /// <summary>
+        /// A user as the app's ListUser.
+        /// </summary>
+        public static object ListUser(Store db, User u) => new
+        {
+            id = u.UserID, userID = u.UserID, u.UserName, FullName = u.HoTen, u.Avatar, u.Email, SDT = u.SoDT,
+            TenPhongBan = db.PhongBan.FirstOrDefault(p => p.PhongBanID == u.PhongBanID)?.TenPhongBan,
+            TenChucVu = db.ChucVu.FirstOrDefault(c => c.id == u.ChucVuID)?.tenChucVu,
+        };
 
         /// <summary>
         /// Whether userID is in the message's comma-terminated Viewer list.

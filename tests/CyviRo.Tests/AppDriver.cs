@@ -42,6 +42,8 @@ namespace CyviRo.Tests
         {
             // Before the app's types load: its database and settings go under this folder.
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+            // The previous test's database connections stay pooled: close them before their files go.
+            SQLite.SQLiteAsyncConnection.ResetPool();
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
@@ -64,6 +66,34 @@ namespace CyviRo.Tests
             var line = Screen.Split('\n').FirstOrDefault(l => l.Contains(text) && l.TrimStart().Length > 0 && char.IsDigit(l.TrimStart()[0]));
             Assert.True(line != null, "no element with \"" + text + "\" on\n" + Screen);
             return int.Parse(line.TrimStart().Split('.')[0]);
+        }
+
+        /// <summary>
+        /// Signs a seed user in as a finished sign-in leaves the settings (no login pages), then
+        /// opens path with the navigation of the visible page's view model.
+        /// </summary>
+        public string OpenAs(string userName, string path)
+        {
+            var u = Server.Users.First(x => x.UserName == userName);
+            HeadlessPlatform.Ui.Invoke(() =>
+            {
+                var s = CyviRo.App._appSetting;
+                s.IsLogin = true;
+                s.UserID = u.UserID;
+                s.DonViID = u.DonViID;
+                s.PhongBanID = u.PhongBanID?.ToString();
+                s.PhanQuyen = u.PhanQuyen;
+                s.UserName = u.UserName;
+                s.FullName = u.HoTen;
+                var page = Prism.Common.PageUtilities.GetCurrentPage(App.MainPage);
+                var nav = (Prism.Navigation.INavigationService)page.BindingContext.GetType()
+                    .GetProperty("NavigationService", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                    .GetValue(page.BindingContext);
+                nav.NavigateAsync(path);
+            });
+            HeadlessPlatform.Ui.WaitIdle(TimeSpan.FromSeconds(10));
+            Screen = Ui.Render();
+            return Screen;
         }
 
         public async ValueTask DisposeAsync()

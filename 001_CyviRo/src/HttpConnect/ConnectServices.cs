@@ -130,6 +130,12 @@ namespace CyviRo.HttpConnect
                 return -1;
             }
         }
+
+        /// <summary>
+        /// The users of the unit who are signed in on a device.
+        /// </summary>
+        public Task<List<ListUser>> GetListUserOnline(int donViID, int userID)
+            => Get<List<ListUser>>("GetListUserOnline", null, "donviID", donViID.ToString(), "userID", userID.ToString());
         #endregion
 
         #region -- files --

@@ -39,7 +39,7 @@ namespace CyviRo.Views.Chats
             {
                 this.IsClickOption = false;
                 var ModaProvider = BindingContext as ChatLichSuVM;
-                // Clears the view model's SelectedPerson, so a stale selection is not kept after
+                // Clears the online list's selection, so a stale selection is not kept after
                 // leaving the page.
                 ChosselectedPerson(null);
                 Services.Logs.ErrorLog.RegisterErrorSave("Out ra man hinh chat", "ChatLichSuView", "OnDisappearing");
@@ -84,20 +84,17 @@ namespace CyviRo.Views.Chats
         }
         /// <summary>
         /// The parameter is dynamic because both an online user (Thanhphanthamgia) and a history
-        /// row (ListMessageChat) are passed under the same "selectedPerson" key.
+        /// row (ListMessageChat) are handed to the view model's SelectedPerson command.
         /// </summary>
         private void JoinRoom(dynamic item)
         {
 
             ChosselectedPerson(item);
-            var navigationParams = new NavigationParameters();
-            navigationParams.Add("selectedPerson", item);
-            NavigationService.NavigateAsync("ChatRoomView", navigationParams);
+            (BindingContext as ChatLichSuVM).SelectedPerson.Execute(item);
         }
         private void ChosselectedPerson(dynamic item)
         {
-            var ModaProvider = BindingContext as ChatLichSuVM;
-            ModaProvider.SelectedPerson = item;
+            lstView.SelectedItem = item;
         }
         private void ClosedModal(object sender, EventArgs arg)
         {

@@ -98,6 +98,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.LichCongTac.LichCongTacView, ViewModels.LichCongTac.LichCongTacViewModel>();
             containerRegistry.RegisterForNavigation<DanhBaView, DanhBaViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.TimKiem.TimKiemView, CyviRo.ViewModels.TimKiem.TimKiemViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatLichSuView, CyviRo.ViewModels.Chats.ChatLichSuVM>();
         }
 
         protected override async void OnInitialized()

@@ -42,6 +42,8 @@ namespace CyviRo.Tests
         {
             // Before the app's types load: its database and settings go under this folder.
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+            // The previous test's database connections stay pooled: close them before their files go.
+            SQLite.SQLiteAsyncConnection.ResetPool();
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });

@@ -89,6 +89,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<LoginWithRememberView, LoginWithRememberViewModel>();
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
+            containerRegistry.RegisterForNavigation<Dashboard_MainView, Dashboard_MainViewModel>();
         }
 
         protected override async void OnInitialized()

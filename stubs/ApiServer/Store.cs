@@ -33,6 +33,7 @@ namespace ApiServer
         public List<LichCongTac> LichCongTac { get; set; } = new();
         public List<ChatGroup> ChatGroups { get; set; } = new();
         public List<ChatMessage> ChatMessages { get; set; } = new();
+        public List<CongViecTrongDiem> CongViecTrongDiem { get; set; } = new();
 
         // Filled at run time (the seed may preset them).
         public List<DeviceToken> DeviceTokens { get; set; } = new();
@@ -340,6 +341,19 @@ namespace ApiServer
         public int donviID { get; set; }
         public List<int> Members { get; set; } = new();
         public bool IsDelete { get; set; }
+    }
+
+    /// <summary>An important task of a user, reminding at NgayNhacNho.</summary>
+    public class CongViecTrongDiem
+    {
+        public long ID { get; set; }
+        public int UserID { get; set; }
+        public int DonViID { get; set; }
+        public string TieuDe { get; set; }
+        public string NoiDung { get; set; }
+        public string GhiChu { get; set; }
+        public DateTime NgayNhacNho { get; set; }
+        public DateTime NgayKetThuc { get; set; }
     }
 
     public class ChatMessage

@@ -66,6 +66,32 @@ namespace CyviRo.Tests
             return int.Parse(line.TrimStart().Split('.')[0]);
         }
 
+        /// <summary>
+        /// A signed-in session for the seed user, as sign-in leaves it in the settings, then the app's
+        /// own navigation from the visible page's view model to path (e.g. "/NavigationPage/X").
+        /// </summary>
+        public string SignInAndOpen(string userName, string path)
+        {
+            var u = Server.Users.First(x => x.UserName == userName);
+            var s = CyviRo.App._appSetting;
+            s.UserID = u.UserID;
+            s.DonViID = u.DonViID;
+            s.PhongBanID = u.PhongBanID?.ToString();
+            s.PhanQuyen = u.PhanQuyen;
+            s.UserName = u.UserName;
+            s.FullName = u.HoTen;
+            s.IsLogin = true;
+            HeadlessPlatform.Ui.Invoke(() =>
+            {
+                var page = Prism.Common.PageUtilities.GetCurrentPage(App.MainPage);
+                var service = (Prism.Navigation.INavigationService)page.BindingContext.GetType()
+                    .GetProperty("NavigationService", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                    .GetValue(page.BindingContext);
+                service.NavigateAsync(path);
+            });
+            return Do("wait");
+        }
+
         public async ValueTask DisposeAsync()
         {
             await server.StopAsync();

@@ -5,6 +5,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
+using CyviRo.Models.DashBoard.NhacViec;
+using CyviRo.Models.DashBoard.ThongKe_DB;
+using CyviRo.Models.LichCongTac;
 using CyviRo.Models.Member;
 using Newtonsoft.Json;
 
@@ -168,6 +171,66 @@ namespace CyviRo.HttpConnect
         #endregion
 
         #region -- dashboard, statistics and reminders --
+        /// <summary>
+        /// The caller's open items: directives, incoming documents, annotations, case files.
+        /// </summary>
+        public Task<CongViecChuaXuLyModel> congViecChuaXuLy(int userID, int donViID)
+            => Get<CongViecChuaXuLyModel>("congViecChuaXuLy", null, "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// Directive items of the unit; DanhSachXuLy per register.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoNguon(int donViID)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoNguon", null, "donviID", donViID.ToString());
+
+        /// <summary>
+        /// Directive items of the caller's department.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoPhongXuLy(int donViID)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoPhongXuLy", null, "donviID", donViID.ToString());
+
+        /// <summary>
+        /// "SO": the unit's items per department; otherwise the department's per handler.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoPhongXuLy_DanhSach(int donViID, string phanQuyen)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoPhongXuLy_DanhSach", null, "donviID", donViID.ToString(), "phanQuyen", phanQuyen);
+
+        /// <summary>
+        /// Directive items the caller handles.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoCuaToi(int donViID, string phanQuyen)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoCuaToi", null, "donviID", donViID.ToString(), "phanQuyen", phanQuyen);
+
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoCuaToi_DanhSach(int donViID, string phanQuyen)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoCuaToi_DanhSach", null, "donviID", donViID.ToString(), "phanQuyen", phanQuyen);
+
+        /// <summary>
+        /// Open incoming documents (not directives) of the unit ("SO") or the department, with rows.
+        /// </summary>
+        public Task<VanBanDen_Model> getThongKeVanBanDen(string userID, string donViID, string phongBanID)
+            => Get<VanBanDen_Model>("getThongKeVanBanDen", null, "userID", userID, "donviID", donViID, "phongBanID", phongBanID);
+
+        /// <summary>
+        /// Outgoing documents, issued and waiting: per department ("SO") or per drafter.
+        /// </summary>
+        public Task<List<ThongKeVanBanDi>> getThongKeVanBanDi(string phongBanID, string userID, string donViID)
+            => Get<List<ThongKeVanBanDi>>("getThongKeVanBanDi", null, "phongBanID", phongBanID, "userID", userID, "donviID", donViID);
+
+        public Task<List<ThongKeVanBanDi>> getThongKeVanBanDi_Lst(string phongBanID, string userID, string donViID)
+            => Get<List<ThongKeVanBanDi>>("getThongKeVanBanDi_Lst", null, "phongBanID", phongBanID, "userID", userID, "donviID", donViID);
+
+        /// <summary>
+        /// Approved meetings from today on that the user chairs or attends.
+        /// </summary>
+        public Task<List<NhacViecModel>> listNhacViec(int userID, int donViID)
+            => Get<List<NhacViecModel>>("listNhacViec", null, "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// The caller's important tasks; ngayNhacNho ("yyyy/MM/dd HH:mm:ss") keeps those reminding from
+        /// that day on, null all of them.
+        /// </summary>
+        public Task<List<CongViecTrongDiem>> Menu_GetListNhacNho_TrongDiem(string ngayNhacNho)
+            => Get<List<CongViecTrongDiem>>("Menu_GetListNhacNho_TrongDiem", null, "ngayNhacNho", ngayNhacNho);
         #endregion
 
         #region -- documents --

@@ -23,7 +23,7 @@ namespace CyviRo.ViewModels.Dashboard
     /// counters, the reminder lists and the commands that open the detail lists. The counters are
     /// filled by DongBo, and the reminders by NhacViecOnService.
     /// </summary>
-    public class Dashboard_MainViewModel : ViewModelBase
+    public class Dashboard_MainViewModel : DashboardViewModel
     {
         private ICommon _common;
         private readonly IAppSettings _appSetting;
@@ -41,6 +41,11 @@ namespace CyviRo.ViewModels.Dashboard
         public VanBanDen_Model ThongKeVanBanDen { get { return _VanBanDen; } set { SetProperty(ref _VanBanDen, value); } }
         public ThongKeVanBanDi ThongKeVanBanDi { get { return _VanBandi; } set { SetProperty(ref _VanBandi, value); } }
         public System.Collections.Generic.List<ThongKeVanBanDi> ThongKeVanBanDi_DanhSach { get { return _VanBandi_danhSach; } set { SetProperty(ref _VanBandi_danhSach, value); } }
+        public override System.Collections.IEnumerable LstVBDenHome => ThongKeVanBanDen?.lstDonVi;
+        public override System.Collections.IEnumerable LstVBDiHome => ThongKeVanBanDi_DanhSach;
+        public override System.Collections.IEnumerable lstCongViecPhoiHopHome => thongKeChiDaoPhongXL_Model?.DanhSachXuLy;
+        public override System.Collections.IEnumerable lstCongViecChinhHome => ThongKeChiDaoCuaToi?.DanhSachXuLy;
+        public override System.Collections.IEnumerable ListCongViecNhacHome => DanhSachNhacViec;
         public Command GoDongBo
         {
             get

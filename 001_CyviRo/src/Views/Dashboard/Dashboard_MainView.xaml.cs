@@ -50,7 +50,7 @@ namespace CyviRo.Views.Dashboard
                 var icon = new Label
                 {
                     Text = "today",
-                    FontFamily = (string)FindStaticResource("MaterialIcons"),
+                    FontFamily = (OnPlatform<string>)FindStaticResource("MaterialIcons"),
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     VerticalTextAlignment = TextAlignment.Center,
                     TextColor = Color.OrangeRed

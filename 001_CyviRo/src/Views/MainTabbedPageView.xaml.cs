@@ -15,7 +15,7 @@ using Xamarin.Forms.Xaml;
 namespace CyviRo.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class MainTabbedPageView : TabbedPage
+    public partial class MainTabbedPageView : Xamarin.Forms.TabbedPage
     {
         public MainTabbedPageView()
         {

@@ -1,0 +1,26 @@
+using System.Threading.Tasks;
+using Xunit;
+
+namespace CyviRo.Tests
+{
+    public class HomeTests
+    {
+        [Fact]
+        public async Task HomeShowsTabsAndMenuAndTrangChuComesBack()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.Open("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
+            Assert.StartsWith("== Dashboard_MainView", phone.Screen);
+
+            phone.Do("tap " + phone.Find("[tab] Danh bạ"));
+            Assert.StartsWith("== DanhBaView", phone.Screen);
+            Assert.Contains("Trần Thị Bình", phone.Screen);
+
+            phone.Do("tap " + phone.Find("[menu] open"));
+            Assert.Contains("Nguyễn Văn An", phone.Screen);
+            phone.Do("tap " + phone.Find("Thống kê - Báo cáo"));
+            phone.Do("tap " + phone.Find("Trang chủ"));
+            Assert.StartsWith("== Dashboard_MainView", phone.Screen);
+        }
+    }
+}

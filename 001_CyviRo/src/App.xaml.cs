@@ -90,6 +90,11 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
             containerRegistry.RegisterForNavigation<Views.LichCongTac.LichCongTacView, ViewModels.LichCongTac.LichCongTacViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.DanhSachSachDuyetLichView, ViewModels.LichCongTac.DuyetLich.DanhSachSachDuyetLichViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.ThemSua_LichView, ViewModels.LichCongTac.DuyetLich.ThemSua_LichViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.Show_ThanhPhanThamDuView, ViewModels.LichCongTac.DuyetLich.Show_ThanhPhanThamDuViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.DoiLichView, ViewModels.LichCongTac.DuyetLich.DoiLichViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DangKyLichCaNhanView, ViewModels.LichCongTac.DangKyLichCaNhanViewModel>();
         }
 
         protected override async void OnInitialized()

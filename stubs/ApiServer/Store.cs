@@ -30,6 +30,7 @@ namespace ApiServer
         public List<ChiDao> ChiDao { get; set; } = new();
         public List<PhongHop> PhongHop { get; set; } = new();
         public List<LoaiLich> LoaiLich { get; set; } = new();
+        public List<KhachMoi> ThanhPhanNgoai { get; set; } = new();
         public List<LichCongTac> LichCongTac { get; set; } = new();
         public List<ChatGroup> ChatGroups { get; set; } = new();
         public List<ChatMessage> ChatMessages { get; set; } = new();
@@ -301,6 +302,14 @@ namespace ApiServer
     {
         public int LoaiLichID { get; set; }
         public string TenLoaiLich { get; set; }
+    }
+
+    /// <summary>An attendee from outside the unit; NameSort is the group the picker shows it in.</summary>
+    public class KhachMoi
+    {
+        public string Ma { get; set; }
+        public string Ten { get; set; }
+        public string NameSort { get; set; }
     }
 
     public class LichCongTac

@@ -185,6 +185,67 @@ namespace CyviRo.HttpConnect
         /// </summary>
         public Task<List<Models.LichCongTac.LichCongLamViecModel>> LichCongTac(string loaiLich)
             => Get<List<Models.LichCongTac.LichCongLamViecModel>>("LichCongTac", null, "loaiLich", loaiLich);
+
+        /// <summary>
+        /// The unit's entries from today on, in every state, for approval.
+        /// </summary>
+        public Task<List<Models.LichCongTac.DanhSachDuyetLich_Model>> Get_DanhSachDuyetLich()
+            => Get<List<Models.LichCongTac.DanhSachDuyetLich_Model>>("Get_DanhSachDuyetLich", null);
+
+        /// <summary>
+        /// trangThai 1 approves, 2 cancels the approval. 1 when done, 0 for an unknown entry.
+        /// </summary>
+        public Task<int> Get_DuyetLich(long lichCongTacID, int trangThai)
+            => Post("Get_DuyetLich", -1, "lichCongTacID", lichCongTacID.ToString(), "trangThai", trangThai.ToString());
+
+        public Task<int> Get_HoanLich(long lichCongTacID)
+            => Post("Get_HoanLich", -1, "lichCongTacID", lichCongTacID.ToString());
+
+        public Task<int> Get_XoaLich(long lichCongTacID)
+            => Post("Get_XoaLich", -1, "lichCongTacID", lichCongTacID.ToString());
+
+        /// <summary>
+        /// Attendees: loai "0" inside the unit (its users), "1" outside.
+        /// </summary>
+        public Task<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>> Get_ListThanhPhanDu(string loai)
+            => Get<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>>("Get_ListThanhPhanDu", null, "loai", loai);
+
+        public Task<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>> Get_ListDiaDiem()
+            => Get<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>>("Get_ListDiaDiem", null);
+
+        public Task<List<Models.LichCongTac.NguoiChuTri_Model>> Get_ListNguoiChuTri()
+            => Get<List<Models.LichCongTac.NguoiChuTri_Model>>("Get_ListNguoiChuTri", null);
+
+        public Task<List<Models.LichCongTac.LichCua_Model>> Get_ListLichLamViecCua()
+            => Get<List<Models.LichCongTac.LichCua_Model>>("Get_ListLichLamViecCua", null);
+
+        public Task<Models.LichCongTac.Detail_LichCongTac> Get_ChiTietLichCongTac(string lichCongTacID)
+            => Get<Models.LichCongTac.Detail_LichCongTac>("Get_ChiTietLichCongTac", null, "lichCongTacID", lichCongTacID);
+
+        /// <summary>
+        /// ngayHop is "yyyy/MM/dd HH:mm"; the attendees are codes, each followed by a comma. The new
+        /// entry waits for approval; returns its id.
+        /// </summary>
+        public Task<int> ThemMoiLichCongTac(string noiDung, string thanhPhanTrong, string ngayHop, string maDiaDiem, string tenDiaDiem, string tenChuTri, string canBoIDChuTri, string loaiLichID, string thanhPhanNgoai, string chuanBi)
+            => Post("ThemMoiLichCongTac", -1, "noiDung", noiDung, "thanhPhanTrong", thanhPhanTrong, "ngayHop", ngayHop, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem,
+                "tenChuTri", tenChuTri, "canBoIDChuTri", canBoIDChuTri, "loaiLichID", loaiLichID, "thanhPhanNgoai", thanhPhanNgoai, "chuanBi", chuanBi);
+
+        public Task<int> SuaLichCongTac(string noiDung, string thanhPhanTrong, string ngayHop, string maDiaDiem, string tenDiaDiem, string tenChuTri, string canBoIDChuTri, string loaiLichID, string thanhPhanNgoai, string chuanBi, string lichCongTacID)
+            => Post("SuaLichCongTac", -1, "noiDung", noiDung, "thanhPhanTrong", thanhPhanTrong, "ngayHop", ngayHop, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem,
+                "tenChuTri", tenChuTri, "canBoIDChuTri", canBoIDChuTri, "loaiLichID", loaiLichID, "thanhPhanNgoai", thanhPhanNgoai, "chuanBi", chuanBi, "lichCongTacID", lichCongTacID);
+
+        /// <summary>
+        /// New time ("yyyy/MM/dd HH:mm") and, when given, place, with the reason; the entry waits
+        /// for approval again. -1 for an unknown entry.
+        /// </summary>
+        public Task<int> DoiLich(string lichCongTacID, string ngayGio, string lyDo, string maDiaDiem, string tenDiaDiem)
+            => Post("DoiLich", -1, "lichCongTacID", lichCongTacID, "ngayGio", ngayGio, "lyDo", lyDo, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem);
+
+        /// <summary>
+        /// A personal entry, start and end "HH:mm MM/dd/yyyy"; returns its id.
+        /// </summary>
+        public Task<int> DangKyLichCaNhan(string batDau, string ketThuc, string noiDung)
+            => Post("DangKyLichCaNhan", -1, "batDau", batDau, "ketThuc", ketThuc, "noiDung", noiDung);
         #endregion
 
         #region -- important tasks, reports and search --

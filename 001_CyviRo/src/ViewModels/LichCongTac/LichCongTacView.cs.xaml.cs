@@ -204,6 +204,7 @@ namespace CyviRo.ViewModels.LichCongTac
                         var _calendar = new Calendar();
                         _calendar.Name = "Dashboard_TALLERIA_LichTrinh" + App._appSetting.UserID.ToString(); ;
                         await CrossCalendars.Current.AddOrUpdateCalendarAsync(_calendar);
+                        calendars.Add(_calendar);
                         checkca = _calendar;
                     }
 

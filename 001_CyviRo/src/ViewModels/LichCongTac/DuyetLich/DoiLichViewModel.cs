@@ -79,7 +79,7 @@ namespace CyviRo.ViewModels.LichCongTac.DuyetLich
                     return;
                 }
 
-                App._common.ShowLoading();
+                App._common.ShowLoading("");
 
                 // Date and time come from separate pickers and are merged here; seconds are kept
                 // but dropped by the "yyyy/MM/dd HH:mm" format.

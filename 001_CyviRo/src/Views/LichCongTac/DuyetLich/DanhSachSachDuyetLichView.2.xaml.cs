@@ -250,7 +250,7 @@ namespace CyviRo.Views.LichCongTac.DuyetLich
                 Text = icon,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 BorderColor = Color.Black,
-                FontFamily = (string)Application.Current.Resources["MaterialIcons"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["MaterialIcons"],
                 BorderWidth = 1,
                 BackgroundColor = Color.Transparent,
             };

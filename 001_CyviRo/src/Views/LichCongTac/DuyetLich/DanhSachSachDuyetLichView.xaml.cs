@@ -14,6 +14,7 @@ namespace CyviRo.Views.LichCongTac.DuyetLich
             // Card buttons reach page commands through listIso's BindingContext, so renaming
             // listIso breaks them.
             InitializeComponent();
+            listIso.ItemTemplate = new DataTemplate(LoadDataTemplate);
         }
     }
 }

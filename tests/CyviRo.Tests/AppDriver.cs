@@ -50,11 +50,19 @@ namespace CyviRo.Tests
             return new AppDriver(server);
         }
 
-        /// <summary>Runs a console command (tap N, type N text, …) and reads the screen after it.</summary>
+        /// <summary>
+        /// Runs a console command (tap N, type N text, …) and reads the screen it prints after it,
+        /// with the toasts and dialogs that screen shows once.
+        /// </summary>
         public string Do(string command)
         {
+            var printed = new StringWriter();
+            Ui.Out = printed;
             Ui.Execute(command);
-            Screen = Ui.Render();
+            Ui.Out = TextWriter.Null;
+            string text = printed.ToString();
+            int start = text.IndexOf("== ", StringComparison.Ordinal);
+            Screen = start >= 0 ? text.Substring(start) : Ui.Render();
             return Screen;
         }
 

@@ -1,8 +1,11 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using CyviRo.Host.Platform;
 using Prism.Common;
+using Plugin.Calendars;
 using Prism.Navigation;
 using Xunit;
 
@@ -40,6 +43,15 @@ namespace CyviRo.Tests
             return (INavigationService)typeof(ViewModels.ViewModelBase).GetProperty("NavigationService", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(viewModel);
         }
 
+        /// <summary>The number of the first "[button] name" after the row that shows rowText.</summary>
+        static int RowButton(AppDriver phone, string rowText, string name)
+        {
+            var lines = phone.Screen.Split('\n').SkipWhile(l => !(l.Contains("[row]") && l.Contains(rowText)));
+            var line = lines.FirstOrDefault(l => l.Contains("[button] " + name));
+            Assert.True(line != null, "no " + name + " under \"" + rowText + "\" on\n" + phone.Screen);
+            return int.Parse(line.TrimStart().Split('.')[0]);
+        }
+
         [Fact]
         public async Task ScheduleTabShowsTheApprovedEntriesOfEachKindByDay()
         {
@@ -54,6 +66,179 @@ namespace CyviRo.Tests
             phone.Do("tap " + phone.Find("Phòng ban"));
             Assert.DoesNotContain("Họp Phòng Tài nguyên và Môi trường", phone.Screen);
             Assert.Contains("Họp giao ban lãnh đạo UBND Quận", phone.Screen);
+        }
+
+        [Fact]
+        public async Task AddingAnEntryToTheDeviceCalendarTwiceGivesTheDuplicateToast()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            Open(phone, "admin", "LichCongTacView");
+
+            int add = phone.Find("Họp Phòng Tài nguyên và Môi trường") + 1;
+            phone.Do("tap " + add);
+            Assert.Contains("[toast] Thêm vào lịch thành công", phone.Screen);
+            phone.Do("tap " + add);
+            Assert.Contains("[toast] Đã được thêm vào lịch", phone.Screen);
+
+            var calendar = (await CrossCalendars.Current.GetCalendarsAsync()).Single(c => c.Name == "Dashboard_TALLERIA_LichTrinh1");
+            var events = await CrossCalendars.Current.GetEventsAsync(calendar, DateTime.Today, DateTime.Today.AddDays(30));
+            Assert.Equal(DateTime.Today.AddDays(1).AddHours(8.5), Assert.Single(events, e => e.Name == "Hội trường UBND Quận").Start);
+        }
+
+        [Fact]
+        public async Task AMeetingAlreadyStartedIsNotAddedToTheCalendar()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.Server.LichCongTac.Single(l => l.LichCongTacID == 1).NgayHop = DateTime.Today;
+            Open(phone, "admin", "LichCongTacView");
+
+            phone.Do("tap " + (phone.Find("Họp giao ban lãnh đạo") + 1));
+
+            Assert.Contains("[toast] Lịch đã quá giờ nhắc nhở", phone.Screen);
+        }
+
+        [Fact]
+        public async Task WeeklyScheduleDownloadsAsThePdfOfTheWeek()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            Open(phone, "admin", "LichCongTacView");
+
+            phone.Do("tap " + phone.Find("[toolbar] Tải lịch tuần"));
+
+            Assert.Contains("[opens file] ", phone.Screen);
+            string pdf = File.ReadAllText(Directory.GetFiles(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "lichquan11_*.pdf", SearchOption.AllDirectories).Single());
+            Assert.StartsWith("%PDF-1.4", pdf);
+            Assert.Contains(DateTime.Today.ToString("dd/MM/yyyy") + " 08:00  Hop giao ban lanh dao UBND Quan", pdf);
+        }
+
+        [Fact]
+        public async Task NewScheduleWithTwoParticipantsWaitsForApproval()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            Open(phone, "admin", "LichCongTacView");
+
+            phone.Do("tap " + phone.Find("DraggableViewCustom"));
+            Assert.StartsWith("== ThemSua_LichView \"Thêm mới lịch công tác\"", phone.Screen);
+            phone.Do("pick " + phone.Find("[time]") + " 10:15");
+            phone.Do("pick " + phone.Find("[date]") + " " + DateTime.Today.AddDays(2).ToString("yyyy-MM-dd"));
+            phone.Do("pick " + phone.Find("Chọn lịch") + " 2");
+            phone.Do("pick " + phone.Find("Chọn người chủ trì") + " 1");
+            phone.Do("pick " + phone.Find("Chọn địa điểm") + " 1");
+            phone.Do("type " + phone.Find("Nhập nội dung:") + " Họp triển khai kế hoạch năm mới");
+            phone.Do("tap " + phone.Find("playlist_add"));
+            phone.Do("tap " + (phone.Find("[row] Hoàng Minh Đức") + 1));
+            phone.Do("tap " + (phone.Find("[row] Vũ Thu Hà") + 1));
+            phone.Do("tap " + phone.Find("[toolbar] Lưu"));
+            Assert.Contains("Hoàng Minh Đức, Vũ Thu Hà,", phone.Screen);
+            phone.Do("tap " + phone.Find("[button] Lưu"));
+
+            Assert.Contains("[toast] Lưu thành công", phone.Screen);
+            var saved = phone.Server.LichCongTac.Last();
+            Assert.Equal((DateTime.Today.AddDays(2).AddHours(10.25), "5,6,", 0, "PH1", 2), (saved.NgayHop, saved.ThanhPhanTrongID, saved.TrangThaiDuyet, saved.PhongHopID, saved.LoaiLichID));
+            Open(phone, "admin", "NavigationPage/DanhSachSachDuyetLichView");
+            Assert.Contains("10:15:00, " , phone.Screen);
+        }
+
+        [Fact]
+        public async Task ApprovingAnEntryPutsItOnTheUnitSchedule()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            Open(phone, "binhtt", "NavigationPage/DanhSachSachDuyetLichView");
+
+            phone.Do("tap " + RowButton(phone, "14:00:00", "done"));
+            Assert.Contains("Ông/Bà có chắc muốn duyệt?", phone.Screen);
+            phone.Do("yes");
+
+            Assert.Contains("[toast] Duyệt thành công.", phone.Screen);
+            var entry = phone.Server.LichCongTac.Single(l => l.LichCongTacID == 2);
+            Assert.Equal((1, 2), (entry.TrangThaiDuyet, entry.NguoiDuyetID));
+        }
+
+        [Fact]
+        public async Task PostponedEntryLeavesTheSchedule()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            Open(phone, "admin", "NavigationPage/DanhSachSachDuyetLichView");
+
+            phone.Do("tap " + RowButton(phone, "08:30:00", "cancel"));
+
+            Assert.Contains("[toast] Hoãn lịch thành công.", phone.Screen);
+            Assert.True(phone.Server.LichCongTac.Single(l => l.LichCongTacID == 4).IsHoan);
+            Open(phone, "admin", "LichCongTacView");
+            Assert.DoesNotContain("Họp Phòng Tài nguyên và Môi trường", phone.Screen);
+        }
+
+        [Fact]
+        public async Task DeletedEntryLeavesTheApprovalList()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            Open(phone, "admin", "NavigationPage/DanhSachSachDuyetLichView");
+
+            phone.Do("tap " + RowButton(phone, "09:00:00", "delete"));
+            phone.Do("yes");
+
+            Assert.Contains("[toast] Xóa thành công.", phone.Screen);
+            Assert.DoesNotContain("09:00:00", phone.Screen);
+            Assert.True(phone.Server.LichCongTac.Single(l => l.LichCongTacID == 3).IsDeleted);
+        }
+
+        [Fact]
+        public async Task EditOpensTheEntryFilledInAndSavesTheChange()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            Open(phone, "admin", "NavigationPage/DanhSachSachDuyetLichView");
+
+            phone.Do("tap " + RowButton(phone, "08:00:00", "edit"));
+            Assert.StartsWith("== ThemSua_LichView \"Sửa lịch\"", phone.Screen);
+            Assert.Contains("[editor] Nhập nội dung: Họp giao ban lãnh đạo UBND Quận", phone.Screen);
+            Assert.Contains("[picker] Chọn người chủ trì: Trần Thị Bình", phone.Screen);
+            Assert.Contains("[entry] Chọn thành phần tham dự trong cơ quan: Trần Thị Bình, Nguyễn Văn An, Phạm Thị Dung,", phone.Screen);
+            phone.Do("type " + phone.Find("Nhập nội dung chuẩn bị") + " Văn phòng chuẩn bị báo cáo tuần");
+            phone.Do("tap " + phone.Find("[button] Lưu"));
+
+            Assert.Contains("[toast] Lưu thành công", phone.Screen);
+            var entry = phone.Server.LichCongTac.Single(l => l.LichCongTacID == 1);
+            Assert.Equal(("Văn phòng chuẩn bị báo cáo tuần", "2,1,4,", 2), (entry.ChuanBi, entry.ThanhPhanTrongID, entry.CanBoID_ChuTri));
+        }
+
+        [Fact]
+        public async Task ChangingAScheduleAsksForAReasonThenWaitsForApprovalAgain()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            Open(phone, "admin", "NavigationPage/DanhSachSachDuyetLichView");
+
+            phone.Do("tap " + RowButton(phone, "08:30:00", "replay"));
+            Assert.StartsWith("== DoiLichView", phone.Screen);
+            phone.Do("pick " + phone.Find("[time]") + " 15:30");
+            phone.Do("pick " + phone.Find("[date]") + " " + DateTime.Today.AddDays(3).ToString("yyyy-MM-dd"));
+            phone.Do("tap " + phone.Find("[button] Lưu"));
+            Assert.Contains("[toast] Vui lòng nhập lý do.", phone.Screen);
+            phone.Do("type " + phone.Find("Nhập lý do đổi lịch") + " Lãnh đạo bận họp");
+            phone.Do("tap " + phone.Find("[button] Lưu"));
+
+            Assert.StartsWith("== DanhSachSachDuyetLichView", phone.Screen);
+            Assert.Contains("15:30:00, ", phone.Screen);
+            var entry = phone.Server.LichCongTac.Single(l => l.LichCongTacID == 4);
+            Assert.Equal((DateTime.Today.AddDays(3).AddHours(15.5), "Lãnh đạo bận họp", 0), (entry.NgayHop, entry.LyDoDoi, entry.TrangThaiDuyet));
+        }
+
+        [Fact]
+        public async Task PersonalScheduleNeedsContentAndShowsOnMySchedule()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            Open(phone, "havt", "NavigationPage/DangKyLichCaNhanView");
+
+            phone.Do("tap " + phone.Find("[button] Lưu"));
+            Assert.Contains("[toast] Vui lòng nhập nội dung.", phone.Screen);
+            phone.Do("pick 2 23:00");
+            phone.Do("type " + phone.Find("Nhập nội dung") + " Đi công tác cơ sở");
+            phone.Do("tap " + phone.Find("[button] Lưu"));
+
+            Assert.Contains("[toast] Đăng ký thành công..!.", phone.Screen);
+            var entry = phone.Server.LichCongTac.Last();
+            Assert.Equal(("Đi công tác cơ sở", true, 6, DateTime.Today.AddHours(23)), (entry.NoiDungCongViec, entry.IsCaNhan, entry.CreatedUserID, entry.NgayHop));
+            Open(phone, "havt", "LichCongTacView");
+            Assert.Contains("23:00 | Thêm vào lịch | Đi công tác cơ sở", phone.Screen);
         }
     }
 }

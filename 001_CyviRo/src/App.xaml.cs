@@ -101,6 +101,11 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<CyviRo.Views.TimKiem.TimKiemView, CyviRo.ViewModels.TimKiem.TimKiemViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatLichSuView, CyviRo.ViewModels.Chats.ChatLichSuVM>();
             containerRegistry.RegisterForNavigation<Dashboard_MainView, Dashboard_MainViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.DanhSachSachDuyetLichView, ViewModels.LichCongTac.DuyetLich.DanhSachSachDuyetLichViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.ThemSua_LichView, ViewModels.LichCongTac.DuyetLich.ThemSua_LichViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.Show_ThanhPhanThamDuView, ViewModels.LichCongTac.DuyetLich.Show_ThanhPhanThamDuViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.DoiLichView, ViewModels.LichCongTac.DuyetLich.DoiLichViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DangKyLichCaNhanView, ViewModels.LichCongTac.DangKyLichCaNhanViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -52,7 +52,7 @@ namespace CyviRo.ViewModels.Member
                          IsBusy = true;
                          if (!string.IsNullOrEmpty(MatKhau))
                          {
-                             if (MatKhau != App._common.DecodeFrom64(App._appSetting.Password).Replace("SALT_PREFIX_", ""))
+                             if (MatKhau != App._common.DecodeFrom64(App._appSetting.Password).Replace("IXVITEC_", ""))
                              {
                                  _common.Alert("Thông báo", "Mật khẩu cũ không chính xác.", "Chấp nhận");
                              }

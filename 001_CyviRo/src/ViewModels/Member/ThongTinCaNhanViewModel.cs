@@ -55,10 +55,16 @@ namespace CyviRo.ViewModels.Member
                              if (MatKhau != App._common.DecodeFrom64(App._appSetting.Password).Replace("IXVITEC_", ""))
                              {
                                  _common.Alert("Thông báo", "Mật khẩu cũ không chính xác.", "Chấp nhận");
+                                 _common.HideLoading();
+                                 IsBusy = false;
+                                 return;
                              }
                              else if (MatKhauMoi != NhapLaiMatKhauMoi)
                              {
                                  _common.Alert("Thông báo", "Mật khẩu mới và mật khẩu xác nhận không giống nhau.", "Chấp nhận");
+                                 _common.HideLoading();
+                                 IsBusy = false;
+                                 return;
                              }
                              else
                              {

@@ -36,6 +36,8 @@ using CyviRo.Views.MenuLeft;
 using CyviRo.ViewModels.MenuLeft;
 using CyviRo.Views.DanhBa;
 using CyviRo.ViewModels.DanhBa;
+using CyviRo.Views.Chats.Modal;
+using CyviRo.ViewModels.Chats.Modal;
 
 namespace CyviRo
 {
@@ -98,6 +100,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.LichCongTac.LichCongTacView, ViewModels.LichCongTac.LichCongTacViewModel>();
             containerRegistry.RegisterForNavigation<DanhBaView, DanhBaViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.TimKiem.TimKiemView, CyviRo.ViewModels.TimKiem.TimKiemViewModel>();
+            containerRegistry.RegisterForNavigation<Chat_SearchDonVi_ChucVuView, Chat_SearchDonVi_ChucVuViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -42,6 +42,8 @@ namespace CyviRo.Tests
         {
             // Before the app's types load: its database and settings go under this folder.
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+            // The previous test's database connections stay pooled: close them before their files go.
+            SQLite.SQLiteAsyncConnection.ResetPool();
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
@@ -53,8 +55,13 @@ namespace CyviRo.Tests
         /// <summary>Runs a console command (tap N, type N text, …) and reads the screen after it.</summary>
         public string Do(string command)
         {
+            // A toast shows once, in the screen that Execute prints: that screen is kept.
+            var printed = new StringWriter();
+            Ui.Out = printed;
             Ui.Execute(command);
-            Screen = Ui.Render();
+            string text = printed.ToString();
+            int start = text.IndexOf("== ");
+            Screen = start < 0 ? Ui.Render() : text.Substring(start, text.Length - start - Environment.NewLine.Length);
             return Screen;
         }
 

@@ -36,6 +36,8 @@ using CyviRo.Views.MenuLeft;
 using CyviRo.ViewModels.MenuLeft;
 using CyviRo.Views.DanhBa;
 using CyviRo.ViewModels.DanhBa;
+using CyviRo.Views.Chats.Modal;
+using CyviRo.ViewModels.Chats.Modal;
 
 namespace CyviRo
 {
@@ -106,6 +108,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.Show_ThanhPhanThamDuView, ViewModels.LichCongTac.DuyetLich.Show_ThanhPhanThamDuViewModel>();
             containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.DoiLichView, ViewModels.LichCongTac.DuyetLich.DoiLichViewModel>();
             containerRegistry.RegisterForNavigation<Views.LichCongTac.DangKyLichCaNhanView, ViewModels.LichCongTac.DangKyLichCaNhanViewModel>();
+            containerRegistry.RegisterForNavigation<Chat_SearchDonVi_ChucVuView, Chat_SearchDonVi_ChucVuViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -89,6 +89,12 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<LoginWithRememberView, LoginWithRememberViewModel>();
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.DanhSachVanBanView, ViewModels.Dashboard.DanhSachVanBan.DanhSachVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.ChiTietVanBanView, ViewModels.Dashboard.DanhSachVanBan.ChiTietVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.nhapNoiDungXuLyView, ViewModels.Dashboard.DanhSachVanBan.nhapNoiDungXuLyViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.XuLyVanBanView, ViewModels.Dashboard.DanhSachVanBan.XuLyVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.ButPheVanBanView, ViewModels.Dashboard.DanhSachButPhe.ButPheVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachNguoiDungView, ViewModels.Dashboard.DanhSachButPhe.DanhSachNguoiDungViewModel>();
         }
 
         protected override async void OnInitialized()

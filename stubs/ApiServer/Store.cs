@@ -26,6 +26,7 @@ namespace ApiServer
         public List<VanBanDen> VanBanDen { get; set; } = new();
         public List<VanBanDi> VanBanDi { get; set; } = new();
         public List<QuaTrinh> QuaTrinh { get; set; } = new();
+        public List<ButPhe> ButPhe { get; set; } = new();
         public List<TinhTrang> TinhTrangChiDao { get; set; } = new();
         public List<ChiDao> ChiDao { get; set; } = new();
         public List<PhongHop> PhongHop { get; set; } = new();
@@ -260,6 +261,21 @@ namespace ApiServer
         public bool DaDoc { get; set; }
         /// <summary>true once this step is processed.</summary>
         public bool XuLyCuoi { get; set; }
+        /// <summary>When the handler last saved a note on the step.</summary>
+        public DateTime? LastUpdDate { get; set; }
+    }
+
+    /// <summary>An annotation: what a user wrote (and drew, Image) when forwarding step QuaTrinhID.</summary>
+    public class ButPhe
+    {
+        public int ButPheID { get; set; }
+        public int VanBanDenID { get; set; }
+        public int QuaTrinhID { get; set; }
+        public int UserID { get; set; }
+        public string NoiDung { get; set; }
+        public DateTime Ngay { get; set; }
+        /// <summary>"/Uploads/butphe_….png" or null.</summary>
+        public string Image { get; set; }
     }
 
     public class TinhTrang

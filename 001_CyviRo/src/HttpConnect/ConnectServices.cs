@@ -5,7 +5,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
+using CyviRo.Models.DashBoard.ChiDao;
+using CyviRo.Models.DashBoard.VanBan;
 using CyviRo.Models.Member;
+using CyviRo.Models.timkiem;
 using Newtonsoft.Json;
 
 namespace CyviRo.HttpConnect
@@ -130,6 +133,14 @@ namespace CyviRo.HttpConnect
                 return -1;
             }
         }
+
+        /// <summary>
+        /// The work group of a document or directive (groupCode "1", "4", "5"; ID the entity's id),
+        /// found or made; null on failure.
+        /// </summary>
+        public Task<resultDanhSachNhom> CheckGroupCongViec(string groupName, string groupCode, long ID, int userID, int donViID)
+            => Post<resultDanhSachNhom>("CheckGroupCongViec", null, "groupName", groupName, "groupCode", groupCode, "ID", ID.ToString(),
+                "userID", userID.ToString(), "donviID", donViID.ToString());
         #endregion
 
         #region -- files --
@@ -171,9 +182,79 @@ namespace CyviRo.HttpConnect
         #endregion
 
         #region -- documents --
+        /// <summary>
+        /// A page (10 rows) of documents. Incoming (or, with an empty loaiVanBan, directive
+        /// documents): the handling steps of type loaiXuLy ("4": finished), of nguoiXuLyID ("0":
+        /// the caller; isCheckClickTong: anyone), by deadline state trangThai (QH, CH, KH, Tong).
+        /// Outgoing ("VanBanDi"): CPH waiting to be issued, DPH issued.
+        /// </summary>
+        public Task<List<LstVanBanModel>> listVanBanCXL(string loaiXuLy, string loaiVanBan, string phongBanID, string nguoiXuLyID, string trangThai, int pageIndex, bool isCheckClickTong)
+            => Get<List<LstVanBanModel>>("listVanBanCXL", null, "loaiXuLy", loaiXuLy, "loaiVanBan", loaiVanBan, "phongBanID", phongBanID,
+                "nguoiXuLyID", nguoiXuLyID, "trangThai", trangThai, "pageIndex", pageIndex.ToString(), "pageSize", "10", "isCheckClickTong", isCheckClickTong.ToString());
+
+        /// <summary>
+        /// loaiVanBan "I" (incoming: vbden) or "O" (outgoing: vbdi); null when unknown.
+        /// </summary>
+        public Task<ChiTietVanBanModel> getDetail_VanBan(string vanBanID, string loaiVanBan)
+            => Get<ChiTietVanBanModel>("getDetail_VanBan", null, "vanBanID", vanBanID, "loaiVanBan", loaiVanBan);
+
+        public Task<List<Quatrinh>> getQuaTrinh_VanBan(string vanBanID, string loaiVanBan)
+            => Get<List<Quatrinh>>("getQuaTrinh_VanBan", null, "vanBanID", vanBanID, "loaiVanBan", loaiVanBan);
+
+        /// <summary>
+        /// The caller's note on their open step of the document: its QuaTrinhID, or -1.
+        /// </summary>
+        public Task<int> goSaveXuLyVanBan(string vanBanID, string noiDung)
+            => Post("goSaveXuLyVanBan", -1, "vanBanID", vanBanID, "noiDung", noiDung);
+
+        /// <summary>
+        /// Finishes the step with its final note: 1, or -1 for an unknown step.
+        /// </summary>
+        public Task<int> goSaveKetThucVanBan(string quaTrinhID, string noiDung)
+            => Post("goSaveKetThucVanBan", -1, "quaTrinhID", quaTrinhID, "noiDung", noiDung);
+
+        public Task<QuaTrinhModel> loadDoiDung(string quaTrinhID)
+            => Get<QuaTrinhModel>("loadDoiDung", null, "quaTrinhID", quaTrinhID);
         #endregion
 
         #region -- annotations and forwarding --
+        /// <summary>
+        /// The step's opinion and deadline; empty for a null or unknown step.
+        /// </summary>
+        public Task<QuaTrinhChuyenHienTai> GetYKXL(string quaTrinhID)
+            => Get<QuaTrinhChuyenHienTai>("GetYKXL", null, "quaTrinhID", quaTrinhID);
+
+        /// <summary>
+        /// Today plus soNgay working days (today for a text that is not a number); now on failure.
+        /// </summary>
+        public Task<DateTime> autoAddDate(string soNgay)
+            => Get("autoAddDate", DateTime.Now, "soNgay", soNgay);
+
+        /// <summary>
+        /// Forwards the document of step quaTrinhID: a new step for each recipient (user id →
+        /// department id; an empty user id is the department) as handler (thamMuu), coordinator
+        /// (phoiHop) or follower (theoDoi), and the annotation noiDung with its image. hanXuLy is
+        /// "HH:mm MM/dd/yyyy". Returns the number of steps made, -1 for an unknown step.
+        /// </summary>
+        public Task<int> Save_VanBanDenChuyen(int userID, string phongBanID, string quaTrinhID, string vanBanID, string noiDung, string yKienXuLy,
+            string isGuiTinNhan, string isGuiHopThu, string isXuLyBoSung, string urlButPhe, string hanXuLy,
+            Dictionary<string, string> thamMuu, Dictionary<string, string> phoiHop, Dictionary<string, string> theoDoi)
+            => Post("Save_VanBanDenChuyen", -1, "userID", userID.ToString(), "phongBanID", phongBanID, "quaTrinhID", quaTrinhID, "vanBanID", vanBanID,
+                "noiDung", noiDung, "yKienXuLy", yKienXuLy, "isGuiTinNhan", isGuiTinNhan, "isGuiHopThu", isGuiHopThu, "isXuLyBoSung", isXuLyBoSung,
+                "urlButPhe", urlButPhe, "hanXuLy", hanXuLy, "thamMuu", JsonConvert.SerializeObject(thamMuu),
+                "phoiHop", JsonConvert.SerializeObject(phoiHop), "theoDoi", JsonConvert.SerializeObject(theoDoi));
+
+        /// <summary>
+        /// The unit's departments, as forwarding recipients.
+        /// </summary>
+        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
+            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
+
+        /// <summary>
+        /// The unit's users, as forwarding recipients.
+        /// </summary>
+        public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDung(int donViID, string phongBanID)
+            => Get<List<NguoiDung_ByDonViPhongBan_Model>>("GetDanhSachNguoiDung", null, "donviID", donViID.ToString(), "phongBanID", phongBanID);
         #endregion
 
         #region -- directives --

@@ -49,7 +49,11 @@ namespace CyviRo.ViewModels
             set { SetProperty(ref _isLoading, value); }
         }
 
-        private bool _isOption_Coppy;
+        /// <summary>
+        /// Whether the copy popup offers "Sao chép": on by default (the document and directive
+        /// pages never set it); the chat pages set it per message.
+        /// </summary>
+        private bool _isOption_Coppy = true;
         public bool IsOption_Coppy
         {
             get { return _isOption_Coppy; }

@@ -8,6 +8,9 @@ using Xamarin.Forms.Internals;
 
 namespace CyviRo.Views.Dashboard.DanhSachVanBan {
     public partial class ChiTietVanBanView : ContentPage {
+        private StackLayout ListFile;
+        private ListView listQuaTrinh;
+
         /// <summary>
         /// Builds the page in code, so static resources are resolved immediately.
         /// </summary>
@@ -84,7 +87,7 @@ namespace CyviRo.Views.Dashboard.DanhSachVanBan {
 
             var soVanBanLabel = new Label { Margin = new Thickness(10, 5, 10, 0) };
             soVanBanLabel.SetBinding(TappedAndLongTappedEffect.CommandProperty, "ClickOpenModalCopy");
-            soVanBanLabel.SetBinding(TappedAndLongTappedEffect.CommandParameterProperty, "ChiTiet.soVanBan");
+            soVanBanLabel.SetBinding(TappedAndLongTappedEffect.CommandParameterProperty, "ChiTiet.SoVanBan");
             var soVanBanText = new FormattedString();
             var soVanBanTitle = new Span { Text = "Số văn bản: " };
             soVanBanTitle.TextColor = (Color)GetStaticResource("ColorRed");
@@ -285,7 +288,8 @@ namespace CyviRo.Views.Dashboard.DanhSachVanBan {
                 return value;
             }
             if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue(key, out value)) {
-                return value;
+                // The font families are OnPlatform values in App.xaml: the one for this platform.
+                return value is OnPlatform<string> font ? (string)font : value;
             }
             throw new KeyNotFoundException("StaticResource not found for key " + key);
         }

@@ -25,7 +25,8 @@ namespace CyviRo.Views.Dashboard.DanhSachVanBan
                 return value;
             }
             Application.Current.Resources.TryGetValue(key, out value);
-            return value;
+            // The font families are OnPlatform values in App.xaml: the one for this platform.
+            return value is OnPlatform<string> font ? (string)font : value;
         }
 
         /// <summary>

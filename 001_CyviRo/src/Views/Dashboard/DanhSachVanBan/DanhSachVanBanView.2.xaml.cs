@@ -16,11 +16,6 @@ namespace CyviRo.Views.Dashboard.DanhSachVanBan
         private Button btndauxuly;
         private ListView list;
 
-		public DanhSachVanBanView()
-		{
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the page in code: a four-row grid (tab bar, no-result/spinner, list, paging
         /// spinner) under a full-screen copy overlay added last so it draws on top.
@@ -166,27 +161,5 @@ namespace CyviRo.Views.Dashboard.DanhSachVanBan
 
             Content = root;
         }
-
-        #region Button Phân loại
-        /// <summary>
-        /// Empty click handlers; each tab's filtering runs through the bound ClickModule command
-        /// with its CommandParameter "1" to "4".
-        /// </summary>
-        public void Xuly_Clicked(object sender, EventArgs e)
-        {
-        }
-
-        void btnphoihop_Clicked(object sender, System.EventArgs e)
-        {
-        }
-
-        void btntheodoi_Clicked(object sender, System.EventArgs e)
-        {
-        }
-
-        void btndauxuly_Clicked(object sender, System.EventArgs e)
-        {
-        }
-        #endregion
     }
 }

@@ -3,14 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace CyviRo.Views.Dashboard.DanhSachVanBan
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DanhSachVanBanView : ContentPage
     {
-		public DanhSachVanBanView ()
-		{
-			InitializeComponent ();
-		}
-
 		/// <summary>
 		/// Looks in the page's own resources first, then falls back to the application dictionary;
 		/// the fallback indexer throws if the key is in neither.
@@ -19,7 +13,9 @@ namespace CyviRo.Views.Dashboard.DanhSachVanBan
 		{
 			if (Resources != null && Resources.TryGetValue(key, out var value))
 				return value;
-			return Application.Current.Resources[key];
+			// The font families are OnPlatform values in App.xaml: the one for this platform.
+			var found = Application.Current.Resources[key];
+			return found is OnPlatform<string> font ? (string)font : found;
 		}
 
 		/// <summary>

@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace CyviRo.CustomRenderers
+{
+    /// <summary>
+    /// Editor that the platform renderer draws without a frame and lets grow with its text.
+    /// </summary>
+    public class ExpandableEditorCustom : Editor
+    {
+    }
+}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using ApiServer;
 using CyviRo.Host;
@@ -50,11 +51,17 @@ namespace CyviRo.Tests
             return new AppDriver(server);
         }
 
-        /// <summary>Runs a console command (tap N, type N text, …) and reads the screen after it.</summary>
+        /// <summary>
+        /// Runs a console command (tap N, type N text, …) and reads the screen it prints after it,
+        /// with the toasts and dialogs that screen shows once.
+        /// </summary>
         public string Do(string command)
         {
+            var output = new StringWriter();
+            Ui.Out = output;
             Ui.Execute(command);
-            Screen = Ui.Render();
+            var screen = System.Text.RegularExpressions.Regex.Match(output.ToString(), "^== .*", System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.Singleline);
+            Screen = screen.Success ? screen.Value.TrimEnd() : Ui.Render();
             return Screen;
         }
 
@@ -64,6 +71,29 @@ namespace CyviRo.Tests
             var line = Screen.Split('\n').FirstOrDefault(l => l.Contains(text) && l.TrimStart().Length > 0 && char.IsDigit(l.TrimStart()[0]));
             Assert.True(line != null, "no element with \"" + text + "\" on\n" + Screen);
             return int.Parse(line.TrimStart().Split('.')[0]);
+        }
+
+        /// <summary>
+        /// Signs the seed user in through the settings (as a sign-in leaves them) and navigates from
+        /// the visible page's view model as a caller does, with parameters as name/value pairs.
+        /// </summary>
+        public string Open(string userName, string path, params object[] parameters)
+        {
+            var u = Server.Users.First(x => x.UserName == userName);
+            HeadlessPlatform.Ui.Invoke(() =>
+            {
+                var s = CyviRo.App._appSetting;
+                s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID?.ToString(); s.PhanQuyen = u.PhanQuyen;
+                s.UserName = u.UserName; s.FullName = u.HoTen;
+                var vm = Prism.Common.PageUtilities.GetCurrentPage(App.MainPage).BindingContext;
+                var navigation = (Prism.Navigation.INavigationService)vm.GetType()
+                    .GetProperty("NavigationService", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(vm);
+                var p = new Prism.Navigation.NavigationParameters();
+                for (int i = 0; i + 1 < parameters.Length; i += 2)
+                    p.Add((string)parameters[i], parameters[i + 1]);
+                navigation.NavigateAsync(path, p);
+            });
+            return Do("wait");
         }
 
         public async ValueTask DisposeAsync()

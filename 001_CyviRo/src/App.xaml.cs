@@ -109,6 +109,12 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.DoiLichView, ViewModels.LichCongTac.DuyetLich.DoiLichViewModel>();
             containerRegistry.RegisterForNavigation<Views.LichCongTac.DangKyLichCaNhanView, ViewModels.LichCongTac.DangKyLichCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<Chat_SearchDonVi_ChucVuView, Chat_SearchDonVi_ChucVuViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.DanhSachVanBanView, ViewModels.Dashboard.DanhSachVanBan.DanhSachVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.ChiTietVanBanView, ViewModels.Dashboard.DanhSachVanBan.ChiTietVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.nhapNoiDungXuLyView, ViewModels.Dashboard.DanhSachVanBan.nhapNoiDungXuLyViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.XuLyVanBanView, ViewModels.Dashboard.DanhSachVanBan.XuLyVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.ButPheVanBanView, ViewModels.Dashboard.DanhSachButPhe.ButPheVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachNguoiDungView, ViewModels.Dashboard.DanhSachButPhe.DanhSachNguoiDungViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -18,14 +18,6 @@ namespace ApiServer
                 }).ToList();
             });
 
-            // The departments of unit donviID; TenDonVi is the department's name.
-            app.Api("ListPhongBan", (a, db) =>
-            {
-                int donViID = a.I("donviID");
-                return db.PhongBan.Where(p => p.DonViID == donViID)
-                    .Select(p => new { p.PhongBanID, TenDonVi = p.TenPhongBan }).ToList();
-            });
-
             // The users of department phongBanID in unit donviID; TenDonVi is the user's name.
             app.Api("GetDanhSachNguoiDungByPhongBan", (a, db) =>
             {

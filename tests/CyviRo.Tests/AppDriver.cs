@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using ApiServer;
 using CyviRo.Host;
@@ -77,21 +78,24 @@ namespace CyviRo.Tests
         }
 
         /// <summary>
-        /// Signs the seed user in as a saved session does (the settings), then opens path with the
-        /// visible page's navigation, as that page's view model would.
+        /// Signs the seed user in through the settings (as a sign-in leaves them) and navigates from
+        /// the visible page's view model as a caller does, with parameters as name/value pairs.
         /// </summary>
-        public string Open(string userName, string path)
+        public string Open(string userName, string path, params object[] parameters)
         {
             var u = Server.Users.First(x => x.UserName == userName);
             HeadlessPlatform.Ui.Invoke(() =>
             {
                 var s = CyviRo.App._appSetting;
-                s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID.ToString(); s.PhanQuyen = u.PhanQuyen;
+                s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID?.ToString(); s.PhanQuyen = u.PhanQuyen;
                 s.UserName = u.UserName; s.FullName = u.HoTen; s.IsLogin = true;
                 var vm = Prism.Common.PageUtilities.GetCurrentPage(App.MainPage).BindingContext;
-                var nav = (Prism.Navigation.INavigationService)vm.GetType().GetProperty("NavigationService",
-                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(vm);
-                nav.NavigateAsync(path);
+                var navigation = (Prism.Navigation.INavigationService)vm.GetType()
+                    .GetProperty("NavigationService", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(vm);
+                var p = new Prism.Navigation.NavigationParameters();
+                for (int i = 0; i + 1 < parameters.Length; i += 2)
+                    p.Add((string)parameters[i], parameters[i + 1]);
+                navigation.NavigateAsync(path, p);
             });
             return Do("wait");
         }

@@ -1,12 +1,13 @@
 namespace CyviRo.Models.timkiem
 {
     /// <summary>
-    /// A department of the signed-in user's unit, as the search's department picker lists it;
-    /// TenDonVi holds the department's name.
+    /// A department of the unit; TenDonVi is its name. NguoiDungID is null: the row stands for
+    /// the whole department.
     /// </summary>
     public class LstPhongBan_Model
     {
         public int PhongBanID { get; set; }
         public string TenDonVi { get; set; }
+        public int? NguoiDungID { get; set; }
     }
 }

@@ -35,9 +35,12 @@ namespace CyviRo.Models.Login
             return database.InsertOrReplaceAsync(item);
         }
 
+        /// <summary>
+        /// The profile page's update: the password and the avatar; the rest of the row stays.
+        /// </summary>
         public Task<int> UpdateItemAsync(LoginObject item)
         {
-            return database.UpdateAsync(item);
+            return database.ExecuteAsync("UPDATE LoginObject SET PassWord = ?, AvataBase64 = ? WHERE UseName = ?", item.PassWord, item.AvataBase64, item.UseName);
         }
 
         public async Task<List<LoginObject>> DeleteItemAsync(string userName)

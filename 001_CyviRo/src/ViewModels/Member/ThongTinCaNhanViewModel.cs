@@ -73,6 +73,7 @@ namespace CyviRo.ViewModels.Member
                                  if (isOke)
                                  {
                                      await App._connectAPI.LuuLichSuDoiMatKhau(App._appSetting.UserID.ToString());
+                                     App._appSetting.Password = _common.EncodeTo64("IXVITEC_" + MatKhauMoi);
                                  }
                              }
                          }
@@ -113,6 +114,8 @@ namespace CyviRo.ViewModels.Member
                                  UseName = App._appSetting.UserName
                                 ,
                                  AvataBase64 = App._appSetting.Base64Avatar
+                                ,
+                                 PassWord = App._appSetting.Password
                              };
                              await _ilogin.UpdateItemAsync(j);
                              Xamarin.Forms.MessagingCenter.Send("DoiThongTin", "sendInfoUser");

@@ -1,12 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using ApiServer;
 using CyviRo.Host;
 using CyviRo.Host.Platform;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
+using Prism.Common;
+using Prism.Navigation;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,17 +27,39 @@ namespace CyviRo.Tests
         readonly WebApplication server;
 
         public Store Server { get; }
-        public App App { get; }
-        public ConsoleUi Ui { get; }
+        public App App { get; private set; }
+        public ConsoleUi Ui { get; private set; }
         public string Screen { get; private set; }
 
         AppDriver(WebApplication server)
         {
             this.server = server;
             Server = server.Services.GetRequiredService<Store>();
+            Launch();
+        }
+
+        void Launch()
+        {
+            // As in a new process: the forced profile update of an earlier run is not pending.
+            App.loginStart = false;
             App = CyviRo.Host.Program.Start();
             Ui = new ConsoleUi(HeadlessPlatform.Ui, () => App.MainPage, () => CyviRo.Host.Program.GoBack(App)) { Out = TextWriter.Null };
             Screen = Ui.Render();
+        }
+
+        /// <summary>
+        /// Quits the app and starts it again on the same phone and server. loggedOut: first leaves the
+        /// settings as the left menu's log-out does when the account is kept (until that menu is here).
+        /// </summary>
+        public void Restart(bool loggedOut = false)
+        {
+            CloseDialogs();
+            if (loggedOut)
+            {
+                App._appSetting.IsLogin = false;
+                App._appSetting.IsRemember = true;
+            }
+            Launch();
         }
 
         /// <summary>A phone with no saved session or account, and a freshly seeded server.</summary>
@@ -53,8 +78,12 @@ namespace CyviRo.Tests
         /// <summary>Runs a console command (tap N, type N text, …) and reads the screen after it.</summary>
         public string Do(string command)
         {
+            // The screen Execute prints: toasts and banners show only in the first render after them.
+            var output = new StringWriter();
+            Ui.Out = output;
             Ui.Execute(command);
-            Screen = Ui.Render();
+            int screen = output.ToString().IndexOf("== ");
+            Screen = screen >= 0 ? output.ToString().Substring(screen) : Ui.Render();
             return Screen;
         }
 
@@ -66,8 +95,58 @@ namespace CyviRo.Tests
             return int.Parse(line.TrimStart().Split('.')[0]);
         }
 
+        /// <summary>Signs in from the login page; on the activation page, enters the code the server sent.</summary>
+        public string SignIn(string user, string password, bool activate = true)
+        {
+            Do("type " + Find("Tài khoản") + " " + user);
+            Do("type " + Find("Mật khẩu") + " " + password);
+            Do("tap " + Find("Đăng nhập"));
+            if (activate && Screen.StartsWith("== Login_CodeKichHoatView"))
+                EnterCode(LastCode);
+            return Screen;
+        }
+
+        /// <summary>The last activation code the server sent (its text message ends with it).</summary>
+        public string LastCode => Server.SmsOutbox.Last().Text.Split(' ').Last();
+
+        /// <summary>On the activation page: types the code and taps the button.</summary>
+        public string EnterCode(string code)
+        {
+            Do("type " + Find("Mã kích hoạt") + " " + code);
+            return Do("tap " + Find("[button] Kích hoạt"));
+        }
+
+        /// <summary>Opens a page as the left menu does, through the visible page's navigation service.</summary>
+        public string Open(string path)
+        {
+            HeadlessPlatform.Ui.Invoke(() =>
+            {
+                var model = PageUtilities.GetCurrentPage(App.MainPage).BindingContext;
+                var service = (INavigationService)model.GetType().GetProperty("NavigationService", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(model);
+                service.NavigateAsync(path);
+            });
+            return Do("wait");
+        }
+
+        /// <summary>Fills in the profile page's password fields and taps Lưu.</summary>
+        public string ChangePassword(string old, string password, string again)
+        {
+            Do("type " + Find("Mật khẩu hiện tại") + " " + old);
+            Do("type " + Find("Mật khẩu mới") + " " + password);
+            Do("type " + Find("Nhập lại mật khẩu mới") + " " + again);
+            return Do("tap " + Find("Lưu"));
+        }
+
+        /// <summary>Dismisses the dialogs left open, as quitting the app does (the console keeps them across apps).</summary>
+        void CloseDialogs()
+        {
+            while (Screen.Contains("\n    answer: "))
+                Do("no");
+        }
+
         public async ValueTask DisposeAsync()
         {
+            CloseDialogs();
             await server.StopAsync();
             await server.DisposeAsync();
         }

@@ -16,6 +16,8 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using CyviRo.Host.Platform;
+using Plugin.Connectivity;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -23,7 +25,7 @@ namespace CyviRo.Host
 {
     public sealed class ConsoleUi
     {
-        const string Usage = "usage: tap N | hold N | type N text | pick N K | scroll N | refresh N | back | wait | quit;"
+        const string Usage = "usage: tap N | hold N | type N text | pick N K | scroll N | refresh N | back | wait | network on|off|weak | quit;"
             + " a dialog: yes | no | N | answer text";
 
         static readonly object gate = new object();
@@ -181,6 +183,17 @@ namespace CyviRo.Host
                 dialog = dialogs.FirstOrDefault();
             if (command == "wait")
                 return null;
+            if (command == "network")
+            {
+                // The phone's network changes: the platform tells both connectivity plugins.
+                var access = line.EndsWith(" off") ? NetworkAccess.None : line.EndsWith(" weak") ? NetworkAccess.ConstrainedInternet : NetworkAccess.Internet;
+                ui.Invoke(() =>
+                {
+                    CrossConnectivity.Current.IsConnected = access != NetworkAccess.None;
+                    Connectivity.Raise(access);
+                });
+                return null;
+            }
             if (dialog != null)
                 return Answer(dialog, command, line, out acted);
             if (command == "back")

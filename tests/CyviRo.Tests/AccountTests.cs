@@ -36,9 +36,11 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task J01_StartGoesHomeWithSessionAndToSavedAccountsAfterLogout()
+        public async Task J01_StartReportsTheNetworkAndGoesHomeWithSessionOrToSavedAccounts()
         {
             await using var phone = await AppDriver.StartAsync();
+            Assert.Contains("[toast] Không tìm thấy kết nối", phone.Do("network off"));
+            Assert.Contains("[toast] Đã kết nối", phone.Do("network on"));
             phone.SignIn("admin", "123456");
 
             phone.Restart();

@@ -19,7 +19,7 @@ namespace CyviRo.Tests
             var phone = await AppDriver.StartAsync();
             // The download runs once a process; each test is a new phone.
             App.IsDanhBa = false;
-            phone.Open("admin", "/NavigationPage/DanhBaView");
+            phone.OpenAs("admin", "/NavigationPage/DanhBaView");
             HeadlessPlatform.Ui.Invoke(() => ((Prism.IActiveAware)PageUtilities.GetCurrentPage(phone.App.MainPage).BindingContext).IsActive = true);
             HeadlessPlatform.Ui.WaitIdle(TimeSpan.FromSeconds(10));
             phone.Do("wait");

@@ -10,7 +10,7 @@ namespace CyviRo.Tests
         {
             await using var phone = await AppDriver.StartAsync();
 
-            phone.Open("admin", "/NavigationPage/Dashboard_MainView");
+            phone.OpenAs("admin", "/NavigationPage/Dashboard_MainView");
 
             Assert.StartsWith("== Dashboard_MainView", phone.Screen);
             Assert.Contains("[tap] 2 | Chỉ đạo", phone.Screen);

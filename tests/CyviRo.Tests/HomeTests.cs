@@ -9,7 +9,7 @@ namespace CyviRo.Tests
         public async Task HomeShowsTabsAndMenuAndTrangChuComesBack()
         {
             await using var phone = await AppDriver.StartAsync();
-            phone.Open("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
+            phone.OpenAs("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
             Assert.StartsWith("== Dashboard_MainView", phone.Screen);
 
             phone.Do("tap " + phone.Find("[tab] Danh bạ"));

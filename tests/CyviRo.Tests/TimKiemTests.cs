@@ -10,7 +10,7 @@ namespace CyviRo.Tests
         {
             await using var phone = await AppDriver.StartAsync();
 
-            phone.Open("admin", "/TimKiemView");
+            phone.OpenAs("admin", "/TimKiemView");
             Assert.StartsWith("== TimKiemView", phone.Screen);
             phone.Do("tap 3");
             phone.Do("pick " + phone.Find("Chọn loại văn bản") + " 2");

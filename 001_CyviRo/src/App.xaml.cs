@@ -97,9 +97,12 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
             containerRegistry.RegisterForNavigation<MasterDetailPage_MainView, MasterDetailPageViewModel>();
+            containerRegistry.RegisterForNavigation<MainTabbedPageView>();
             containerRegistry.RegisterForNavigation<Views.LichCongTac.LichCongTacView, ViewModels.LichCongTac.LichCongTacViewModel>();
             containerRegistry.RegisterForNavigation<DanhBaView, DanhBaViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.TimKiem.TimKiemView, CyviRo.ViewModels.TimKiem.TimKiemViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatLichSuView, CyviRo.ViewModels.Chats.ChatLichSuVM>();
+            containerRegistry.RegisterForNavigation<Dashboard_MainView, Dashboard_MainViewModel>();
             containerRegistry.RegisterForNavigation<Chat_SearchDonVi_ChucVuView, Chat_SearchDonVi_ChucVuViewModel>();
         }
 

@@ -3,26 +3,18 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using CyviRo.Host.Platform;
-using Prism.Common;
 using Xunit;
 
 namespace CyviRo.Tests
 {
     public class ContactsTests
     {
-        /// <summary>
-        /// Signed in as admin (unit 1), the contacts tab open and selected: its view model made
-        /// active, as the tabbed home does when the tab is chosen.
-        /// </summary>
+        /// <summary>Signed in as admin (unit 1), home open on the contacts tab.</summary>
         static async Task<AppDriver> OpenContactsAsync()
         {
             var phone = await AppDriver.StartAsync();
-            // The download runs once a process; each test is a new phone.
-            App.IsDanhBa = false;
-            phone.Open("admin", "/NavigationPage/DanhBaView");
-            HeadlessPlatform.Ui.Invoke(() => ((Prism.IActiveAware)PageUtilities.GetCurrentPage(phone.App.MainPage).BindingContext).IsActive = true);
-            HeadlessPlatform.Ui.WaitIdle(TimeSpan.FromSeconds(10));
-            phone.Do("wait");
+            phone.Open("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
+            phone.Do("tap " + phone.Find("[tab] Danh bạ"));
             return phone;
         }
 
@@ -56,7 +48,7 @@ namespace CyviRo.Tests
         {
             await using var phone = await OpenContactsAsync();
 
-            phone.Do("tap 4");
+            phone.Do("tap " + phone.Find("[button] \uE6A2"));
             Assert.StartsWith("== Chat_SearchDonVi_ChucVuView", phone.Screen);
             phone.Do("tap " + phone.Find("Phòng Tài chính - Kế hoạch | 2 thành viên"));
             phone.Do("tap " + phone.Find("Đồng ý"));
@@ -66,7 +58,7 @@ namespace CyviRo.Tests
             Assert.DoesNotContain("Nguyễn Văn An", phone.Screen);
 
             // A position nobody of that department holds leaves no one.
-            phone.Do("tap 4");
+            phone.Do("tap " + phone.Find("[button] \uE6A2"));
             phone.Do("tap " + phone.Find("Chức vụ"));
             phone.Do("tap " + phone.Find("Chủ tịch | 1 thành viên"));
             phone.Do("tap " + phone.Find("Đồng ý"));

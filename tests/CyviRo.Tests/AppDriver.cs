@@ -69,6 +69,7 @@ namespace CyviRo.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             // The previous test's database connections stay pooled: close them before their files go.
             SQLite.SQLiteAsyncConnection.ResetPool();
+            // As in a new process: the contacts are downloaded again.
             CyviRo.App.IsDanhBa = false;
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);

@@ -90,6 +90,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.TimKiem.TimKiemView, CyviRo.ViewModels.TimKiem.TimKiemViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Modal.CalendarMutiDateView, CyviRo.ViewModels.Modal.CalendarMutiDateViewModel>();
         }
 
         protected override async void OnInitialized()

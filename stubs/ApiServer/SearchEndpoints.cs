@@ -33,6 +33,89 @@ namespace ApiServer
                 return db.Users.Where(u => u.PhongBanID == phongBanID && u.DonViID == donViID && !u.IsDeleted)
                     .Select(u => new { NguoiDungID = u.UserID, TenDonVi = u.HoTen }).ToList();
             });
+
+            // Documents of unit donviID, a page (pageIndex from 1) of 10, newest first: incoming for
+            // loaiVanBan "I" (vbden), else outgoing (vbdi). The number and the summary contain the
+            // texts given; the date (arrival; issue, or drafting while not issued) lies between
+            // tuNgay and denNgay (dd/MM/yyyy); a department or user matches the steps of an incoming
+            // document and the drafting department or drafter of an outgoing one.
+            app.Api("TimKiemVanBan", (a, db) =>
+            {
+                int donViID = a.I("donviID"), page = Math.Max(1, a.I("pageIndex"));
+                int? phongBanID = a.N("phongBanID"), nguoiXuLyID = a.N("nguoiXuLyID"), loaiVanBanID = a.N("loaiVanBanID");
+                string so = a.S("soKyHieu"), trichYeu = a.S("trichYeu"), coQuan = a.S("coQuanID"), loai = a.S("loaiVanBan");
+                DateTime? tu = Day(a.S("tuNgay")), den = Day(a.S("denNgay"));
+                string loaiTen(int id) => db.LoaiVanBan.FirstOrDefault(l => l.LoaiVanBanID == id)?.TenLoaiVanBan;
+                if (loai == "I")
+                {
+                    var rows = db.VanBanDen.Where(v => v.DonViID == donViID && Has(v.SoKyHieu, so) && Has(v.TrichYeu, trichYeu)
+                            && (tu == null || v.NgayDen >= tu) && (den == null || v.NgayDen < den.Value.AddDays(1))
+                            && (phongBanID == null || db.QuaTrinh.Any(q => q.VanBanDenID == v.VanBanDenID && q.PhongBanNhanID == phongBanID))
+                            && (nguoiXuLyID == null || db.QuaTrinh.Any(q => q.VanBanDenID == v.VanBanDenID && q.NguoiXuLyID == nguoiXuLyID))
+                            && (loaiVanBanID == null || v.LoaiVanBanID == loaiVanBanID)
+                            && (string.IsNullOrEmpty(coQuan) || v.NoiPhatHanhID.ToString() == coQuan || Has(db.NoiPhatHanh.FirstOrDefault(n => n.ID == v.NoiPhatHanhID)?.Ten, coQuan)))
+                        .OrderByDescending(v => v.NgayDen).ToList();
+                    return new
+                    {
+                        loaiVanBan = loai, UserIDLogin = a.I("userID"), DonViIDLogin = donViID, vbdi = (object)null,
+                        vbden = rows.Skip((page - 1) * 10).Take(10).Select(v => new
+                        {
+                            v.VanBanDenID, VanBanID = v.VanBanDenID, SoDen = v.SoDen.ToString(), SoVanBan = v.SoKyHieu, v.NgayDen, v.NgayVanBan, v.TrichYeu,
+                            v.LoaiVanBanID, TenLoaiVanBan = loaiTen(v.LoaiVanBanID), v.MaDoKhan, v.TenDoKhan, v.TenDoMat, v.HanXuLy, v.IsVanBanChiDao,
+                            v.NoiPhatHanhID, TenNoiPhatHanh = db.NoiPhatHanh.FirstOrDefault(n => n.ID == v.NoiPhatHanhID)?.Ten,
+                            TenNoiPhatHanhApp = db.NoiPhatHanh.FirstOrDefault(n => n.ID == v.NoiPhatHanhID)?.Ten,
+                            TrangThai = v.KetThuc ? "Đã kết thúc" : "Đang xử lý", DanhSachDinhKem = Files(db, v.DinhKem), TotalCount = rows.Count,
+                        }).ToList(),
+                    };
+                }
+                var di = db.VanBanDi.Where(v => v.DonViID == donViID && Has(v.SoPhatHanh, so) && Has(v.TrichYeu, trichYeu)
+                        && (tu == null || (v.NgayPhatHanh ?? v.NgaySoan) >= tu) && (den == null || (v.NgayPhatHanh ?? v.NgaySoan) < den.Value.AddDays(1))
+                        && (phongBanID == null || v.DonViSoanID == phongBanID) && (nguoiXuLyID == null || v.NguoiSoanID == nguoiXuLyID)
+                        && (loaiVanBanID == null || v.LoaiVanBanID == loaiVanBanID))
+                    .OrderByDescending(v => v.NgayPhatHanh ?? v.NgaySoan).ToList();
+                return new
+                {
+                    loaiVanBan = loai, UserIDLogin = a.I("userID"), DonViIDLogin = donViID, vbden = (object)null,
+                    vbdi = di.Skip((page - 1) * 10).Take(10).Select(v => new
+                    {
+                        v.VanBanDiID, v.DonViID, v.DonViSoanID, DonViSoan = db.PhongBan.FirstOrDefault(p => p.PhongBanID == v.DonViSoanID)?.TenPhongBan,
+                        v.NguoiSoanID, NguoiSoan = db.User(v.NguoiSoanID)?.HoTen, v.NguoiKy, v.SoPhatHanh, v.NgaySoan,
+                        NgayPhatHanh = v.NgayPhatHanh ?? DateTime.MinValue, HanXuLy = v.HanXuLy ?? DateTime.MinValue, v.TrichYeu, v.LoaiVanBanID,
+                        TenLoaiVanBan = loaiTen(v.LoaiVanBanID), v.TenNoiNhan, v.GhiChu, TrangThai = v.NgayPhatHanh == null ? "Chờ phát hành" : "Đã phát hành",
+                        DanhSachDinhKem = Files(db, v.DinhKem), TotalCount = di.Count,
+                    }).ToList(),
+                };
+            });
+
+            // Case files of unit donviID whose receipt number (or look-up code) contains soBienNhan,
+            // received between tuNgay and denNgay (dd/MM/yyyy); a page of 10, newest first.
+            app.Api("TimKiemHoSo", (a, db) =>
+            {
+                int donViID = a.I("donviID"), page = Math.Max(1, a.I("pageIndex"));
+                string so = a.S("soBienNhan");
+                DateTime? tu = Day(a.S("tuNgay")), den = Day(a.S("denNgay"));
+                var rows = db.HoSo.Where(h => h.DonViID == donViID && (Has(h.SoBienNhan, so) || Has(h.MaTraCuu, so))
+                        && (tu == null || h.NgayNhan >= tu) && (den == null || h.NgayNhan < den.Value.AddDays(1)))
+                    .OrderByDescending(h => h.NgayNhan).ToList();
+                var unit = db.DonVi.FirstOrDefault(d => d.DonViID == donViID);
+                return rows.Skip((page - 1) * 10).Take(10).Select((h, i) => new
+                {
+                    h.HoSoID, STT = (page - 1) * 10 + i + 1, DonViNhanID = h.DonViID, unit?.TenDonVi, h.SoBienNhan, h.MaTraCuu, h.NguoiDungTenHoSo,
+                    h.DiaChiDangKy, h.ThongTinLienLac, h.TenThuTuc, h.TenLinhVuc, NgayNhan = (DateTime?)h.NgayNhan, h.NgayHenTra, h.TinhTrangHoSo, h.TrichYeu,
+                }).ToList();
+            });
         }
+
+        /// <summary>A dd/MM/yyyy date, or null.</summary>
+        private static DateTime? Day(string s)
+            => DateTime.TryParseExact(s, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var d) ? d : null;
+
+        /// <summary>True when key is empty or text contains it, ignoring case.</summary>
+        private static bool Has(string text, string key)
+            => string.IsNullOrEmpty(key) || (text ?? "").Contains(key.Trim(), StringComparison.CurrentCultureIgnoreCase);
+
+        /// <summary>Attachments as the client reads them: "FileID|TenFile☺FileID|TenFile".</summary>
+        private static string Files(Store db, List<int> ids)
+            => string.Join("☺", db.Files.Where(f => ids.Contains(f.FileID)).Select(f => f.FileID + "|" + f.TenFile));
     }
 }

@@ -33,6 +33,7 @@ namespace ApiServer
         public List<LichCongTac> LichCongTac { get; set; } = new();
         public List<ChatGroup> ChatGroups { get; set; } = new();
         public List<ChatMessage> ChatMessages { get; set; } = new();
+        public List<HoSo> HoSo { get; set; } = new();
 
         // Filled at run time (the seed may preset them).
         public List<DeviceToken> DeviceTokens { get; set; } = new();
@@ -324,6 +325,24 @@ namespace ApiServer
         public bool IsDeleted { get; set; }
         public string LyDoDoi { get; set; }
         public int CreatedUserID { get; set; }
+    }
+
+    /// <summary>A case file (hồ sơ) a citizen handed in at unit DonViID.</summary>
+    public class HoSo
+    {
+        public int HoSoID { get; set; }
+        public int DonViID { get; set; }
+        public string SoBienNhan { get; set; }
+        public string MaTraCuu { get; set; }
+        public string NguoiDungTenHoSo { get; set; }
+        public string DiaChiDangKy { get; set; }
+        public string ThongTinLienLac { get; set; }
+        public string TenThuTuc { get; set; }
+        public string TenLinhVuc { get; set; }
+        public DateTime NgayNhan { get; set; }
+        public DateTime? NgayHenTra { get; set; }
+        public string TinhTrangHoSo { get; set; }
+        public string TrichYeu { get; set; }
     }
 
     /// <summary>

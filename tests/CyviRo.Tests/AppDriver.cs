@@ -53,8 +53,13 @@ namespace CyviRo.Tests
         /// <summary>Runs a console command (tap N, type N text, …) and reads the screen after it.</summary>
         public string Do(string command)
         {
+            // The screen as Execute printed it: with the toasts and banners it shows once.
+            var printed = new StringWriter();
+            Ui.Out = printed;
             Ui.Execute(command);
-            Screen = Ui.Render();
+            string text = printed.ToString();
+            int at = text.IndexOf("== ", StringComparison.Ordinal);
+            Screen = at >= 0 ? text.Substring(at) : Ui.Render();
             return Screen;
         }
 

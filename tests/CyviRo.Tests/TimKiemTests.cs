@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -5,6 +7,8 @@ namespace CyviRo.Tests
 {
     public class TimKiemTests
     {
+        static int Rows(string screen) => screen.Split('\n').Count(l => l.Contains("[row]"));
+
         [Fact]
         public async Task SearchTabOpensWithTheTypesAndDepartmentsItLoads()
         {
@@ -18,6 +22,87 @@ namespace CyviRo.Tests
 
             Assert.Contains("Chọn loại văn bản: Quyết định", phone.Screen);
             Assert.Contains("Chọn phòng ban: Phòng Tài nguyên và Môi trường", phone.Screen);
+        }
+
+        [Fact]
+        public async Task PartOfANumberFindsJustThoseDocumentsAndNoMatchShowsTheEmptyView()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.Open("admin", "/TimKiemView");
+
+            phone.Do("type 1 UBND");
+            Assert.Equal(1, Rows(phone.Screen));
+            Assert.Contains("Số văn bản: 45/KH-UBND", phone.Screen);
+
+            phone.Do("tap 3");
+            phone.Do("tap " + phone.Find("Văn bản đi"));
+            phone.Do("type " + phone.Find("Tìm theo số ký hiệu") + " UBND");
+            phone.Do("tap " + phone.Find("check_circle"));
+            Assert.Equal(1, Rows(phone.Screen));
+            Assert.Contains("Số văn bản: 215/UBND-VP", phone.Screen);
+
+            phone.Do("type 1 XYZ");
+            Assert.Equal(0, Rows(phone.Screen));
+            Assert.Contains("Không có kết quả", phone.Screen);
+        }
+
+        [Fact]
+        public async Task TheChosenSpecialistNarrowsTheSearch()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.Open("admin", "/TimKiemView");
+
+            phone.Do("tap 3");
+            phone.Do("pick " + phone.Find("Chọn phòng ban") + " 1");
+            phone.Do("pick " + phone.Find("Chọn chuyên viên") + " 1");
+            phone.Do("tap " + phone.Find("check_circle"));
+            Assert.Equal(3, Rows(phone.Screen));
+
+            phone.Do("tap 3");
+            phone.Do("pick " + phone.Find("Chọn phòng ban") + " 3");
+            phone.Do("pick " + phone.Find("Chọn chuyên viên") + " 1");
+            phone.Do("tap " + phone.Find("check_circle"));
+
+            Assert.Equal(1, Rows(phone.Screen));
+            Assert.Contains("Số văn bản: 1123/SNV-TCBC", phone.Screen);
+        }
+
+        [Fact]
+        public async Task TheRangePickedOnTheCalendarNarrowsTheSearch()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.Open("admin", "/TimKiemView");
+
+            phone.Do("tap 3");
+            phone.Do("tap " + phone.Find("Từ ngày"));
+            Assert.StartsWith("== CalendarMutiDateView", phone.Screen);
+            phone.Do("pick 4 " + DateTime.Today.AddDays(-4).ToString("yyyy-MM-dd"));
+            phone.Do("pick 5 " + DateTime.Today.AddDays(-2).ToString("yyyy-MM-dd"));
+            phone.Do("tap " + phone.Find("Chọn"));
+            Assert.Contains(DateTime.Today.AddDays(-4).ToString("dd/MM/yyyy"), phone.Screen);
+            phone.Do("tap " + phone.Find("check_circle"));
+
+            Assert.Equal(1, Rows(phone.Screen));
+            Assert.Contains("Số văn bản: 45/KH-UBND", phone.Screen);
+        }
+
+        [Fact]
+        public async Task CaseFilesAreFoundByTheirReceiptNumber()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.Open("admin", "/TimKiemView");
+
+            phone.Do("tap 3");
+            phone.Do("tap " + phone.Find("[switch]"));
+            phone.Do("tap " + phone.Find("check_circle"));
+            Assert.Contains("Bạn chưa nhập nội dung tìm kiếm.", phone.Screen);
+
+            phone.Do("tap 3");
+            phone.Do("type " + phone.Find("số biên nhận") + " 241203");
+            phone.Do("tap " + phone.Find("check_circle"));
+
+            Assert.Equal(1, Rows(phone.Screen));
+            Assert.Contains("Số biên nhận: 000.00.01.H49-241203-0035 | Người nộp: Lê Thị Mai", phone.Screen);
         }
     }
 }

@@ -6,7 +6,9 @@ using System.Threading.Tasks;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
 using CyviRo.Models.DashBoard.VanBan;
+using CyviRo.Models.LichCongTac;
 using CyviRo.Models.Member;
+using CyviRo.Models.MenuModel;
 using CyviRo.Models.timkiem;
 using Newtonsoft.Json;
 
@@ -211,6 +213,36 @@ namespace CyviRo.HttpConnect
         /// </summary>
         public Task<List<HoSoTimKiem_Model>> TimKiemHoSo(string soBienNhan, string tuNgay, string denNgay, int pageIndex)
             => Get<List<HoSoTimKiem_Model>>("TimKiemHoSo", null, "soBienNhan", soBienNhan, "tuNgay", tuNgay, "denNgay", denNgay, "pageIndex", pageIndex.ToString());
+
+        /// <summary>
+        /// The signed-in user's important tasks; ngayNhacNho ("yyyy/MM/dd HH:mm:ss", or empty for
+        /// all) keeps those that end on or after that day.
+        /// </summary>
+        public Task<List<CongViecTrongDiem>> Menu_GetListNhacNho_TrongDiem(string ngayNhacNho)
+            => Get<List<CongViecTrongDiem>>("Menu_GetListNhacNho_TrongDiem", null, "ngayNhacNho", ngayNhacNho);
+
+        /// <summary>
+        /// Dates are "yyyy/MM/dd HH:mm:ss". The new task's ID, or -1.
+        /// </summary>
+        public Task<long> ThemMoi_ListNhacNho_Ins(string donViID, string tieuDe, string noiDung, string ghiChu, string ngayNhacNho, string ngayKetThuc)
+            => Post("ThemMoi_ListNhacNho_Ins", -1L, "donviID", donViID, "tieuDe", tieuDe, "noiDung", noiDung, "ghiChu", ghiChu,
+                "ngayNhacNho", ngayNhacNho, "ngayKetThuc", ngayKetThuc);
+
+        public Task<int> CongViecTrongDiemUpd(string id, string tieuDe, string noiDung, string ghiChu, string ngayNhacNho, string ngayKetThuc)
+            => Post("CongViecTrongDiemUpd", -1, "id", id, "tieuDe", tieuDe, "noiDung", noiDung, "ghiChu", ghiChu,
+                "ngayNhacNho", ngayNhacNho, "ngayKetThuc", ngayKetThuc);
+
+        /// <summary>
+        /// 1, or -1 when the task is not the user's or does not exist.
+        /// </summary>
+        public Task<int> XoaCongViecQuanTrong(string id)
+            => Post("XoaCongViecQuanTrong", -1, "id", id);
+
+        /// <summary>
+        /// The report catalogue: the groups and their reports.
+        /// </summary>
+        public Task<ThongKeBaoCaoModel> Get_ThongKeBaoCaoHome()
+            => Get<ThongKeBaoCaoModel>("Get_ThongKeBaoCaoHome", null);
         #endregion
 
         #region -- transport --

@@ -123,6 +123,7 @@ namespace CyviRo.Views.TimKiem
             resultGrid.Children.Add(loadingMoreView);
 
             ContainFilter.Children.Add(resultGrid);
+            ContainFilter.Children.Add(CreateHoSoList());
 
             // Copy modal
             var modalCopy = new ModalCopy { BackgroundColor = Color.FromHex("#C0909090") };
@@ -145,6 +146,14 @@ namespace CyviRo.Views.TimKiem
             AbsoluteLayout.SetLayoutBounds(FrameTimKiem, new Rectangle(0, 2.8, 1, 0.99));
 
             var filterLayout = new StackLayout();
+
+            // Off: the search looks for case files by receipt number (isVanBan false).
+            var loaiTimKiem = new StackLayout { Orientation = StackOrientation.Horizontal };
+            loaiTimKiem.Children.Add(new Label { Text = "Tìm văn bản", VerticalTextAlignment = TextAlignment.Center });
+            var isVanBanSwitch = new Switch();
+            isVanBanSwitch.SetBinding(Switch.IsToggledProperty, new Binding("isVanBan", BindingMode.TwoWay));
+            loaiTimKiem.Children.Add(isVanBanSwitch);
+            filterLayout.Children.Add(loaiTimKiem);
 
             var filterHeader = new Grid { HorizontalOptions = LayoutOptions.StartAndExpand };
             filterHeader.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
@@ -302,7 +311,7 @@ namespace CyviRo.Views.TimKiem
             filterFields.Children.Add(dateGrid);
 
             filterFields.Children.Add(CreatePickerRow("Phòng ban: ", "LstPhongBan", "Chọn phòng ban", "TenDonVi", "LstPhongBan_item"));
-            filterFields.Children.Add(CreatePickerRow("Chuyên viên: ", "LstNguoiDungByPhongBan", "Chọn chuyên viên", "TenDonVi", "LstNguoiDungByPhongBan_item"));
+            filterFields.Children.Add(CreatePickerRow("Chuyên viên: ", "LstNguoiDungByPhongBan", "Chọn chuyên viên", "TenDonVi", "lstNguoiDungByPhongBan_item"));
 
             var coQuanInput = new EntryHidenPlaceholderView();
             coQuanInput.SetBinding(EntryHidenPlaceholderView.LbTextProperty, new Binding("KeyCoQuanID"));
@@ -345,6 +354,39 @@ namespace CyviRo.Views.TimKiem
             resultList.Triggers.Add(visibleTrigger);
 
             return resultList;
+        }
+
+        /// <summary>
+        /// The case-file results (LstHoSoTimKiem), in the place of the document lists while the
+        /// search is on case files.
+        /// </summary>
+        private ListView CreateHoSoList()
+        {
+            var hoSoList = new ListView(ListViewCachingStrategy.RecycleElement)
+            {
+                HasUnevenRows = true,
+                SelectionMode = ListViewSelectionMode.None,
+                SeparatorVisibility = SeparatorVisibility.None,
+                BackgroundColor = Color.Transparent
+            };
+            AbsoluteLayout.SetLayoutFlags(hoSoList, AbsoluteLayoutFlags.All);
+            AbsoluteLayout.SetLayoutBounds(hoSoList, new Rectangle(0, 0, 1, 1));
+            hoSoList.SetBinding(ListView.ItemsSourceProperty, new Binding("LstHoSoTimKiem"));
+            hoSoList.SetBinding(VisualElement.IsVisibleProperty, new Binding("isVanBan", converter: new DaoNguocBoolConverter()));
+            hoSoList.Behaviors.Add(new InfiniteScrollBehavior());
+            hoSoList.ItemTemplate = new DataTemplate(() =>
+            {
+                var rows = new StackLayout { Spacing = 2 };
+                foreach (var field in new[] { "SoBienNhan|Số biên nhận: {0}", "NguoiDungTenHoSo|Người nộp: {0}", "TenThuTuc|Thủ tục: {0}",
+                    "NgayNhan|Ngày nhận: {0:dd/MM/yyyy}", "NgayHenTra|Ngày hẹn trả: {0:dd/MM/yyyy}", "TinhTrangHoSo|Tình trạng: {0}" })
+                {
+                    var label = new Label();
+                    label.SetBinding(Label.TextProperty, new Binding(field.Split('|')[0], stringFormat: field.Split('|')[1]));
+                    rows.Children.Add(label);
+                }
+                return new ViewCell { View = new Frame { Style = (Style)Application.Current.Resources["BoxStyle"], Content = rows } };
+            });
+            return hoSoList;
         }
 
         /// <summary>

@@ -91,6 +91,8 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.TimKiem.TimKiemView, CyviRo.ViewModels.TimKiem.TimKiemViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Modal.CalendarMutiDateView, CyviRo.ViewModels.Modal.CalendarMutiDateViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.MenuLeft.BaoCaoThongKe.ThongKeBaoCaoHomeView, CyviRo.ViewModels.MenuLeft.BaoCaoThongKe.ThongKeBaoCaoHomeViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Modal.WebView_ThongKeView, CyviRo.ViewModels.Modal.WebView_ThongKeViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -104,6 +104,13 @@ namespace ApiServer
                     h.DiaChiDangKy, h.ThongTinLienLac, h.TenThuTuc, h.TenLinhVuc, NgayNhan = (DateTime?)h.NgayNhan, h.NgayHenTra, h.TinhTrangHoSo, h.TrichYeu,
                 }).ToList();
             });
+
+            // The statistics and reports menu: the groups and the reports in use.
+            app.Api("Get_ThongKeBaoCaoHome", (a, db) => new
+            {
+                danhSachLoaiChucNang = db.LoaiChucNang.Where(l => l.used).ToList(),
+                danhSachChucNang = db.ChucNang.Where(c => c.used).ToList(),
+            });
         }
 
         /// <summary>A dd/MM/yyyy date, or null.</summary>

@@ -34,6 +34,8 @@ namespace ApiServer
         public List<ChatGroup> ChatGroups { get; set; } = new();
         public List<ChatMessage> ChatMessages { get; set; } = new();
         public List<HoSo> HoSo { get; set; } = new();
+        public List<LoaiChucNang> LoaiChucNang { get; set; } = new();
+        public List<ChucNang> ChucNang { get; set; } = new();
 
         // Filled at run time (the seed may preset them).
         public List<DeviceToken> DeviceTokens { get; set; } = new();
@@ -343,6 +345,28 @@ namespace ApiServer
         public DateTime? NgayHenTra { get; set; }
         public string TinhTrangHoSo { get; set; }
         public string TrichYeu { get; set; }
+    }
+
+    /// <summary>A group of the statistics and reports menu.</summary>
+    public class LoaiChucNang
+    {
+        public int id { get; set; }
+        public string maLoaiChucNang { get; set; }
+        public string tenLoaiChucNang { get; set; }
+        public bool used { get; set; } = true;
+    }
+
+    /// <summary>A report of the menu: its group, icon and the address of its page.</summary>
+    public class ChucNang
+    {
+        public int id { get; set; }
+        public string maChucNang { get; set; }
+        public string tenChucNang { get; set; }
+        public string maLoaiChucNang { get; set; }
+        public string urlImage { get; set; }
+        public string urlIframe { get; set; }
+        public bool used { get; set; } = true;
+        public int type { get; set; }
     }
 
     /// <summary>

@@ -479,6 +479,9 @@ namespace CyviRo.Host
                     Add($"[time] {time.Time:hh\\:mm}{off}", e, depth)
                         .Pick = s => time.Time = TimeSpan.Parse(s, CultureInfo.InvariantCulture);
                     return;
+                case WebView web:
+                    Add($"[web] {(web.Source as UrlWebViewSource)?.Url}", e, depth);
+                    return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
                         Add("[busy]", e, depth);

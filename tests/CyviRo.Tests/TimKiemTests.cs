@@ -104,5 +104,24 @@ namespace CyviRo.Tests
             Assert.Equal(1, Rows(phone.Screen));
             Assert.Contains("Số biên nhận: 000.00.01.H49-241203-0035 | Người nộp: Lê Thị Mai", phone.Screen);
         }
+
+        [Fact]
+        public async Task AReportGroupExpandsAndAReportOpensOnTheAddressTheServerGave()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.Open("admin", "NavigationPage/ThongKeBaoCaoHomeView");
+            Assert.DoesNotContain("Văn bản đi theo đơn vị", phone.Screen);
+
+            phone.Do("tap " + phone.Find("Thống kê văn bản"));
+            Assert.Contains("Văn bản đi theo đơn vị", phone.Screen);
+            Assert.DoesNotContain("Tình hình thực hiện chỉ đạo", phone.Screen);
+            phone.Do("tap " + phone.Find("Văn bản đi theo đơn vị"));
+
+            Assert.StartsWith("== WebView_ThongKeView \"Văn bản đi theo đơn vị\"", phone.Screen);
+            Assert.Contains("[web] " + phone.Server.ChucNang.Single(c => c.maChucNang == "VBDI").urlIframe, phone.Screen);
+            phone.Do("back");
+            phone.Do("tap " + phone.Find("Thống kê văn bản"));
+            Assert.DoesNotContain("Văn bản đi theo đơn vị", phone.Screen);
+        }
     }
 }

@@ -93,6 +93,8 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<CyviRo.Views.Modal.CalendarMutiDateView, CyviRo.ViewModels.Modal.CalendarMutiDateViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.MenuLeft.BaoCaoThongKe.ThongKeBaoCaoHomeView, CyviRo.ViewModels.MenuLeft.BaoCaoThongKe.ThongKeBaoCaoHomeViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Modal.WebView_ThongKeView, CyviRo.ViewModels.Modal.WebView_ThongKeViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.LichCongTac.CongViecTrongDiemView, CyviRo.ViewModels.LichCongTac.CongViecTrongDiemViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Model.Modal_ThemNhacViecView, CyviRo.ViewModels.Modal.Modal_ThemNhacViecViewModel>();
         }
 
         protected override async void OnInitialized()

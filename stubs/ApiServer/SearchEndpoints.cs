@@ -105,6 +105,57 @@ namespace ApiServer
                 }).ToList();
             });
 
+            // The important tasks of userID (not deleted), earliest first; with ngayNhacNho
+            // ("yyyy/MM/dd HH:mm:ss"), those that end on or after that day.
+            app.Api("Menu_GetListNhacNho_TrongDiem", (a, db) =>
+            {
+                int userID = a.I("userID");
+                DateTime? day = Time(a.S("ngayNhacNho"))?.Date;
+                return db.CongViecTrongDiem.Where(c => c.UserID == userID && !c.IsDeleted && (day == null || c.NgayKetThuc >= day))
+                    .OrderBy(c => c.NgayNhacNho)
+                    .Select(c => new { c.ID, c.TieuDe, c.NoiDung, c.NgayNhacNho, c.NgayKetThuc }).ToList();
+            });
+
+            // A new important task of userID; its ID, or -1 without a title or valid dates.
+            app.Api("ThemMoi_ListNhacNho_Ins", (a, db) =>
+            {
+                DateTime? start = Time(a.S("ngayNhacNho")), end = Time(a.S("ngayKetThuc"));
+                if (string.IsNullOrWhiteSpace(a.S("tieuDe")) || start == null || end == null || db.User(a.I("userID")) == null)
+                    return -1L;
+                var task = new CongViecTrongDiem
+                {
+                    ID = db.CongViecTrongDiem.Select(c => c.ID).DefaultIfEmpty(0).Max() + 1, UserID = a.I("userID"), DonViID = a.I("donviID"),
+                    TieuDe = a.S("tieuDe"), NoiDung = a.S("noiDung"), GhiChu = a.S("ghiChu"), NgayNhacNho = start.Value, NgayKetThuc = end.Value,
+                };
+                db.CongViecTrongDiem.Add(task);
+                return task.ID;
+            });
+
+            // Changes a task of userID: 1, or -1 when it is not theirs or the values are not valid.
+            app.Api("CongViecTrongDiemUpd", (a, db) =>
+            {
+                var task = db.CongViecTrongDiem.FirstOrDefault(c => c.ID.ToString() == a.S("id") && c.UserID == a.I("userID") && !c.IsDeleted);
+                DateTime? start = Time(a.S("ngayNhacNho")), end = Time(a.S("ngayKetThuc"));
+                if (task == null || string.IsNullOrWhiteSpace(a.S("tieuDe")) || start == null || end == null)
+                    return -1;
+                task.TieuDe = a.S("tieuDe");
+                task.NoiDung = a.S("noiDung");
+                task.GhiChu = a.S("ghiChu");
+                task.NgayNhacNho = start.Value;
+                task.NgayKetThuc = end.Value;
+                return 1;
+            });
+
+            // Deletes a task of userID: 1, or -1 when it is not theirs.
+            app.Api("XoaCongViecQuanTrong", (a, db) =>
+            {
+                var task = db.CongViecTrongDiem.FirstOrDefault(c => c.ID.ToString() == a.S("id") && c.UserID == a.I("userID") && !c.IsDeleted);
+                if (task == null)
+                    return -1;
+                task.IsDeleted = true;
+                return 1;
+            });
+
             // The statistics and reports menu: the groups and the reports in use.
             app.Api("Get_ThongKeBaoCaoHome", (a, db) => new
             {
@@ -116,6 +167,10 @@ namespace ApiServer
         /// <summary>A dd/MM/yyyy date, or null.</summary>
         private static DateTime? Day(string s)
             => DateTime.TryParseExact(s, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var d) ? d : null;
+
+        /// <summary>A "yyyy/MM/dd HH:mm:ss" time, or null.</summary>
+        private static DateTime? Time(string s)
+            => DateTime.TryParseExact(s, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var d) ? d : null;
 
         /// <summary>True when key is empty or text contains it, ignoring case.</summary>
         private static bool Has(string text, string key)

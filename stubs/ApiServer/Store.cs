@@ -36,6 +36,7 @@ namespace ApiServer
         public List<HoSo> HoSo { get; set; } = new();
         public List<LoaiChucNang> LoaiChucNang { get; set; } = new();
         public List<ChucNang> ChucNang { get; set; } = new();
+        public List<CongViecTrongDiem> CongViecTrongDiem { get; set; } = new();
 
         // Filled at run time (the seed may preset them).
         public List<DeviceToken> DeviceTokens { get; set; } = new();
@@ -367,6 +368,20 @@ namespace ApiServer
         public string urlIframe { get; set; }
         public bool used { get; set; } = true;
         public int type { get; set; }
+    }
+
+    /// <summary>An important task (reminder) of user UserID.</summary>
+    public class CongViecTrongDiem
+    {
+        public long ID { get; set; }
+        public int UserID { get; set; }
+        public int DonViID { get; set; }
+        public string TieuDe { get; set; }
+        public string NoiDung { get; set; }
+        public string GhiChu { get; set; }
+        public DateTime NgayNhacNho { get; set; }
+        public DateTime NgayKetThuc { get; set; }
+        public bool IsDeleted { get; set; }
     }
 
     /// <summary>

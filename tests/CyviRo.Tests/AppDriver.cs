@@ -44,6 +44,7 @@ namespace CyviRo.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
+            Plugin.Calendars.CrossCalendars.Current = new Plugin.Calendars.CalendarsImplementation();
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
             await server.StartAsync();
             Environment.SetEnvironmentVariable("CYVIRO_API_URL", server.Urls.First() + "/");

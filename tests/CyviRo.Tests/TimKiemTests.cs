@@ -123,5 +123,90 @@ namespace CyviRo.Tests
             phone.Do("tap " + phone.Find("Thống kê văn bản"));
             Assert.DoesNotContain("Văn bản đi theo đơn vị", phone.Screen);
         }
+
+        /// <summary>The events of the user's device calendar, with their repeat rules.</summary>
+        static string[] DeviceEvents(int userID)
+        {
+            var calendars = Plugin.Calendars.CrossCalendars.Current;
+            var calendar = calendars.GetCalendarsAsync().Result.FirstOrDefault(c => c.Name == "Dashboard_Q11_" + userID);
+            if (calendar == null)
+                return new string[0];
+            var rules = Xamarin.Forms.DependencyService.Get<CyviRo.Interfaces.ICalendar>();
+            return calendars.GetEventsAsync(calendar, DateTime.Today.AddYears(-1), DateTime.Today.AddYears(1)).Result
+                .Select(e => e.Location + " " + e.Name + " " + rules.GetRecurring(e)).ToArray();
+        }
+
+        [Fact]
+        public async Task TheTaskListShowsTheUsersTasks()
+        {
+            await using var phone = await AppDriver.StartAsync();
+
+            phone.Open("admin", "NavigationPage/CongViecTrongDiemView");
+
+            Assert.Equal(2, Rows(phone.Screen));
+            Assert.Contains("Tiêu đề: Nộp báo cáo tinh", phone.Screen);
+            Assert.Contains("Tiêu đề: Chuẩn bị họp giao", phone.Screen);
+        }
+
+        /// <summary>Adds a task through the form: the title, an end six days on, repeated daily.</summary>
+        static void AddTask(AppDriver phone, string title)
+        {
+            phone.Do("tap " + phone.Find("[toolbar]"));
+            phone.Do("type " + phone.Find("Nhập tiêu đề") + " " + title);
+            phone.Do("pick 9 " + DateTime.Today.AddDays(6).ToString("yyyy-MM-dd"));
+            phone.Do("pick " + phone.Find("Chọn nhắc lại") + " 1");
+            phone.Do("tap " + phone.Find("[button] Thêm"));
+        }
+
+        [Fact]
+        public async Task AnAddedTaskIsOnTheServerAndInTheDeviceCalendarWithItsRepeat()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.Open("admin", "NavigationPage/CongViecTrongDiemView");
+
+            phone.Do("tap " + phone.Find("[toolbar]"));
+            phone.Do("tap " + phone.Find("[button] Thêm"));
+            Assert.Contains("Chưa nhập tiêu đề nhắc việc", phone.Screen);
+            phone.Do("ok");
+            phone.Do("back");
+            AddTask(phone, "Viết báo cáo quý");
+
+            Assert.StartsWith("== CongViecTrongDiemView", phone.Screen);
+            Assert.Contains("Tiêu đề: Viết báo cáo quý", phone.Screen);
+            var task = phone.Server.CongViecTrongDiem.Single(c => c.TieuDe == "Viết báo cáo quý");
+            Assert.Equal(1, task.UserID);
+            Assert.Equal(DateTime.Today.AddDays(6), task.NgayKetThuc.Date);
+            Assert.Equal(new[] { task.ID + " Viết báo cáo quý Daily;UNTIL=" + DateTime.Today.AddDays(6).ToString("yyyyMMdd") }, DeviceEvents(1));
+        }
+
+        [Fact]
+        public async Task EditingATaskChangesBothAndDeletingItRemovesBoth()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.Open("admin", "NavigationPage/CongViecTrongDiemView");
+            AddTask(phone, "Việc A");
+            var task = phone.Server.CongViecTrongDiem.Single(c => c.TieuDe == "Việc A");
+
+            phone.Do("tap " + (phone.Find("Tiêu đề: Việc A") + 2));
+            Assert.Contains("[picker] Chọn nhắc lại: Hàng ngày", phone.Screen);
+            phone.Do("type " + phone.Find("Nhập tiêu đề") + " Việc A sửa");
+            phone.Do("pick " + phone.Find("Chọn nhắc lại") + " 2");
+            phone.Do("tap " + phone.Find("[button] Đồng ý"));
+
+            Assert.Contains("Tiêu đề: Việc A sửa", phone.Screen);
+            Assert.Equal("Việc A sửa", task.TieuDe);
+            Assert.Equal(new[] { task.ID + " Việc A sửa Monthly;UNTIL=" + DateTime.Today.AddDays(6).ToString("yyyyMMdd") }, DeviceEvents(1));
+
+            phone.Do("tap " + (phone.Find("Tiêu đề: Việc A sửa") + 1));
+            phone.Do("no");
+            Assert.Contains("Tiêu đề: Việc A sửa", phone.Screen);
+            phone.Do("tap " + (phone.Find("Tiêu đề: Việc A sửa") + 1));
+            phone.Do("yes");
+
+            Assert.Contains("Xóa thành công.", phone.Screen);
+            Assert.DoesNotContain("Việc A sửa", phone.Screen);
+            Assert.True(task.IsDeleted);
+            Assert.Empty(DeviceEvents(1));
+        }
     }
 }

@@ -73,6 +73,7 @@ namespace CyviRo.Tests
             CyviRo.App.IsDanhBa = false;
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
+            Plugin.Calendars.CrossCalendars.Current = new Plugin.Calendars.CalendarsImplementation();
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
             await server.StartAsync();
             Environment.SetEnvironmentVariable("CYVIRO_API_URL", server.Urls.First() + "/");

@@ -92,6 +92,12 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
             containerRegistry.RegisterForNavigation<MasterDetailPage_MainView, MasterDetailPageViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThongKeChiDaoListView, ViewModels.Dashboard.DanhSachChiDao.ThongKeChiDaoListViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ChiTietVanBan_ChiDaoView, ViewModels.Dashboard.DanhSachChiDao.ChiTietVanBan_ChiDaoViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.Menu_DanhSachChiDaoView, ViewModels.Dashboard.DanhSachChiDao.Menu_DanhSachChiDaoViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThemMoiChiDaoView, ViewModels.Dashboard.DanhSachChiDao.ThemMoiChiDaoViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.Menu_SuaChiDaoView, ViewModels.Dashboard.DanhSachChiDao.Menu_SuaChiDaoViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Modal.CalendarMutiDateView, ViewModels.Modal.CalendarMutiDateViewModel>();
         }
 
         protected override async void OnInitialized()

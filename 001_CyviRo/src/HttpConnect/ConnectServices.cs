@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
+using CyviRo.Models.DashBoard.ChiDao;
 using CyviRo.Models.Member;
 using Newtonsoft.Json;
 
@@ -177,6 +178,53 @@ namespace CyviRo.HttpConnect
         #endregion
 
         #region -- directives --
+        /// <summary>
+        /// The user's open directive steps (dashboard tile "CD"), no paging.
+        /// </summary>
+        public Task<List<ThongKeChiDaoModel>> TK_getListThongKeChiDao(string userID)
+            => Get<List<ThongKeChiDaoModel>>("TK_getListThongKeChiDao", null, "userID", userID);
+
+        /// <summary>
+        /// An incoming document with all its processing steps; vanban null when it is unknown.
+        /// </summary>
+        public Task<ChiTietVanBan_ChiDao_Model> getDetail_ButPheVanBan(string vanBanDenID)
+            => Get<ChiTietVanBan_ChiDao_Model>("getDetail_ButPheVanBan", null, "vanBanDenID", vanBanDenID);
+
+        /// <summary>
+        /// The work chat group of a document or directive (groupCode "1", "4", "5"), made when missing.
+        /// </summary>
+        public Task<resultDanhSachNhom> CheckGroupCongViec(string groupName, string groupCode, long ID, int userID, int donViID)
+            => Post<resultDanhSachNhom>("CheckGroupCongViec", null, "groupName", groupName, "groupCode", groupCode, "ID", ID.ToString(),
+                "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// Directives the user gave or was given, created in [tuNgay, denNgay]; pages of 10 from 1.
+        /// </summary>
+        public Task<List<ChiDao_ListApp_Model>> listChiDaoInsApp(DateTime? tuNgay, DateTime? denNgay, string donViThucHienID, string nguoiThucHienID, int pageIndex)
+            => Get<List<ChiDao_ListApp_Model>>("listChiDaoInsApp", null, "tuNgay", tuNgay?.ToString("yyyy-MM-dd"), "denNgay", denNgay?.ToString("yyyy-MM-dd"),
+                "donViThucHienID", donViThucHienID, "nguoiThucHienID", nguoiThucHienID, "pageIndex", pageIndex.ToString(), "pageSize", "10");
+
+        /// <summary>
+        /// A pick list: "DM_DonViThucHien" (the unit's departments), "NguoiThucHienByDonVi" (its users).
+        /// </summary>
+        public Task<List<DanhMuc_Lst>> getListDanhMuc(string loaiDanhMuc, string donViID, string userID)
+            => Get<List<DanhMuc_Lst>>("getListDanhMuc", null, "loaiDanhMuc", loaiDanhMuc, "donviID", donViID, "userID", userID);
+
+        public Task<ChiDao_Deltail_Model> Get_ChiDaoDetail(string chiDaoID)
+            => Get<ChiDao_Deltail_Model>("Get_ChiDaoDetail", null, "chiDaoID", chiDaoID);
+
+        /// <summary>
+        /// hanXuLy is "HH:mm MM/dd/yyyy". The new ChiDaoID, or -1.
+        /// </summary>
+        public Task<long> ThemMoiChiDao(string noiDung, string hanXuLy, string donViThucHienID, string nguoiThucHienID)
+            => Post("ThemMoiChiDao", -1L, "noiDung", noiDung, "hanXuLy", hanXuLy, "donViThucHienID", donViThucHienID, "nguoiThucHienID", nguoiThucHienID);
+
+        public Task<int> SuaChiDao(string chiDaoID, string noiDung, string hanXuLy, string donViThucHienID, string nguoiThucHienID)
+            => Post("SuaChiDao", -1, "chiDaoID", chiDaoID, "noiDung", noiDung, "hanXuLy", hanXuLy, "donViThucHienID", donViThucHienID,
+                "nguoiThucHienID", nguoiThucHienID);
+
+        public Task<int> XoaChiDao(string chiDaoID)
+            => Post("XoaChiDao", -1, "chiDaoID", chiDaoID);
         #endregion
 
         #region -- work schedule --

@@ -108,6 +108,8 @@ namespace CyviRo.ViewModels.MenuLeft
             MenuLeftList.Add(new MenuLeftModel
             { ID = null, TenChucNang = "Lịch cá nhân", Icon = "assignment_turned_in", Navigation = "NavigationPage/DangKyLichCaNhanView" });
             MenuLeftList.Add(new MenuLeftModel
+            { ID = null, TenChucNang = "Danh sách chỉ đạo", Icon = "assignment_turned_in", Navigation = "NavigationPage/Menu_DanhSachChiDaoView" });
+            MenuLeftList.Add(new MenuLeftModel
             { ID = "DX", TenChucNang = "Đăng xuất", Icon = "power_settings_new" });
 
             MessagingCenter.Subscribe<string>(this, "sendInfoUser", sender =>

@@ -205,6 +205,24 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
 			}
 		}
 
+		//link file đính kèm
+		public Xamarin.Forms.Command TapTinDinhKiem
+		{
+			get
+			{
+				return new Xamarin.Forms.Command<Models.DashBoard.VanBan.FileDinhKem>((obj) =>
+				{
+					if (IsBusy) return;
+					IsBusy = true;
+					if (obj != null)
+					{
+						_common.OpenFileDocument(obj.FileName, obj.ID, "", false, "QLVB");
+					}
+					IsBusy = false;
+				});
+			}
+		}
+
 		public Xamarin.Forms.Command GoHomeCommand
 		{
 			get

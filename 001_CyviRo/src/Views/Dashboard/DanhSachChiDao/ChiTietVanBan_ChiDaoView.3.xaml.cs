@@ -11,8 +11,12 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
         /// <summary>
         /// Scope to be used for data templates.
         /// </summary>
-        private sealed partial class ay
+        private sealed partial class QuaTrinhTemplateLoader
         {
+            internal object[] parentValues;
+
+            internal ChiTietVanBan_ChiDaoView root;
+
             internal object LoadDataTemplate()
             {
                 var cell = new ViewCell();
@@ -80,7 +84,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
                 listFile.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("Lst_FileDinhKem"));
                 Grid.SetRow(listFile, 4);
 
-                var fileItemScope = new az();
+                var fileItemScope = new FileDinhKemTemplateLoader();
                 // Each row builds its own file item template and scope, so file items bind within
                 // this row only.
                 var fileTemplate = new DataTemplate(fileItemScope.LoadDataTemplate);

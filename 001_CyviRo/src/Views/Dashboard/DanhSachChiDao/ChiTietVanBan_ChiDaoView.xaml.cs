@@ -14,6 +14,11 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
         private Button btnXuLy;
         private ListView listQuaTrinh;
 
+        public ChiTietVanBan_ChiDaoView()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Returns null when there is no running Application or the key is missing, so the casts at
         /// call sites yield null for Style but throw for Color.
@@ -160,6 +165,10 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             fileStack.Margin = new Thickness(10);
             fileStack.HorizontalOptions = LayoutOptions.FillAndExpand;
             fileStack.BackgroundColor = Color.FromHex("#EEEEEE");
+            // The attachment rows (LoadDataTemplate) reach the page's commands through this name.
+            var nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            ((Xamarin.Forms.Internals.INameScope)nameScope).RegisterName("ListFile", fileStack);
             var fileTemplateLoader = new FileDinhKemTemplateLoader();
             var fileTemplate = new DataTemplate(fileTemplateLoader.LoadDataTemplate);
             fileTemplateLoader.parentValues = new object[] { fileTemplate, fileStack, detailGrid, detailFrame, detailScroll, mainGrid, rootLayout, this };
@@ -192,7 +201,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             btnXuLy.SetBinding(VisualElement.IsVisibleProperty, new Binding("QuaTrinhID", converter: new CheckNullConverter()));
             btnXuLy.Text = "\uF2BD";
             btnXuLy.VerticalOptions = LayoutOptions.FillAndExpand;
-            btnXuLy.FontFamily = (string)FindResource("IonIcons");
+            btnXuLy.FontFamily = (string)(OnPlatform<string>)FindResource("IonIcons");
             btnXuLy.FontSize = 24;
             btnXuLy.TextColor = Color.FromHex("#757575");
             btnXuLy.BorderColor = Color.White;
@@ -207,7 +216,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
                 Padding = new Thickness(0),
                 Text = "\uF2B6",
                 VerticalOptions = LayoutOptions.FillAndExpand,
-                FontFamily = (string)FindResource("IonIcons"),
+                FontFamily = (string)(OnPlatform<string>)FindResource("IonIcons"),
                 FontSize = 24,
                 TextColor = Color.FromHex("#757575"),
                 BorderColor = Color.White,

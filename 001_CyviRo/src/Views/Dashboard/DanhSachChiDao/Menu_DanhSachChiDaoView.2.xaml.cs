@@ -214,7 +214,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             var del = new Button
             {
                 Text = "delete_forever",
-                FontFamily = FindResource("MaterialIcons") as string,
+                FontFamily = (string)(OnPlatform<string>)FindResource("MaterialIcons"),
                 FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("24"),
                 TextColor = new Color(0.4588235318660736, 0.4588235318660736, 0.4588235318660736, 1.0),
                 BorderColor = Color.White,
@@ -233,7 +233,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             var view = new Button
             {
                 Text = "description",
-                FontFamily = FindResource("MaterialIcons") as string,
+                FontFamily = (string)(OnPlatform<string>)FindResource("MaterialIcons"),
                 FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("24"),
                 TextColor = new Color(0.4588235318660736, 0.4588235318660736, 0.4588235318660736, 1.0),
                 BorderColor = Color.White,
@@ -260,6 +260,12 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             viewCell.View = paddingFrame;
 
             return viewCell;
+        }
+
+        // Item template of the attachment rows inside a directive card
+        private object BuildFileDinhKemViewCell()
+        {
+            return new ba.bb { root = this, parentValues = new object[] { list, this } }.LoadDataTemplate();
         }
 
         /// <summary>

@@ -35,7 +35,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
 
 					Label iconLabel = new Label();
 					iconLabel.Text = "attach_file";
-					iconLabel.FontFamily = (string)FindResource("MaterialIcons");
+					iconLabel.FontFamily = (string)(OnPlatform<string>)FindResource("MaterialIcons");
 					iconLabel.TextColor = (Color)FindResource("ColorPrimary");
 					iconLabel.VerticalOptions = LayoutOptions.CenterAndExpand;
 					iconLabel.HorizontalOptions = LayoutOptions.CenterAndExpand;
@@ -75,9 +75,8 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
 					foreach (object parent in parentValues)
 					{
 						// Parents are searched in parentValues order, so the first one holding the
-						// key wins; dictionaries not yet created are skipped rather than forced
-						// into existence.
-						if (parent is IResourcesProvider provider && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out object value))
+						// key wins.
+						if (parent is VisualElement element && element.Resources != null && element.Resources.TryGetValue(key, out object value))
 						{
 							return value;
 						}

@@ -11,6 +11,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
         public Menu_DanhSachChiDaoView()
         {
             InitializeComponent();
+            list.ItemTemplate = new DataTemplate(BuildItemTemplateViewCell);
         }
 
         private void TKNC_Toggled(object sender, ToggledEventArgs e)

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace CyviRo.Views.Dashboard.DanhSachChiDao {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ThongKeChiDaoListView : ContentPage {
 		public ThongKeChiDaoListView () {
 			InitializeComponent ();
@@ -40,7 +39,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao {
 				Margin = new Thickness (4),
 				Padding = new Thickness (0),
 				Text = icon,
-				FontFamily = (string)FindStaticResource (fontKey),
+				FontFamily = (string)(OnPlatform<string>)FindStaticResource (fontKey),
 				FontSize = 24,
 				TextColor = Color.FromHex ("#757575"),
 				BorderColor = Color.White,
@@ -202,6 +201,45 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao {
 			};
 			// Each template call returns a fresh cell, so no view is shared between rows.
 			return new ViewCell { View = frame };
+		}
+
+		/// <summary>
+		/// One attachment row: icon, divider and the underlined file name, whose tap opens the file
+		/// through the page's TapTinDinhKiem.
+		/// </summary>
+		object LoadFileDinhKemTemplate () {
+			var grid = new Grid { Margin = new Thickness (10, 0, 0, 0) };
+			grid.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (30) });
+			grid.ColumnDefinitions.Add (new ColumnDefinition { Width = GridLength.Auto });
+			grid.ColumnDefinitions.Add (new ColumnDefinition { Width = GridLength.Star });
+
+			grid.Children.Add (new Label {
+				FontSize = 24,
+				FontFamily = (string)(OnPlatform<string>)FindStaticResource ("MaterialIcons"),
+				Text = "attach_file",
+				TextColor = (Color)FindStaticResource ("ColorPrimary"),
+				VerticalOptions = LayoutOptions.CenterAndExpand,
+				HorizontalOptions = LayoutOptions.CenterAndExpand
+			});
+
+			var divider = new BoxView { VerticalOptions = LayoutOptions.FillAndExpand, WidthRequest = 1, BackgroundColor = Color.FromHex ("#DDDDDD") };
+			Grid.SetColumn (divider, 1);
+			grid.Children.Add (divider);
+
+			var fileName = new Label {
+				VerticalOptions = LayoutOptions.CenterAndExpand,
+				Style = (Style)FindStaticResource ("LabelNormal"),
+				TextDecorations = TextDecorations.Underline,
+				FontAttributes = FontAttributes.Italic
+			};
+			Grid.SetColumn (fileName, 2);
+			fileName.SetBinding (Label.TextProperty, "FileName");
+			var tap = new TapGestureRecognizer ();
+			tap.SetBinding (TapGestureRecognizer.CommandProperty, new Binding ("BindingContext.TapTinDinhKiem", source: list));
+			tap.SetBinding (TapGestureRecognizer.CommandParameterProperty, ".");
+			fileName.GestureRecognizers.Add (tap);
+			grid.Children.Add (fileName);
+			return grid;
 		}
 	}
 }

@@ -12,11 +12,6 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
     {
         private ListView list;
 
-        public ThongKeChiDaoListView()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the whole page in code; the copy overlay is added last so it covers everything.
         /// </summary>
@@ -62,7 +57,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             Grid.SetRow(list, 2);
             list.SetBinding(VisualElement.IsVisibleProperty, "IsHaveData");
             list.Behaviors.Add(new InfiniteScrollBehavior());
-            list.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            list.ItemTemplate = new DataTemplate(LoadChiDaoItemTemplate);
             grid.Children.Add(list);
 
             var loadingMoreView = new Activity_ListView();

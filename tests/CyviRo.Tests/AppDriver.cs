@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using ApiServer;
 using CyviRo.Host;
@@ -42,6 +43,8 @@ namespace CyviRo.Tests
         {
             // Before the app's types load: its database and settings go under this folder.
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+            // The previous app's pooled database connections point at the folder deleted here.
+            SQLite.SQLiteAsyncConnection.ResetPool();
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
@@ -53,8 +56,12 @@ namespace CyviRo.Tests
         /// <summary>Runs a console command (tap N, type N text, …) and reads the screen after it.</summary>
         public string Do(string command)
         {
+            // The screen Execute prints holds the toasts and banners of the step; a later render would not.
+            var printed = new StringWriter();
+            Ui.Out = printed;
             Ui.Execute(command);
-            Screen = Ui.Render();
+            int screen = ("\n" + printed).IndexOf("\n== ");
+            Screen = screen >= 0 ? printed.ToString().Substring(screen).TrimEnd() : Ui.Render();
             return Screen;
         }
 
@@ -64,6 +71,31 @@ namespace CyviRo.Tests
             var line = Screen.Split('\n').FirstOrDefault(l => l.Contains(text) && l.TrimStart().Length > 0 && char.IsDigit(l.TrimStart()[0]));
             Assert.True(line != null, "no element with \"" + text + "\" on\n" + Screen);
             return int.Parse(line.TrimStart().Split('.')[0]);
+        }
+
+        /// <summary>
+        /// Signs userName in as the app keeps a session (its settings), then opens path through the
+        /// visible page's navigation, as the app's own pages do.
+        /// </summary>
+        public string OpenAs(string userName, string path)
+        {
+            var user = Server.Users.First(u => u.UserName == userName);
+            var s = CyviRo.App._appSetting;
+            s.UserID = user.UserID;
+            s.DonViID = user.DonViID;
+            s.PhongBanID = user.PhongBanID.ToString();
+            s.PhanQuyen = user.PhanQuyen;
+            s.UserName = user.UserName;
+            s.FullName = user.HoTen;
+            s.IsLogin = true;
+            HeadlessPlatform.Ui.Invoke(() =>
+            {
+                var page = Prism.Common.PageUtilities.GetCurrentPage(App.MainPage);
+                var service = (Prism.Navigation.INavigationService)page.BindingContext.GetType()
+                    .GetProperty("NavigationService", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(page.BindingContext);
+                service.NavigateAsync(path);
+            });
+            return Do("wait");
         }
 
         public async ValueTask DisposeAsync()

@@ -4,25 +4,28 @@ using Xamarin.Forms;
 namespace CyviRo.CustomRenderers
 {
     /// <summary>
-    /// Date-range calendar: the first and the last day of the range are picked on it, and
-    /// GetSelectedDateHandler hands the range on, the earlier day to SelectedDate and the later to
-    /// SelectedDateOld.
+    /// Date-range calendar: the first and the last day of the range are picked on it. A picked day
+    /// goes to SelectedDate (first) or SelectedDateOld (last) at once; GetSelectedDateHandler hands
+    /// on both again.
     /// </summary>
     public class CustomCalendarView : ContentView
     {
         public static readonly BindableProperty SelectedDateProperty = BindableProperty.Create(nameof(SelectedDate),
             typeof(DateTime?), typeof(CustomCalendarView), null, BindingMode.TwoWay,
-            propertyChanged: (b, o, n) => Show(((CustomCalendarView)b).first, (DateTime?)n));
+            propertyChanged: (b, o, n) => ((CustomCalendarView)b).Show(((CustomCalendarView)b).first, (DateTime?)n));
 
         public static readonly BindableProperty SelectedDateOldProperty = BindableProperty.Create(nameof(SelectedDateOld),
             typeof(DateTime?), typeof(CustomCalendarView), null, BindingMode.TwoWay,
-            propertyChanged: (b, o, n) => Show(((CustomCalendarView)b).last, (DateTime?)n));
+            propertyChanged: (b, o, n) => ((CustomCalendarView)b).Show(((CustomCalendarView)b).last, (DateTime?)n));
 
         readonly DatePicker first = new DatePicker();
         readonly DatePicker last = new DatePicker();
+        bool showing;
 
         public CustomCalendarView()
         {
+            first.DateSelected += (s, e) => { if (!showing) SelectedDate = e.NewDate; };
+            last.DateSelected += (s, e) => { if (!showing) SelectedDateOld = e.NewDate; };
             Content = new StackLayout { Children = { first, last } };
         }
 
@@ -40,14 +43,20 @@ namespace CyviRo.CustomRenderers
 
         public void GetSelectedDateHandler(object sender, EventArgs e)
         {
-            SelectedDate = first.Date <= last.Date ? first.Date : last.Date;
-            SelectedDateOld = first.Date <= last.Date ? last.Date : first.Date;
+            SelectedDate = first.Date;
+            SelectedDateOld = last.Date;
         }
 
-        static void Show(DatePicker picker, DateTime? date)
+        /// <summary>
+        /// Shows a range set from outside; an unset day (null, DateTime.MinValue) leaves the picker as it is.
+        /// </summary>
+        void Show(DatePicker picker, DateTime? date)
         {
-            if (date >= picker.MinimumDate && date <= picker.MaximumDate)
-                picker.Date = date.Value;
+            if (date < picker.MinimumDate || date > picker.MaximumDate || date == null)
+                return;
+            showing = true;
+            picker.Date = date.Value;
+            showing = false;
         }
     }
 }

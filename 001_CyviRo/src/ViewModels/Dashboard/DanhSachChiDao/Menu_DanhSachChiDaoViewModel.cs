@@ -228,14 +228,12 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
         public override void OnNavigatedTo(INavigationParameters parameters)
         {
             base.OnNavigatedTo(parameters);
-            // When both dates come back from the calendar, the list is fetched twice, once per
-            // key.
+            // Both dates come back from the calendar; the list is fetched once, with the two.
             if (parameters.ContainsKey("dateStart"))
             {
                 // DateTime.Parse uses the current culture and throws if the value cannot be
                 // parsed.
                 TuNgay = DateTime.Parse((parameters["dateStart"]).ToString());
-                Get_listChiDaoInsApp();
             }
             if (parameters.ContainsKey("dateEnd"))
             {

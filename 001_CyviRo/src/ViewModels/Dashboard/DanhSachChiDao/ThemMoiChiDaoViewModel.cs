@@ -80,9 +80,8 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
                     
                     try
                     {
-                        // DonViItem is null until the user picks a unit, so this line throws
-                        // before the toast can show and the catch handles it.
-                        if (DonViItem.Value <= 0)
+                        // DonViItem is null until the user picks a unit.
+                        if (DonViItem == null || DonViItem.Value <= 0)
                         {
                             App._common.Toast("Chưa chọn đơn vị thực hiện", 3000, 1, "style", "background");
 

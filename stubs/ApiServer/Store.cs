@@ -31,9 +31,11 @@ namespace ApiServer
         public List<ChiDao> ChiDao { get; set; } = new();
         public List<PhongHop> PhongHop { get; set; } = new();
         public List<LoaiLich> LoaiLich { get; set; } = new();
+        public List<KhachMoi> ThanhPhanNgoai { get; set; } = new();
         public List<LichCongTac> LichCongTac { get; set; } = new();
         public List<ChatGroup> ChatGroups { get; set; } = new();
         public List<ChatMessage> ChatMessages { get; set; } = new();
+        public List<CongViecTrongDiem> CongViecTrongDiem { get; set; } = new();
 
         // Filled at run time (the seed may preset them).
         public List<DeviceToken> DeviceTokens { get; set; } = new();
@@ -319,6 +321,14 @@ namespace ApiServer
         public string TenLoaiLich { get; set; }
     }
 
+    /// <summary>An attendee from outside the unit; NameSort is the group the picker shows it in.</summary>
+    public class KhachMoi
+    {
+        public string Ma { get; set; }
+        public string Ten { get; set; }
+        public string NameSort { get; set; }
+    }
+
     public class LichCongTac
     {
         public int LichCongTacID { get; set; }
@@ -331,6 +341,9 @@ namespace ApiServer
         public int? CanBoID_ChuTri { get; set; }
         public int LoaiLichID { get; set; }
         public string ThanhPhanThamDu { get; set; }
+        /// <summary>Attendee codes, each followed by a comma: inside the unit (user ids), outside.</summary>
+        public string ThanhPhanTrongID { get; set; }
+        public string ThanhPhanNgoaiID { get; set; }
         /// <summary>0 pending, 1 approved, 2 approval cancelled.</summary>
         public int TrangThaiDuyet { get; set; }
         public int? NguoiDuyetID { get; set; }
@@ -356,6 +369,19 @@ namespace ApiServer
         public int donviID { get; set; }
         public List<int> Members { get; set; } = new();
         public bool IsDelete { get; set; }
+    }
+
+    /// <summary>An important task of a user, reminding at NgayNhacNho.</summary>
+    public class CongViecTrongDiem
+    {
+        public long ID { get; set; }
+        public int UserID { get; set; }
+        public int DonViID { get; set; }
+        public string TieuDe { get; set; }
+        public string NoiDung { get; set; }
+        public string GhiChu { get; set; }
+        public DateTime NgayNhacNho { get; set; }
+        public DateTime NgayKetThuc { get; set; }
     }
 
     public class ChatMessage

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using ApiServer;
 using CyviRo.Host;
@@ -43,6 +42,8 @@ namespace CyviRo.Tests
         {
             // Before the app's types load: its database and settings go under this folder.
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+            // The previous test's database connections stay pooled: close them before their files go.
+            SQLite.SQLiteAsyncConnection.ResetPool();
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
@@ -57,11 +58,13 @@ namespace CyviRo.Tests
         /// </summary>
         public string Do(string command)
         {
-            var output = new StringWriter();
-            Ui.Out = output;
+            var printed = new StringWriter();
+            Ui.Out = printed;
             Ui.Execute(command);
-            var screen = System.Text.RegularExpressions.Regex.Match(output.ToString(), "^== .*", System.Text.RegularExpressions.RegexOptions.Multiline | System.Text.RegularExpressions.RegexOptions.Singleline);
-            Screen = screen.Success ? screen.Value.TrimEnd() : Ui.Render();
+            Ui.Out = TextWriter.Null;
+            string text = printed.ToString();
+            int start = text.IndexOf("== ", StringComparison.Ordinal);
+            Screen = start >= 0 ? text.Substring(start) : Ui.Render();
             return Screen;
         }
 
@@ -74,8 +77,9 @@ namespace CyviRo.Tests
         }
 
         /// <summary>
-        /// Signs the seed user in through the settings (as a sign-in leaves them) and navigates from
-        /// the visible page's view model as a caller does, with parameters as name/value pairs.
+        /// Signs the seed user in as a saved session does (the settings), then opens path with the
+        /// visible page's navigation, as that page's view model would, with parameters as
+        /// name/value pairs.
         /// </summary>
         public string Open(string userName, string path, params object[] parameters)
         {
@@ -83,15 +87,15 @@ namespace CyviRo.Tests
             HeadlessPlatform.Ui.Invoke(() =>
             {
                 var s = CyviRo.App._appSetting;
-                s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID?.ToString(); s.PhanQuyen = u.PhanQuyen;
-                s.UserName = u.UserName; s.FullName = u.HoTen;
+                s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID.ToString(); s.PhanQuyen = u.PhanQuyen;
+                s.UserName = u.UserName; s.FullName = u.HoTen; s.IsLogin = true;
                 var vm = Prism.Common.PageUtilities.GetCurrentPage(App.MainPage).BindingContext;
-                var navigation = (Prism.Navigation.INavigationService)vm.GetType()
-                    .GetProperty("NavigationService", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(vm);
+                var nav = (Prism.Navigation.INavigationService)vm.GetType().GetProperty("NavigationService",
+                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(vm);
                 var p = new Prism.Navigation.NavigationParameters();
                 for (int i = 0; i + 1 < parameters.Length; i += 2)
                     p.Add((string)parameters[i], parameters[i + 1]);
-                navigation.NavigateAsync(path, p);
+                nav.NavigateAsync(path, p);
             });
             return Do("wait");
         }

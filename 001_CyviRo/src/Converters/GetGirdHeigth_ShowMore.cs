@@ -5,13 +5,13 @@ using Xamarin.Forms;
 namespace CyviRo.Converters
 {
     /// <summary>
-    /// The height of the copy popup's second row: 70 while copying is offered (true), else 0.
+    /// Height of the copy modal's second option row: 70 while the copy option shows, else none.
     /// </summary>
     public class GetGirdHeigth_ShowMore : Xamarin.Forms.Xaml.IMarkupExtension, IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return new GridLength(value is bool b && b ? 70 : 0);
+            return value is bool b && b ? new GridLength(70) : new GridLength(0);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -7,6 +7,9 @@ using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
 using CyviRo.Models.DashBoard.ChiDao;
 using CyviRo.Models.DashBoard.VanBan;
+using CyviRo.Models.DashBoard.NhacViec;
+using CyviRo.Models.DashBoard.ThongKe_DB;
+using CyviRo.Models.LichCongTac;
 using CyviRo.Models.Member;
 using CyviRo.Models.timkiem;
 using Newtonsoft.Json;
@@ -102,6 +105,12 @@ namespace CyviRo.HttpConnect
 
         public Task<List<ListChucVu>> GetListChucVu(string loaiDanhMuc = "DM_CHUCVU", string donViID = null, string userID = null)
             => Get<List<ListChucVu>>("GetListChucVu", null, "loaiDanhMuc", loaiDanhMuc, "donviID", donViID, "userID", userID);
+
+        /// <summary>
+        /// The departments of the signed-in user's unit: DonViID is the department's id, intPhongBan its head count.
+        /// </summary>
+        public Task<List<ListDonVi>> GetListdonVi()
+            => Get<List<ListDonVi>>("GetListdonVi", null);
         #endregion
 
         #region -- chat --
@@ -133,6 +142,12 @@ namespace CyviRo.HttpConnect
                 return -1;
             }
         }
+
+        /// <summary>
+        /// The users of the unit who are signed in on a device.
+        /// </summary>
+        public Task<List<ListUser>> GetListUserOnline(int donViID, int userID)
+            => Get<List<ListUser>>("GetListUserOnline", null, "donviID", donViID.ToString(), "userID", userID.ToString());
 
         /// <summary>
         /// The work group of a document or directive (groupCode "1", "4", "5"; ID the entity's id),
@@ -179,6 +194,66 @@ namespace CyviRo.HttpConnect
         #endregion
 
         #region -- dashboard, statistics and reminders --
+        /// <summary>
+        /// The caller's open items: directives, incoming documents, annotations, case files.
+        /// </summary>
+        public Task<CongViecChuaXuLyModel> congViecChuaXuLy(int userID, int donViID)
+            => Get<CongViecChuaXuLyModel>("congViecChuaXuLy", null, "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// Directive items of the unit; DanhSachXuLy per register.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoNguon(int donViID)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoNguon", null, "donviID", donViID.ToString());
+
+        /// <summary>
+        /// Directive items of the caller's department.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoPhongXuLy(int donViID)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoPhongXuLy", null, "donviID", donViID.ToString());
+
+        /// <summary>
+        /// "SO": the unit's items per department; otherwise the department's per handler.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoPhongXuLy_DanhSach(int donViID, string phanQuyen)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoPhongXuLy_DanhSach", null, "donviID", donViID.ToString(), "phanQuyen", phanQuyen);
+
+        /// <summary>
+        /// Directive items the caller handles.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoCuaToi(int donViID, string phanQuyen)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoCuaToi", null, "donviID", donViID.ToString(), "phanQuyen", phanQuyen);
+
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoCuaToi_DanhSach(int donViID, string phanQuyen)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoCuaToi_DanhSach", null, "donviID", donViID.ToString(), "phanQuyen", phanQuyen);
+
+        /// <summary>
+        /// Open incoming documents (not directives) of the unit ("SO") or the department, with rows.
+        /// </summary>
+        public Task<VanBanDen_Model> getThongKeVanBanDen(string userID, string donViID, string phongBanID)
+            => Get<VanBanDen_Model>("getThongKeVanBanDen", null, "userID", userID, "donviID", donViID, "phongBanID", phongBanID);
+
+        /// <summary>
+        /// Outgoing documents, issued and waiting: per department ("SO") or per drafter.
+        /// </summary>
+        public Task<List<ThongKeVanBanDi>> getThongKeVanBanDi(string phongBanID, string userID, string donViID)
+            => Get<List<ThongKeVanBanDi>>("getThongKeVanBanDi", null, "phongBanID", phongBanID, "userID", userID, "donviID", donViID);
+
+        public Task<List<ThongKeVanBanDi>> getThongKeVanBanDi_Lst(string phongBanID, string userID, string donViID)
+            => Get<List<ThongKeVanBanDi>>("getThongKeVanBanDi_Lst", null, "phongBanID", phongBanID, "userID", userID, "donviID", donViID);
+
+        /// <summary>
+        /// Approved meetings from today on that the user chairs or attends.
+        /// </summary>
+        public Task<List<NhacViecModel>> listNhacViec(int userID, int donViID)
+            => Get<List<NhacViecModel>>("listNhacViec", null, "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// The caller's important tasks; ngayNhacNho ("yyyy/MM/dd HH:mm:ss") keeps those reminding from
+        /// that day on, null all of them.
+        /// </summary>
+        public Task<List<CongViecTrongDiem>> Menu_GetListNhacNho_TrongDiem(string ngayNhacNho)
+            => Get<List<CongViecTrongDiem>>("Menu_GetListNhacNho_TrongDiem", null, "ngayNhacNho", ngayNhacNho);
         #endregion
 
         #region -- documents --
@@ -245,12 +320,6 @@ namespace CyviRo.HttpConnect
                 "phoiHop", JsonConvert.SerializeObject(phoiHop), "theoDoi", JsonConvert.SerializeObject(theoDoi));
 
         /// <summary>
-        /// The unit's departments, as forwarding recipients.
-        /// </summary>
-        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
-            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
-
-        /// <summary>
         /// The unit's users, as forwarding recipients.
         /// </summary>
         public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDung(int donViID, string phongBanID)
@@ -261,9 +330,101 @@ namespace CyviRo.HttpConnect
         #endregion
 
         #region -- work schedule --
+        /// <summary>
+        /// Approved entries from this week on: loaiLich "User" (mine), "PH" (my department), "DV" (the unit).
+        /// </summary>
+        public Task<List<Models.LichCongTac.LichCongLamViecModel>> LichCongTac(string loaiLich)
+            => Get<List<Models.LichCongTac.LichCongLamViecModel>>("LichCongTac", null, "loaiLich", loaiLich);
+
+        /// <summary>
+        /// The unit's entries from today on, in every state, for approval.
+        /// </summary>
+        public Task<List<Models.LichCongTac.DanhSachDuyetLich_Model>> Get_DanhSachDuyetLich()
+            => Get<List<Models.LichCongTac.DanhSachDuyetLich_Model>>("Get_DanhSachDuyetLich", null);
+
+        /// <summary>
+        /// trangThai 1 approves, 2 cancels the approval. 1 when done, 0 for an unknown entry.
+        /// </summary>
+        public Task<int> Get_DuyetLich(long lichCongTacID, int trangThai)
+            => Post("Get_DuyetLich", -1, "lichCongTacID", lichCongTacID.ToString(), "trangThai", trangThai.ToString());
+
+        public Task<int> Get_HoanLich(long lichCongTacID)
+            => Post("Get_HoanLich", -1, "lichCongTacID", lichCongTacID.ToString());
+
+        public Task<int> Get_XoaLich(long lichCongTacID)
+            => Post("Get_XoaLich", -1, "lichCongTacID", lichCongTacID.ToString());
+
+        /// <summary>
+        /// Attendees: loai "0" inside the unit (its users), "1" outside.
+        /// </summary>
+        public Task<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>> Get_ListThanhPhanDu(string loai)
+            => Get<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>>("Get_ListThanhPhanDu", null, "loai", loai);
+
+        public Task<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>> Get_ListDiaDiem()
+            => Get<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>>("Get_ListDiaDiem", null);
+
+        public Task<List<Models.LichCongTac.NguoiChuTri_Model>> Get_ListNguoiChuTri()
+            => Get<List<Models.LichCongTac.NguoiChuTri_Model>>("Get_ListNguoiChuTri", null);
+
+        public Task<List<Models.LichCongTac.LichCua_Model>> Get_ListLichLamViecCua()
+            => Get<List<Models.LichCongTac.LichCua_Model>>("Get_ListLichLamViecCua", null);
+
+        public Task<Models.LichCongTac.Detail_LichCongTac> Get_ChiTietLichCongTac(string lichCongTacID)
+            => Get<Models.LichCongTac.Detail_LichCongTac>("Get_ChiTietLichCongTac", null, "lichCongTacID", lichCongTacID);
+
+        /// <summary>
+        /// ngayHop is "yyyy/MM/dd HH:mm"; the attendees are codes, each followed by a comma. The new
+        /// entry waits for approval; returns its id.
+        /// </summary>
+        public Task<int> ThemMoiLichCongTac(string noiDung, string thanhPhanTrong, string ngayHop, string maDiaDiem, string tenDiaDiem, string tenChuTri, string canBoIDChuTri, string loaiLichID, string thanhPhanNgoai, string chuanBi)
+            => Post("ThemMoiLichCongTac", -1, "noiDung", noiDung, "thanhPhanTrong", thanhPhanTrong, "ngayHop", ngayHop, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem,
+                "tenChuTri", tenChuTri, "canBoIDChuTri", canBoIDChuTri, "loaiLichID", loaiLichID, "thanhPhanNgoai", thanhPhanNgoai, "chuanBi", chuanBi);
+
+        public Task<int> SuaLichCongTac(string noiDung, string thanhPhanTrong, string ngayHop, string maDiaDiem, string tenDiaDiem, string tenChuTri, string canBoIDChuTri, string loaiLichID, string thanhPhanNgoai, string chuanBi, string lichCongTacID)
+            => Post("SuaLichCongTac", -1, "noiDung", noiDung, "thanhPhanTrong", thanhPhanTrong, "ngayHop", ngayHop, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem,
+                "tenChuTri", tenChuTri, "canBoIDChuTri", canBoIDChuTri, "loaiLichID", loaiLichID, "thanhPhanNgoai", thanhPhanNgoai, "chuanBi", chuanBi, "lichCongTacID", lichCongTacID);
+
+        /// <summary>
+        /// New time ("yyyy/MM/dd HH:mm") and, when given, place, with the reason; the entry waits
+        /// for approval again. -1 for an unknown entry.
+        /// </summary>
+        public Task<int> DoiLich(string lichCongTacID, string ngayGio, string lyDo, string maDiaDiem, string tenDiaDiem)
+            => Post("DoiLich", -1, "lichCongTacID", lichCongTacID, "ngayGio", ngayGio, "lyDo", lyDo, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem);
+
+        /// <summary>
+        /// A personal entry, start and end "HH:mm MM/dd/yyyy"; returns its id.
+        /// </summary>
+        public Task<int> DangKyLichCaNhan(string batDau, string ketThuc, string noiDung)
+            => Post("DangKyLichCaNhan", -1, "batDau", batDau, "ketThuc", ketThuc, "noiDung", noiDung);
         #endregion
 
         #region -- important tasks, reports and search --
+        public Task<List<LoaiVanBan_Model>> Get_ListLoaiVanBan()
+            => Get<List<LoaiVanBan_Model>>("Get_ListLoaiVanBan", null);
+
+        /// <summary>
+        /// The departments of unit donViID.
+        /// </summary>
+        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
+            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
+
+        public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDungByPhongBan(string phongBanID)
+            => Get<List<NguoiDung_ByDonViPhongBan_Model>>("GetDanhSachNguoiDungByPhongBan", null, "phongBanID", phongBanID);
+
+        /// <summary>
+        /// Incoming ("I": vbden) or outgoing (vbdi) documents of the unit, a page of 10; dates are
+        /// dd/MM/yyyy or null.
+        /// </summary>
+        public Task<VanBanSearch_Model> TimKiemVanBan(string soKyHieu, string trichYeu, string tuNgay, string denNgay, string loaiVanBan, string phongBanID, string nguoiXuLyID, bool flag, string coQuanID, string loaiVanBanID, int pageIndex)
+            => Get<VanBanSearch_Model>("TimKiemVanBan", null, "soKyHieu", soKyHieu, "trichYeu", trichYeu, "tuNgay", tuNgay, "denNgay", denNgay,
+                "loaiVanBan", loaiVanBan, "phongBanID", phongBanID, "nguoiXuLyID", nguoiXuLyID, "flag", flag.ToString(), "coQuanID", coQuanID,
+                "loaiVanBanID", loaiVanBanID, "pageIndex", pageIndex.ToString());
+
+        /// <summary>
+        /// Case files of the unit by receipt number, a page of 10; dates are dd/MM/yyyy or null.
+        /// </summary>
+        public Task<List<HoSoTimKiem_Model>> TimKiemHoSo(string soBienNhan, string tuNgay, string denNgay, int pageIndex)
+            => Get<List<HoSoTimKiem_Model>>("TimKiemHoSo", null, "soBienNhan", soBienNhan, "tuNgay", tuNgay, "denNgay", denNgay, "pageIndex", pageIndex.ToString());
         #endregion
 
         #region -- transport --

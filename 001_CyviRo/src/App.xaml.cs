@@ -112,6 +112,9 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.XuLyVanBanView, ViewModels.Dashboard.DanhSachVanBan.XuLyVanBanViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.ButPheVanBanView, ViewModels.Dashboard.DanhSachButPhe.ButPheVanBanViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachNguoiDungView, ViewModels.Dashboard.DanhSachButPhe.DanhSachNguoiDungViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Model.CanvesButPheView, ViewModels.Modal.CanvesButPheViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachButPheViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachVanBanButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachVanBanButPheViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -180,8 +180,8 @@ namespace ApiServer
                 return d;
             });
 
-            // Forwarding: a child step per recipient, the annotation, and the text message or
-            // e-mail to the recipients when asked.
+            // Forwarding: a child step per recipient, the annotation (also the forwarded step's,
+            // when it had none), and the text message or e-mail to the recipients when asked.
             app.Api("Save_VanBanDenChuyen", (a, db) =>
             {
                 var step = db.QuaTrinh.FirstOrDefault(x => x.QuaTrinhID == a.I("quaTrinhID"));
@@ -202,6 +202,8 @@ namespace ApiServer
                         db.QuaTrinh.Add(q);
                         made.Add(q);
                     }
+                if (string.IsNullOrEmpty(step.ButPhe))
+                    step.ButPhe = a.S("noiDung");
                 db.ButPhe.Add(new ButPhe
                 {
                     ButPheID = db.ButPhe.Select(b => b.ButPheID).DefaultIfEmpty().Max() + 1, VanBanDenID = step.VanBanDenID, QuaTrinhID = step.QuaTrinhID,
@@ -216,6 +218,32 @@ namespace ApiServer
                         db.SmsOutbox.Add(new Sms { UserID = u.UserID, Email = u.Email, Text = trichYeu, Time = DateTime.Now });
                 }
                 return made.Count;
+            });
+
+            // The caller's open steps that wait for their annotation (no ButPhe yet), newest first.
+            app.Api("listButPheVanBanCXL", (a, db) => Page(a, db.QuaTrinh
+                .Where(q => q.NguoiXuLyID == a.I("userID") && !q.XuLyCuoi && string.IsNullOrEmpty(q.ButPhe))
+                .OrderByDescending(q => q.NgayChuyen).Select(q => Row(db, q)).ToList()));
+
+            // The annotations of day ngay made by the caller or on documents handed to them.
+            app.Api("DanhSachButPhe", (a, db) =>
+            {
+                int user = a.I("userID");
+                DateTime.TryParse(a.S("ngay"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var ngay);
+                return db.ButPhe.Where(b => b.Ngay.Date == ngay.Date
+                        && (b.UserID == user || db.QuaTrinh.Any(q => q.VanBanDenID == b.VanBanDenID && q.NguoiXuLyID == user)))
+                    .OrderByDescending(b => b.Ngay)
+                    .Select(b =>
+                    {
+                        var v = db.VanBanDen.First(d => d.VanBanDenID == b.VanBanDenID);
+                        return new
+                        {
+                            b.ButPheID, VanBanID = v.VanBanDenID, b.QuaTrinhID, UserIDButPhe = b.UserID, TenNguoiButPhe = db.User(b.UserID)?.HoTen,
+                            NoiDungButPhe = b.NoiDung, NgayButPhe = b.Ngay, SoVanBan = v.SoKyHieu, v.NgayVanBan, v.TrichYeu,
+                            LoaiVanBan = db.LoaiVanBan.FirstOrDefault(l => l.LoaiVanBanID == v.LoaiVanBanID)?.TenLoaiVanBan,
+                            TenDonViPhatHanh = db.NoiPhatHanh.FirstOrDefault(n => n.ID == v.NoiPhatHanhID)?.Ten, DanhSachDinhKem = DinhKem(db, v.DinhKem),
+                        };
+                    }).ToList();
             });
 
             // Forwarding recipients: the unit's users (ListPhongBan, in SearchEndpoints, gives its departments).

@@ -23,7 +23,7 @@ namespace CyviRo.Host
 {
     public sealed class ConsoleUi
     {
-        const string Usage = "usage: tap N | hold N | type N text | pick N K | scroll N | refresh N | back | wait | quit;"
+        const string Usage = "usage: tap N | hold N | type N text | pick N K | scroll N | refresh N | draw N x,y x,y … | back | wait | quit;"
             + " a dialog: yes | no | N | answer text";
 
         static readonly object gate = new object();
@@ -60,7 +60,7 @@ namespace CyviRo.Host
             public string Text, Extra;
             public Element Element;
             public Action Tap, Hold;
-            public Action<string> Type, Pick;
+            public Action<string> Type, Pick, Draw;
         }
 
         /// <summary>A question waiting for a person: an alert, an action sheet, a prompt or an Ask.</summary>
@@ -220,6 +220,7 @@ namespace CyviRo.Host
                 case "pick": return target.Pick == null || argument == "" ? null : (Action)(() => target.Pick(argument));
                 case "scroll": return Scroll(target.Element);
                 case "refresh": return Refresh(target.Element);
+                case "draw": return target.Draw == null || argument == "" ? null : (Action)(() => target.Draw(argument));
                 default: return null;
             }
         }
@@ -256,6 +257,20 @@ namespace CyviRo.Host
                 return () => Cells(list).Where(c => c.index >= 0).ToList().ForEach(c => list.SendCellAppearing(c.cell));
             var items = Ancestor<ItemsView>(element);
             return items == null ? null : (Action)items.SendRemainingItemsThresholdReached;
+        }
+
+        static long finger;
+
+        /// <summary>A finger's stroke on a canvas through the points "x,y x,y …": pressed at the first, moved, released at the last.</summary>
+        static void Stroke(SkiaSharp.Views.Forms.SKCanvasView canvas, string points)
+        {
+            var at = points.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(','))
+                .Select(p => new SkiaSharp.SKPoint(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture))).ToList();
+            var controller = (SkiaSharp.Views.Forms.ISKCanvasViewController)canvas;
+            long id = ++finger;
+            for (int i = 0; i < at.Count; i++)
+                controller.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(id, i == 0 ? SkiaSharp.Views.Forms.SKTouchAction.Pressed
+                    : i == at.Count - 1 ? SkiaSharp.Views.Forms.SKTouchAction.Released : SkiaSharp.Views.Forms.SKTouchAction.Moved, at[i], i < at.Count - 1));
         }
 
         /// <summary>Pulling to refresh the ListView or RefreshView around the element.</summary>
@@ -482,6 +497,17 @@ namespace CyviRo.Host
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
                         Add("[busy]", e, depth);
+                    return;
+                case SkiaSharp.Views.Forms.SKCanvasView canvas:
+                    // As the platform would, the page and its views get renderers and the page is laid
+                    // out on the screen, so the canvas has a size.
+                    if (canvas.Width <= 0 && Ancestor<Page>(canvas) is Page page)
+                    {
+                        page.Descendants().OfType<VisualElement>().ToList().ForEach(v => v.IsPlatformEnabled = true);
+                        page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+                        page.ForceLayout();
+                    }
+                    Add($"[canvas] {canvas.Width:0}x{canvas.Height:0}{off}", e, depth).Draw = points => Stroke(canvas, points);
                     return;
                 case ListView list:
                     WalkList(list, depth);

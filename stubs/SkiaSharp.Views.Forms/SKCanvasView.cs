@@ -1,13 +1,15 @@
 // Stand-in for SkiaSharp.Views.Forms.SKCanvasView: when the view gets a size, or InvalidateSurface is
 // called, it makes a real SkiaSharp surface of that size, raises PaintSurface for the handlers to
-// draw on it, and keeps the drawn pixels so a host or test can read them with Snapshot().
+// draw on it, and keeps the drawn pixels so a host or test can read them with Snapshot(). A touch
+// that the platform (the host) reports through ISKCanvasViewController reaches OnTouch while
+// EnableTouchEvents is on.
 using System;
 using SkiaSharp;
 using Xamarin.Forms;
 
 namespace SkiaSharp.Views.Forms
 {
-    public class SKCanvasView : View
+    public class SKCanvasView : View, ISKCanvasViewController
     {
         private readonly object _gate = new object();
         private SKBitmap _lastDrawn;
@@ -56,6 +58,20 @@ namespace SkiaSharp.Views.Forms
             lock (_gate)
             {
                 return _lastDrawn == null ? null : SKImage.FromBitmap(_lastDrawn);
+            }
+        }
+
+        public bool EnableTouchEvents { get; set; }
+
+        protected virtual void OnTouch(SKTouchEventArgs e)
+        {
+        }
+
+        void ISKCanvasViewController.OnTouch(SKTouchEventArgs e)
+        {
+            if (EnableTouchEvents)
+            {
+                OnTouch(e);
             }
         }
 

@@ -164,7 +164,7 @@ namespace CyviRo.Tests
             var made = phone.Server.QuaTrinh.Where(q => q.ParentID == 2 && q.NgayChuyen.Date == DateTime.Today).ToList();
             Assert.Equal(new[] { 5, 6 }, made.Select(q => q.NguoiXuLyID).OrderBy(x => x));
             Assert.All(made, q => Assert.Equal("1", q.LoaiXuLy));
-            Assert.Equal("Giao phòng Tài chính tham mưu", phone.Server.ButPhe.Single().NoiDung);
+            Assert.Equal("Giao phòng Tài chính tham mưu", phone.Server.ButPhe.Last().NoiDung);
 
             OpenIncoming(phone, "havt", "Tong", tong: false);
             Assert.Contains("Số văn bản: 1123/SNV-TCBC", phone.Screen);

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
+using CyviRo.Models.DashBoard.ButPhe;
 using CyviRo.Models.DashBoard.ChiDao;
 using CyviRo.Models.DashBoard.VanBan;
 using CyviRo.Models.DashBoard.NhacViec;
@@ -293,6 +294,18 @@ namespace CyviRo.HttpConnect
         #endregion
 
         #region -- annotations and forwarding --
+        /// <summary>
+        /// A page (10 rows) of the caller's open steps that still wait for their annotation.
+        /// </summary>
+        public Task<List<LstVanBanModel>> listButPheVanBanCXL(int pageIndex)
+            => Get<List<LstVanBanModel>>("listButPheVanBanCXL", null, "pageIndex", pageIndex.ToString(), "pageSize", "10");
+
+        /// <summary>
+        /// The annotations made on day ngay by the caller or on documents handed to them.
+        /// </summary>
+        public Task<List<VanBanButPhe_Model>> DanhSachButPhe(DateTime ngay)
+            => Get<List<VanBanButPhe_Model>>("DanhSachButPhe", null, "ngay", ngay.ToString("yyyy-MM-dd"));
+
         /// <summary>
         /// The step's opinion and deadline; empty for a null or unknown step.
         /// </summary>

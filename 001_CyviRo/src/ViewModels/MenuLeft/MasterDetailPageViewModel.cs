@@ -102,6 +102,8 @@ namespace CyviRo.ViewModels.MenuLeft
             MenuLeftList.Add(new MenuLeftModel
             { ID = null, TenChucNang = "Thống kê - Báo cáo", Icon = "assignment_turned_in", Navigation = "NavigationPage/ThongKeBaoCaoHomeView" });
             MenuLeftList.Add(new MenuLeftModel
+            { ID = null, TenChucNang = "Danh sách bút phê", Icon = "assignment_turned_in", Navigation = "NavigationPage/DanhSachVanBanButPheView" });
+            MenuLeftList.Add(new MenuLeftModel
             { ID = null, TenChucNang = "Công việc quan trọng", Icon = "assignment_turned_in", Navigation = "NavigationPage/CongViecTrongDiemView"});
             MenuLeftList.Add(new MenuLeftModel
             { ID = null, TenChucNang = "Duyệt lịch", Icon = "assignment_turned_in", Navigation = "NavigationPage/DanhSachSachDuyetLichView" });

@@ -99,6 +99,66 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
             }
         }
 
+        /// <summary>
+        /// The document's work group, as the document list opens it (annotated documents are
+        /// incoming: group "4" with VanBanDenID).
+        /// </summary>
+        public Command GoChat
+        {
+            get
+            {
+                return new Command<LstVanBanModel>(async (obj) =>
+                {
+                    _common.ShowLoading("Đang vào nhóm...");
+                    try
+                    {
+                        if (IsBusy) return;
+                        IsBusy = true;
+                        var infoGr = await App._connectAPI.CheckGroupCongViec(obj.TrichYeu, "4", obj.VanBanDenID, App._appSetting.UserID, App._appSetting.DonViID);
+                        _common.HideLoading();
+                        if (infoGr != null)
+                        {
+                            var p = new NavigationParameters();
+                            var it = new Models.Chats.Lichsu.LichSuModel();
+                            it.groupCode = infoGr.groupCode;
+                            it.groupId = infoGr.groupId;
+                            it.FullName = App._common.GetNameGroupCongViec(infoGr.groupCode);
+                            it.groupName = infoGr.groupName;
+                            it.FlagIDGroup = obj.VanBanDenID;
+                            p.Add("infoGroup", it);
+                            await NavigationService.NavigateAsync("/ChatCongViecView", p);
+                        }
+                        IsBusy = false;
+                    }
+                    catch (Exception)
+                    {
+                        _common.HideLoading();
+                        IsBusy = false;
+                    }
+                });
+            }
+        }
+
+        /// <summary>
+        /// The incoming document's detail and history, as the document list opens it.
+        /// </summary>
+        public ICommand GoChiTiet
+        {
+            get
+            {
+                return new Command<LstVanBanModel>(async (obj) =>
+                {
+                    if (IsBusy) return;
+                    IsBusy = true;
+                    var parameters = new NavigationParameters();
+                    parameters.Add("VanBanID", obj.VanBanDenID);
+                    parameters.Add("LoaiVanBan", "I");
+                    await NavigationService.NavigateAsync("/ChiTietVanBanView", parameters);
+                    IsBusy = false;
+                });
+            }
+        }
+
         public DanhSachButPheViewModel(INavigationService navigationService, ICommon common, IAppSettings appSettings) : base(navigationService)
         {
             _appSettings = appSettings;

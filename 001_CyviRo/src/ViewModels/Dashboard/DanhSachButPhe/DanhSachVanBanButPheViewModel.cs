@@ -38,11 +38,35 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
         public DanhSachVanBanButPheViewModel(INavigationService navigationService)
             : base(navigationService)
         {
-            // Runs before _thoigian is set, so the first fetch uses DateTime's default value;
-            // assigning the field directly does not trigger a reload with the current time.
-            InitData();
+            // The field is set directly, without the setter's reload, before the first fetch.
             _thoigian = DateTime.Now;
+            InitData();
         }
+
+        /// <summary>
+        /// The annotated (incoming) document's detail and history, as the document list opens it.
+        /// </summary>
+        public Command GoChiTiet => new Command<VanBanButPhe_Model>(async (obj) =>
+        {
+            if (IsBusy) return;
+            IsBusy = true;
+            var parameters = new NavigationParameters();
+            parameters.Add("VanBanID", obj.VanBanID);
+            parameters.Add("LoaiVanBan", "I");
+            await NavigationService.NavigateAsync("/ChiTietVanBanView", parameters);
+            IsBusy = false;
+        });
+
+        public Command TapTinDinhKiem => new Command<FileDinhKem>((obj) =>
+        {
+            if (IsBusy) return;
+            IsBusy = true;
+            if (obj != null)
+            {
+                App._common.OpenFileDocument(obj.FileName, obj.ID, "", false, "QLVB");
+            }
+            IsBusy = false;
+        });
 
         public override void OnNavigatedTo(INavigationParameters parameters)
         {
@@ -136,7 +160,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
             // TextCopy is set by ClickOpenModalCopy; copying or sharing before it is opened uses
             // null.
             CrossClipboard.Current.SetText(TextCopy);
-            App._common.Toast("Đã sao chép", 3000);
+            App._common.Toast("Đã sao chép", 3000, 3);
         });
         public Command ShareApp => new Command(async () =>
         {

@@ -498,9 +498,9 @@ namespace CyviRo.Host
                     if (busy.IsRunning)
                         Add("[busy]", e, depth);
                     return;
-                case SkiaSharp.Views.Forms.SKCanvasView canvas:
-                    // As the platform would, the page and its views get renderers and the page is laid
-                    // out on the screen, so the canvas has a size.
+                case SkiaSharp.Views.Forms.SKCanvasView canvas when canvas.EnableTouchEvents:
+                    // A canvas to draw on. As the platform would, the page and its views get renderers
+                    // and the page is laid out on the screen, so the canvas has a size.
                     if (canvas.Width <= 0 && Ancestor<Page>(canvas) is Page page)
                     {
                         page.Descendants().OfType<VisualElement>().ToList().ForEach(v => v.IsPlatformEnabled = true);

@@ -125,6 +125,9 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.Menu_DanhSachChiDaoView, ViewModels.Dashboard.DanhSachChiDao.Menu_DanhSachChiDaoViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThemMoiChiDaoView, ViewModels.Dashboard.DanhSachChiDao.ThemMoiChiDaoViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.Menu_SuaChiDaoView, ViewModels.Dashboard.DanhSachChiDao.Menu_SuaChiDaoViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Model.CanvesButPheView, ViewModels.Modal.CanvesButPheViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachButPheViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachVanBanButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachVanBanButPheViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -18,6 +18,10 @@ namespace ApiServer
                 }).ToList();
             });
 
+            // The departments of unit donviID; TenDonVi is the department's name, NguoiDungID null.
+            app.Api("ListPhongBan", (a, db) => db.PhongBan.Where(p => p.DonViID == a.I("donviID"))
+                .Select(p => new { p.PhongBanID, TenDonVi = p.TenPhongBan, NguoiDungID = (int?)null }).ToList());
+
             // The users of department phongBanID in unit donviID; TenDonVi is the user's name.
             app.Api("GetDanhSachNguoiDungByPhongBan", (a, db) =>
             {

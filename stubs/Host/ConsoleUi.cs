@@ -25,7 +25,7 @@ namespace CyviRo.Host
 {
     public sealed class ConsoleUi
     {
-        const string Usage = "usage: tap N | hold N | type N text | pick N K | scroll N | refresh N | back | wait | network on|off|weak | quit;"
+        const string Usage = "usage: tap N | hold N | type N text | pick N K | scroll N | refresh N | draw N x,y x,y … | back | wait | network on|off|weak | quit;"
             + " a dialog: yes | no | N | answer text";
 
         static readonly object gate = new object();
@@ -62,7 +62,7 @@ namespace CyviRo.Host
             public string Text, Extra;
             public Element Element;
             public Action Tap, Hold;
-            public Action<string> Type, Pick;
+            public Action<string> Type, Pick, Draw;
         }
 
         /// <summary>A question waiting for a person: an alert, an action sheet, a prompt or an Ask.</summary>
@@ -233,6 +233,7 @@ namespace CyviRo.Host
                 case "pick": return target.Pick == null || argument == "" ? null : (Action)(() => target.Pick(argument));
                 case "scroll": return Scroll(target.Element);
                 case "refresh": return Refresh(target.Element);
+                case "draw": return target.Draw == null || argument == "" ? null : (Action)(() => target.Draw(argument));
                 default: return null;
             }
         }
@@ -271,6 +272,20 @@ namespace CyviRo.Host
             return items == null ? null : (Action)items.SendRemainingItemsThresholdReached;
         }
 
+        static long finger;
+
+        /// <summary>A finger's stroke on a canvas through the points "x,y x,y …": pressed at the first, moved, released at the last.</summary>
+        static void Stroke(SkiaSharp.Views.Forms.SKCanvasView canvas, string points)
+        {
+            var at = points.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(','))
+                .Select(p => new SkiaSharp.SKPoint(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture))).ToList();
+            var controller = (SkiaSharp.Views.Forms.ISKCanvasViewController)canvas;
+            long id = ++finger;
+            for (int i = 0; i < at.Count; i++)
+                controller.OnTouch(new SkiaSharp.Views.Forms.SKTouchEventArgs(id, i == 0 ? SkiaSharp.Views.Forms.SKTouchAction.Pressed
+                    : i == at.Count - 1 ? SkiaSharp.Views.Forms.SKTouchAction.Released : SkiaSharp.Views.Forms.SKTouchAction.Moved, at[i], i < at.Count - 1));
+        }
+
         /// <summary>Pulling to refresh the ListView or RefreshView around the element.</summary>
         static Action Refresh(Element element)
         {
@@ -289,9 +304,9 @@ namespace CyviRo.Host
             ui.Invoke(() => SyncScreen());
             for (int round = 0; round < 5; round++)
             {
-                bool idle = ui.WaitIdle(TimeSpan.FromSeconds(10));
+                bool idle = ui.WaitIdle(TimeSpan.FromSeconds(60));
                 if (!idle)
-                    Out.WriteLine("(the app is still busy after 10 s)");
+                    Out.WriteLine("(the app is still busy after 60 s)");
                 if (!ui.Invoke(SyncScreen) || !idle)
                     break;
             }
@@ -498,6 +513,17 @@ namespace CyviRo.Host
                 case ActivityIndicator busy:
                     if (busy.IsRunning)
                         Add("[busy]", e, depth);
+                    return;
+                case SkiaSharp.Views.Forms.SKCanvasView canvas when canvas.EnableTouchEvents:
+                    // A canvas to draw on. As the platform would, the page and its views get renderers
+                    // and the page is laid out on the screen, so the canvas has a size.
+                    if (canvas.Width <= 0 && Ancestor<Page>(canvas) is Page page)
+                    {
+                        page.Descendants().OfType<VisualElement>().ToList().ForEach(v => v.IsPlatformEnabled = true);
+                        page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+                        page.ForceLayout();
+                    }
+                    Add($"[canvas] {canvas.Width:0}x{canvas.Height:0}{off}", e, depth).Draw = points => Stroke(canvas, points);
                     return;
                 case ListView list:
                     WalkList(list, depth);

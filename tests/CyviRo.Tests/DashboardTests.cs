@@ -14,7 +14,7 @@ namespace CyviRo.Tests
 
             Assert.StartsWith("== Dashboard_MainView", phone.Screen);
             Assert.Contains("[tap] 2 | Chỉ đạo", phone.Screen);
-            Assert.Contains("[tap] 13 | Văn bản", phone.Screen);
+            Assert.Contains("[tap] 3 | Văn bản", phone.Screen);
             Assert.Contains("Họp giao ban lãnh đạo UBND Quận", phone.Screen);
             Assert.Contains("Chỉ đạo theo nguồn", phone.Screen);
             Assert.Contains("[tap] Đang xử lý : | 4", phone.Screen);

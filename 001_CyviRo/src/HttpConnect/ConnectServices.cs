@@ -5,11 +5,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
+using CyviRo.Models.DashBoard.ButPhe;
+using CyviRo.Models.DashBoard.ChiDao;
 using CyviRo.Models.DashBoard.VanBan;
 using CyviRo.Models.DashBoard.NhacViec;
 using CyviRo.Models.DashBoard.ThongKe_DB;
 using CyviRo.Models.LichCongTac;
-using CyviRo.Models.DashBoard.ChiDao;
 using CyviRo.Models.Member;
 using CyviRo.Models.MenuModel;
 using CyviRo.Models.timkiem;
@@ -289,6 +290,18 @@ namespace CyviRo.HttpConnect
 
         #region -- annotations and forwarding --
         /// <summary>
+        /// A page (10 rows) of the caller's open steps that still wait for their annotation.
+        /// </summary>
+        public Task<List<LstVanBanModel>> listButPheVanBanCXL(int pageIndex)
+            => Get<List<LstVanBanModel>>("listButPheVanBanCXL", null, "pageIndex", pageIndex.ToString(), "pageSize", "10");
+
+        /// <summary>
+        /// The annotations made on day ngay by the caller or on documents handed to them.
+        /// </summary>
+        public Task<List<VanBanButPhe_Model>> DanhSachButPhe(DateTime ngay)
+            => Get<List<VanBanButPhe_Model>>("DanhSachButPhe", null, "ngay", ngay.ToString("yyyy-MM-dd"));
+
+        /// <summary>
         /// The step's opinion and deadline; empty for a null or unknown step.
         /// </summary>
         public Task<QuaTrinhChuyenHienTai> GetYKXL(string quaTrinhID)
@@ -313,12 +326,6 @@ namespace CyviRo.HttpConnect
                 "noiDung", noiDung, "yKienXuLy", yKienXuLy, "isGuiTinNhan", isGuiTinNhan, "isGuiHopThu", isGuiHopThu, "isXuLyBoSung", isXuLyBoSung,
                 "urlButPhe", urlButPhe, "hanXuLy", hanXuLy, "thamMuu", JsonConvert.SerializeObject(thamMuu),
                 "phoiHop", JsonConvert.SerializeObject(phoiHop), "theoDoi", JsonConvert.SerializeObject(theoDoi));
-
-        /// <summary>
-        /// The unit's departments, as forwarding recipients.
-        /// </summary>
-        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
-            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
 
         /// <summary>
         /// The unit's users, as forwarding recipients.
@@ -442,6 +449,12 @@ namespace CyviRo.HttpConnect
         #region -- important tasks, reports and search --
         public Task<List<LoaiVanBan_Model>> Get_ListLoaiVanBan()
             => Get<List<LoaiVanBan_Model>>("Get_ListLoaiVanBan", null);
+
+        /// <summary>
+        /// The departments of unit donViID (the search's department picker, the forwarding recipients).
+        /// </summary>
+        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
+            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
 
         public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDungByPhongBan(string phongBanID)
             => Get<List<NguoiDung_ByDonViPhongBan_Model>>("GetDanhSachNguoiDungByPhongBan", null, "phongBanID", phongBanID);

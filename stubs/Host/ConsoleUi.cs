@@ -490,6 +490,14 @@ namespace CyviRo.Host
                     WalkItems(itemsView, depth);
                     return;
             }
+            if (e.GetType().GetProperty("ItemsSource")?.GetValue(e) is IEnumerable cards
+                && e.GetType().GetProperty("ItemTemplate")?.GetValue(e) is DataTemplate cardTemplate)
+            {
+                // A library's items view (PanCardView's cards): its items drawn from its template.
+                foreach (var item in cards.Cast<object>().ToList())
+                    Row(Build(e, item, cardTemplate), item, null, "", e, depth);
+                return;
+            }
             var children = e.LogicalChildren.ToList();
             if (tap != null || hold != null)
             {

@@ -23,6 +23,7 @@ namespace CyviRo.Host
             DependencyService.Register<IHideKeyboard, HostKeyboard>();
             DependencyService.Register<IPermissions, HostPermissions>();
             DependencyService.Register<IMultiMediaPickerService, HostMediaPicker>();
+            DependencyService.Register<ICalendar, HostCalendar>();
         }
     }
 }

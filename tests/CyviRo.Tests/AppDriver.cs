@@ -53,8 +53,14 @@ namespace CyviRo.Tests
         /// <summary>Runs a console command (tap N, type N text, …) and reads the screen after it.</summary>
         public string Do(string command)
         {
+            // The screen Execute prints: rendering again would lose its toasts, shown once.
+            var output = new StringWriter();
+            Ui.Out = output;
             Ui.Execute(command);
-            Screen = Ui.Render();
+            Ui.Out = TextWriter.Null;
+            var text = output.ToString();
+            int start = text.IndexOf("== ", StringComparison.Ordinal);
+            Screen = start >= 0 ? text.Substring(start).TrimEnd() : Ui.Render();
             return Screen;
         }
 

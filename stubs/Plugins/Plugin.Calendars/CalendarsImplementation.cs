@@ -1,10 +1,14 @@
 // Stand-in for the device calendar behind Plugin.Calendars: calendars and their events are kept in
-// memory for the life of the process. The store holds copies, so an event changed by the app after
-// it was saved changes on the device only when it is saved again.
+// a JSON file beside the settings, LocalApplicationData/CyviRo/calendars.json, read on every call
+// and written on every change, so they outlast the process as a phone's calendar does. The store
+// holds copies, so an event changed by the app after it was saved changes on the device only when
+// it is saved again.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 using Plugin.Calendars.Abstractions;
 
 namespace Plugin.Calendars
@@ -12,12 +16,29 @@ namespace Plugin.Calendars
     public class CalendarsImplementation : ICalendars
     {
         private readonly object _gate = new object();
-        private readonly List<StoredCalendar> _calendars = new List<StoredCalendar>();
+        private List<StoredCalendar> _calendars = new List<StoredCalendar>();
+
+        private static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
+            Environment.SpecialFolderOption.DoNotVerify), "CyviRo", "calendars.json");
+
+        private void Load()
+        {
+            _calendars = File.Exists(FilePath)
+                ? JsonConvert.DeserializeObject<List<StoredCalendar>>(File.ReadAllText(FilePath)) ?? new List<StoredCalendar>()
+                : new List<StoredCalendar>();
+        }
+
+        private void Save()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(_calendars, Formatting.Indented));
+        }
 
         public Task<IList<Calendar>> GetCalendarsAsync()
         {
             lock (_gate)
             {
+                Load();
                 IList<Calendar> result = _calendars
                     .Select(c => new Calendar { Name = c.Name, ExternalID = c.Id })
                     .ToList();
@@ -29,6 +50,7 @@ namespace Plugin.Calendars
         {
             lock (_gate)
             {
+                Load();
                 // An unknown calendar (or none) has no events.
                 StoredCalendar stored = Find(calendar);
                 IList<CalendarEvent> result = stored == null
@@ -51,6 +73,7 @@ namespace Plugin.Calendars
 
             lock (_gate)
             {
+                Load();
                 StoredCalendar stored = Find(calendar);
                 if (stored == null)
                 {
@@ -60,6 +83,7 @@ namespace Plugin.Calendars
                 }
 
                 stored.Name = calendar.Name;
+                Save();
             }
 
             return Task.CompletedTask;
@@ -74,6 +98,7 @@ namespace Plugin.Calendars
 
             lock (_gate)
             {
+                Load();
                 StoredCalendar stored = Find(calendar);
                 if (stored == null)
                 {
@@ -92,6 +117,7 @@ namespace Plugin.Calendars
                 }
 
                 stored.Events.Add(Copy(calendarEvent));
+                Save();
             }
 
             return Task.CompletedTask;
@@ -101,10 +127,16 @@ namespace Plugin.Calendars
         {
             lock (_gate)
             {
+                Load();
                 StoredCalendar stored = Find(calendar);
                 bool removed = stored != null
                     && !string.IsNullOrEmpty(calendarEvent?.ExternalID)
                     && stored.Events.RemoveAll(e => e.ExternalID == calendarEvent.ExternalID) > 0;
+                if (removed)
+                {
+                    Save();
+                }
+
                 return Task.FromResult(removed);
             }
         }
@@ -143,7 +175,7 @@ namespace Plugin.Calendars
 
             public string Name { get; set; }
 
-            public List<CalendarEvent> Events { get; } = new List<CalendarEvent>();
+            public List<CalendarEvent> Events { get; set; } = new List<CalendarEvent>();
         }
     }
 }

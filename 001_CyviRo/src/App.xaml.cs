@@ -90,6 +90,12 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
             containerRegistry.RegisterForNavigation<Dashboard_MainView, Dashboard_MainViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThongKeChiDaoListDonViView, ViewModels.Dashboard.DanhSachChiDao.ThongKeChiDaoListDonViViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThongKeChiDaoList_ByDonViView, ViewModels.Dashboard.DanhSachChiDao.ThongKeChiDaoList_ByDonViViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Model.Model_CTNhacViecView, ViewModels.Modal.Model_CTNhacViecViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Model.Modal_ThemNhacViecView, ViewModels.Modal.Modal_ThemNhacViecViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.HoSo.TK_DanhSachHoSoCXLView, ViewModels.Dashboard.HoSo.TK_DanhSachHoSoCXLViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.HoSo.ThongKeHoSoListTheoPhongBanView, ViewModels.Dashboard.HoSo.ThongKeHoSoListTheoPhongBanViewModel>();
         }
 
         protected override async void OnInitialized()

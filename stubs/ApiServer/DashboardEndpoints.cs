@@ -119,7 +119,8 @@ namespace ApiServer
                 return new
                 {
                     intChiDao = mine.Count(i => i.Doc.IsVanBanChiDao), intVanBan = mine.Count,
-                    intButPhe = mine.Count(i => string.IsNullOrEmpty(i.Step.ButPhe)), intHoSo = 0,
+                    intButPhe = mine.Count(i => string.IsNullOrEmpty(i.Step.ButPhe)),
+                    intHoSo = db.HoSo.Count(h => h.NguoiXuLyID == user && h.NgayHoanTat == null),
                 };
             });
 
@@ -145,6 +146,73 @@ namespace ApiServer
                     .ToList<object>();
             });
 
+            // The directive items behind a statistics tile: handler userID, unit donViID (a department
+            // when capDoThongKe), register boSoID ("0": any); rows per department and register.
+            app.Api("getListChiDao", (a, db) =>
+            {
+                int? user = Filter(a.S("userID")), unit = Filter(a.S("donViID")), boSo = Filter(a.S("boSoID"));
+                bool phong = a.S("capDoThongKe") == "True";
+                var items = OpenSteps(db, phong ? 0 : unit ?? 0, true)
+                    .Where(i => (user == null || i.XuLyID == user) && (!phong || unit == null || i.PhongBanID == unit) && (boSo == null || i.Doc.BoSoID == boSo))
+                    .ToList();
+                return Tong(db, items, items.GroupBy(i => (0, i.PhongBanID, (int?)i.Doc.BoSoID)), g => TenPhongBan(db, g.Key.Item2));
+            });
+
+            // The directive documents of department donViID, register boSoID, handler nguoiXuLyID (else
+            // userID for "T"), deadline state tinhTrang; newest first, pages of pageSize.
+            app.Api("ThongKeChiDaoList", (a, db) =>
+            {
+                int? phong = Filter(a.S("donViID")), boSo = Filter(a.S("boSoID")), handler = Filter(a.S("nguoiXuLyID"));
+                if (handler == null && a.S("loaiThongKe") == "T")
+                    handler = Filter(a.S("userID"));
+                string state = a.S("tinhTrang");
+                int size = a.I("pageSize") > 0 ? a.I("pageSize") : 10, page = Math.Max(1, a.I("pageIndex"));
+                var docs = OpenSteps(db, 0, true)
+                    .Where(i => (phong == null || i.PhongBanID == phong) && (boSo == null || i.Doc.BoSoID == boSo) && (handler == null || i.XuLyID == handler)
+                        && (string.IsNullOrEmpty(state) || state == "Tong" || Bucket(i) == state))
+                    .GroupBy(i => i.Doc.VanBanDenID)
+                    .OrderByDescending(g => g.First().Doc.NgayDen)
+                    .ToList();
+                return docs.Skip((page - 1) * size).Take(size).Select(g =>
+                {
+                    var i = g.First();
+                    return new
+                    {
+                        TotalCount = (int?)docs.Count, i.Doc.VanBanDenID, SoDen = i.Doc.SoDen.ToString(), NgayDen = (DateTime?)i.Doc.NgayDen,
+                        NoiPhatHanh = db.NoiPhatHanh.FirstOrDefault(n => n.ID == i.Doc.NoiPhatHanhID)?.Ten, NoiDung = i.Doc.TrichYeu,
+                        NgayChiDao = (DateTime?)i.Step.NgayChuyen, i.HanXuLy, NguoiChiDao = db.User(i.Step.NguoiChuyenID)?.HoTen,
+                        NguoiThucHien = string.Join(", ", g.Select(x => db.User(x.XuLyID)?.HoTen)),
+                        TrangThai = i.Step.DaDoc ? "Đang xử lý" : "Chưa xử lý", i.Step.ButPhe, DinhKem = DinhKem(db, i.Doc.DinhKem),
+                        SoVanBan = i.Doc.SoKyHieu, NgayVanBan = (DateTime?)i.Doc.NgayVanBan,
+                    };
+                }).ToList();
+            });
+
+            // Open case files: Method "NhacViec" the caller's; "HoSo_So" the unit's, of department
+            // PhongBanID ("0": all); else type "ND<key>" of user user_PortalID, "PB<key>" of that
+            // user's department, key Tong, QH (past the due date) or CH.
+            app.Api("DanhSachHoSoCXL", (a, db) =>
+            {
+                string method = a.S("Method"), type = a.S("type") ?? "";
+                int caller = a.I("userID"), portal = a.I("user_PortalID"), phong = a.I("PhongBanID");
+                var user = db.User(portal);
+                string key = type.Length > 2 ? type.Substring(2) : "Tong";
+                return db.HoSo.Where(h => h.NgayHoanTat == null && h.DonViID == a.I("donviID")
+                        && (method == "NhacViec" ? h.NguoiXuLyID == caller
+                            : method == "HoSo_So" ? phong == 0 || h.PhongBanID == phong
+                            : type.StartsWith("PB") ? h.PhongBanID == user?.PhongBanID : h.NguoiXuLyID == portal)
+                        && (key == "Tong" || (key == "QH") == (h.NgayHenTra.Date < DateTime.Today)))
+                    .OrderBy(h => h.NgayHenTra)
+                    .Select(h => new
+                    {
+                        h.HoSoID, h.SoBienNhan, h.HoTen, h.DiaChi, h.TenThuTuc, h.TenLinhVuc, NgayNhan = h.NgayNhan.ToString("dd/MM/yyyy"),
+                        NgayHenTra = h.NgayHenTra.ToString("dd/MM/yyyy"), NguoiXuLy = db.User(h.NguoiXuLyID)?.HoTen, h.TenTinhTrang,
+                        SoNgayQuaHan = Math.Max(0, (DateTime.Today - h.NgayHenTra.Date).Days), h.PhongBanID, TenPhongBan = TenPhongBan(db, h.PhongBanID),
+                        User_PortalID = h.NguoiXuLyID, h.DonViID,
+                    })
+                    .ToList();
+            });
+
             // The caller's important tasks; with ngayNhacNho, those reminding on or after that day.
             app.Api("Menu_GetListNhacNho_TrongDiem", (a, db) =>
             {
@@ -156,6 +224,12 @@ namespace ApiServer
                     .ToList();
             });
         }
+
+        /// <summary>The value, or null for "0" and empty: the filters' "any".</summary>
+        static int? Filter(string value) => int.TryParse(value, out int v) && v != 0 ? v : null;
+
+        static string DinhKem(Store db, List<int> files)
+            => string.Concat(files.Select(id => db.Files.FirstOrDefault(f => f.FileID == id)).Where(f => f != null).Select(f => f.FileID + "|" + f.TenFile + "☺"));
 
         static object VanBanDi(Args a, Store db, bool so)
         {

@@ -34,6 +34,7 @@ namespace ApiServer
         public List<ChatGroup> ChatGroups { get; set; } = new();
         public List<ChatMessage> ChatMessages { get; set; } = new();
         public List<CongViecTrongDiem> CongViecTrongDiem { get; set; } = new();
+        public List<HoSo> HoSo { get; set; } = new();
 
         // Filled at run time (the seed may preset them).
         public List<DeviceToken> DeviceTokens { get; set; } = new();
@@ -341,6 +342,25 @@ namespace ApiServer
         public int donviID { get; set; }
         public List<int> Members { get; set; } = new();
         public bool IsDelete { get; set; }
+    }
+
+    /// <summary>A citizen's case file, handled by a user of a department; NgayHoanTat null: still open.</summary>
+    public class HoSo
+    {
+        public int HoSoID { get; set; }
+        public int DonViID { get; set; }
+        public int PhongBanID { get; set; }
+        public int NguoiXuLyID { get; set; }
+        public string SoBienNhan { get; set; }
+        public string MaTraCuu { get; set; }
+        public string HoTen { get; set; }
+        public string DiaChi { get; set; }
+        public string TenThuTuc { get; set; }
+        public string TenLinhVuc { get; set; }
+        public DateTime NgayNhan { get; set; }
+        public DateTime NgayHenTra { get; set; }
+        public DateTime? NgayHoanTat { get; set; }
+        public string TenTinhTrang { get; set; }
     }
 
     /// <summary>An important task of a user, reminding at NgayNhacNho.</summary>

@@ -1,23 +1,133 @@
+using System;
+using System.Linq;
 using System.Threading.Tasks;
+using Plugin.Calendars;
+using Plugin.Calendars.Abstractions;
 using Xunit;
 
 namespace CyviRo.Tests
 {
     public class DashboardTests
     {
+        const string Home = "/NavigationPage/Dashboard_MainView";
+
         [Fact]
         public async Task FirstTabShowsTheServersCounts()
         {
             await using var phone = await AppDriver.StartAsync();
 
-            phone.SignInAndOpen("admin", "/NavigationPage/Dashboard_MainView");
+            phone.SignInAndOpen("admin", Home);
 
             Assert.StartsWith("== Dashboard_MainView", phone.Screen);
             Assert.Contains("[tap] 2 | Chỉ đạo", phone.Screen);
             Assert.Contains("[tap] 3 | Văn bản", phone.Screen);
+            Assert.Contains("[tap] 1 | Hồ sơ", phone.Screen);
             Assert.Contains("Họp giao ban lãnh đạo UBND Quận", phone.Screen);
             Assert.Contains("Chỉ đạo theo nguồn", phone.Screen);
             Assert.Contains("[tap] Đang xử lý : | 4", phone.Screen);
+        }
+
+        [Fact]
+        public async Task SyncReloadsTheCounts()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.SignInAndOpen("admin", Home);
+
+            // The overdue directive step of admin is finished on the server meanwhile.
+            lock (phone.Server)
+                phone.Server.QuaTrinh.First(q => q.QuaTrinhID == 2).XuLyCuoi = true;
+            phone.Do("tap " + phone.Find("Đồng bộ"));
+
+            Assert.Contains("[toast] Đã đồng bộ dữ liệu.", phone.Screen);
+            Assert.Contains("[tap] 1 | Chỉ đạo", phone.Screen);
+            Assert.Contains("[tap] Đang xử lý : | 3", phone.Screen);
+        }
+
+        [Fact]
+        public async Task StatisticsRowOpensTheDirectivesBehindIt()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.SignInAndOpen("admin", Home);
+
+            phone.Do("tap " + phone.Find("Đang xử lý : | 4"));
+            Assert.StartsWith("== ThongKeChiDaoListDonViView", phone.Screen);
+            Assert.Contains("Văn phòng HĐND và UBND", phone.Screen);
+            Assert.Contains("Phòng Tài chính - Kế hoạch", phone.Screen);
+
+            // The office's overdue count (the first count after its name).
+            phone.Do("tap " + (phone.Find("Văn phòng HĐND và UBND") + 1));
+
+            Assert.StartsWith("== ThongKeChiDaoList_ByDonViView", phone.Screen);
+            Assert.Contains("1123/SNV-TCBC", phone.Screen);
+            Assert.DoesNotContain("45/KH-UBND", phone.Screen);
+        }
+
+        [Fact]
+        public async Task CaseFileTileOpensTheUsersOpenFiles()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.SignInAndOpen("admin", Home);
+
+            phone.Do("tap " + phone.Find("Hồ sơ"));
+
+            Assert.StartsWith("== TK_DanhSachHoSoCXLView", phone.Screen);
+            Assert.Contains("Phạm Quốc Huy", phone.Screen);
+            Assert.DoesNotContain("Đỗ Thị Mai", phone.Screen);      // finished
+            Assert.DoesNotContain("Trần Văn Nam", phone.Screen);    // another user's
+        }
+
+        [Fact]
+        public async Task ReminderOpensItsDetail()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.SignInAndOpen("admin", Home);
+
+            phone.Do("tap " + phone.Find("Họp giao ban lãnh đạo UBND Quận"));
+
+            Assert.StartsWith("== Model_CTNhacViecView", phone.Screen);
+            Assert.Contains("08:00 " + DateTime.Today.ToString("dd/MM"), phone.Screen);
+            Assert.Contains("Họp giao ban lãnh đạo UBND Quận", phone.Screen);
+        }
+
+        [Fact]
+        public async Task ImportantTasksAreCopiedIntoTheCalendarOnce()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            await CrossCalendars.Current.AddOrUpdateCalendarAsync(new Calendar { Name = "Dashboard_Q11_1" });
+
+            phone.SignInAndOpen("admin", Home);
+            phone.Do("tap " + phone.Find("Đồng bộ"));
+
+            var calendar = (await CrossCalendars.Current.GetCalendarsAsync()).Single(c => c.Name == "Dashboard_Q11_1");
+            var events = await CrossCalendars.Current.GetEventsAsync(calendar, DateTime.Today, DateTime.Today.AddDays(30));
+            var task = Assert.Single(events);                       // the ended task stays out, the other is not doubled
+            Assert.Equal("1", task.Location);
+            Assert.Equal("Nộp báo cáo chuyển đổi số", task.Name);
+            Assert.DoesNotContain("Nộp báo cáo chuyển đổi số", phone.Screen);   // server tasks are not the personal cards
+        }
+
+        [Fact]
+        public async Task PersonalReminderNeedsATitleThenLandsInTheCalendar()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.SignInAndOpen("admin", Home);
+            phone.Do("tap " + phone.Find("Thêm nhắc việc"));
+
+            phone.Do("tap " + phone.Find("[button] Thêm"));
+            Assert.Contains("Chưa nhập tiêu đề nhắc việc", phone.Screen);
+            phone.Do("ok");
+
+            phone.Do("type " + phone.Find("Nhập tiêu đề") + " Họp chi bộ");
+            phone.Do("pick " + (phone.Find("K.Thúc") + 1) + " " + DateTime.Today.AddDays(3).ToString("yyyy-MM-dd"));
+            phone.Do("pick " + phone.Find("Chọn nhắc lại") + " 1");
+            phone.Do("tap " + phone.Find("[button] Thêm"));
+
+            Assert.StartsWith("== Dashboard_MainView", phone.Screen);
+            Assert.Contains("| Họp chi bộ", phone.Screen);
+            var calendar = (await CrossCalendars.Current.GetCalendarsAsync()).Single(c => c.Name == "Dashboard_Q11_1");
+            var saved = (await CrossCalendars.Current.GetEventsAsync(calendar, DateTime.Today, DateTime.Today.AddDays(30))).Single(e => e.Name == "Họp chi bộ");
+            Assert.Null(saved.Location);
+            Assert.StartsWith("Daily;", CyviRo.App._dependency.RecurringEvents().GetRecurring(saved));
         }
     }
 }

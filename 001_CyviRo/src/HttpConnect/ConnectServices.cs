@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
+using CyviRo.Models.DashBoard.HoSo;
 using CyviRo.Models.DashBoard.NhacViec;
 using CyviRo.Models.DashBoard.ThongKe_DB;
 using CyviRo.Models.LichCongTac;
@@ -231,6 +232,42 @@ namespace CyviRo.HttpConnect
         /// </summary>
         public Task<List<CongViecTrongDiem>> Menu_GetListNhacNho_TrongDiem(string ngayNhacNho)
             => Get<List<CongViecTrongDiem>>("Menu_GetListNhacNho_TrongDiem", null, "ngayNhacNho", ngayNhacNho);
+
+        /// <summary>
+        /// The directive items behind a dashboard tile: handler userID ("0": any), unit (a department
+        /// when capDoThongKe), register boSoID; DanhSachXuLy per department and register.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getListChiDao(string userID, string donViID, string boSoID, string loaiThongKe, bool capDoThongKe, string loaiChiDao, string quyen, bool isPhongXuLy_CapDoPhong)
+            => Get<ThongKeChiDaoTongModel>("getListChiDao", null, "userID", userID, "donViID", donViID, "boSoID", boSoID, "loaiThongKe", loaiThongKe,
+                "capDoThongKe", capDoThongKe.ToString(), "loaiChiDao", loaiChiDao, "quyen", quyen, "isPhongXuLy_CapDoPhong", isPhongXuLy_CapDoPhong.ToString());
+
+        /// <summary>
+        /// The directive documents of a department (donViID), register, handler and deadline state
+        /// (tinhTrang: Tong, QH, CH, KH); pages of 10 from pageIndex 1.
+        /// </summary>
+        public Task<List<ThongKeChiDaoList_Model>> ThongKeChiDaoList(string boSoID, string tinhTrang, string nguoiXuLyID, string donViID, string userID, string loaiThongKe, int pageIndex)
+            => Get<List<ThongKeChiDaoList_Model>>("ThongKeChiDaoList", null, "boSoID", boSoID, "tinhTrang", tinhTrang, "nguoiXuLyID", nguoiXuLyID,
+                "donViID", donViID, "userID", userID, "loaiThongKe", loaiThongKe, "pageIndex", pageIndex.ToString(), "pageSize", "10");
+
+        /// <summary>
+        /// Open case files: method "NhacViec" the caller's, "HoSo_So" of department phongBanID ("0":
+        /// all); otherwise of user user_PortalID (type "ND" + state) or of that user's department
+        /// ("PB" + state), state Tong, QH or CH.
+        /// </summary>
+        public Task<List<Item_ISO_Model>> DanhSachHoSoCXL(string method, string phongBanID, string user_PortalID, string type)
+            => Get<List<Item_ISO_Model>>("DanhSachHoSoCXL", null, "Method", method, "PhongBanID", phongBanID, "user_PortalID", user_PortalID, "type", type);
+
+        // The reminder page (Modal_ThemNhacViecView) also saves important tasks and the directive
+        // list opens work chats; the server answers these with the important-task (#10) and chat
+        // (#13) areas.
+        public Task<long> ThemMoi_ListNhacNho_Ins(string donViID, string tieuDe, string noiDung, string ghiChu, string ngayNhacNho, string ngayKetThuc)
+            => Post("ThemMoi_ListNhacNho_Ins", -1L, "donviID", donViID, "tieuDe", tieuDe, "noiDung", noiDung, "ghiChu", ghiChu, "ngayNhacNho", ngayNhacNho, "ngayKetThuc", ngayKetThuc);
+
+        public Task<int> CongViecTrongDiemUpd(string id, string tieuDe, string noiDung, string ghiChu, string ngayNhacNho, string ngayKetThuc)
+            => Post("CongViecTrongDiemUpd", -1, "id", id, "tieuDe", tieuDe, "noiDung", noiDung, "ghiChu", ghiChu, "ngayNhacNho", ngayNhacNho, "ngayKetThuc", ngayKetThuc);
+
+        public Task<resultDanhSachNhom> CheckGroupCongViec(string groupName, string groupCode, long ID, int userID, int donViID)
+            => Post<resultDanhSachNhom>("CheckGroupCongViec", null, "groupName", groupName, "groupCode", groupCode, "ID", ID.ToString(), "userID", userID.ToString(), "donviID", donViID.ToString());
         #endregion
 
         #region -- documents --

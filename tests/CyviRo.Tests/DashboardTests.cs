@@ -44,6 +44,41 @@ namespace CyviRo.Tests
         }
 
         [Fact]
+        public async Task DepartmentUserSeesItsDepartmentsDirectives()
+        {
+            await using var phone = await AppDriver.StartAsync();
+
+            phone.SignInAndOpen("havt", Home);
+
+            // The department tile of a department role comes from its own request, not the unit's totals.
+            Assert.Contains("[tap] Đang xử lý : | 2", phone.Screen);
+            phone.Do("tap " + phone.Find("Đang xử lý : | 2"));
+            Assert.StartsWith("== ThongKeChiDaoListDonViView", phone.Screen);
+            Assert.Contains("Phòng Tài chính - Kế hoạch", phone.Screen);
+            Assert.DoesNotContain("Văn phòng HĐND và UBND", phone.Screen);
+        }
+
+        [Fact]
+        public async Task SyncOfflineSaysSoAndCanBeRetried()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.SignInAndOpen("admin", Home);
+
+            Plugin.Connectivity.CrossConnectivity.Current.IsConnected = false;
+            try
+            {
+                phone.Do("tap " + phone.Find("Đồng bộ"));
+                Assert.Contains("[toast] Không có đường truyền mạng.", phone.Screen);
+            }
+            finally
+            {
+                Plugin.Connectivity.CrossConnectivity.Current.IsConnected = true;
+            }
+            phone.Do("tap " + phone.Find("Đồng bộ"));
+            Assert.Contains("[toast] Đã đồng bộ dữ liệu.", phone.Screen);
+        }
+
+        [Fact]
         public async Task StatisticsRowOpensTheDirectivesBehindIt()
         {
             await using var phone = await AppDriver.StartAsync();
@@ -118,6 +153,11 @@ namespace CyviRo.Tests
             phone.Do("ok");
 
             phone.Do("type " + phone.Find("Nhập tiêu đề") + " Họp chi bộ");
+            phone.Do("pick " + (phone.Find("K.Thúc") + 1) + " " + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"));
+            phone.Do("tap " + phone.Find("[button] Thêm"));
+            Assert.Contains("Ngày/giờ kết thúc không được nhỏ hơn ngày/giờ bắt đầu", phone.Screen);
+            phone.Do("yes");
+
             phone.Do("pick " + (phone.Find("K.Thúc") + 1) + " " + DateTime.Today.AddDays(3).ToString("yyyy-MM-dd"));
             phone.Do("pick " + phone.Find("Chọn nhắc lại") + " 1");
             phone.Do("tap " + phone.Find("[button] Thêm"));

@@ -32,6 +32,12 @@ using CyviRo.ViewModels.Dashboard;
 using CyviRo.ViewModels.Member;
 using CyviRo.Views.Dashboard;
 using CyviRo.Views.Member;
+using CyviRo.Views.MenuLeft;
+using CyviRo.ViewModels.MenuLeft;
+using CyviRo.Views.DanhBa;
+using CyviRo.ViewModels.DanhBa;
+using CyviRo.Views.Chats.Modal;
+using CyviRo.ViewModels.Chats.Modal;
 
 namespace CyviRo
 {
@@ -87,9 +93,28 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<NavigationPage>();
             containerRegistry.RegisterForNavigation<LoginView, LoginViewModel>();
             containerRegistry.RegisterForNavigation<LoginWithRememberView, LoginWithRememberViewModel>();
+            containerRegistry.RegisterForNavigation<Login_CodeKichHoatView, Login_CodeKichHoatViewModel>();
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
+            containerRegistry.RegisterForNavigation<MasterDetailPage_MainView, MasterDetailPageViewModel>();
+            containerRegistry.RegisterForNavigation<MainTabbedPageView>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.LichCongTacView, ViewModels.LichCongTac.LichCongTacViewModel>();
+            containerRegistry.RegisterForNavigation<DanhBaView, DanhBaViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.TimKiem.TimKiemView, CyviRo.ViewModels.TimKiem.TimKiemViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatLichSuView, CyviRo.ViewModels.Chats.ChatLichSuVM>();
             containerRegistry.RegisterForNavigation<Dashboard_MainView, Dashboard_MainViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.DanhSachSachDuyetLichView, ViewModels.LichCongTac.DuyetLich.DanhSachSachDuyetLichViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.ThemSua_LichView, ViewModels.LichCongTac.DuyetLich.ThemSua_LichViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.Show_ThanhPhanThamDuView, ViewModels.LichCongTac.DuyetLich.Show_ThanhPhanThamDuViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.DoiLichView, ViewModels.LichCongTac.DuyetLich.DoiLichViewModel>();
+            containerRegistry.RegisterForNavigation<Views.LichCongTac.DangKyLichCaNhanView, ViewModels.LichCongTac.DangKyLichCaNhanViewModel>();
+            containerRegistry.RegisterForNavigation<Chat_SearchDonVi_ChucVuView, Chat_SearchDonVi_ChucVuViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.DanhSachVanBanView, ViewModels.Dashboard.DanhSachVanBan.DanhSachVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.ChiTietVanBanView, ViewModels.Dashboard.DanhSachVanBan.ChiTietVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.nhapNoiDungXuLyView, ViewModels.Dashboard.DanhSachVanBan.nhapNoiDungXuLyViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.XuLyVanBanView, ViewModels.Dashboard.DanhSachVanBan.XuLyVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.ButPheVanBanView, ViewModels.Dashboard.DanhSachButPhe.ButPheVanBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachNguoiDungView, ViewModels.Dashboard.DanhSachButPhe.DanhSachNguoiDungViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThongKeChiDaoListDonViView, ViewModels.Dashboard.DanhSachChiDao.ThongKeChiDaoListDonViViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThongKeChiDaoList_ByDonViView, ViewModels.Dashboard.DanhSachChiDao.ThongKeChiDaoList_ByDonViViewModel>();
             containerRegistry.RegisterForNavigation<Views.Model.Model_CTNhacViecView, ViewModels.Modal.Model_CTNhacViecViewModel>();

@@ -26,10 +26,12 @@ namespace ApiServer
         public List<VanBanDen> VanBanDen { get; set; } = new();
         public List<VanBanDi> VanBanDi { get; set; } = new();
         public List<QuaTrinh> QuaTrinh { get; set; } = new();
+        public List<ButPhe> ButPhe { get; set; } = new();
         public List<TinhTrang> TinhTrangChiDao { get; set; } = new();
         public List<ChiDao> ChiDao { get; set; } = new();
         public List<PhongHop> PhongHop { get; set; } = new();
         public List<LoaiLich> LoaiLich { get; set; } = new();
+        public List<KhachMoi> ThanhPhanNgoai { get; set; } = new();
         public List<LichCongTac> LichCongTac { get; set; } = new();
         public List<ChatGroup> ChatGroups { get; set; } = new();
         public List<ChatMessage> ChatMessages { get; set; } = new();
@@ -262,6 +264,21 @@ namespace ApiServer
         public bool DaDoc { get; set; }
         /// <summary>true once this step is processed.</summary>
         public bool XuLyCuoi { get; set; }
+        /// <summary>When the handler last saved a note on the step.</summary>
+        public DateTime? LastUpdDate { get; set; }
+    }
+
+    /// <summary>An annotation: what a user wrote (and drew, Image) when forwarding step QuaTrinhID.</summary>
+    public class ButPhe
+    {
+        public int ButPheID { get; set; }
+        public int VanBanDenID { get; set; }
+        public int QuaTrinhID { get; set; }
+        public int UserID { get; set; }
+        public string NoiDung { get; set; }
+        public DateTime Ngay { get; set; }
+        /// <summary>"/Uploads/butphe_….png" or null.</summary>
+        public string Image { get; set; }
     }
 
     public class TinhTrang
@@ -305,6 +322,14 @@ namespace ApiServer
         public string TenLoaiLich { get; set; }
     }
 
+    /// <summary>An attendee from outside the unit; NameSort is the group the picker shows it in.</summary>
+    public class KhachMoi
+    {
+        public string Ma { get; set; }
+        public string Ten { get; set; }
+        public string NameSort { get; set; }
+    }
+
     public class LichCongTac
     {
         public int LichCongTacID { get; set; }
@@ -317,6 +342,9 @@ namespace ApiServer
         public int? CanBoID_ChuTri { get; set; }
         public int LoaiLichID { get; set; }
         public string ThanhPhanThamDu { get; set; }
+        /// <summary>Attendee codes, each followed by a comma: inside the unit (user ids), outside.</summary>
+        public string ThanhPhanTrongID { get; set; }
+        public string ThanhPhanNgoaiID { get; set; }
         /// <summary>0 pending, 1 approved, 2 approval cancelled.</summary>
         public int TrangThaiDuyet { get; set; }
         public int? NguoiDuyetID { get; set; }

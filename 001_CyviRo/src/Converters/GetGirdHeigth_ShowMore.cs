@@ -5,14 +5,13 @@ using Xamarin.Forms;
 namespace CyviRo.Converters
 {
     /// <summary>
-    /// The height of the copy modal's second row of options: a row like the first (70) when the
-    /// copy options show, none otherwise.
+    /// Height of the copy modal's second option row: 70 while the copy option shows, else none.
     /// </summary>
     public class GetGirdHeigth_ShowMore : Xamarin.Forms.Xaml.IMarkupExtension, IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value is bool show && show ? new GridLength(70) : new GridLength(0);
+            return value is bool b && b ? new GridLength(70) : new GridLength(0);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -6,10 +6,13 @@ using System.Threading.Tasks;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
 using CyviRo.Models.DashBoard.HoSo;
+using CyviRo.Models.DashBoard.VanBan;
 using CyviRo.Models.DashBoard.NhacViec;
 using CyviRo.Models.DashBoard.ThongKe_DB;
 using CyviRo.Models.LichCongTac;
+using CyviRo.Models.DashBoard.ChiDao;
 using CyviRo.Models.Member;
+using CyviRo.Models.timkiem;
 using Newtonsoft.Json;
 
 namespace CyviRo.HttpConnect
@@ -103,6 +106,12 @@ namespace CyviRo.HttpConnect
 
         public Task<List<ListChucVu>> GetListChucVu(string loaiDanhMuc = "DM_CHUCVU", string donViID = null, string userID = null)
             => Get<List<ListChucVu>>("GetListChucVu", null, "loaiDanhMuc", loaiDanhMuc, "donviID", donViID, "userID", userID);
+
+        /// <summary>
+        /// The departments of the signed-in user's unit: DonViID is the department's id, intPhongBan its head count.
+        /// </summary>
+        public Task<List<ListDonVi>> GetListdonVi()
+            => Get<List<ListDonVi>>("GetListdonVi", null);
         #endregion
 
         #region -- chat --
@@ -134,6 +143,17 @@ namespace CyviRo.HttpConnect
                 return -1;
             }
         }
+
+        /// <summary>
+        /// The users of the unit who are signed in on a device.
+        /// </summary>
+        public Task<List<ListUser>> GetListUserOnline(int donViID, int userID)
+            => Get<List<ListUser>>("GetListUserOnline", null, "donviID", donViID.ToString(), "userID", userID.ToString());
+        /// The work group of a document or directive (groupCode "1", "4", "5"; ID the entity's id),
+        /// found or made; null on failure.
+        public Task<resultDanhSachNhom> CheckGroupCongViec(string groupName, string groupCode, long ID, int userID, int donViID)
+            => Post<resultDanhSachNhom>("CheckGroupCongViec", null, "groupName", groupName, "groupCode", groupCode, "ID", ID.ToString(),
+                "userID", userID.ToString(), "donviID", donViID.ToString());
         #endregion
 
         #region -- files --
@@ -257,32 +277,184 @@ namespace CyviRo.HttpConnect
         public Task<List<Item_ISO_Model>> DanhSachHoSoCXL(string method, string phongBanID, string user_PortalID, string type)
             => Get<List<Item_ISO_Model>>("DanhSachHoSoCXL", null, "Method", method, "PhongBanID", phongBanID, "user_PortalID", user_PortalID, "type", type);
 
-        // The reminder page (Modal_ThemNhacViecView) also saves important tasks and the directive
-        // list opens work chats; the server answers these with the important-task (#10) and chat
-        // (#13) areas.
+        // The reminder page (Modal_ThemNhacViecView) also saves important tasks; the server answers
+        // these with the important-task area (#10).
         public Task<long> ThemMoi_ListNhacNho_Ins(string donViID, string tieuDe, string noiDung, string ghiChu, string ngayNhacNho, string ngayKetThuc)
             => Post("ThemMoi_ListNhacNho_Ins", -1L, "donviID", donViID, "tieuDe", tieuDe, "noiDung", noiDung, "ghiChu", ghiChu, "ngayNhacNho", ngayNhacNho, "ngayKetThuc", ngayKetThuc);
 
         public Task<int> CongViecTrongDiemUpd(string id, string tieuDe, string noiDung, string ghiChu, string ngayNhacNho, string ngayKetThuc)
             => Post("CongViecTrongDiemUpd", -1, "id", id, "tieuDe", tieuDe, "noiDung", noiDung, "ghiChu", ghiChu, "ngayNhacNho", ngayNhacNho, "ngayKetThuc", ngayKetThuc);
-
-        public Task<resultDanhSachNhom> CheckGroupCongViec(string groupName, string groupCode, long ID, int userID, int donViID)
-            => Post<resultDanhSachNhom>("CheckGroupCongViec", null, "groupName", groupName, "groupCode", groupCode, "ID", ID.ToString(), "userID", userID.ToString(), "donviID", donViID.ToString());
         #endregion
 
         #region -- documents --
+        /// <summary>
+        /// A page (10 rows) of documents. Incoming (or, with an empty loaiVanBan, directive
+        /// documents): the handling steps of type loaiXuLy ("4": finished), of nguoiXuLyID ("0":
+        /// the caller; isCheckClickTong: anyone), by deadline state trangThai (QH, CH, KH, Tong).
+        /// Outgoing ("VanBanDi"): CPH waiting to be issued, DPH issued.
+        /// </summary>
+        public Task<List<LstVanBanModel>> listVanBanCXL(string loaiXuLy, string loaiVanBan, string phongBanID, string nguoiXuLyID, string trangThai, int pageIndex, bool isCheckClickTong)
+            => Get<List<LstVanBanModel>>("listVanBanCXL", null, "loaiXuLy", loaiXuLy, "loaiVanBan", loaiVanBan, "phongBanID", phongBanID,
+                "nguoiXuLyID", nguoiXuLyID, "trangThai", trangThai, "pageIndex", pageIndex.ToString(), "pageSize", "10", "isCheckClickTong", isCheckClickTong.ToString());
+
+        /// <summary>
+        /// loaiVanBan "I" (incoming: vbden) or "O" (outgoing: vbdi); null when unknown.
+        /// </summary>
+        public Task<ChiTietVanBanModel> getDetail_VanBan(string vanBanID, string loaiVanBan)
+            => Get<ChiTietVanBanModel>("getDetail_VanBan", null, "vanBanID", vanBanID, "loaiVanBan", loaiVanBan);
+
+        public Task<List<Quatrinh>> getQuaTrinh_VanBan(string vanBanID, string loaiVanBan)
+            => Get<List<Quatrinh>>("getQuaTrinh_VanBan", null, "vanBanID", vanBanID, "loaiVanBan", loaiVanBan);
+
+        /// <summary>
+        /// The caller's note on their open step of the document: its QuaTrinhID, or -1.
+        /// </summary>
+        public Task<int> goSaveXuLyVanBan(string vanBanID, string noiDung)
+            => Post("goSaveXuLyVanBan", -1, "vanBanID", vanBanID, "noiDung", noiDung);
+
+        /// <summary>
+        /// Finishes the step with its final note: 1, or -1 for an unknown step.
+        /// </summary>
+        public Task<int> goSaveKetThucVanBan(string quaTrinhID, string noiDung)
+            => Post("goSaveKetThucVanBan", -1, "quaTrinhID", quaTrinhID, "noiDung", noiDung);
+
+        public Task<QuaTrinhModel> loadDoiDung(string quaTrinhID)
+            => Get<QuaTrinhModel>("loadDoiDung", null, "quaTrinhID", quaTrinhID);
         #endregion
 
         #region -- annotations and forwarding --
+        /// <summary>
+        /// The step's opinion and deadline; empty for a null or unknown step.
+        /// </summary>
+        public Task<QuaTrinhChuyenHienTai> GetYKXL(string quaTrinhID)
+            => Get<QuaTrinhChuyenHienTai>("GetYKXL", null, "quaTrinhID", quaTrinhID);
+
+        /// <summary>
+        /// Today plus soNgay working days (today for a text that is not a number); now on failure.
+        /// </summary>
+        public Task<DateTime> autoAddDate(string soNgay)
+            => Get("autoAddDate", DateTime.Now, "soNgay", soNgay);
+
+        /// <summary>
+        /// Forwards the document of step quaTrinhID: a new step for each recipient (user id →
+        /// department id; an empty user id is the department) as handler (thamMuu), coordinator
+        /// (phoiHop) or follower (theoDoi), and the annotation noiDung with its image. hanXuLy is
+        /// "HH:mm MM/dd/yyyy". Returns the number of steps made, -1 for an unknown step.
+        /// </summary>
+        public Task<int> Save_VanBanDenChuyen(int userID, string phongBanID, string quaTrinhID, string vanBanID, string noiDung, string yKienXuLy,
+            string isGuiTinNhan, string isGuiHopThu, string isXuLyBoSung, string urlButPhe, string hanXuLy,
+            Dictionary<string, string> thamMuu, Dictionary<string, string> phoiHop, Dictionary<string, string> theoDoi)
+            => Post("Save_VanBanDenChuyen", -1, "userID", userID.ToString(), "phongBanID", phongBanID, "quaTrinhID", quaTrinhID, "vanBanID", vanBanID,
+                "noiDung", noiDung, "yKienXuLy", yKienXuLy, "isGuiTinNhan", isGuiTinNhan, "isGuiHopThu", isGuiHopThu, "isXuLyBoSung", isXuLyBoSung,
+                "urlButPhe", urlButPhe, "hanXuLy", hanXuLy, "thamMuu", JsonConvert.SerializeObject(thamMuu),
+                "phoiHop", JsonConvert.SerializeObject(phoiHop), "theoDoi", JsonConvert.SerializeObject(theoDoi));
+
+        /// <summary>
+        /// The unit's departments, as forwarding recipients.
+        /// </summary>
+        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
+            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
+
+        /// <summary>
+        /// The unit's users, as forwarding recipients.
+        /// </summary>
+        public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDung(int donViID, string phongBanID)
+            => Get<List<NguoiDung_ByDonViPhongBan_Model>>("GetDanhSachNguoiDung", null, "donviID", donViID.ToString(), "phongBanID", phongBanID);
         #endregion
 
         #region -- directives --
         #endregion
 
         #region -- work schedule --
+        /// <summary>
+        /// Approved entries from this week on: loaiLich "User" (mine), "PH" (my department), "DV" (the unit).
+        /// </summary>
+        public Task<List<Models.LichCongTac.LichCongLamViecModel>> LichCongTac(string loaiLich)
+            => Get<List<Models.LichCongTac.LichCongLamViecModel>>("LichCongTac", null, "loaiLich", loaiLich);
+
+        /// <summary>
+        /// The unit's entries from today on, in every state, for approval.
+        /// </summary>
+        public Task<List<Models.LichCongTac.DanhSachDuyetLich_Model>> Get_DanhSachDuyetLich()
+            => Get<List<Models.LichCongTac.DanhSachDuyetLich_Model>>("Get_DanhSachDuyetLich", null);
+
+        /// <summary>
+        /// trangThai 1 approves, 2 cancels the approval. 1 when done, 0 for an unknown entry.
+        /// </summary>
+        public Task<int> Get_DuyetLich(long lichCongTacID, int trangThai)
+            => Post("Get_DuyetLich", -1, "lichCongTacID", lichCongTacID.ToString(), "trangThai", trangThai.ToString());
+
+        public Task<int> Get_HoanLich(long lichCongTacID)
+            => Post("Get_HoanLich", -1, "lichCongTacID", lichCongTacID.ToString());
+
+        public Task<int> Get_XoaLich(long lichCongTacID)
+            => Post("Get_XoaLich", -1, "lichCongTacID", lichCongTacID.ToString());
+
+        /// <summary>
+        /// Attendees: loai "0" inside the unit (its users), "1" outside.
+        /// </summary>
+        public Task<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>> Get_ListThanhPhanDu(string loai)
+            => Get<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>>("Get_ListThanhPhanDu", null, "loai", loai);
+
+        public Task<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>> Get_ListDiaDiem()
+            => Get<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>>("Get_ListDiaDiem", null);
+
+        public Task<List<Models.LichCongTac.NguoiChuTri_Model>> Get_ListNguoiChuTri()
+            => Get<List<Models.LichCongTac.NguoiChuTri_Model>>("Get_ListNguoiChuTri", null);
+
+        public Task<List<Models.LichCongTac.LichCua_Model>> Get_ListLichLamViecCua()
+            => Get<List<Models.LichCongTac.LichCua_Model>>("Get_ListLichLamViecCua", null);
+
+        public Task<Models.LichCongTac.Detail_LichCongTac> Get_ChiTietLichCongTac(string lichCongTacID)
+            => Get<Models.LichCongTac.Detail_LichCongTac>("Get_ChiTietLichCongTac", null, "lichCongTacID", lichCongTacID);
+
+        /// <summary>
+        /// ngayHop is "yyyy/MM/dd HH:mm"; the attendees are codes, each followed by a comma. The new
+        /// entry waits for approval; returns its id.
+        /// </summary>
+        public Task<int> ThemMoiLichCongTac(string noiDung, string thanhPhanTrong, string ngayHop, string maDiaDiem, string tenDiaDiem, string tenChuTri, string canBoIDChuTri, string loaiLichID, string thanhPhanNgoai, string chuanBi)
+            => Post("ThemMoiLichCongTac", -1, "noiDung", noiDung, "thanhPhanTrong", thanhPhanTrong, "ngayHop", ngayHop, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem,
+                "tenChuTri", tenChuTri, "canBoIDChuTri", canBoIDChuTri, "loaiLichID", loaiLichID, "thanhPhanNgoai", thanhPhanNgoai, "chuanBi", chuanBi);
+
+        public Task<int> SuaLichCongTac(string noiDung, string thanhPhanTrong, string ngayHop, string maDiaDiem, string tenDiaDiem, string tenChuTri, string canBoIDChuTri, string loaiLichID, string thanhPhanNgoai, string chuanBi, string lichCongTacID)
+            => Post("SuaLichCongTac", -1, "noiDung", noiDung, "thanhPhanTrong", thanhPhanTrong, "ngayHop", ngayHop, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem,
+                "tenChuTri", tenChuTri, "canBoIDChuTri", canBoIDChuTri, "loaiLichID", loaiLichID, "thanhPhanNgoai", thanhPhanNgoai, "chuanBi", chuanBi, "lichCongTacID", lichCongTacID);
+
+        /// <summary>
+        /// New time ("yyyy/MM/dd HH:mm") and, when given, place, with the reason; the entry waits
+        /// for approval again. -1 for an unknown entry.
+        /// </summary>
+        public Task<int> DoiLich(string lichCongTacID, string ngayGio, string lyDo, string maDiaDiem, string tenDiaDiem)
+            => Post("DoiLich", -1, "lichCongTacID", lichCongTacID, "ngayGio", ngayGio, "lyDo", lyDo, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem);
+
+        /// <summary>
+        /// A personal entry, start and end "HH:mm MM/dd/yyyy"; returns its id.
+        /// </summary>
+        public Task<int> DangKyLichCaNhan(string batDau, string ketThuc, string noiDung)
+            => Post("DangKyLichCaNhan", -1, "batDau", batDau, "ketThuc", ketThuc, "noiDung", noiDung);
         #endregion
 
         #region -- important tasks, reports and search --
+        public Task<List<LoaiVanBan_Model>> Get_ListLoaiVanBan()
+            => Get<List<LoaiVanBan_Model>>("Get_ListLoaiVanBan", null);
+
+        public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDungByPhongBan(string phongBanID)
+            => Get<List<NguoiDung_ByDonViPhongBan_Model>>("GetDanhSachNguoiDungByPhongBan", null, "phongBanID", phongBanID);
+
+        /// <summary>
+        /// Incoming ("I": vbden) or outgoing (vbdi) documents of the unit, a page of 10; dates are
+        /// dd/MM/yyyy or null.
+        /// </summary>
+        public Task<VanBanSearch_Model> TimKiemVanBan(string soKyHieu, string trichYeu, string tuNgay, string denNgay, string loaiVanBan, string phongBanID, string nguoiXuLyID, bool flag, string coQuanID, string loaiVanBanID, int pageIndex)
+            => Get<VanBanSearch_Model>("TimKiemVanBan", null, "soKyHieu", soKyHieu, "trichYeu", trichYeu, "tuNgay", tuNgay, "denNgay", denNgay,
+                "loaiVanBan", loaiVanBan, "phongBanID", phongBanID, "nguoiXuLyID", nguoiXuLyID, "flag", flag.ToString(), "coQuanID", coQuanID,
+                "loaiVanBanID", loaiVanBanID, "pageIndex", pageIndex.ToString());
+
+        /// <summary>
+        /// Case files of the unit by receipt number, a page of 10; dates are dd/MM/yyyy or null.
+        /// </summary>
+        public Task<List<HoSoTimKiem_Model>> TimKiemHoSo(string soBienNhan, string tuNgay, string denNgay, int pageIndex)
+            => Get<List<HoSoTimKiem_Model>>("TimKiemHoSo", null, "soBienNhan", soBienNhan, "tuNgay", tuNgay, "denNgay", denNgay, "pageIndex", pageIndex.ToString());
         #endregion
 
         #region -- transport --

@@ -97,7 +97,7 @@ namespace ApiServer
                 return rows.Skip((page - 1) * 10).Take(10).Select((h, i) => new
                 {
                     h.HoSoID, STT = (page - 1) * 10 + i + 1, DonViNhanID = h.DonViID, unit?.TenDonVi, h.SoBienNhan, h.MaTraCuu, h.NguoiDungTenHoSo,
-                    h.DiaChiDangKy, h.ThongTinLienLac, h.TenThuTuc, h.TenLinhVuc, NgayNhan = (DateTime?)h.NgayNhan, h.NgayHenTra, h.TinhTrangHoSo, h.TrichYeu,
+                    h.DiaChiDangKy, h.ThongTinLienLac, h.TenThuTuc, h.TenLinhVuc, NgayNhan = (DateTime?)h.NgayNhan, NgayHenTra = (DateTime?)h.NgayHenTra, h.TinhTrangHoSo, h.TrichYeu,
                 }).ToList();
             });
 

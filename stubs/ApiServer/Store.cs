@@ -363,16 +363,22 @@ namespace ApiServer
     {
         public int HoSoID { get; set; }
         public int DonViID { get; set; }
+        public int PhongBanID { get; set; }
+        public int NguoiXuLyID { get; set; }
         public string SoBienNhan { get; set; }
         public string MaTraCuu { get; set; }
         public string NguoiDungTenHoSo { get; set; }
+        public string HoTen { get; set; }
         public string DiaChiDangKy { get; set; }
+        public string DiaChi { get; set; }
         public string ThongTinLienLac { get; set; }
         public string TenThuTuc { get; set; }
         public string TenLinhVuc { get; set; }
         public DateTime NgayNhan { get; set; }
-        public DateTime? NgayHenTra { get; set; }
+        public DateTime NgayHenTra { get; set; }
+        public DateTime? NgayHoanTat { get; set; }
         public string TinhTrangHoSo { get; set; }
+        public string TenTinhTrang { get; set; }
         public string TrichYeu { get; set; }
     }
 

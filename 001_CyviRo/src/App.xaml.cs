@@ -36,6 +36,8 @@ using CyviRo.Views.MenuLeft;
 using CyviRo.ViewModels.MenuLeft;
 using CyviRo.Views.DanhBa;
 using CyviRo.ViewModels.DanhBa;
+using CyviRo.Views.Chats.Modal;
+using CyviRo.ViewModels.Chats.Modal;
 
 namespace CyviRo
 {
@@ -106,12 +108,18 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.Show_ThanhPhanThamDuView, ViewModels.LichCongTac.DuyetLich.Show_ThanhPhanThamDuViewModel>();
             containerRegistry.RegisterForNavigation<Views.LichCongTac.DuyetLich.DoiLichView, ViewModels.LichCongTac.DuyetLich.DoiLichViewModel>();
             containerRegistry.RegisterForNavigation<Views.LichCongTac.DangKyLichCaNhanView, ViewModels.LichCongTac.DangKyLichCaNhanViewModel>();
+            containerRegistry.RegisterForNavigation<Chat_SearchDonVi_ChucVuView, Chat_SearchDonVi_ChucVuViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.DanhSachVanBanView, ViewModels.Dashboard.DanhSachVanBan.DanhSachVanBanViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.ChiTietVanBanView, ViewModels.Dashboard.DanhSachVanBan.ChiTietVanBanViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.nhapNoiDungXuLyView, ViewModels.Dashboard.DanhSachVanBan.nhapNoiDungXuLyViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachVanBan.XuLyVanBanView, ViewModels.Dashboard.DanhSachVanBan.XuLyVanBanViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.ButPheVanBanView, ViewModels.Dashboard.DanhSachButPhe.ButPheVanBanViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachNguoiDungView, ViewModels.Dashboard.DanhSachButPhe.DanhSachNguoiDungViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Modal.CalendarMutiDateView, CyviRo.ViewModels.Modal.CalendarMutiDateViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.MenuLeft.BaoCaoThongKe.ThongKeBaoCaoHomeView, CyviRo.ViewModels.MenuLeft.BaoCaoThongKe.ThongKeBaoCaoHomeViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Modal.WebView_ThongKeView, CyviRo.ViewModels.Modal.WebView_ThongKeViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.LichCongTac.CongViecTrongDiemView, CyviRo.ViewModels.LichCongTac.CongViecTrongDiemViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Model.Modal_ThemNhacViecView, CyviRo.ViewModels.Modal.Modal_ThemNhacViecViewModel>();
             containerRegistry.RegisterForNavigation<Views.Model.CanvesButPheView, ViewModels.Modal.CanvesButPheViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachButPheViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachVanBanButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachVanBanButPheViewModel>();

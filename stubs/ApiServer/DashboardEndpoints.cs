@@ -145,16 +145,6 @@ namespace ApiServer
                     .ToList<object>();
             });
 
-            // The caller's important tasks; with ngayNhacNho, those reminding on or after that day.
-            app.Api("Menu_GetListNhacNho_TrongDiem", (a, db) =>
-            {
-                int user = a.I("userID");
-                bool dated = DateTime.TryParse(a.S("ngayNhacNho"), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var ngay);
-                return db.CongViecTrongDiem.Where(c => c.UserID == user && (!dated || c.NgayNhacNho.Date >= ngay.Date))
-                    .OrderBy(c => c.NgayNhacNho)
-                    .Select(c => new { c.ID, c.TieuDe, c.NoiDung, c.NgayNhacNho, c.NgayKetThuc })
-                    .ToList();
-            });
         }
 
         static object VanBanDi(Args a, Store db, bool so)

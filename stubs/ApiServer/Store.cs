@@ -35,6 +35,9 @@ namespace ApiServer
         public List<LichCongTac> LichCongTac { get; set; } = new();
         public List<ChatGroup> ChatGroups { get; set; } = new();
         public List<ChatMessage> ChatMessages { get; set; } = new();
+        public List<HoSo> HoSo { get; set; } = new();
+        public List<LoaiChucNang> LoaiChucNang { get; set; } = new();
+        public List<ChucNang> ChucNang { get; set; } = new();
         public List<CongViecTrongDiem> CongViecTrongDiem { get; set; } = new();
 
         // Filled at run time (the seed may preset them).
@@ -355,6 +358,60 @@ namespace ApiServer
         public int CreatedUserID { get; set; }
     }
 
+    /// <summary>A case file (hồ sơ) a citizen handed in at unit DonViID.</summary>
+    public class HoSo
+    {
+        public int HoSoID { get; set; }
+        public int DonViID { get; set; }
+        public string SoBienNhan { get; set; }
+        public string MaTraCuu { get; set; }
+        public string NguoiDungTenHoSo { get; set; }
+        public string DiaChiDangKy { get; set; }
+        public string ThongTinLienLac { get; set; }
+        public string TenThuTuc { get; set; }
+        public string TenLinhVuc { get; set; }
+        public DateTime NgayNhan { get; set; }
+        public DateTime? NgayHenTra { get; set; }
+        public string TinhTrangHoSo { get; set; }
+        public string TrichYeu { get; set; }
+    }
+
+    /// <summary>A group of the statistics and reports menu.</summary>
+    public class LoaiChucNang
+    {
+        public int id { get; set; }
+        public string maLoaiChucNang { get; set; }
+        public string tenLoaiChucNang { get; set; }
+        public bool used { get; set; } = true;
+    }
+
+    /// <summary>A report of the menu: its group, icon and the address of its page.</summary>
+    public class ChucNang
+    {
+        public int id { get; set; }
+        public string maChucNang { get; set; }
+        public string tenChucNang { get; set; }
+        public string maLoaiChucNang { get; set; }
+        public string urlImage { get; set; }
+        public string urlIframe { get; set; }
+        public bool used { get; set; } = true;
+        public int type { get; set; }
+    }
+
+    /// <summary>An important task (reminder) of user UserID.</summary>
+    public class CongViecTrongDiem
+    {
+        public long ID { get; set; }
+        public int UserID { get; set; }
+        public int DonViID { get; set; }
+        public string TieuDe { get; set; }
+        public string NoiDung { get; set; }
+        public string GhiChu { get; set; }
+        public DateTime NgayNhacNho { get; set; }
+        public DateTime NgayKetThuc { get; set; }
+        public bool IsDeleted { get; set; }
+    }
+
     /// <summary>
     /// A conversation. groupCode "6" private (two members), "2" personal or department group,
     /// "1"/"3"/"4"/"5"/"15" work groups whose ID is the linked entity.
@@ -369,19 +426,6 @@ namespace ApiServer
         public int donviID { get; set; }
         public List<int> Members { get; set; } = new();
         public bool IsDelete { get; set; }
-    }
-
-    /// <summary>An important task of a user, reminding at NgayNhacNho.</summary>
-    public class CongViecTrongDiem
-    {
-        public long ID { get; set; }
-        public int UserID { get; set; }
-        public int DonViID { get; set; }
-        public string TieuDe { get; set; }
-        public string NoiDung { get; set; }
-        public string GhiChu { get; set; }
-        public DateTime NgayNhacNho { get; set; }
-        public DateTime NgayKetThuc { get; set; }
     }
 
     public class ChatMessage

@@ -21,7 +21,7 @@ namespace CyviRo.Tests
         {
             await using var phone = await AppDriver.StartAsync();
 
-            phone.Open("binhtt", "/DanhSachButPheView");
+            phone.OpenAs("admin", "/DanhSachButPheView");
             Assert.StartsWith("== DanhSachButPheView", phone.Screen);
             Assert.Equal(10, phone.Screen.Split('\n').Count(l => l.Contains("[row] Số văn bản")));
 
@@ -36,7 +36,7 @@ namespace CyviRo.Tests
         public async Task DateListFromTheMenuShowsThatDaysAnnotations()
         {
             await using var phone = await AppDriver.StartAsync();
-            phone.Open("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
+            phone.OpenAs("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
             phone.Do("tap " + phone.Find("[menu] open"));
             phone.Do("tap " + phone.Find("Danh sách bút phê"));
 
@@ -57,7 +57,7 @@ namespace CyviRo.Tests
         public async Task DrawnAnnotationIsUploadedAndGoesWithTheForward()
         {
             await using var phone = await AppDriver.StartAsync();
-            phone.Open("admin", "/DanhSachVanBanView", "PhongBanID", "0", "nguoiXuLyID", "0", "trangThai", "QH", "LoaiVanBan", "VanBanDen", "isCheckClickTong", true);
+            phone.OpenAs("admin", "/DanhSachVanBanView", "PhongBanID", "0", "nguoiXuLyID", "0", "trangThai", "QH", "LoaiVanBan", "VanBanDen", "isCheckClickTong", true);
             phone.Do("tap " + phone.Find("[button] send"));
 
             phone.Do("tap " + phone.Find("image pen"));
@@ -87,7 +87,7 @@ namespace CyviRo.Tests
         public async Task RefreshClearsTheStrokes()
         {
             await using var phone = await AppDriver.StartAsync();
-            phone.Open("admin", "/DanhSachVanBanView", "PhongBanID", "0", "nguoiXuLyID", "0", "trangThai", "QH", "LoaiVanBan", "VanBanDen", "isCheckClickTong", true);
+            phone.OpenAs("admin", "/DanhSachVanBanView", "PhongBanID", "0", "nguoiXuLyID", "0", "trangThai", "QH", "LoaiVanBan", "VanBanDen", "isCheckClickTong", true);
             phone.Do("tap " + phone.Find("[button] send"));
             phone.Do("tap " + phone.Find("image pen"));
             phone.Do("draw " + phone.Find("[canvas]") + " 10,10 60,60 120,40");

@@ -1,12 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using ApiServer;
 using CyviRo.Host;
 using CyviRo.Host.Platform;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
+using Prism.Common;
+using Prism.Navigation;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,17 +27,39 @@ namespace CyviRo.Tests
         readonly WebApplication server;
 
         public Store Server { get; }
-        public App App { get; }
-        public ConsoleUi Ui { get; }
+        public App App { get; private set; }
+        public ConsoleUi Ui { get; private set; }
         public string Screen { get; private set; }
 
         AppDriver(WebApplication server)
         {
             this.server = server;
             Server = server.Services.GetRequiredService<Store>();
+            Launch();
+        }
+
+        void Launch()
+        {
+            // As in a new process: the forced profile update of an earlier run is not pending.
+            App.loginStart = false;
             App = CyviRo.Host.Program.Start();
             Ui = new ConsoleUi(HeadlessPlatform.Ui, () => App.MainPage, () => CyviRo.Host.Program.GoBack(App)) { Out = TextWriter.Null };
             Screen = Ui.Render();
+        }
+
+        /// <summary>
+        /// Quits the app and starts it again on the same phone and server. loggedOut: first leaves the
+        /// settings as the left menu's log-out does when the account is kept (until that menu is here).
+        /// </summary>
+        public void Restart(bool loggedOut = false)
+        {
+            CloseDialogs();
+            if (loggedOut)
+            {
+                App._appSetting.IsLogin = false;
+                App._appSetting.IsRemember = true;
+            }
+            Launch();
         }
 
         /// <summary>A phone with no saved session or account, and a freshly seeded server.</summary>
@@ -44,8 +69,11 @@ namespace CyviRo.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             // The previous test's database connections stay pooled: close them before their files go.
             SQLite.SQLiteAsyncConnection.ResetPool();
+            // As in a new process: the contacts are downloaded again.
+            CyviRo.App.IsDanhBa = false;
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
+            Plugin.Calendars.CrossCalendars.Current = new Plugin.Calendars.CalendarsImplementation();
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
             await server.StartAsync();
             Environment.SetEnvironmentVariable("CYVIRO_API_URL", server.Urls.First() + "/");
@@ -76,32 +104,74 @@ namespace CyviRo.Tests
             return int.Parse(line.TrimStart().Split('.')[0]);
         }
 
-        /// <summary>
-        /// Signs the seed user in as a saved session does (the settings), then opens path with the
-        /// visible page's navigation, as that page's view model would, with parameters as
-        /// name/value pairs.
-        /// </summary>
-        public string Open(string userName, string path, params object[] parameters)
+        /// <summary>Signs in from the login page; on the activation page, enters the code the server sent.</summary>
+        public string SignIn(string user, string password, bool activate = true)
         {
-            var u = Server.Users.First(x => x.UserName == userName);
+            Do("type " + Find("Tài khoản") + " " + user);
+            Do("type " + Find("Mật khẩu") + " " + password);
+            Do("tap " + Find("Đăng nhập"));
+            if (activate && Screen.StartsWith("== Login_CodeKichHoatView"))
+                EnterCode(LastCode);
+            return Screen;
+        }
+
+        /// <summary>The last activation code the server sent (its text message ends with it).</summary>
+        public string LastCode => Server.SmsOutbox.Last().Text.Split(' ').Last();
+
+        /// <summary>On the activation page: types the code and taps the button.</summary>
+        public string EnterCode(string code)
+        {
+            Do("type " + Find("Mã kích hoạt") + " " + code);
+            return Do("tap " + Find("[button] Kích hoạt"));
+        }
+
+        /// <summary>
+        /// Opens path as a caller does, through the visible page's navigation service, with
+        /// parameters as name/value pairs.
+        /// </summary>
+        public string Open(string path, params object[] parameters)
+        {
             HeadlessPlatform.Ui.Invoke(() =>
             {
-                var s = CyviRo.App._appSetting;
-                s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID.ToString(); s.PhanQuyen = u.PhanQuyen;
-                s.UserName = u.UserName; s.FullName = u.HoTen; s.IsLogin = true;
-                var vm = Prism.Common.PageUtilities.GetCurrentPage(App.MainPage).BindingContext;
-                var nav = (Prism.Navigation.INavigationService)vm.GetType().GetProperty("NavigationService",
-                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(vm);
-                var p = new Prism.Navigation.NavigationParameters();
+                var model = PageUtilities.GetCurrentPage(App.MainPage).BindingContext;
+                var service = (INavigationService)model.GetType().GetProperty("NavigationService", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(model);
+                var p = new NavigationParameters();
                 for (int i = 0; i + 1 < parameters.Length; i += 2)
                     p.Add((string)parameters[i], parameters[i + 1]);
-                nav.NavigateAsync(path, p);
+                service.NavigateAsync(path, p);
             });
             return Do("wait");
         }
 
+        /// <summary>Signs the seed user in as a finished sign-in leaves the settings, then opens path.</summary>
+        public string OpenAs(string userName, string path, params object[] parameters)
+        {
+            var u = Server.Users.First(x => x.UserName == userName);
+            var s = App._appSetting;
+            s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID?.ToString(); s.PhanQuyen = u.PhanQuyen;
+            s.UserName = u.UserName; s.FullName = u.HoTen; s.IsLogin = true;
+            return Open(path, parameters);
+        }
+
+        /// <summary>Fills in the profile page's password fields and taps Lưu.</summary>
+        public string ChangePassword(string old, string password, string again)
+        {
+            Do("type " + Find("Mật khẩu hiện tại") + " " + old);
+            Do("type " + Find("Mật khẩu mới") + " " + password);
+            Do("type " + Find("Nhập lại mật khẩu mới") + " " + again);
+            return Do("tap " + Find("Lưu"));
+        }
+
+        /// <summary>Dismisses the dialogs left open, as quitting the app does (the console keeps them across apps).</summary>
+        void CloseDialogs()
+        {
+            while (Screen.Contains("\n    answer: "))
+                Do("no");
+        }
+
         public async ValueTask DisposeAsync()
         {
+            CloseDialogs();
             await server.StopAsync();
             await server.DisposeAsync();
         }

@@ -10,7 +10,7 @@ namespace CyviRo.Tests
         {
             await using var phone = await AppDriver.StartAsync();
 
-            var screen = phone.Open("admin", "/NavigationPage/ChatLichSuView");
+            var screen = phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
 
             Assert.True(screen.StartsWith("== ChatLichSuView"), screen);
             Assert.Contains("[row] Hoàng Minh Đức | Dạ, em đã gửi qua email cho anh rồi ạ. | 1 phút | 1\n", screen);

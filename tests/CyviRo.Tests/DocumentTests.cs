@@ -11,7 +11,7 @@ namespace CyviRo.Tests
     {
         /// <summary>The incoming-documents tile (goVanBanDenList) of a "SO" user, by deadline state.</summary>
         static string OpenIncoming(AppDriver phone, string user, string trangThai, bool tong = true)
-            => phone.Open(user, "/DanhSachVanBanView", "PhongBanID", tong ? "0" : phone.Server.Users.First(u => u.UserName == user).PhongBanID.ToString(),
+            => phone.OpenAs(user, "/DanhSachVanBanView", "PhongBanID", tong ? "0" : phone.Server.Users.First(u => u.UserName == user).PhongBanID.ToString(),
                 "nguoiXuLyID", "0", "trangThai", trangThai, "LoaiVanBan", "VanBanDen", "isCheckClickTong", tong);
 
         /// <summary>The number of the first element that contains text below the row that contains row.</summary>
@@ -95,7 +95,7 @@ namespace CyviRo.Tests
             await using var phone = await AppDriver.StartAsync();
             phone.Server.QuaTrinh.Single(q => q.QuaTrinhID == 1).XuLyCuoi = true;
             // The pending-work tile opens the directive documents with their tabs.
-            phone.Open("admin", "/DanhSachVanBanView");
+            phone.OpenAs("admin", "/DanhSachVanBanView");
             phone.Do("tap " + phone.Find("Đã xử lý"));
 
             phone.Do("tap " + InRow(phone, "45/KH-UBND", "edit"));

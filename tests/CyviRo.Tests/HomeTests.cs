@@ -9,7 +9,7 @@ namespace CyviRo.Tests
         public async Task HomeShowsTabsAndMenuAndTrangChuComesBack()
         {
             await using var phone = await AppDriver.StartAsync();
-            phone.Open("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
+            phone.OpenAs("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
             Assert.StartsWith("== Dashboard_MainView", phone.Screen);
 
             phone.Do("tap " + phone.Find("[tab] Danh bạ"));
@@ -19,6 +19,8 @@ namespace CyviRo.Tests
             phone.Do("tap " + phone.Find("[menu] open"));
             Assert.Contains("Nguyễn Văn An", phone.Screen);
             phone.Do("tap " + phone.Find("Thống kê - Báo cáo"));
+            Assert.StartsWith("== ThongKeBaoCaoHomeView", phone.Screen);
+            phone.Do("tap " + phone.Find("[menu] open"));
             phone.Do("tap " + phone.Find("Trang chủ"));
             Assert.StartsWith("== Dashboard_MainView", phone.Screen);
         }

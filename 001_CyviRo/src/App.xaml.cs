@@ -120,6 +120,11 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<CyviRo.Views.Modal.WebView_ThongKeView, CyviRo.ViewModels.Modal.WebView_ThongKeViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.LichCongTac.CongViecTrongDiemView, CyviRo.ViewModels.LichCongTac.CongViecTrongDiemViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Model.Modal_ThemNhacViecView, CyviRo.ViewModels.Modal.Modal_ThemNhacViecViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThongKeChiDaoListView, ViewModels.Dashboard.DanhSachChiDao.ThongKeChiDaoListViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ChiTietVanBan_ChiDaoView, ViewModels.Dashboard.DanhSachChiDao.ChiTietVanBan_ChiDaoViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.Menu_DanhSachChiDaoView, ViewModels.Dashboard.DanhSachChiDao.Menu_DanhSachChiDaoViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThemMoiChiDaoView, ViewModels.Dashboard.DanhSachChiDao.ThemMoiChiDaoViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.Menu_SuaChiDaoView, ViewModels.Dashboard.DanhSachChiDao.Menu_SuaChiDaoViewModel>();
             containerRegistry.RegisterForNavigation<Views.Model.CanvesButPheView, ViewModels.Modal.CanvesButPheViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachButPheViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachVanBanButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachVanBanButPheViewModel>();

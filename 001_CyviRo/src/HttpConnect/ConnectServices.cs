@@ -341,6 +341,46 @@ namespace CyviRo.HttpConnect
         #endregion
 
         #region -- directives --
+        /// <summary>
+        /// The user's open directive steps (dashboard tile "CD"), no paging.
+        /// </summary>
+        public Task<List<ThongKeChiDaoModel>> TK_getListThongKeChiDao(string userID)
+            => Get<List<ThongKeChiDaoModel>>("TK_getListThongKeChiDao", null, "userID", userID);
+
+        /// <summary>
+        /// An incoming document with all its processing steps; vanban null when it is unknown.
+        /// </summary>
+        public Task<ChiTietVanBan_ChiDao_Model> getDetail_ButPheVanBan(string vanBanDenID)
+            => Get<ChiTietVanBan_ChiDao_Model>("getDetail_ButPheVanBan", null, "vanBanDenID", vanBanDenID);
+
+        /// <summary>
+        /// Directives the user gave or was given, created in [tuNgay, denNgay]; pages of 10 from 1.
+        /// </summary>
+        public Task<List<ChiDao_ListApp_Model>> listChiDaoInsApp(DateTime? tuNgay, DateTime? denNgay, string donViThucHienID, string nguoiThucHienID, int pageIndex)
+            => Get<List<ChiDao_ListApp_Model>>("listChiDaoInsApp", null, "tuNgay", tuNgay?.ToString("yyyy-MM-dd"), "denNgay", denNgay?.ToString("yyyy-MM-dd"),
+                "donViThucHienID", donViThucHienID, "nguoiThucHienID", nguoiThucHienID, "pageIndex", pageIndex.ToString(), "pageSize", "10");
+
+        /// <summary>
+        /// A pick list: "DM_DonViThucHien" (the unit's departments), "NguoiThucHienByDonVi" (its users).
+        /// </summary>
+        public Task<List<DanhMuc_Lst>> getListDanhMuc(string loaiDanhMuc, string donViID, string userID)
+            => Get<List<DanhMuc_Lst>>("getListDanhMuc", null, "loaiDanhMuc", loaiDanhMuc, "donviID", donViID, "userID", userID);
+
+        public Task<ChiDao_Deltail_Model> Get_ChiDaoDetail(string chiDaoID)
+            => Get<ChiDao_Deltail_Model>("Get_ChiDaoDetail", null, "chiDaoID", chiDaoID);
+
+        /// <summary>
+        /// hanXuLy is "HH:mm MM/dd/yyyy". The new ChiDaoID, or -1.
+        /// </summary>
+        public Task<long> ThemMoiChiDao(string noiDung, string hanXuLy, string donViThucHienID, string nguoiThucHienID)
+            => Post("ThemMoiChiDao", -1L, "noiDung", noiDung, "hanXuLy", hanXuLy, "donViThucHienID", donViThucHienID, "nguoiThucHienID", nguoiThucHienID);
+
+        public Task<int> SuaChiDao(string chiDaoID, string noiDung, string hanXuLy, string donViThucHienID, string nguoiThucHienID)
+            => Post("SuaChiDao", -1, "chiDaoID", chiDaoID, "noiDung", noiDung, "hanXuLy", hanXuLy, "donViThucHienID", donViThucHienID,
+                "nguoiThucHienID", nguoiThucHienID);
+
+        public Task<int> XoaChiDao(string chiDaoID)
+            => Post("XoaChiDao", -1, "chiDaoID", chiDaoID);
         #endregion
 
         #region -- work schedule --

@@ -128,6 +128,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.Model.CanvesButPheView, ViewModels.Modal.CanvesButPheViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachButPheViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachVanBanButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachVanBanButPheViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Chats.Modal.ChatModalImageView, ViewModels.Chats.Modal.ChatModalImageViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -74,6 +74,10 @@ namespace CyviRo.Tests
                 Assert.Equal(0, png.GetPixel(300, 500).Alpha);
             }
 
+            phone.Do("tap " + phone.Find("[tap] image butphe_"));
+            Assert.StartsWith("== ChatModalImageView", phone.Screen);
+            phone.Do("back");
+
             phone.Do("tap " + phone.Find("Tham mưu/Xử lý"));
             phone.Do("tap " + phone.Find("Người dùng"));
             phone.Do("tap " + phone.Find("[tap] Vũ Thu Hà"));

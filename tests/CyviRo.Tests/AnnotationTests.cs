@@ -36,11 +36,15 @@ namespace CyviRo.Tests
         public async Task DateListFromTheMenuShowsThatDaysAnnotations()
         {
             await using var phone = await AppDriver.StartAsync();
+            phone.Server.ButPhe.Add(new ApiServer.ButPhe { ButPheID = 9, VanBanDenID = 3, QuaTrinhID = 4, UserID = 2, NoiDung = "Báo cáo trước thứ Sáu.", Ngay = DateTime.Now });
             phone.OpenAs("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
             phone.Do("tap " + phone.Find("[menu] open"));
             phone.Do("tap " + phone.Find("Danh sách bút phê"));
 
             Assert.StartsWith("== DanhSachVanBanButPheView", phone.Screen);
+            Assert.Contains("[row] Số văn bản: 87/TB-STC", phone.Screen);
+
+            phone.Do("pick " + phone.Find("[date]") + " " + DateTime.Today.AddDays(-2).ToString("yyyy-MM-dd"));
             Assert.Contains("Không có kết quả", phone.Screen);
 
             phone.Do("pick " + phone.Find("[date]") + " " + DateTime.Today.AddDays(-3).ToString("yyyy-MM-dd"));

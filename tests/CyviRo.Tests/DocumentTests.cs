@@ -182,5 +182,18 @@ namespace CyviRo.Tests
             Assert.Contains("[toast] Đã sao chép", phone.Screen);
             Assert.Equal("1123/SNV-TCBC", CrossClipboard.Current.GetText());
         }
+
+        [Fact]
+        public async Task LongPressOnTheDetailCopiesItsNumber()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            OpenIncoming(phone, "admin", "QH");
+            phone.Do("tap " + InRow(phone, "1123/SNV-TCBC", "description"));
+
+            phone.Do("hold " + phone.Find("[hold] Số văn bản: 1123/SNV-TCBC"));
+            phone.Do("tap " + phone.Find("Sao chép"));
+
+            Assert.Equal("1123/SNV-TCBC", CrossClipboard.Current.GetText());
+        }
     }
 }

@@ -133,6 +133,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.Model.Model_CTNhacViecView, ViewModels.Modal.Model_CTNhacViecViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.HoSo.TK_DanhSachHoSoCXLView, ViewModels.Dashboard.HoSo.TK_DanhSachHoSoCXLViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.HoSo.ThongKeHoSoListTheoPhongBanView, ViewModels.Dashboard.HoSo.ThongKeHoSoListTheoPhongBanViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Chats.Modal.ChatModalImageView, ViewModels.Chats.Modal.ChatModalImageViewModel>();
         }
 
         protected override async void OnInitialized()

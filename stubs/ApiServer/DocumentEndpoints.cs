@@ -246,7 +246,10 @@ namespace ApiServer
                     }).ToList();
             });
 
-            // Forwarding recipients: the unit's users (ListPhongBan, in SearchEndpoints, gives its departments).
+            // Forwarding recipients: the unit's departments, and its users.
+            app.Api("ListPhongBan", (a, db) => db.PhongBan.Where(p => p.DonViID == a.I("donviID"))
+                .Select(p => new { p.PhongBanID, TenDonVi = p.TenPhongBan, NguoiDungID = (int?)null }).ToList());
+
             app.Api("GetDanhSachNguoiDung", (a, db) => db.Users.Where(u => u.DonViID == a.I("donviID") && !u.IsDeleted)
                 .Select(u => new { NguoiDungID = u.UserID, u.HoTen, u.PhongBanID }).ToList());
         }

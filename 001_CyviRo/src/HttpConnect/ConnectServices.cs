@@ -354,6 +354,12 @@ namespace CyviRo.HttpConnect
                 "phoiHop", JsonConvert.SerializeObject(phoiHop), "theoDoi", JsonConvert.SerializeObject(theoDoi));
 
         /// <summary>
+        /// The unit's departments, as forwarding recipients.
+        /// </summary>
+        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
+            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
+
+        /// <summary>
         /// The unit's users, as forwarding recipients.
         /// </summary>
         public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDung(int donViID, string phongBanID)
@@ -475,12 +481,6 @@ namespace CyviRo.HttpConnect
         #region -- important tasks, reports and search --
         public Task<List<LoaiVanBan_Model>> Get_ListLoaiVanBan()
             => Get<List<LoaiVanBan_Model>>("Get_ListLoaiVanBan", null);
-
-        /// <summary>
-        /// The departments of unit donViID (the search's department picker, the forwarding recipients).
-        /// </summary>
-        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
-            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
 
         public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDungByPhongBan(string phongBanID)
             => Get<List<NguoiDung_ByDonViPhongBan_Model>>("GetDanhSachNguoiDungByPhongBan", null, "phongBanID", phongBanID);

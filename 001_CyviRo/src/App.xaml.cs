@@ -90,6 +90,12 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<ThongTinCaNhanView, ThongTinCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<WaitingPageView, WaitingPageViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatLichSuView, CyviRo.ViewModels.Chats.ChatLichSuVM>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatDanhSachNguoiDungView, CyviRo.ViewModels.Chats.ChatDanhSachNguoiDungViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatingPrivatedView, CyviRo.ViewModels.Chats.ChatingPrivatedViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.Modal.ChatModalImageView, CyviRo.ViewModels.Chats.Modal.ChatModalImageViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.Modal.ChatSharedImageView, CyviRo.ViewModels.Chats.Modal.ChatSharedImageViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.Modal.Chat_ShareText_Image, CyviRo.ViewModels.Chats.Modal.Chat_ShareText_ImageViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Model.Modal_ViewMedia, CyviRo.ViewModels.Modal.Modal_ViewMediaViewModel>();
         }
 
         protected override async void OnInitialized()
@@ -282,7 +288,7 @@ namespace CyviRo
                             else
                             {
                                 MessagingCenter.Send<string>("countReadMessage", "countReadMessage");
-                                if (pageName != "ChatLichSu")
+                                if (pageName != "ChatLichSuView")
                                 {
                                     crossLocalNotifications.LocalNotifyManager.PushSnackbar(item.fullName,
                                      item.text, item.avatar, async (re) =>

@@ -1,3 +1,5 @@
+using System.Text.Json.Nodes;
+
 namespace ApiServer
 {
     /// <summary>
@@ -42,7 +44,158 @@ namespace ApiServer
                 var online = db.DeviceTokens.Where(d => d.Online).Select(d => d.UserID).ToHashSet();
                 return db.Users.Where(u => !u.IsDeleted && u.DonViID == donvi && online.Contains(u.UserID)).Select(u => ListUser(db, u)).ToList();
             });
+
+            // Twenty messages, newest first, from the offset PageNumber: of the private group of
+            // userID and toUserID (groupCode "6"), else of groupId.
+            app.Api("GetListMessageByUserID", (a, db) =>
+            {
+                int me = a.I("userID"), to = a.I("toUserID");
+                long groupId = a.I("groupId");
+                if (a.S("groupCode") == "6" && to > 0)
+                    groupId = Private(db, me, to)?.groupId ?? 0;
+                return db.ChatMessages.Where(m => m.groupId == groupId && groupId != 0)
+                    .OrderByDescending(m => m.CreateDate).ThenByDescending(m => m.MessageID)
+                    .Skip(a.I("PageNumber")).Take(a.N("PageSize") ?? 20)
+                    .Select(m => new
+                    {
+                        m.MessageID, m.Message, m.MessageType, senderID = (long)m.senderID, FullName = db.User(m.senderID)?.HoTen,
+                        Avatar = db.User(m.senderID)?.Avatar, m.CreateDate, m.Viewer, m.IsDelete,
+                        ViewerNumber = m.Viewer.Split(',', StringSplitOptions.RemoveEmptyEntries).Count(v => v != m.senderID.ToString()),
+                    }).ToList();
+            });
+
+            // The private group of userID and toUserID, made when missing.
+            app.Api("Insert_GroupPrivate", (a, db) =>
+            {
+                int me = a.I("userID"), to = a.I("toUserID");
+                if (db.User(me) == null || db.User(to) == null)
+                    return null;
+                var g = Private(db, me, to);
+                if (g == null)
+                {
+                    g = new ChatGroup
+                    {
+                        groupId = db.ChatGroups.Select(x => x.groupId).DefaultIfEmpty(0).Max() + 1, groupName = "", groupCode = "6",
+                        CreatedUserID = me, donviID = db.User(me).DonViID, Members = new List<int> { me, to },
+                    };
+                    db.ChatGroups.Add(g);
+                }
+                return new
+                {
+                    g.groupId, ListUserName = db.User(me).UserName + "," + db.User(to).UserName,
+                    Token = string.Join(",", db.DeviceTokens.Where(d => d.UserID == to && d.Online).Select(d => d.Token)),
+                };
+            });
+
+            // A private message into groupId, which must hold both users.
+            app.Api("InsertMessages", (a, db) =>
+            {
+                int me = a.I("userID"), to = a.I("toUserID");
+                var g = db.ChatGroups.FirstOrDefault(x => x.groupId == a.I("groupId") && !x.IsDelete);
+                if (g == null || !g.Members.Contains(me) || !g.Members.Contains(to))
+                    return null;
+                return Insert(db, a, g, new List<int> { to });
+            });
+
+            // A message into a group (-1: every user of the unit) for its members, or for the ids of
+            // listUserId when given.
+            app.Api("InsertMessageInGroup", (a, db) =>
+            {
+                int me = a.I("userID");
+                long groupId = a.I("groupId");
+                var g = groupId == -1
+                    ? new ChatGroup { groupId = -1, groupCode = "2", Members = db.Users.Where(u => u.DonViID == a.I("donviID") && !u.IsDeleted).Select(u => u.UserID).ToList() }
+                    : db.ChatGroups.FirstOrDefault(x => x.groupId == groupId && !x.IsDelete);
+                if (g == null)
+                    return null;
+                var ids = (a.S("listUserId") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+                return Insert(db, a, g, (ids.Count > 0 ? ids : g.Members).Where(id => id != me).ToList());
+            });
+
+            // Marks my message deleted: "1", or "" when it is not mine or not in that group.
+            app.Api("DeleteMessage", (a, db) =>
+            {
+                var m = db.ChatMessages.FirstOrDefault(x => x.MessageID == a.I("messageID") && x.groupId == a.I("groupId"));
+                if (m == null || m.senderID != a.I("userID"))
+                    return "";
+                m.IsDelete = true;
+                return "1";
+            });
+
+            // userID has seen every message of the group.
+            app.Api("UpdateMessageUnRead", (a, db) =>
+            {
+                int me = a.I("userID");
+                foreach (var m in db.ChatMessages.Where(m => m.groupId == a.I("groupId") && m.senderID != me && !IsViewer(m, me)))
+                    m.Viewer += me + ",";
+                return 1;
+            });
+
+            // The personal groups (groupCode "2") userID is in.
+            app.Api("GetListGroup", (a, db) =>
+                db.ChatGroups.Where(g => !g.IsDelete && g.groupCode == "2" && g.Members.Contains(a.I("userID"))).Select(Group).ToList());
+
+            // userID's group with department phongBanID and all its users, made when missing.
+            app.Api("CreateGroupDonVi", (a, db) =>
+            {
+                int me = a.I("userID"), pb = a.I("phongBanID");
+                if (db.User(me) == null || !db.PhongBan.Any(p => p.PhongBanID == pb))
+                    return null;
+                var g = db.ChatGroups.FirstOrDefault(x => !x.IsDelete && x.groupCode == "2" && x.ID == pb && x.CreatedUserID == me);
+                if (g == null)
+                {
+                    g = new ChatGroup
+                    {
+                        groupId = db.ChatGroups.Select(x => x.groupId).DefaultIfEmpty(0).Max() + 1, groupName = a.S("groupName"), groupCode = "2",
+                        ID = pb, CreatedUserID = me, donviID = db.User(me).DonViID,
+                        Members = db.Users.Where(u => u.PhongBanID == pb && !u.IsDeleted).Select(u => u.UserID).Append(me).Distinct().ToList(),
+                    };
+                    db.ChatGroups.Add(g);
+                }
+                return Group(g);
+            });
+
+            // The pushes waiting for a device token; fetching them takes them out.
+            app.Api("_push", (a, db) =>
+            {
+                var mine = db.PushOutbox.Where(p => p.Token == a.S("token")).ToList();
+                db.PushOutbox.RemoveAll(mine.Contains);
+                return mine.Select(p => p.Data).ToList();
+            });
         }
+
+        /// <summary>
+        /// Inserts a message from userID into group g, unseen by the others, and queues its push for
+        /// the recipients' signed-in devices with the new messageId. Returns the app's ResultInsertMessage.
+        /// </summary>
+        static object Insert(Store db, Args a, ChatGroup g, List<int> recipients)
+        {
+            int me = a.I("userID");
+            var m = new ChatMessage
+            {
+                MessageID = db.ChatMessages.Select(x => x.MessageID).DefaultIfEmpty(0).Max() + 1,
+                groupId = g.groupId, senderID = me, Message = a.S("message") ?? "", MessageType = a.S("imgFlag") ?? "0",
+                CreateDate = DateTime.Now, Viewer = me + ",",
+            };
+            db.ChatMessages.Add(m);
+            var data = new Dictionary<string, string>();
+            var push = string.IsNullOrEmpty(a.S("push")) ? null : JsonNode.Parse(a.S("push"))?["data"] as JsonObject;
+            foreach (var kv in push ?? new JsonObject())
+                data[kv.Key] = kv.Value?.ToString() ?? "";
+            data["messageId"] = m.MessageID.ToString();
+            data["key"] = data.GetValueOrDefault("key") ?? "";
+            foreach (var d in db.DeviceTokens.Where(d => d.Online && recipients.Contains(d.UserID)))
+                db.PushOutbox.Add(new Push { UserID = d.UserID, Token = d.Token, Data = data });
+            return new { m.MessageID, senderId = (long)me, receiverId = string.Join(",", recipients), message = m.Message };
+        }
+
+        /// <summary>
+        /// A group as the app's resultDanhSachNhom.
+        /// </summary>
+        static object Group(ChatGroup g) => new
+        {
+            g.groupId, g.groupName, g.groupCode, g.ID, counter = g.Members.Count.ToString(), CreatedUserID = (long)g.CreatedUserID,
+        };
 
         /// <summary>
         /// A user as the app's ListUser.
@@ -53,6 +206,12 @@ namespace ApiServer
             TenPhongBan = db.PhongBan.FirstOrDefault(p => p.PhongBanID == u.PhongBanID)?.TenPhongBan,
             TenChucVu = db.ChucVu.FirstOrDefault(c => c.id == u.ChucVuID)?.tenChucVu,
         };
+
+        /// <summary>
+        /// The private group of two users, or null.
+        /// </summary>
+        static ChatGroup Private(Store db, int a, int b)
+            => db.ChatGroups.FirstOrDefault(g => !g.IsDelete && g.groupCode == "6" && g.Members.Contains(a) && g.Members.Contains(b));
 
         /// <summary>
         /// Whether userID is in the message's comma-terminated Viewer list.

@@ -40,6 +40,20 @@ namespace ApiServer
                     intThanhVien = db.Users.Count(u => u.ChucVuID == c.id && u.DonViID == donViID && !u.IsDeleted),
                 }).ToList();
             });
+
+            // The departments of unit donviID, as ListDonVi rows: ID and DonViID are the
+            // department's id, intPhongBan its number of users.
+            app.Api("GetListdonVi", (a, db) =>
+            {
+                int donViID = a.I("donviID");
+                return db.PhongBan.Where(p => p.DonViID == donViID)
+                    .Select(p => new
+                    {
+                        ID = p.PhongBanID, DonViID = p.PhongBanID, MaDonVi = p.MaPhongBan, TenDonVi = p.TenPhongBan,
+                        intPhongBan = db.Users.Count(u => u.PhongBanID == p.PhongBanID && !u.IsDeleted),
+                        db.DonVi.FirstOrDefault(d => d.DonViID == donViID)?.Quan,
+                    }).ToList();
+            });
         }
     }
 }

@@ -25,6 +25,21 @@ namespace ApiServer
                 return "/Uploads/" + name;
             });
 
+            // A chat attachment (multipart part "file"), kept under its own name in a folder of
+            // its own; the reply is the JSON string "/Uploads/<folder>/<name>".
+            app.Api("UploadFileByte", (a, db) =>
+            {
+                var file = a.Files?["file"];
+                string name = Path.GetFileName(file?.FileName ?? "");
+                if (file == null || name.Trim('.').Length == 0)
+                    return Results.BadRequest();
+                string folder = "Chat_" + Guid.NewGuid().ToString("N");
+                Directory.CreateDirectory(Path.Combine(db.UploadsPath, folder));
+                using (var stream = File.Create(Path.Combine(db.UploadsPath, folder, name)))
+                    file.CopyTo(stream);
+                return "/Uploads/" + folder + "/" + name;
+            });
+
             // An attachment by FileID: {fileName, bytes (base64)}, or null.
             app.Api("downloadFile", (a, db) =>
             {

@@ -38,6 +38,8 @@ namespace ApiServer
         public List<DeviceToken> DeviceTokens { get; set; } = new();
         public List<AuditLog> AuditLog { get; set; } = new();
         public List<Sms> SmsOutbox { get; set; } = new();
+        /// <summary>Pushes waiting for their device to fetch them (the stand-in for Firebase).</summary>
+        public List<Push> PushOutbox { get; set; } = new();
 
         [JsonIgnore]
         public string UploadsPath { get; private set; }
@@ -157,6 +159,14 @@ namespace ApiServer
     }
 
     /// <summary>A text message (and e-mail) the server "sent"; the stand-in prints it to its console.</summary>
+    /// <summary>A push for one device token: the data block the app's receiver reads.</summary>
+    public class Push
+    {
+        public int UserID { get; set; }
+        public string Token { get; set; }
+        public Dictionary<string, string> Data { get; set; }
+    }
+
     public class Sms
     {
         public int UserID { get; set; }

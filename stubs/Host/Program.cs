@@ -37,6 +37,7 @@ namespace CyviRo.Host
                 app.SendStart();
             });
             HeadlessPlatform.Ui.WaitIdle(TimeSpan.FromSeconds(10));
+            Services.HostPushReceiver.Start();
             return app;
         }
 

@@ -75,6 +75,9 @@ namespace CyviRo.Tests
         public string OpenAs(string userName, string path)
         {
             var u = Server.Users.First(x => x.UserName == userName);
+            // The device token a sign-in registers, so the server's pushes reach this phone.
+            lock (Server)
+                Server.DeviceTokens.Add(new DeviceToken { UserID = u.UserID, UserName = u.UserName, Token = new CyviRo.Host.Services.HostPushToken().Speak("").Result, Activated = true, Online = true });
             HeadlessPlatform.Ui.Invoke(() =>
             {
                 var s = CyviRo.App._appSetting;

@@ -99,6 +99,12 @@ namespace CyviRo.HttpConnect
 
         public Task<List<ListChucVu>> GetListChucVu(string loaiDanhMuc = "DM_CHUCVU", string donViID = null, string userID = null)
             => Get<List<ListChucVu>>("GetListChucVu", null, "loaiDanhMuc", loaiDanhMuc, "donviID", donViID, "userID", userID);
+
+        /// <summary>
+        /// The departments of the signed-in user's unit: DonViID is the department's id, intPhongBan its head count.
+        /// </summary>
+        public Task<List<ListDonVi>> GetListdonVi()
+            => Get<List<ListDonVi>>("GetListdonVi", null);
         #endregion
 
         #region -- chat --
@@ -136,6 +142,59 @@ namespace CyviRo.HttpConnect
         /// </summary>
         public Task<List<ListUser>> GetListUserOnline(int donViID, int userID)
             => Get<List<ListUser>>("GetListUserOnline", null, "donviID", donViID.ToString(), "userID", userID.ToString());
+
+        /// <summary>
+        /// Twenty messages of a conversation, newest first, from the offset pageIndex: the private
+        /// one with toUserID (groupCode "6"), else group groupId.
+        /// </summary>
+        public Task<List<ListMessageDetail>> GetListMessageByUserID(long userID, long donViID, long toUserID, long groupId, string groupCode, int pageIndex = 0)
+            => Get<List<ListMessageDetail>>("GetListMessageByUserID", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "toUserID", toUserID.ToString(),
+                "groupId", groupId.ToString(), "groupCode", groupCode, "PageNumber", pageIndex.ToString(), "PageSize", "20");
+
+        /// <summary>
+        /// A private message; the server pushes it to the partner's devices. null when not sent.
+        /// </summary>
+        public Task<ResultInsertMessage> InsertMessages(long userID, long donViID, long toUserID, string message, string imgFlag, long groupId, ClassFirebase push)
+            => Post<ResultInsertMessage>("InsertMessages", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "toUserID", toUserID.ToString(),
+                "message", message, "imgFlag", imgFlag, "groupId", groupId.ToString(), "push", JsonConvert.SerializeObject(push));
+
+        /// <summary>
+        /// A message to a group (its members, or the ids of listUserId when given), pushed to them.
+        /// </summary>
+        public Task<ResultInsertMessage> InsertMessageInGroup(long userID, long donViID, long senderId, string listUserId, string message, string imgFlag, long groupId, string groupCode, ClassFirebase push)
+            => Post<ResultInsertMessage>("InsertMessageInGroup", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "senderId", senderId.ToString(),
+                "listUserId", listUserId, "message", message, "imgFlag", imgFlag, "groupId", groupId.ToString(), "groupCode", groupCode, "push", JsonConvert.SerializeObject(push));
+
+        /// <summary>
+        /// Deletes my message: a non-empty string when done, "" when not.
+        /// </summary>
+        public Task<string> DeleteMessage(long groupId, long messageID, long donViID, long userID)
+            => Post<string>("DeleteMessage", "", "groupId", groupId.ToString(), "messageID", messageID.ToString(), "donviID", donViID.ToString(), "userID", userID.ToString());
+
+        /// <summary>
+        /// Marks the group's messages as seen by userID.
+        /// </summary>
+        public Task<int> UpdateMessageUnRead(long userID, long donViID, long groupId)
+            => Post<int>("UpdateMessageUnRead", -1, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
+
+        /// <summary>
+        /// The private group of userID and toUserID, made when missing.
+        /// </summary>
+        public Task<ListToken> Insert_GroupPrivate(long userID, long donViID, string toUserID)
+            => Post<ListToken>("Insert_GroupPrivate", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "toUserID", toUserID);
+
+        /// <summary>
+        /// The personal groups (groupCode "2") that userID is in.
+        /// </summary>
+        public Task<List<resultDanhSachNhom>> GetListGroup(long userID, long donViID)
+            => Get<List<resultDanhSachNhom>>("GetListGroup", null, "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// userID's group with department phongBanID (all its users), made when missing.
+        /// </summary>
+        public Task<resultDanhSachNhom> CreateGroupDonVi(string groupName, int counter, string phongBanID, int userID, int donViID)
+            => Post<resultDanhSachNhom>("CreateGroupDonVi", null, "groupName", groupName, "counter", counter.ToString(), "phongBanID", phongBanID,
+                "userID", userID.ToString(), "donviID", donViID.ToString());
         #endregion
 
         #region -- files --
@@ -153,6 +212,23 @@ namespace CyviRo.HttpConnect
                 if (string.IsNullOrEmpty(body) || !body.StartsWith("\""))
                     return null;
                 return isVideo ? body : JsonConvert.DeserializeObject<string>(body);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Uploads a chat attachment under its own name; returns the raw JSON string body (with its
+        /// quotes) of the stored path, which ends with fileName. null on failure.
+        /// </summary>
+        public async Task<string> UploadFileByte(string fileName, byte[] data)
+        {
+            try
+            {
+                string body = await _http.PostUploadFileByteAsync(fileName, Url_Web + "/api/UploadFileByte", data);
+                return string.IsNullOrEmpty(body) || !body.StartsWith("\"") ? null : body;
             }
             catch (Exception)
             {

@@ -10,7 +10,7 @@ namespace CyviRo.Interfaces
         /// <summary>
         /// isChat changes how photos are picked for the chat screens.
         /// </summary>
-        Task<IList<MediaFile_Custom>> PickPhotosAsync(bool isChat);
+        Task<IList<MediaFile_Custom>> PickPhotosAsync(bool isChat = true);
 
         Task<IList<MediaFile_Custom>> PickVideosAsync();
     }

@@ -9,7 +9,7 @@ namespace CyviRo.Host.Services
 {
     public class HostPushToken : ITextToPlatform
     {
-        static string TokenFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CyviRo", "push-token");
+        internal static string TokenFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CyviRo", "push-token");
 
         public Task<string> Speak(string text)
         {

@@ -375,7 +375,7 @@ namespace CyviRo.ViewModels.Chats
                     {
                         foreach (var file in mediaFiles)
                         {
-                            if (file.Type.Equals(MediaType.Image))
+                            if (file.Type.Equals(MediaFileType.Image))
                             {
                                 
                                 await Image_Up(file.Path);

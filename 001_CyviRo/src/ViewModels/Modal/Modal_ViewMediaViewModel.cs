@@ -10,7 +10,6 @@ using CyviRo.Interfaces;
 using CyviRo.Models;
 using CyviRo.ViewModels;
 using CyviRo.Views;
-using CyviRo.Views.Modal;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -23,6 +23,8 @@ namespace CyviRo.Host
             DependencyService.Register<IHideKeyboard, HostKeyboard>();
             DependencyService.Register<IPermissions, HostPermissions>();
             DependencyService.Register<IMultiMediaPickerService, HostMediaPicker>();
+            DependencyService.Register<IThumbnailVideo, HostThumbnailVideo>();
+            DependencyService.Register<IMobileFeature, HostMobileFeature>();
         }
     }
 }

@@ -44,6 +44,8 @@ namespace CyviRo.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             // The previous test's database connections stay pooled: close them before their files go.
             SQLite.SQLiteAsyncConnection.ResetPool();
+            // A new phone has not downloaded its contacts in this run yet.
+            CyviRo.App.IsDanhBa = false;
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
@@ -55,8 +57,13 @@ namespace CyviRo.Tests
         /// <summary>Runs a console command (tap N, type N text, …) and reads the screen after it.</summary>
         public string Do(string command)
         {
+            // Execute prints the screen with its toasts and banners, which a render shows only once.
+            var printed = new StringWriter();
+            Ui.Out = printed;
             Ui.Execute(command);
-            Screen = Ui.Render();
+            Ui.Out = TextWriter.Null;
+            int at = printed.ToString().IndexOf("== ");
+            Screen = at >= 0 ? printed.ToString().Substring(at) : Ui.Render();
             return Screen;
         }
 

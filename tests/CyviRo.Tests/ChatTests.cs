@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -19,6 +20,21 @@ namespace CyviRo.Tests
             Assert.StartsWith("== ChatLichSuView", screen);
             Assert.Contains("[row] Hoàng Minh Đức | Dạ, em đã gửi qua email cho anh rồi ạ. | 1 phút | 1\n", screen);
             Assert.Contains("[row] Văn phòng HĐND và UBND | Chiều nay 14h họp giao ban", screen);
+        }
+
+        [Fact]
+        public async Task OnlinePanelListsSignedInUsersByDepartment()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            lock (phone.Server)
+                phone.Server.DeviceTokens.Add(new ApiServer.DeviceToken { UserID = 5, UserName = "ducmh", Token = "duc-phone", Online = true });
+
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            Assert.Contains("1 | Online", phone.Screen);
+            phone.Do("tap " + phone.Find("MenuItem1"));
+
+            Assert.Contains("-- Phòng Tài nguyên và Môi trường | (1) --", phone.Screen);
+            Assert.Contains("[row] Hoàng Minh Đức", phone.Screen);
         }
 
         [Fact]
@@ -73,6 +89,134 @@ namespace CyviRo.Tests
 
             Assert.Contains("[row] Tin nhắn này đã bị xóa", phone.Screen);
             Assert.True(phone.Server.ChatMessages.Single(m => m.MessageID == 3).IsDelete);
+        }
+
+        [Fact]
+        public async Task PhotoAndFileAreUploadedAndSent()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string photo = Path.Combine(Path.GetTempPath(), "chat-photo.png"), file = Path.Combine(Path.GetTempPath(), "bao-cao.txt");
+            File.WriteAllBytes(photo, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 });
+            File.WriteAllText(file, "Báo cáo quý IV");
+            OpenChatWithDuc(phone);
+
+            Attach(phone, "Chụp hình");
+            phone.Do("yes");
+            phone.Do("answer " + photo);
+            Attach(phone, "Tập tin");
+            phone.Do("answer " + file);
+
+            var sent = phone.Server.ChatMessages.Where(m => m.MessageID > 4).ToList();
+            Assert.Equal(new[] { "1", "4" }, sent.Select(m => m.MessageType));
+            Assert.EndsWith("/bao-cao.txt", sent[1].Message);
+            Assert.Equal(new FileInfo(file).Length, new FileInfo(phone.Server.PathOf(sent[1].Message)).Length);
+        }
+
+        [Fact]
+        public async Task FileOver30MbIsRefused()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string file = Path.Combine(Path.GetTempPath(), "qua-lon.pdf");
+            File.WriteAllBytes(file, new byte[30000001]);
+            OpenChatWithDuc(phone);
+
+            Attach(phone, "Tập tin");
+            phone.Do("answer " + file);
+
+            Assert.Contains("[toast] File vượt quá dung lượng (<=30 MB)", phone.Screen);
+            Assert.Equal(4, phone.Server.ChatMessages.Count);
+        }
+
+        [Fact]
+        public async Task ReceivedFileDownloadsThenOpens()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string file = Path.Combine(Path.GetTempPath(), "to-trinh.txt");
+            File.WriteAllText(file, "Tờ trình số 12");
+            OpenChatWithDuc(phone);
+            Attach(phone, "Tập tin");
+            phone.Do("answer " + file);
+
+            phone.OpenAs("ducmh", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Nguyễn Văn An"));
+            phone.Do("scroll " + phone.Find("to-trinh.txt"));
+            phone.Do("tap " + (phone.Find("to-trinh.txt") + 1));
+            Assert.Contains("to-trinh.txt | Nguyễn Văn An | Mở", phone.Screen);
+            phone.Do("tap " + phone.Find("to-trinh.txt | Nguyễn Văn An | Mở (hold)"));
+
+            Assert.Contains("to-trinh.txt (" + new FileInfo(file).Length + " bytes)", phone.Screen);
+        }
+
+        [Fact]
+        public async Task ReceivedImageOpensAndSaves()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string photo = Path.Combine(Path.GetTempPath(), "anh-hop.png");
+            File.WriteAllBytes(photo, new byte[] { 0x89, 0x50, 0x4E, 0x47, 9 });
+            OpenChatWithDuc(phone);
+            Attach(phone, "Chụp hình");
+            phone.Do("yes");
+            phone.Do("answer " + photo);
+
+            phone.OpenAs("ducmh", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Nguyễn Văn An"));
+            phone.Do("scroll " + phone.Find("[tap] image"));
+            phone.Do("tap " + phone.Find("[tap] image"));
+            Assert.StartsWith("== ChatModalImageView", phone.Screen);
+            phone.Do("tap " + phone.Find("ic_download_white.png"));
+
+            Assert.Contains("[toast] Đã lưu vào thiết bị.", phone.Screen);
+        }
+
+        [Fact]
+        public async Task SentVideoOpensInMediaViewer()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string video = Path.Combine(Path.GetTempPath(), "clip.mp4");
+            File.WriteAllBytes(video, new byte[2048]);
+            OpenChatWithDuc(phone);
+            Attach(phone, "Quay phim");
+            phone.Do("yes");
+            phone.Do("answer " + video);
+            phone.Do("wait");
+
+            phone.Do("scroll " + phone.Find("[tap] AbsoluteLayout"));
+            phone.Do("tap " + phone.Find("[tap] AbsoluteLayout"));
+
+            Assert.StartsWith("== Modal_ViewMedia \"Đính kèm 1/1\"", phone.Screen);
+            var m = phone.Server.ChatMessages.Single(x => x.MessageType == "2");
+            Assert.Equal(2048, new FileInfo(phone.Server.PathOf(m.Message)).Length);
+        }
+
+        [Fact]
+        public async Task ForwardedTextReachesGroupAsText()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            OpenChatWithDuc(phone);
+
+            phone.Do("scroll " + phone.Find("[tap] Dạ, em đã gửi"));
+            phone.Do("hold " + phone.Find("[tap] Dạ, em đã gửi"));
+            phone.Do("tap " + phone.Find("Chuyển tiếp"));
+            phone.Do("tap " + phone.Find("[tap] Văn phòng HĐND và UBND"));
+
+            Assert.Contains("[toast] Đã chuyển đến Văn phòng HĐND và UBND", phone.Screen);
+            var m = phone.Server.ChatMessages.Single(x => x.MessageID > 4);
+            Assert.Equal((1L, "0", "Dạ, em đã gửi qua email cho anh rồi ạ."), (m.groupId, m.MessageType, m.Message));
+        }
+
+        static void OpenChatWithDuc(AppDriver phone)
+        {
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Hoàng Minh Đức"));
+        }
+
+        /// <summary>
+        /// The attachment button left of the message box, then one of its choices.
+        /// </summary>
+        static void Attach(AppDriver phone, string choice)
+        {
+            phone.Do("tap " + (phone.Find("Nhập tin nhắn") - 1));
+            phone.Do("tap " + phone.Find(choice));
         }
 
         /// <summary>

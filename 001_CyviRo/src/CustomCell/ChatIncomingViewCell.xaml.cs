@@ -69,7 +69,7 @@ namespace CyviRo.CustomCell
 			{
 				return new Command<ListMessageDetail>(item =>
 				{
-					item.MessageType = "5";
+					item.MessageType = "0";
 					item?.LongCommand.Execute(item);
 				});
 			}

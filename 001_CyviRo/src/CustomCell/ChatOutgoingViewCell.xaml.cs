@@ -38,7 +38,7 @@ namespace CyviRo.CustomCell
         });
         public Command TappedLongViewCell => new Command<ListMessageDetail>(item =>
         {
-            item.MessageType = "5";
+            item.MessageType = "0";
             item?.LongCommand.Execute(item);
         });
     }

@@ -681,10 +681,9 @@ namespace CyviRo.ViewModels.Chats
                                             row.IsDownloading = false;
                                             row.FileDownload = null;
                                             break;
-                                        // The Cancelling status is the one treated as a finished
-                                        // download: the row is marked downloaded and keeps the
-                                        // file handle used to open it.
-                                        case FileManager.Plugin.Abstractions.FileStatus.Cancelling:
+                                        // A finished download: the row is marked downloaded and
+                                        // keeps the file handle used to open it.
+                                        case FileManager.Plugin.Abstractions.FileStatus.DoneDownloading:
                                             row.IsDownloaded = true;
                                             row.IsDownloading = false;
                                             row.FileDownload = file;

@@ -19,6 +19,8 @@ namespace CyviRo.Views.Chats
         public ChatLichSuView()
         {
             InitializeComponent();
+            // The XAML's group header is a layout, not a cell, which a grouped list cannot show.
+            lstView.GroupHeaderTemplate = CreateGroupHeaderTemplate();
             // An empty title keeps the previous page's name off the back button of pages pushed
             // from here.
             NavigationPage.SetBackButtonTitle(this, "");

@@ -33,6 +33,8 @@ namespace CyviRo.Tests
             this.server = server;
             Server = server.Services.GetRequiredService<Store>();
             App = CyviRo.Host.Program.Start();
+            // A new phone has not downloaded its contacts in this run yet.
+            CyviRo.App.IsDanhBa = false;
             Ui = new ConsoleUi(HeadlessPlatform.Ui, () => App.MainPage, () => CyviRo.Host.Program.GoBack(App)) { Out = TextWriter.Null };
             Screen = Ui.Render();
         }
@@ -44,8 +46,6 @@ namespace CyviRo.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             // The previous test's database connections stay pooled: close them before their files go.
             SQLite.SQLiteAsyncConnection.ResetPool();
-            // A new phone has not downloaded its contacts in this run yet.
-            CyviRo.App.IsDanhBa = false;
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });

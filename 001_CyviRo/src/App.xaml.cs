@@ -96,6 +96,11 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.Modal.ChatSharedImageView, CyviRo.ViewModels.Chats.Modal.ChatSharedImageViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.Modal.Chat_ShareText_Image, CyviRo.ViewModels.Chats.Modal.Chat_ShareText_ImageViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Model.Modal_ViewMedia, CyviRo.ViewModels.Modal.Modal_ViewMediaViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatDanhSachNhomView, CyviRo.ViewModels.Chats.ChatDanhSachNhomViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatTaoNhomView, CyviRo.ViewModels.Chats.ChatTaoNhomViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatNhomCaNhan, CyviRo.ViewModels.Chats.ChatNhomCaNhanViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatUserInGroupView, CyviRo.ViewModels.Chats.ChatUserInGroupViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatSuaNhomView, CyviRo.ViewModels.Chats.ChatSuaNhomViewModel>();
         }
 
         protected override async void OnInitialized()

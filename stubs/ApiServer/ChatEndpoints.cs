@@ -108,7 +108,7 @@ namespace ApiServer
                     : db.ChatGroups.FirstOrDefault(x => x.groupId == groupId && !x.IsDelete);
                 if (g == null)
                     return null;
-                var ids = (a.S("listUserId") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+                var ids = Ids(a.S("listUserId")).ToList();
                 return Insert(db, a, g, (ids.Count > 0 ? ids : g.Members).Where(id => id != me).ToList());
             });
 
@@ -153,6 +153,62 @@ namespace ApiServer
                     db.ChatGroups.Add(g);
                 }
                 return Group(g);
+            });
+
+            // Makes a group (groupId 0) of userID and listUserId, or renames a group userID is in and
+            // sets its members to those.
+            app.Api("InsertGroupCaNhan", (a, db) =>
+            {
+                int me = a.I("userID");
+                var members = Ids(a.S("listUserId")).Append(me).Distinct().ToList();
+                var g = db.ChatGroups.FirstOrDefault(x => x.groupId == a.I("groupId") && !x.IsDelete);
+                if (a.I("groupId") == 0)
+                {
+                    g = new ChatGroup
+                    {
+                        groupId = db.ChatGroups.Select(x => x.groupId).DefaultIfEmpty(0).Max() + 1, groupCode = a.S("groupCode") ?? "2",
+                        CreatedUserID = me, donviID = db.User(me)?.DonViID ?? 0,
+                    };
+                    db.ChatGroups.Add(g);
+                }
+                else if (g == null || !g.Members.Contains(me))
+                    return null;
+                g.groupName = a.S("groupName");
+                g.Members = members;
+                return Group(g);
+            });
+
+            // Sets a work group's members to userID and listUserId.
+            app.Api("EditGroupCongViec", (a, db) =>
+            {
+                var g = db.ChatGroups.FirstOrDefault(x => x.groupId == a.I("groupId") && !x.IsDelete);
+                if (g == null)
+                    return null;
+                g.Members = Ids(a.S("listUserId")).Append(a.I("userID")).Distinct().ToList();
+                return Group(g);
+            });
+
+            app.Api("GetInfoGroup", (a, db) =>
+            {
+                var g = db.ChatGroups.FirstOrDefault(x => x.groupId == a.I("groupId") && !x.IsDelete);
+                return g == null ? null : new
+                {
+                    ThongBao = (long)g.CreatedUserID, g.IsDelete, Exixts = g.Members.Contains(a.I("userID")) ? 1 : 0, SoLuong = g.Members.Count,
+                    ListUserID = string.Concat(g.Members.Select(m => m + ",")),
+                };
+            });
+
+            app.Api("GetListUserByGroupId_ListUser", (a, db) =>
+            {
+                var g = db.ChatGroups.FirstOrDefault(x => x.groupId == a.I("groupId") && !x.IsDelete);
+                return g?.Members.Select(db.User).Where(u => u != null).Select(u => ListUser(db, u, g)).ToList();
+            });
+
+            // userID leaves the group.
+            app.Api("MoveGroup", (a, db) =>
+            {
+                var g = db.ChatGroups.FirstOrDefault(x => x.groupId == a.I("groupId") && !x.IsDelete);
+                return g != null && g.Members.Remove(a.I("userID"));
             });
 
             // The pushes waiting for a device token; fetching them takes them out.
@@ -200,12 +256,18 @@ namespace ApiServer
         /// <summary>
         /// A user as the app's ListUser.
         /// </summary>
-        public static object ListUser(Store db, User u) => new
+        public static object ListUser(Store db, User u, ChatGroup g = null) => new
         {
             id = u.UserID, userID = u.UserID, u.UserName, FullName = u.HoTen, u.Avatar, u.Email, SDT = u.SoDT,
+            idFlag = g?.CreatedUserID ?? 0, flagGroup = g?.ID ?? 0, CreatedUserID = (long)(g?.CreatedUserID ?? 0),
             TenPhongBan = db.PhongBan.FirstOrDefault(p => p.PhongBanID == u.PhongBanID)?.TenPhongBan,
             TenChucVu = db.ChucVu.FirstOrDefault(c => c.id == u.ChucVuID)?.tenChucVu,
         };
+
+        /// <summary>
+        /// The ids of a comma-separated list ("5,9,").
+        /// </summary>
+        static IEnumerable<int> Ids(string list) => (list ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse);
 
         /// <summary>
         /// The private group of two users, or null.

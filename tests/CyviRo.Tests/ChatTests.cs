@@ -204,6 +204,73 @@ namespace CyviRo.Tests
             Assert.Equal((1L, "0", "Dạ, em đã gửi qua email cho anh rồi ạ."), (m.groupId, m.MessageType, m.Message));
         }
 
+        [Fact]
+        public async Task NewGroupNeedsNameThenItsMembersTalkInIt()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("MenuItem1"));
+            phone.Do("tap " + phone.Find("Tạo nhóm"));
+            phone.Do("tap " + phone.Find("[row] Hoàng Minh Đức"));
+            phone.Do("tap " + phone.Find("Lưu"));
+            Assert.Contains("[alert] Thông báo: Vui lòng nhập tên nhóm.", phone.Screen);
+            phone.Do("ok");
+
+            phone.Do("type " + phone.Find("Nhập tên nhóm") + " Tổ công tác");
+            phone.Do("tap " + phone.Find("Lưu"));
+            Assert.StartsWith("== ChatNhomCaNhan", phone.Screen);
+            phone.Do("type " + phone.Find("Nhập tin nhắn") + " Chào cả tổ");
+            phone.Do("tap " + (phone.Find("Nhập tin nhắn") + 1));
+
+            var g = phone.Server.ChatGroups.Single(x => x.groupName == "Tổ công tác");
+            Assert.Equal(new[] { 1, 5 }, g.Members.OrderBy(m => m));
+            Assert.Equal("Chào cả tổ", phone.Server.ChatMessages.Single(m => m.groupId == g.groupId).Message);
+        }
+
+        [Fact]
+        public async Task GroupListOpensGroupWhoseMembersPageOpensPrivateChat()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("MenuItem1"));
+            phone.Do("tap " + phone.Find("Danh sách nhóm"));
+            phone.Do("tap " + phone.Find("[row] Văn phòng HĐND và UBND | 2 thành viên"));
+            Assert.Contains("[row] Chiều nay 14h họp giao ban", phone.Screen);
+
+            phone.Do("tap " + phone.Find("ic_moremenu_white.png"));
+            phone.Do("tap " + (phone.Find("Thành viên") + 1));
+            Assert.StartsWith("== ChatUserInGroupView", phone.Screen);
+            phone.Do("tap " + phone.Find("[row] Trần Thị Bình"));
+
+            Assert.StartsWith("== ChatingPrivatedView", phone.Screen);
+            Assert.Contains("Trần Thị Bình", phone.Screen);
+        }
+
+        [Fact]
+        public async Task RenamedGroupKeepsNewNameAndLeavingDropsMember()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            lock (phone.Server)
+            {
+                phone.Server.ChatGroups.Add(new ApiServer.ChatGroup { groupId = 10, groupName = "Tổ soạn thảo", groupCode = "2", CreatedUserID = 1, donviID = 1, Members = { 1, 5 } });
+                phone.Server.ChatMessages.Add(new ApiServer.ChatMessage { MessageID = 10, groupId = 10, senderID = 5, Message = "Em gửi dự thảo", MessageType = "0", CreateDate = DateTime.Now });
+            }
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Tổ soạn thảo"));
+            phone.Do("tap " + phone.Find("ic_moremenu_white.png"));
+            phone.Do("tap " + phone.Find("Sửa nhóm"));
+            phone.Do("type " + phone.Find("Nhập tên nhóm") + " Giao ban tuần");
+            phone.Do("tap " + phone.Find("Lưu"));
+            Assert.Equal("Giao ban tuần", phone.Server.ChatGroups.Single(g => g.groupId == 10).groupName);
+
+            phone.Do("tap " + phone.Find("ic_moremenu_white.png"));
+            phone.Do("tap " + phone.Find("Rời nhóm"));
+            phone.Do("yes");
+
+            Assert.Contains("[toast] Bạn đã rời khỏi nhóm", phone.Screen);
+            Assert.Equal(new[] { 5 }, phone.Server.ChatGroups.Single(g => g.groupId == 10).Members);
+        }
+
         static void OpenChatWithDuc(AppDriver phone)
         {
             phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");

@@ -195,6 +195,39 @@ namespace CyviRo.HttpConnect
         public Task<resultDanhSachNhom> CreateGroupDonVi(string groupName, int counter, string phongBanID, int userID, int donViID)
             => Post<resultDanhSachNhom>("CreateGroupDonVi", null, "groupName", groupName, "counter", counter.ToString(), "phongBanID", phongBanID,
                 "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// Makes a group (groupId 0) of userID and the ids of listUserId ("5,9,"), or renames group
+        /// groupId and sets its members to those.
+        /// </summary>
+        public Task<resultDanhSachNhom> InsertGroupCaNhan(long userID, long donViID, long groupId, string groupName, string groupType, string groupCode, long ID, int counter, string listUserId)
+            => Post<resultDanhSachNhom>("InsertGroupCaNhan", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString(), "groupName", groupName,
+                "groupType", groupType, "groupCode", groupCode, "ID", ID.ToString(), "counter", counter.ToString(), "listUserId", listUserId);
+
+        /// <summary>
+        /// Sets a work group's members to userID and the ids of listUserId.
+        /// </summary>
+        public Task<resultDanhSachNhom> EditGroupCongViec(long userID, long donViID, long groupId, int counter, string listUserId)
+            => Post<resultDanhSachNhom>("EditGroupCongViec", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString(),
+                "counter", counter.ToString(), "listUserId", listUserId);
+
+        /// <summary>
+        /// A group's creator (ThongBao), whether userID is in it and its member count and ids.
+        /// </summary>
+        public Task<resultGroupInfo> GetInfoGroup(long userID, long donViID, long groupId)
+            => Get<resultGroupInfo>("GetInfoGroup", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
+
+        /// <summary>
+        /// The members of a group.
+        /// </summary>
+        public Task<List<ListUser>> GetListUserByGroupId_ListUser(long userID, long donViID, long groupId)
+            => Get<List<ListUser>>("GetListUserByGroupId_ListUser", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
+
+        /// <summary>
+        /// userID leaves the group: true when userID was in it.
+        /// </summary>
+        public Task<bool> MoveGroup(long userID, long donViID, long groupId)
+            => Post<bool>("MoveGroup", false, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
         #endregion
 
         #region -- files --

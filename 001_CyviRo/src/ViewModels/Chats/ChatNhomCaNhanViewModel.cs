@@ -143,7 +143,7 @@ namespace CyviRo.ViewModels.Chats
 
         public Command ClickCloseModalCopy => new Command(() => { IsModalCopy = false; IsShowReply = false; IsControlFile = true; });
 
-        public Command ClickCopyText => new Command(() => { IsModalCopy = false; CrossClipboard.Current.SetText(TextCopy); _common.Toast("Đã sao chép", 2000); });
+        public Command ClickCopyText => new Command(() => { IsModalCopy = false; CrossClipboard.Current.SetText(TextCopy); _common.Toast("Đã sao chép", 2000, 3); });
 
         public Command ShareApp => new Command(async () =>
         {
@@ -189,7 +189,7 @@ namespace CyviRo.ViewModels.Chats
             {
                 foreach (var file in files)
                 {
-                    if (file.Type == CyviRo.Models.Media.Media_Type.Image)
+                    if (file.Type == CyviRo.Models.Media.MediaFileType.Image)
                     {
                         await Image_Up(file.Path);
                     }
@@ -316,7 +316,7 @@ namespace CyviRo.ViewModels.Chats
                     // leave. A failed call leaves both the group and its cache in place.
                     await _historySQLite.DeleteByGroupId(Item.groupId);
                     await NavigationService.GoBackAsync();
-                    _common.Toast("Bạn đã rời khỏi nhóm", 4000);
+                    _common.Toast("Bạn đã rời khỏi nhóm", 4000, 3);
                 }
 
             }

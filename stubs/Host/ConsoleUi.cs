@@ -23,7 +23,7 @@ namespace CyviRo.Host
 {
     public sealed class ConsoleUi
     {
-        const string Usage = "usage: tap N | hold N | type N text | pick N K | scroll N | refresh N | back | wait | quit;"
+        const string Usage = "usage: tap N | hold N | type N text | pick N K | scroll N | refresh N | back | banner | push | wait | quit;"
             + " a dialog: yes | no | N | answer text";
 
         static readonly object gate = new object();
@@ -193,6 +193,12 @@ namespace CyviRo.Host
                     else
                         backTask = goBack();
                 });
+                return null;
+            }
+            if (command == "banner" || command == "push")
+            {
+                // A tap on the last in-app banner, or on the last push in the phone's notification list.
+                ui.Invoke(command == "banner" ? Services.HostLocalNotifications.TapLastBanner ?? (() => { }) : Services.HostPushReceiver.OpenLast);
                 return null;
             }
             acted = false;

@@ -271,6 +271,23 @@ namespace CyviRo.Tests
             Assert.Equal(new[] { 5 }, phone.Server.ChatGroups.Single(g => g.groupId == 10).Members);
         }
 
+        [Fact]
+        public async Task MessageOnAnotherPageShowsBanner()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("ducmh", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("MenuItem1"));
+            phone.Do("tap " + phone.Find("Danh sách nhóm"));
+
+            Send("InsertMessages", "userID=1&toUserID=5&groupId=2&imgFlag=0&message=H%E1%BB%8Dp%20l%C3%BAc%2014h",
+                "{\"data\":{\"text\":\"Họp lúc 14h\",\"imgFlag\":\"0\",\"userID\":\"1\",\"fullName\":\"Nguyễn Văn An\",\"avatar\":\"\",\"groupId\":\"2\",\"groupCode\":\"6\",\"flagGroup\":\"0\"}}");
+            HostPushReceiver.Fetch();
+            phone.Do("wait");
+
+            Assert.StartsWith("== ChatDanhSachNhomView", phone.Screen);
+            Assert.Contains("[banner] Nguyễn Văn An: Họp lúc 14h", phone.Screen);
+        }
+
         static void OpenChatWithDuc(AppDriver phone)
         {
             phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");

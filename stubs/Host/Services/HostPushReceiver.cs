@@ -4,10 +4,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Threading;
 using CyviRo.Host.Platform;
 using Newtonsoft.Json;
+using Plugin.FirebasePushNotification;
 
 namespace CyviRo.Host.Services
 {
@@ -16,6 +18,14 @@ namespace CyviRo.Host.Services
         static readonly HttpClient http = new HttpClient();
         static readonly object gate = new object();
         static Timer timer;
+        static Dictionary<string, string> last;
+
+        /// <summary>Opens the last push received, as a tap on it in the notification list does.</summary>
+        public static void OpenLast()
+        {
+            if (last != null)
+                ((FirebasePushNotificationManager)CrossFirebasePushNotification.Current).RaiseNotificationOpened(last.ToDictionary(p => p.Key, p => (object)p.Value));
+        }
 
         public static void Start()
         {
@@ -36,7 +46,10 @@ namespace CyviRo.Host.Services
                     string token = File.ReadAllText(HostPushToken.TokenFile);
                     string body = http.GetStringAsync(url + "/api/_push?token=" + Uri.EscapeDataString(token)).Result;
                     foreach (var data in JsonConvert.DeserializeObject<List<Dictionary<string, string>>>(body) ?? new List<Dictionary<string, string>>())
+                    {
+                        last = data;
                         HeadlessPlatform.Ui.Post(() => App.OnReceiverMessage?.Invoke(data, EventArgs.Empty));
+                    }
                 }
                 catch (Exception)
                 {

@@ -133,7 +133,17 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.Model.Model_CTNhacViecView, ViewModels.Modal.Model_CTNhacViecViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.HoSo.TK_DanhSachHoSoCXLView, ViewModels.Dashboard.HoSo.TK_DanhSachHoSoCXLViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.HoSo.ThongKeHoSoListTheoPhongBanView, ViewModels.Dashboard.HoSo.ThongKeHoSoListTheoPhongBanViewModel>();
-            containerRegistry.RegisterForNavigation<Views.Chats.Modal.ChatModalImageView, ViewModels.Chats.Modal.ChatModalImageViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatDanhSachNguoiDungView, CyviRo.ViewModels.Chats.ChatDanhSachNguoiDungViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatingPrivatedView, CyviRo.ViewModels.Chats.ChatingPrivatedViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.Modal.ChatModalImageView, CyviRo.ViewModels.Chats.Modal.ChatModalImageViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.Modal.ChatSharedImageView, CyviRo.ViewModels.Chats.Modal.ChatSharedImageViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.Modal.Chat_ShareText_Image, CyviRo.ViewModels.Chats.Modal.Chat_ShareText_ImageViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Model.Modal_ViewMedia, CyviRo.ViewModels.Modal.Modal_ViewMediaViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatDanhSachNhomView, CyviRo.ViewModels.Chats.ChatDanhSachNhomViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatTaoNhomView, CyviRo.ViewModels.Chats.ChatTaoNhomViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatNhomCaNhan, CyviRo.ViewModels.Chats.ChatNhomCaNhanViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatUserInGroupView, CyviRo.ViewModels.Chats.ChatUserInGroupViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatSuaNhomView, CyviRo.ViewModels.Chats.ChatSuaNhomViewModel>();
         }
 
         protected override async void OnInitialized()
@@ -326,7 +336,7 @@ namespace CyviRo
                             else
                             {
                                 MessagingCenter.Send<string>("countReadMessage", "countReadMessage");
-                                if (pageName != "ChatLichSu")
+                                if (pageName != "ChatLichSuView")
                                 {
                                     crossLocalNotifications.LocalNotifyManager.PushSnackbar(item.fullName,
                                      item.text, item.avatar, async (re) =>

@@ -25,7 +25,7 @@ namespace CyviRo.Host
 {
     public sealed class ConsoleUi
     {
-        const string Usage = "usage: tap N | hold N | type N text | pick N K | scroll N | refresh N | draw N x,y x,y … | back | wait | network on|off|weak | quit;"
+        const string Usage = "usage: tap N | hold N | type N text | pick N K | scroll N | refresh N | draw N x,y x,y … | back | banner | push | wait | network on|off|weak | quit;"
             + " a dialog: yes | no | N | answer text";
 
         static readonly object gate = new object();
@@ -206,6 +206,12 @@ namespace CyviRo.Host
                     else
                         backTask = goBack();
                 });
+                return null;
+            }
+            if (command == "banner" || command == "push")
+            {
+                // A tap on the last in-app banner, or on the last push in the phone's notification list.
+                ui.Invoke(command == "banner" ? Services.HostLocalNotifications.TapLastBanner ?? (() => { }) : Services.HostPushReceiver.OpenLast);
                 return null;
             }
             acted = false;

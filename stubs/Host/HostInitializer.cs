@@ -24,6 +24,8 @@ namespace CyviRo.Host
             DependencyService.Register<IPermissions, HostPermissions>();
             DependencyService.Register<IMultiMediaPickerService, HostMediaPicker>();
             DependencyService.Register<ICalendar, HostCalendar>();
+            DependencyService.Register<IThumbnailVideo, HostThumbnailVideo>();
+            DependencyService.Register<IMobileFeature, HostMobileFeature>();
         }
     }
 }

@@ -43,6 +43,8 @@ namespace CyviRo.Tests
             // As in a new process: the forced profile update of an earlier run is not pending.
             App.loginStart = false;
             App = CyviRo.Host.Program.Start();
+            // A new phone has not downloaded its contacts in this run yet.
+            CyviRo.App.IsDanhBa = false;
             Ui = new ConsoleUi(HeadlessPlatform.Ui, () => App.MainPage, () => CyviRo.Host.Program.GoBack(App)) { Out = TextWriter.Null };
             Screen = Ui.Render();
         }
@@ -86,6 +88,7 @@ namespace CyviRo.Tests
         /// </summary>
         public string Do(string command)
         {
+            // Execute prints the screen with its toasts and banners, which a render shows only once.
             var printed = new StringWriter();
             Ui.Out = printed;
             Ui.Execute(command);
@@ -147,6 +150,9 @@ namespace CyviRo.Tests
         public string OpenAs(string userName, string path, params object[] parameters)
         {
             var u = Server.Users.First(x => x.UserName == userName);
+            // The device token a sign-in registers, so the server's pushes reach this phone.
+            lock (Server)
+                Server.DeviceTokens.Add(new DeviceToken { UserID = u.UserID, UserName = u.UserName, Token = new CyviRo.Host.Services.HostPushToken().Speak("").Result, Activated = true, Online = true });
             var s = App._appSetting;
             s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID?.ToString(); s.PhanQuyen = u.PhanQuyen;
             s.UserName = u.UserName; s.FullName = u.HoTen; s.IsLogin = true;

@@ -1,4 +1,9 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
 using System.Threading.Tasks;
+using CyviRo.Host.Services;
 using Xunit;
 
 namespace CyviRo.Tests
@@ -12,9 +17,300 @@ namespace CyviRo.Tests
 
             var screen = phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
 
-            Assert.True(screen.StartsWith("== ChatLichSuView"), screen);
+            Assert.StartsWith("== ChatLichSuView", screen);
             Assert.Contains("[row] Hoàng Minh Đức | Dạ, em đã gửi qua email cho anh rồi ạ. | 1 phút | 1\n", screen);
             Assert.Contains("[row] Văn phòng HĐND và UBND | Chiều nay 14h họp giao ban", screen);
+        }
+
+        [Fact]
+        public async Task OnlinePanelListsSignedInUsersByDepartment()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            lock (phone.Server)
+                phone.Server.DeviceTokens.Add(new ApiServer.DeviceToken { UserID = 5, UserName = "ducmh", Token = "duc-phone", Online = true });
+
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            Assert.Contains("1 | Online", phone.Screen);
+            phone.Do("tap " + phone.Find("MenuItem1"));
+
+            Assert.Contains("-- Phòng Tài nguyên và Môi trường | (1) --", phone.Screen);
+            Assert.Contains("[row] Hoàng Minh Đức", phone.Screen);
+        }
+
+        [Fact]
+        public async Task NewConversationSendsTextToPickedUser()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+
+            phone.Do("tap " + phone.Find("MenuItem1"));
+            phone.Do("tap " + phone.Find("Trò chuyện mới"));
+            phone.Do("tap " + phone.Find("[tap] Vũ Thu Hà"));
+            // The conversation gets its group on a background task (GetToken), as a person waits a moment.
+            System.Threading.Thread.Sleep(1000);
+            int send = phone.Find("Nhập tin nhắn") + 1;
+            phone.Do("tap " + send);
+            phone.Do("type " + phone.Find("Nhập tin nhắn") + " Chị Hà xem giúp tờ trình");
+            phone.Do("tap " + send);
+
+            Assert.Contains("[row] Chị Hà xem giúp tờ trình", phone.Screen);
+            var m = phone.Server.ChatMessages.Single(x => x.senderID == 1 && x.MessageID > 4);
+            Assert.Equal("Chị Hà xem giúp tờ trình", m.Message);
+            Assert.Equal(new[] { 1, phone.Server.Users.Single(u => u.UserName == "havt").UserID }, phone.Server.ChatGroups.Single(g => g.groupId == m.groupId).Members);
+        }
+
+        [Fact]
+        public async Task OpenConversationShowsIncomingMessageLive()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("ducmh", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Nguyễn Văn An"));
+
+            Send("InsertMessages", "userID=1&toUserID=5&groupId=2&imgFlag=0&message=Anh%20nh%E1%BA%ADn%20r%E1%BB%93i",
+                "{\"data\":{\"text\":\"Anh nhận rồi\",\"imgFlag\":\"0\",\"userID\":\"1\",\"fullName\":\"Nguyễn Văn An\",\"avatar\":\"\",\"groupId\":\"2\",\"groupCode\":\"6\",\"flagGroup\":\"0\"}}");
+            HostPushReceiver.Fetch();
+            phone.Do("wait");
+
+            Assert.StartsWith("== ChatingPrivatedView", phone.Screen);
+            Assert.Contains("[row] Anh nhận rồi", phone.Screen);
+        }
+
+        [Fact]
+        public async Task DeletingOwnMessageMarksItDeleted()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Hoàng Minh Đức"));
+
+            phone.Do("scroll " + phone.Find("Đức gửi giúp anh"));
+            phone.Do("hold " + phone.Find("[tap] Đức gửi giúp anh"));
+            phone.Do("tap " + phone.Find("Xóa"));
+            phone.Do("yes");
+
+            Assert.Contains("[row] Tin nhắn này đã bị xóa", phone.Screen);
+            Assert.True(phone.Server.ChatMessages.Single(m => m.MessageID == 3).IsDelete);
+        }
+
+        [Fact]
+        public async Task PhotoAndFileAreUploadedAndSent()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string photo = Path.Combine(Path.GetTempPath(), "chat-photo.png"), file = Path.Combine(Path.GetTempPath(), "bao-cao.txt");
+            File.WriteAllBytes(photo, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 });
+            File.WriteAllText(file, "Báo cáo quý IV");
+            OpenChatWithDuc(phone);
+
+            Attach(phone, "Chụp hình");
+            phone.Do("yes");
+            phone.Do("answer " + photo);
+            Attach(phone, "Tập tin");
+            phone.Do("answer " + file);
+
+            var sent = phone.Server.ChatMessages.Where(m => m.MessageID > 4).ToList();
+            Assert.Equal(new[] { "1", "4" }, sent.Select(m => m.MessageType));
+            Assert.EndsWith("/bao-cao.txt", sent[1].Message);
+            Assert.Equal(new FileInfo(file).Length, new FileInfo(phone.Server.PathOf(sent[1].Message)).Length);
+        }
+
+        [Fact]
+        public async Task FileOver30MbIsRefused()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string file = Path.Combine(Path.GetTempPath(), "qua-lon.pdf");
+            File.WriteAllBytes(file, new byte[30000001]);
+            OpenChatWithDuc(phone);
+
+            Attach(phone, "Tập tin");
+            phone.Do("answer " + file);
+
+            Assert.Contains("[toast] File vượt quá dung lượng (<=30 MB)", phone.Screen);
+            Assert.Equal(4, phone.Server.ChatMessages.Count);
+        }
+
+        [Fact]
+        public async Task ReceivedFileDownloadsThenOpens()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string file = Path.Combine(Path.GetTempPath(), "to-trinh.txt");
+            File.WriteAllText(file, "Tờ trình số 12");
+            OpenChatWithDuc(phone);
+            Attach(phone, "Tập tin");
+            phone.Do("answer " + file);
+
+            phone.OpenAs("ducmh", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Nguyễn Văn An"));
+            phone.Do("scroll " + phone.Find("to-trinh.txt"));
+            phone.Do("tap " + (phone.Find("to-trinh.txt") + 1));
+            Assert.Contains("to-trinh.txt | Nguyễn Văn An | Mở", phone.Screen);
+            phone.Do("tap " + phone.Find("to-trinh.txt | Nguyễn Văn An | Mở (hold)"));
+
+            Assert.Contains("to-trinh.txt (" + new FileInfo(file).Length + " bytes)", phone.Screen);
+        }
+
+        [Fact]
+        public async Task ReceivedImageOpensAndSaves()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string photo = Path.Combine(Path.GetTempPath(), "anh-hop.png");
+            File.WriteAllBytes(photo, new byte[] { 0x89, 0x50, 0x4E, 0x47, 9 });
+            OpenChatWithDuc(phone);
+            Attach(phone, "Chụp hình");
+            phone.Do("yes");
+            phone.Do("answer " + photo);
+
+            phone.OpenAs("ducmh", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Nguyễn Văn An"));
+            phone.Do("scroll " + phone.Find("[tap] image"));
+            phone.Do("tap " + phone.Find("[tap] image"));
+            Assert.StartsWith("== ChatModalImageView", phone.Screen);
+            phone.Do("tap " + phone.Find("ic_download_white.png"));
+
+            Assert.Contains("[toast] Đã lưu vào thiết bị.", phone.Screen);
+        }
+
+        [Fact]
+        public async Task SentVideoOpensInMediaViewer()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string video = Path.Combine(Path.GetTempPath(), "clip.mp4");
+            File.WriteAllBytes(video, new byte[2048]);
+            OpenChatWithDuc(phone);
+            Attach(phone, "Quay phim");
+            phone.Do("yes");
+            phone.Do("answer " + video);
+            phone.Do("wait");
+
+            phone.Do("scroll " + phone.Find("[tap] AbsoluteLayout"));
+            phone.Do("tap " + phone.Find("[tap] AbsoluteLayout"));
+
+            Assert.StartsWith("== Modal_ViewMedia \"Đính kèm 1/1\"", phone.Screen);
+            var m = phone.Server.ChatMessages.Single(x => x.MessageType == "2");
+            Assert.Equal(2048, new FileInfo(phone.Server.PathOf(m.Message)).Length);
+        }
+
+        [Fact]
+        public async Task ForwardedTextReachesGroupAsText()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            OpenChatWithDuc(phone);
+
+            phone.Do("scroll " + phone.Find("[tap] Dạ, em đã gửi"));
+            phone.Do("hold " + phone.Find("[tap] Dạ, em đã gửi"));
+            phone.Do("tap " + phone.Find("Chuyển tiếp"));
+            phone.Do("tap " + phone.Find("[tap] Văn phòng HĐND và UBND"));
+
+            Assert.Contains("[toast] Đã chuyển đến Văn phòng HĐND và UBND", phone.Screen);
+            var m = phone.Server.ChatMessages.Single(x => x.MessageID > 4);
+            Assert.Equal((1L, "0", "Dạ, em đã gửi qua email cho anh rồi ạ."), (m.groupId, m.MessageType, m.Message));
+        }
+
+        [Fact]
+        public async Task NewGroupNeedsNameThenItsMembersTalkInIt()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("MenuItem1"));
+            phone.Do("tap " + phone.Find("Tạo nhóm"));
+            phone.Do("tap " + phone.Find("[row] Hoàng Minh Đức"));
+            phone.Do("tap " + phone.Find("Lưu"));
+            Assert.Contains("[alert] Thông báo: Vui lòng nhập tên nhóm.", phone.Screen);
+            phone.Do("ok");
+
+            phone.Do("type " + phone.Find("Nhập tên nhóm") + " Tổ công tác");
+            phone.Do("tap " + phone.Find("Lưu"));
+            Assert.StartsWith("== ChatNhomCaNhan", phone.Screen);
+            phone.Do("type " + phone.Find("Nhập tin nhắn") + " Chào cả tổ");
+            phone.Do("tap " + (phone.Find("Nhập tin nhắn") + 1));
+
+            var g = phone.Server.ChatGroups.Single(x => x.groupName == "Tổ công tác");
+            Assert.Equal(new[] { 1, 5 }, g.Members.OrderBy(m => m));
+            Assert.Equal("Chào cả tổ", phone.Server.ChatMessages.Single(m => m.groupId == g.groupId).Message);
+        }
+
+        [Fact]
+        public async Task GroupListOpensGroupWhoseMembersPageOpensPrivateChat()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("MenuItem1"));
+            phone.Do("tap " + phone.Find("Danh sách nhóm"));
+            phone.Do("tap " + phone.Find("[row] Văn phòng HĐND và UBND | 2 thành viên"));
+            Assert.Contains("[row] Chiều nay 14h họp giao ban", phone.Screen);
+
+            phone.Do("tap " + phone.Find("ic_moremenu_white.png"));
+            phone.Do("tap " + (phone.Find("Thành viên") + 1));
+            Assert.StartsWith("== ChatUserInGroupView", phone.Screen);
+            phone.Do("tap " + phone.Find("[row] Trần Thị Bình"));
+
+            Assert.StartsWith("== ChatingPrivatedView", phone.Screen);
+            Assert.Contains("Trần Thị Bình", phone.Screen);
+        }
+
+        [Fact]
+        public async Task RenamedGroupKeepsNewNameAndLeavingDropsMember()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            lock (phone.Server)
+            {
+                phone.Server.ChatGroups.Add(new ApiServer.ChatGroup { groupId = 10, groupName = "Tổ soạn thảo", groupCode = "2", CreatedUserID = 1, donviID = 1, Members = { 1, 5 } });
+                phone.Server.ChatMessages.Add(new ApiServer.ChatMessage { MessageID = 10, groupId = 10, senderID = 5, Message = "Em gửi dự thảo", MessageType = "0", CreateDate = DateTime.Now });
+            }
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Tổ soạn thảo"));
+            phone.Do("tap " + phone.Find("ic_moremenu_white.png"));
+            phone.Do("tap " + phone.Find("Sửa nhóm"));
+            phone.Do("type " + phone.Find("Nhập tên nhóm") + " Giao ban tuần");
+            phone.Do("tap " + phone.Find("Lưu"));
+            Assert.Equal("Giao ban tuần", phone.Server.ChatGroups.Single(g => g.groupId == 10).groupName);
+
+            phone.Do("tap " + phone.Find("ic_moremenu_white.png"));
+            phone.Do("tap " + phone.Find("Rời nhóm"));
+            phone.Do("yes");
+
+            Assert.Contains("[toast] Bạn đã rời khỏi nhóm", phone.Screen);
+            Assert.Equal(new[] { 5 }, phone.Server.ChatGroups.Single(g => g.groupId == 10).Members);
+        }
+
+        [Fact]
+        public async Task MessageOnAnotherPageShowsBanner()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("ducmh", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("MenuItem1"));
+            phone.Do("tap " + phone.Find("Danh sách nhóm"));
+
+            Send("InsertMessages", "userID=1&toUserID=5&groupId=2&imgFlag=0&message=H%E1%BB%8Dp%20l%C3%BAc%2014h",
+                "{\"data\":{\"text\":\"Họp lúc 14h\",\"imgFlag\":\"0\",\"userID\":\"1\",\"fullName\":\"Nguyễn Văn An\",\"avatar\":\"\",\"groupId\":\"2\",\"groupCode\":\"6\",\"flagGroup\":\"0\"}}");
+            HostPushReceiver.Fetch();
+            phone.Do("wait");
+
+            Assert.StartsWith("== ChatDanhSachNhomView", phone.Screen);
+            Assert.Contains("[banner] Nguyễn Văn An: Họp lúc 14h", phone.Screen);
+        }
+
+        static void OpenChatWithDuc(AppDriver phone)
+        {
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Hoàng Minh Đức"));
+        }
+
+        /// <summary>
+        /// The attachment button left of the message box, then one of its choices.
+        /// </summary>
+        static void Attach(AppDriver phone, string choice)
+        {
+            phone.Do("tap " + (phone.Find("Nhập tin nhắn") - 1));
+            phone.Do("tap " + phone.Find(choice));
+        }
+
+        /// <summary>
+        /// What the other user's phone posts to the server: form fields, and the push it carries.
+        /// </summary>
+        static void Send(string action, string query, string push)
+        {
+            using var http = new HttpClient();
+            var url = Environment.GetEnvironmentVariable("CYVIRO_API_URL") + "api/" + action + "?" + query + "&push=" + Uri.EscapeDataString(push);
+            Assert.True(http.PostAsync(url, null).Result.IsSuccessStatusCode);
         }
     }
 }

@@ -101,25 +101,15 @@ namespace CyviRo.Tests
         public async Task ChatFromAContactOpensThePrivateConversation()
         {
             await using var phone = await OpenContactsAsync();
-            var errors = new StringWriter();
-            var stderr = Console.Error;
-            Console.SetError(errors);
-            try
-            {
-                // Not with oneself.
-                phone.Do("tap " + phone.Find("[tap] Nguyễn Văn An"));
-                phone.Do("tap " + phone.Find("ic_TraoDoi_primary"));
-                Assert.DoesNotContain("ChatingPrivatedView", errors.ToString());
+            // Not with oneself.
+            phone.Do("tap " + phone.Find("[tap] Nguyễn Văn An"));
+            phone.Do("tap " + phone.Find("ic_TraoDoi_primary"));
+            Assert.StartsWith("== DanhBaView", phone.Screen);
 
-                phone.Do("tap " + phone.Find("[tap] Trần Thị Bình"));
-                phone.Do("tap " + phone.Find("ic_TraoDoi_primary"));
-                // The conversation page is the chat issue's: until it is registered, the attempt is all there is.
-                Assert.Contains("\"/ChatingPrivatedView\"", errors.ToString());
-            }
-            finally
-            {
-                Console.SetError(stderr);
-            }
+            phone.Do("tap " + phone.Find("[tap] Trần Thị Bình"));
+            phone.Do("tap " + phone.Find("ic_TraoDoi_primary"));
+            Assert.StartsWith("== ChatingPrivatedView", phone.Screen);
+            Assert.Contains("Trần Thị Bình", phone.Screen);
         }
     }
 }

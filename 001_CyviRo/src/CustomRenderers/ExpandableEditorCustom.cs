@@ -7,5 +7,16 @@ namespace CyviRo.CustomRenderers
     /// </summary>
     public class ExpandableEditorCustom : Editor
     {
+        public static readonly BindableProperty IsLineBottomProperty =
+            BindableProperty.Create(nameof(IsLineBottom), typeof(bool), typeof(ExpandableEditorCustom), true);
+
+        /// <summary>
+        /// Whether the renderer draws the line under the text.
+        /// </summary>
+        public bool IsLineBottom
+        {
+            get { return (bool)GetValue(IsLineBottomProperty); }
+            set { SetValue(IsLineBottomProperty, value); }
+        }
     }
 }

@@ -159,6 +159,92 @@ namespace CyviRo.HttpConnect
         public Task<resultDanhSachNhom> CheckGroupCongViec(string groupName, string groupCode, long ID, int userID, int donViID)
             => Post<resultDanhSachNhom>("CheckGroupCongViec", null, "groupName", groupName, "groupCode", groupCode, "ID", ID.ToString(),
                 "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// Twenty messages of a conversation, newest first, from the offset pageIndex: the private
+        /// one with toUserID (groupCode "6"), else group groupId.
+        /// </summary>
+        public Task<List<ListMessageDetail>> GetListMessageByUserID(long userID, long donViID, long toUserID, long groupId, string groupCode, int pageIndex = 0)
+            => Get<List<ListMessageDetail>>("GetListMessageByUserID", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "toUserID", toUserID.ToString(),
+                "groupId", groupId.ToString(), "groupCode", groupCode, "PageNumber", pageIndex.ToString(), "PageSize", "20");
+
+        /// <summary>
+        /// A private message; the server pushes it to the partner's devices. null when not sent.
+        /// </summary>
+        public Task<ResultInsertMessage> InsertMessages(long userID, long donViID, long toUserID, string message, string imgFlag, long groupId, ClassFirebase push)
+            => Post<ResultInsertMessage>("InsertMessages", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "toUserID", toUserID.ToString(),
+                "message", message, "imgFlag", imgFlag, "groupId", groupId.ToString(), "push", JsonConvert.SerializeObject(push));
+
+        /// <summary>
+        /// A message to a group (its members, or the ids of listUserId when given), pushed to them.
+        /// </summary>
+        public Task<ResultInsertMessage> InsertMessageInGroup(long userID, long donViID, long senderId, string listUserId, string message, string imgFlag, long groupId, string groupCode, ClassFirebase push)
+            => Post<ResultInsertMessage>("InsertMessageInGroup", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "senderId", senderId.ToString(),
+                "listUserId", listUserId, "message", message, "imgFlag", imgFlag, "groupId", groupId.ToString(), "groupCode", groupCode, "push", JsonConvert.SerializeObject(push));
+
+        /// <summary>
+        /// Deletes my message: a non-empty string when done, "" when not.
+        /// </summary>
+        public Task<string> DeleteMessage(long groupId, long messageID, long donViID, long userID)
+            => Post<string>("DeleteMessage", "", "groupId", groupId.ToString(), "messageID", messageID.ToString(), "donviID", donViID.ToString(), "userID", userID.ToString());
+
+        /// <summary>
+        /// Marks the group's messages as seen by userID.
+        /// </summary>
+        public Task<int> UpdateMessageUnRead(long userID, long donViID, long groupId)
+            => Post<int>("UpdateMessageUnRead", -1, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
+
+        /// <summary>
+        /// The private group of userID and toUserID, made when missing.
+        /// </summary>
+        public Task<ListToken> Insert_GroupPrivate(long userID, long donViID, string toUserID)
+            => Post<ListToken>("Insert_GroupPrivate", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "toUserID", toUserID);
+
+        /// <summary>
+        /// The personal groups (groupCode "2") that userID is in.
+        /// </summary>
+        public Task<List<resultDanhSachNhom>> GetListGroup(long userID, long donViID)
+            => Get<List<resultDanhSachNhom>>("GetListGroup", null, "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// userID's group with department phongBanID (all its users), made when missing.
+        /// </summary>
+        public Task<resultDanhSachNhom> CreateGroupDonVi(string groupName, int counter, string phongBanID, int userID, int donViID)
+            => Post<resultDanhSachNhom>("CreateGroupDonVi", null, "groupName", groupName, "counter", counter.ToString(), "phongBanID", phongBanID,
+                "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// Makes a group (groupId 0) of userID and the ids of listUserId ("5,9,"), or renames group
+        /// groupId and sets its members to those.
+        /// </summary>
+        public Task<resultDanhSachNhom> InsertGroupCaNhan(long userID, long donViID, long groupId, string groupName, string groupType, string groupCode, long ID, int counter, string listUserId)
+            => Post<resultDanhSachNhom>("InsertGroupCaNhan", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString(), "groupName", groupName,
+                "groupType", groupType, "groupCode", groupCode, "ID", ID.ToString(), "counter", counter.ToString(), "listUserId", listUserId);
+
+        /// <summary>
+        /// Sets a work group's members to userID and the ids of listUserId.
+        /// </summary>
+        public Task<resultDanhSachNhom> EditGroupCongViec(long userID, long donViID, long groupId, int counter, string listUserId)
+            => Post<resultDanhSachNhom>("EditGroupCongViec", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString(),
+                "counter", counter.ToString(), "listUserId", listUserId);
+
+        /// <summary>
+        /// A group's creator (ThongBao), whether userID is in it and its member count and ids.
+        /// </summary>
+        public Task<resultGroupInfo> GetInfoGroup(long userID, long donViID, long groupId)
+            => Get<resultGroupInfo>("GetInfoGroup", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
+
+        /// <summary>
+        /// The members of a group.
+        /// </summary>
+        public Task<List<ListUser>> GetListUserByGroupId_ListUser(long userID, long donViID, long groupId)
+            => Get<List<ListUser>>("GetListUserByGroupId_ListUser", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
+
+        /// <summary>
+        /// userID leaves the group: true when userID was in it.
+        /// </summary>
+        public Task<bool> MoveGroup(long userID, long donViID, long groupId)
+            => Post<bool>("MoveGroup", false, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
         #endregion
 
         #region -- files --
@@ -176,6 +262,23 @@ namespace CyviRo.HttpConnect
                 if (string.IsNullOrEmpty(body) || !body.StartsWith("\""))
                     return null;
                 return isVideo ? body : JsonConvert.DeserializeObject<string>(body);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Uploads a chat attachment under its own name; returns the raw JSON string body (with its
+        /// quotes) of the stored path, which ends with fileName. null on failure.
+        /// </summary>
+        public async Task<string> UploadFileByte(string fileName, byte[] data)
+        {
+            try
+            {
+                string body = await _http.PostUploadFileByteAsync(fileName, Url_Web + "/api/UploadFileByte", data);
+                return string.IsNullOrEmpty(body) || !body.StartsWith("\"") ? null : body;
             }
             catch (Exception)
             {

@@ -69,10 +69,12 @@ namespace CyviRo.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             // The previous test's database connections stay pooled: close them before their files go.
             SQLite.SQLiteAsyncConnection.ResetPool();
-            // As in a new process: the contacts are downloaded again.
-            CyviRo.App.IsDanhBa = false;
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
+            // The folder must exist when App's database path is read: a missing one reads as "".
+            Directory.CreateDirectory(dataHome);
+            // As in a new process: the contacts are downloaded again.
+            CyviRo.App.IsDanhBa = false;
             Plugin.Calendars.CrossCalendars.Current = new Plugin.Calendars.CalendarsImplementation();
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
             await server.StartAsync();

@@ -13,42 +13,16 @@ namespace CyviRo.Tests
         const string AfterSignIn = "== Dashboard_MainView";
 
         [Fact]
-        public async Task StartWithoutSessionShowsLoginPage()
+        public async Task J01_StartReportsTheNetworkAndGoesHomeWithASession()
         {
             await using var phone = await AppDriver.StartAsync();
-
             Assert.StartsWith("== LoginView", phone.Screen);
-            Assert.Contains("[entry] Tài khoản", phone.Screen);
-            Assert.Contains("[entry] Mật khẩu", phone.Screen);
-            Assert.Contains("[button] Đăng nhập", phone.Screen);
-        }
-
-        [Fact]
-        public async Task LoginWithEmptyPasswordAsksForIt()
-        {
-            await using var phone = await AppDriver.StartAsync();
-
-            phone.Do("type " + phone.Find("Tài khoản") + " admin");
-            phone.Do("tap " + phone.Find("Đăng nhập"));
-
-            Assert.StartsWith("== LoginView", phone.Screen);
-            Assert.Contains("Nhập mật khẩu.", phone.Screen);
-        }
-
-        [Fact]
-        public async Task J01_StartReportsTheNetworkAndGoesHomeWithSessionOrToSavedAccounts()
-        {
-            await using var phone = await AppDriver.StartAsync();
             Assert.Contains("[toast] Không tìm thấy kết nối", phone.Do("network off"));
             Assert.Contains("[toast] Đã kết nối", phone.Do("network on"));
             phone.SignIn("admin", "123456");
 
             phone.Restart();
-            Assert.DoesNotContain("Login", phone.Screen.Split('\n')[0]);
-
-            phone.Restart(loggedOut: true);
-            Assert.StartsWith("== LoginWithRememberView", phone.Screen);
-            Assert.Contains("[row] Nguyễn Văn An | admin", phone.Screen);
+            Assert.StartsWith(AfterSignIn, phone.Screen);
         }
 
         [Fact]
@@ -76,6 +50,8 @@ namespace CyviRo.Tests
         public async Task PasswordOfFiveCharactersIsRefusedByThePage()
         {
             await using var phone = await AppDriver.StartAsync();
+            phone.Do("type " + phone.Find("Tài khoản") + " admin");
+            Assert.Contains("Nhập mật khẩu.", phone.Do("tap " + phone.Find("Đăng nhập")));
 
             phone.SignIn("admin", "12345");
 
@@ -88,7 +64,9 @@ namespace CyviRo.Tests
         {
             await using var phone = await AppDriver.StartAsync();
             phone.SignIn("admin", "123456");
-            phone.Restart(loggedOut: true);
+            phone.LogOut(keep: true);
+            phone.Restart();
+            Assert.StartsWith("== LoginWithRememberView", phone.Screen);
 
             Assert.StartsWith("== LoginView", phone.Do("tap " + phone.Find("Dùng tài khoản khác")));
             phone.Do("tap " + phone.Find("Quay lại tài khoản đã lưu"));
@@ -162,7 +140,7 @@ namespace CyviRo.Tests
         {
             await using var phone = await AppDriver.StartAsync();
             phone.SignIn("dungpt", "123456");
-            phone.Restart(loggedOut: true);
+            phone.LogOut(keep: true);
 
             phone.Do("tap " + phone.Find("[row] Phạm Thị Dung"));
 
@@ -177,7 +155,8 @@ namespace CyviRo.Tests
             phone.SignIn("binhtt", "123456");
             string photo = Path.Combine(Path.GetTempPath(), "cyviro-avatar.png");
             File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR42mP4z8AAAAMBAQAY3Y2wAAAAAElFTkSuQmCC"));
-            phone.Open("/NavigationPage/ThongTinCaNhanView");
+            phone.Do("tap " + phone.Find("[menu] open"));
+            phone.Do("tap " + phone.Find("[tap] image"));
 
             phone.Do("tap " + phone.Find("ic_photo_camera"));
             if (phone.Do("2").Contains("[ask] Cho phép"))
@@ -198,18 +177,36 @@ namespace CyviRo.Tests
         {
             await using var phone = await AppDriver.StartAsync();
             phone.SignIn("binhtt", "123456");
-            phone.Open("/NavigationPage/ThongTinCaNhanView");
+            phone.Do("tap " + phone.Find("[menu] open"));
+            phone.Do("tap " + phone.Find("[tap] image"));
 
             Assert.Contains("Mật khẩu cũ không chính xác", phone.ChangePassword("000000", "moi12345", "moi12345"));
             phone.Do("ok");
             Assert.Contains("Cập nhật thành công", phone.ChangePassword("123456", "moi12345", "moi12345"));
-            phone.Restart(loggedOut: true);
+            phone.Do("ok");
+            phone.LogOut(keep: true);
 
             phone.Do("tap " + phone.Find("Dùng tài khoản khác"));
             Assert.Contains("Tài khoản hoặc mật khẩu không đúng", phone.SignIn("binhtt", "123456"));
             phone.Do("ok");
             phone.Do("tap " + phone.Find("Quay lại tài khoản đã lưu"));
             Assert.StartsWith(AfterSignIn, phone.Do("tap " + phone.Find("[row] Trần Thị Bình")));
+        }
+
+        [Fact]
+        public async Task J09_LogOutForgettingTheAccountLeavesTheDeviceOffline()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.SignIn("binhtt", "123456");
+            string token = App._appSetting.Token_Old;
+
+            Assert.StartsWith("== LoginView", phone.LogOut(keep: false));
+
+            Assert.False(App._appSetting.IsLogin || App._appSetting.IsRemember);
+            Assert.Null(await new LoginSQLite().GetItemAsync("binhtt"));
+            Assert.False(phone.Server.DeviceTokens.Single(t => t.Token == token).Online);
+            phone.Restart();
+            Assert.StartsWith("== LoginView", phone.Screen);
         }
     }
 }

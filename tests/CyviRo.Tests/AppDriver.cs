@@ -47,18 +47,10 @@ namespace CyviRo.Tests
             Screen = Ui.Render();
         }
 
-        /// <summary>
-        /// Quits the app and starts it again on the same phone and server. loggedOut: first leaves the
-        /// settings as the left menu's log-out does when the account is kept (until that menu is here).
-        /// </summary>
-        public void Restart(bool loggedOut = false)
+        /// <summary>Quits the app and starts it again on the same phone and server.</summary>
+        public void Restart()
         {
             CloseDialogs();
-            if (loggedOut)
-            {
-                App._appSetting.IsLogin = false;
-                App._appSetting.IsRemember = true;
-            }
             Launch();
         }
 
@@ -153,6 +145,14 @@ namespace CyviRo.Tests
             s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID?.ToString(); s.PhanQuyen = u.PhanQuyen;
             s.UserName = u.UserName; s.FullName = u.HoTen; s.IsLogin = true;
             return Open(path, parameters);
+        }
+
+        /// <summary>Logs out from the left menu, answering whether to keep the account.</summary>
+        public string LogOut(bool keep)
+        {
+            Do("tap " + Find("[menu] open"));
+            Do("tap " + Find("Đăng xuất"));
+            return Do(keep ? "yes" : "2");
         }
 
         /// <summary>Fills in the profile page's password fields and taps Lưu.</summary>

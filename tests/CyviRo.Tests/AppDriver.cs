@@ -49,18 +49,10 @@ namespace CyviRo.Tests
             Screen = Ui.Render();
         }
 
-        /// <summary>
-        /// Quits the app and starts it again on the same phone and server. loggedOut: first leaves the
-        /// settings as the left menu's log-out does when the account is kept (until that menu is here).
-        /// </summary>
-        public void Restart(bool loggedOut = false)
+        /// <summary>Quits the app and starts it again on the same phone and server.</summary>
+        public void Restart()
         {
             CloseDialogs();
-            if (loggedOut)
-            {
-                App._appSetting.IsLogin = false;
-                App._appSetting.IsRemember = true;
-            }
             Launch();
         }
 
@@ -71,10 +63,12 @@ namespace CyviRo.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             // The previous test's database connections stay pooled: close them before their files go.
             SQLite.SQLiteAsyncConnection.ResetPool();
-            // As in a new process: the contacts are downloaded again.
-            CyviRo.App.IsDanhBa = false;
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
+            // The folder must exist when App's database path is read: a missing one reads as "".
+            Directory.CreateDirectory(dataHome);
+            // As in a new process: the contacts are downloaded again.
+            CyviRo.App.IsDanhBa = false;
             Plugin.Calendars.CrossCalendars.Current = new Plugin.Calendars.CalendarsImplementation();
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
             await server.StartAsync();
@@ -157,6 +151,14 @@ namespace CyviRo.Tests
             s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID?.ToString(); s.PhanQuyen = u.PhanQuyen;
             s.UserName = u.UserName; s.FullName = u.HoTen; s.IsLogin = true;
             return Open(path, parameters);
+        }
+
+        /// <summary>Logs out from the left menu, answering whether to keep the account.</summary>
+        public string LogOut(bool keep)
+        {
+            Do("tap " + Find("[menu] open"));
+            Do("tap " + Find("Đăng xuất"));
+            return Do(keep ? "yes" : "2");
         }
 
         /// <summary>Fills in the profile page's password fields and taps Lưu.</summary>

@@ -184,6 +184,8 @@ namespace CyviRo.Tests
             phone.Do("ok");
             Assert.Contains("Cập nhật thành công", phone.ChangePassword("123456", "moi12345", "moi12345"));
             phone.Do("ok");
+            // The page covers the app from its root ("/NavigationPage/…"): the app starts again to reach the menu.
+            phone.Restart();
             phone.LogOut(keep: true);
 
             phone.Do("tap " + phone.Find("Dùng tài khoản khác"));

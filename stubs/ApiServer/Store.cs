@@ -26,13 +26,19 @@ namespace ApiServer
         public List<VanBanDen> VanBanDen { get; set; } = new();
         public List<VanBanDi> VanBanDi { get; set; } = new();
         public List<QuaTrinh> QuaTrinh { get; set; } = new();
+        public List<ButPhe> ButPhe { get; set; } = new();
         public List<TinhTrang> TinhTrangChiDao { get; set; } = new();
         public List<ChiDao> ChiDao { get; set; } = new();
         public List<PhongHop> PhongHop { get; set; } = new();
         public List<LoaiLich> LoaiLich { get; set; } = new();
+        public List<KhachMoi> ThanhPhanNgoai { get; set; } = new();
         public List<LichCongTac> LichCongTac { get; set; } = new();
         public List<ChatGroup> ChatGroups { get; set; } = new();
         public List<ChatMessage> ChatMessages { get; set; } = new();
+        public List<HoSo> HoSo { get; set; } = new();
+        public List<LoaiChucNang> LoaiChucNang { get; set; } = new();
+        public List<ChucNang> ChucNang { get; set; } = new();
+        public List<CongViecTrongDiem> CongViecTrongDiem { get; set; } = new();
 
         // Filled at run time (the seed may preset them).
         public List<DeviceToken> DeviceTokens { get; set; } = new();
@@ -270,6 +276,21 @@ namespace ApiServer
         public bool DaDoc { get; set; }
         /// <summary>true once this step is processed.</summary>
         public bool XuLyCuoi { get; set; }
+        /// <summary>When the handler last saved a note on the step.</summary>
+        public DateTime? LastUpdDate { get; set; }
+    }
+
+    /// <summary>An annotation: what a user wrote (and drew, Image) when forwarding step QuaTrinhID.</summary>
+    public class ButPhe
+    {
+        public int ButPheID { get; set; }
+        public int VanBanDenID { get; set; }
+        public int QuaTrinhID { get; set; }
+        public int UserID { get; set; }
+        public string NoiDung { get; set; }
+        public DateTime Ngay { get; set; }
+        /// <summary>"/Uploads/butphe_….png" or null.</summary>
+        public string Image { get; set; }
     }
 
     public class TinhTrang
@@ -313,6 +334,14 @@ namespace ApiServer
         public string TenLoaiLich { get; set; }
     }
 
+    /// <summary>An attendee from outside the unit; NameSort is the group the picker shows it in.</summary>
+    public class KhachMoi
+    {
+        public string Ma { get; set; }
+        public string Ten { get; set; }
+        public string NameSort { get; set; }
+    }
+
     public class LichCongTac
     {
         public int LichCongTacID { get; set; }
@@ -325,6 +354,9 @@ namespace ApiServer
         public int? CanBoID_ChuTri { get; set; }
         public int LoaiLichID { get; set; }
         public string ThanhPhanThamDu { get; set; }
+        /// <summary>Attendee codes, each followed by a comma: inside the unit (user ids), outside.</summary>
+        public string ThanhPhanTrongID { get; set; }
+        public string ThanhPhanNgoaiID { get; set; }
         /// <summary>0 pending, 1 approved, 2 approval cancelled.</summary>
         public int TrangThaiDuyet { get; set; }
         public int? NguoiDuyetID { get; set; }
@@ -334,6 +366,60 @@ namespace ApiServer
         public bool IsDeleted { get; set; }
         public string LyDoDoi { get; set; }
         public int CreatedUserID { get; set; }
+    }
+
+    /// <summary>A case file (hồ sơ) a citizen handed in at unit DonViID.</summary>
+    public class HoSo
+    {
+        public int HoSoID { get; set; }
+        public int DonViID { get; set; }
+        public string SoBienNhan { get; set; }
+        public string MaTraCuu { get; set; }
+        public string NguoiDungTenHoSo { get; set; }
+        public string DiaChiDangKy { get; set; }
+        public string ThongTinLienLac { get; set; }
+        public string TenThuTuc { get; set; }
+        public string TenLinhVuc { get; set; }
+        public DateTime NgayNhan { get; set; }
+        public DateTime? NgayHenTra { get; set; }
+        public string TinhTrangHoSo { get; set; }
+        public string TrichYeu { get; set; }
+    }
+
+    /// <summary>A group of the statistics and reports menu.</summary>
+    public class LoaiChucNang
+    {
+        public int id { get; set; }
+        public string maLoaiChucNang { get; set; }
+        public string tenLoaiChucNang { get; set; }
+        public bool used { get; set; } = true;
+    }
+
+    /// <summary>A report of the menu: its group, icon and the address of its page.</summary>
+    public class ChucNang
+    {
+        public int id { get; set; }
+        public string maChucNang { get; set; }
+        public string tenChucNang { get; set; }
+        public string maLoaiChucNang { get; set; }
+        public string urlImage { get; set; }
+        public string urlIframe { get; set; }
+        public bool used { get; set; } = true;
+        public int type { get; set; }
+    }
+
+    /// <summary>An important task (reminder) of user UserID.</summary>
+    public class CongViecTrongDiem
+    {
+        public long ID { get; set; }
+        public int UserID { get; set; }
+        public int DonViID { get; set; }
+        public string TieuDe { get; set; }
+        public string NoiDung { get; set; }
+        public string GhiChu { get; set; }
+        public DateTime NgayNhacNho { get; set; }
+        public DateTime NgayKetThuc { get; set; }
+        public bool IsDeleted { get; set; }
     }
 
     /// <summary>

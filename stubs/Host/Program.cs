@@ -36,7 +36,7 @@ namespace CyviRo.Host
                 app = new App(new HostInitializer());
                 app.SendStart();
             });
-            HeadlessPlatform.Ui.WaitIdle(TimeSpan.FromSeconds(10));
+            HeadlessPlatform.Ui.WaitIdle(TimeSpan.FromSeconds(60));
             Services.HostPushReceiver.Start();
             return app;
         }

@@ -1,12 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using ApiServer;
 using CyviRo.Host;
 using CyviRo.Host.Platform;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
+using Prism.Common;
+using Prism.Navigation;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -24,19 +27,39 @@ namespace CyviRo.Tests
         readonly WebApplication server;
 
         public Store Server { get; }
-        public App App { get; }
-        public ConsoleUi Ui { get; }
+        public App App { get; private set; }
+        public ConsoleUi Ui { get; private set; }
         public string Screen { get; private set; }
 
         AppDriver(WebApplication server)
         {
             this.server = server;
             Server = server.Services.GetRequiredService<Store>();
+            Launch();
+        }
+
+        void Launch()
+        {
+            // As in a new process: the forced profile update of an earlier run is not pending.
+            App.loginStart = false;
             App = CyviRo.Host.Program.Start();
-            // A new phone has not downloaded its contacts in this run yet.
-            CyviRo.App.IsDanhBa = false;
             Ui = new ConsoleUi(HeadlessPlatform.Ui, () => App.MainPage, () => CyviRo.Host.Program.GoBack(App)) { Out = TextWriter.Null };
             Screen = Ui.Render();
+        }
+
+        /// <summary>
+        /// Quits the app and starts it again on the same phone and server. loggedOut: first leaves the
+        /// settings as the left menu's log-out does when the account is kept (until that menu is here).
+        /// </summary>
+        public void Restart(bool loggedOut = false)
+        {
+            CloseDialogs();
+            if (loggedOut)
+            {
+                App._appSetting.IsLogin = false;
+                App._appSetting.IsRemember = true;
+            }
+            Launch();
         }
 
         /// <summary>A phone with no saved session or account, and a freshly seeded server.</summary>
@@ -48,22 +71,30 @@ namespace CyviRo.Tests
             SQLite.SQLiteAsyncConnection.ResetPool();
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
+            // The phone's storage exists before the app's types load: they take their database path from it.
+            Directory.CreateDirectory(dataHome);
+            // As in a new process: the contacts are downloaded again.
+            CyviRo.App.IsDanhBa = false;
+            Plugin.Calendars.CrossCalendars.Current = new Plugin.Calendars.CalendarsImplementation();
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
             await server.StartAsync();
             Environment.SetEnvironmentVariable("CYVIRO_API_URL", server.Urls.First() + "/");
             return new AppDriver(server);
         }
 
-        /// <summary>Runs a console command (tap N, type N text, …) and reads the screen after it.</summary>
+        /// <summary>
+        /// Runs a console command (tap N, type N text, …) and reads the screen it prints after it,
+        /// with the toasts and dialogs that screen shows once.
+        /// </summary>
         public string Do(string command)
         {
-            // Execute prints the screen with its toasts and banners, which a render shows only once.
             var printed = new StringWriter();
             Ui.Out = printed;
             Ui.Execute(command);
             Ui.Out = TextWriter.Null;
-            int at = printed.ToString().IndexOf("== ");
-            Screen = at >= 0 ? printed.ToString().Substring(at) : Ui.Render();
+            string text = printed.ToString();
+            int start = text.IndexOf("== ", StringComparison.Ordinal);
+            Screen = start >= 0 ? text.Substring(start) : Ui.Render();
             return Screen;
         }
 
@@ -75,39 +106,77 @@ namespace CyviRo.Tests
             return int.Parse(line.TrimStart().Split('.')[0]);
         }
 
+        /// <summary>Signs in from the login page; on the activation page, enters the code the server sent.</summary>
+        public string SignIn(string user, string password, bool activate = true)
+        {
+            Do("type " + Find("Tài khoản") + " " + user);
+            Do("type " + Find("Mật khẩu") + " " + password);
+            Do("tap " + Find("Đăng nhập"));
+            if (activate && Screen.StartsWith("== Login_CodeKichHoatView"))
+                EnterCode(LastCode);
+            return Screen;
+        }
+
+        /// <summary>The last activation code the server sent (its text message ends with it).</summary>
+        public string LastCode => Server.SmsOutbox.Last().Text.Split(' ').Last();
+
+        /// <summary>On the activation page: types the code and taps the button.</summary>
+        public string EnterCode(string code)
+        {
+            Do("type " + Find("Mã kích hoạt") + " " + code);
+            return Do("tap " + Find("[button] Kích hoạt"));
+        }
+
         /// <summary>
-        /// Signs a seed user in as a finished sign-in leaves the settings (no login pages), then
-        /// opens path with the navigation of the visible page's view model.
+        /// Opens path as a caller does, through the visible page's navigation service, with
+        /// parameters as name/value pairs.
         /// </summary>
-        public string OpenAs(string userName, string path)
+        public string Open(string path, params object[] parameters)
+        {
+            HeadlessPlatform.Ui.Invoke(() =>
+            {
+                var model = PageUtilities.GetCurrentPage(App.MainPage).BindingContext;
+                var service = (INavigationService)model.GetType().GetProperty("NavigationService", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(model);
+                var p = new NavigationParameters();
+                for (int i = 0; i + 1 < parameters.Length; i += 2)
+                    p.Add((string)parameters[i], parameters[i + 1]);
+                service.NavigateAsync(path, p);
+            });
+            return Do("wait");
+        }
+
+        /// <summary>Signs the seed user in as a finished sign-in leaves the settings, then opens path.</summary>
+        public string OpenAs(string userName, string path, params object[] parameters)
         {
             var u = Server.Users.First(x => x.UserName == userName);
             // The device token a sign-in registers, so the server's pushes reach this phone.
             lock (Server)
                 Server.DeviceTokens.Add(new DeviceToken { UserID = u.UserID, UserName = u.UserName, Token = new CyviRo.Host.Services.HostPushToken().Speak("").Result, Activated = true, Online = true });
-            HeadlessPlatform.Ui.Invoke(() =>
-            {
-                var s = CyviRo.App._appSetting;
-                s.IsLogin = true;
-                s.UserID = u.UserID;
-                s.DonViID = u.DonViID;
-                s.PhongBanID = u.PhongBanID?.ToString();
-                s.PhanQuyen = u.PhanQuyen;
-                s.UserName = u.UserName;
-                s.FullName = u.HoTen;
-                var page = Prism.Common.PageUtilities.GetCurrentPage(App.MainPage);
-                var nav = (Prism.Navigation.INavigationService)page.BindingContext.GetType()
-                    .GetProperty("NavigationService", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-                    .GetValue(page.BindingContext);
-                nav.NavigateAsync(path);
-            });
-            HeadlessPlatform.Ui.WaitIdle(TimeSpan.FromSeconds(10));
-            Screen = Ui.Render();
-            return Screen;
+            var s = App._appSetting;
+            s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID?.ToString(); s.PhanQuyen = u.PhanQuyen;
+            s.UserName = u.UserName; s.FullName = u.HoTen; s.IsLogin = true;
+            return Open(path, parameters);
+        }
+
+        /// <summary>Fills in the profile page's password fields and taps Lưu.</summary>
+        public string ChangePassword(string old, string password, string again)
+        {
+            Do("type " + Find("Mật khẩu hiện tại") + " " + old);
+            Do("type " + Find("Mật khẩu mới") + " " + password);
+            Do("type " + Find("Nhập lại mật khẩu mới") + " " + again);
+            return Do("tap " + Find("Lưu"));
+        }
+
+        /// <summary>Dismisses the dialogs left open, as quitting the app does (the console keeps them across apps).</summary>
+        void CloseDialogs()
+        {
+            while (Screen.Contains("\n    answer: "))
+                Do("no");
         }
 
         public async ValueTask DisposeAsync()
         {
+            CloseDialogs();
             await server.StopAsync();
             await server.DisposeAsync();
         }

@@ -5,7 +5,15 @@ using System.Linq;
 using System.Threading.Tasks;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
+using CyviRo.Models.DashBoard.ButPhe;
+using CyviRo.Models.DashBoard.ChiDao;
+using CyviRo.Models.DashBoard.VanBan;
+using CyviRo.Models.DashBoard.NhacViec;
+using CyviRo.Models.DashBoard.ThongKe_DB;
+using CyviRo.Models.LichCongTac;
 using CyviRo.Models.Member;
+using CyviRo.Models.MenuModel;
+using CyviRo.Models.timkiem;
 using Newtonsoft.Json;
 
 namespace CyviRo.HttpConnect
@@ -228,6 +236,14 @@ namespace CyviRo.HttpConnect
         /// </summary>
         public Task<bool> MoveGroup(long userID, long donViID, long groupId)
             => Post<bool>("MoveGroup", false, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
+
+        /// <summary>
+        /// The work group of a document or directive (groupCode "1", "4", "5"; ID the entity's id),
+        /// found or made; null on failure.
+        /// </summary>
+        public Task<resultDanhSachNhom> CheckGroupCongViec(string groupName, string groupCode, long ID, int userID, int donViID)
+            => Post<resultDanhSachNhom>("CheckGroupCongViec", null, "groupName", groupName, "groupCode", groupCode, "ID", ID.ToString(),
+                "userID", userID.ToString(), "donviID", donViID.ToString());
         #endregion
 
         #region -- files --
@@ -283,21 +299,313 @@ namespace CyviRo.HttpConnect
         #endregion
 
         #region -- dashboard, statistics and reminders --
+        /// <summary>
+        /// The caller's open items: directives, incoming documents, annotations, case files.
+        /// </summary>
+        public Task<CongViecChuaXuLyModel> congViecChuaXuLy(int userID, int donViID)
+            => Get<CongViecChuaXuLyModel>("congViecChuaXuLy", null, "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// Directive items of the unit; DanhSachXuLy per register.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoNguon(int donViID)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoNguon", null, "donviID", donViID.ToString());
+
+        /// <summary>
+        /// Directive items of the caller's department.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoPhongXuLy(int donViID)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoPhongXuLy", null, "donviID", donViID.ToString());
+
+        /// <summary>
+        /// "SO": the unit's items per department; otherwise the department's per handler.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoPhongXuLy_DanhSach(int donViID, string phanQuyen)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoPhongXuLy_DanhSach", null, "donviID", donViID.ToString(), "phanQuyen", phanQuyen);
+
+        /// <summary>
+        /// Directive items the caller handles.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoCuaToi(int donViID, string phanQuyen)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoCuaToi", null, "donviID", donViID.ToString(), "phanQuyen", phanQuyen);
+
+        public Task<ThongKeChiDaoTongModel> getThongKeChiDaoCuaToi_DanhSach(int donViID, string phanQuyen)
+            => Get<ThongKeChiDaoTongModel>("getThongKeChiDaoCuaToi_DanhSach", null, "donviID", donViID.ToString(), "phanQuyen", phanQuyen);
+
+        /// <summary>
+        /// Open incoming documents (not directives) of the unit ("SO") or the department, with rows.
+        /// </summary>
+        public Task<VanBanDen_Model> getThongKeVanBanDen(string userID, string donViID, string phongBanID)
+            => Get<VanBanDen_Model>("getThongKeVanBanDen", null, "userID", userID, "donviID", donViID, "phongBanID", phongBanID);
+
+        /// <summary>
+        /// Outgoing documents, issued and waiting: per department ("SO") or per drafter.
+        /// </summary>
+        public Task<List<ThongKeVanBanDi>> getThongKeVanBanDi(string phongBanID, string userID, string donViID)
+            => Get<List<ThongKeVanBanDi>>("getThongKeVanBanDi", null, "phongBanID", phongBanID, "userID", userID, "donviID", donViID);
+
+        public Task<List<ThongKeVanBanDi>> getThongKeVanBanDi_Lst(string phongBanID, string userID, string donViID)
+            => Get<List<ThongKeVanBanDi>>("getThongKeVanBanDi_Lst", null, "phongBanID", phongBanID, "userID", userID, "donviID", donViID);
+
+        /// <summary>
+        /// Approved meetings from today on that the user chairs or attends.
+        /// </summary>
+        public Task<List<NhacViecModel>> listNhacViec(int userID, int donViID)
+            => Get<List<NhacViecModel>>("listNhacViec", null, "userID", userID.ToString(), "donviID", donViID.ToString());
+
         #endregion
 
         #region -- documents --
+        /// <summary>
+        /// A page (10 rows) of documents. Incoming (or, with an empty loaiVanBan, directive
+        /// documents): the handling steps of type loaiXuLy ("4": finished), of nguoiXuLyID ("0":
+        /// the caller; isCheckClickTong: anyone), by deadline state trangThai (QH, CH, KH, Tong).
+        /// Outgoing ("VanBanDi"): CPH waiting to be issued, DPH issued.
+        /// </summary>
+        public Task<List<LstVanBanModel>> listVanBanCXL(string loaiXuLy, string loaiVanBan, string phongBanID, string nguoiXuLyID, string trangThai, int pageIndex, bool isCheckClickTong)
+            => Get<List<LstVanBanModel>>("listVanBanCXL", null, "loaiXuLy", loaiXuLy, "loaiVanBan", loaiVanBan, "phongBanID", phongBanID,
+                "nguoiXuLyID", nguoiXuLyID, "trangThai", trangThai, "pageIndex", pageIndex.ToString(), "pageSize", "10", "isCheckClickTong", isCheckClickTong.ToString());
+
+        /// <summary>
+        /// loaiVanBan "I" (incoming: vbden) or "O" (outgoing: vbdi); null when unknown.
+        /// </summary>
+        public Task<ChiTietVanBanModel> getDetail_VanBan(string vanBanID, string loaiVanBan)
+            => Get<ChiTietVanBanModel>("getDetail_VanBan", null, "vanBanID", vanBanID, "loaiVanBan", loaiVanBan);
+
+        public Task<List<Quatrinh>> getQuaTrinh_VanBan(string vanBanID, string loaiVanBan)
+            => Get<List<Quatrinh>>("getQuaTrinh_VanBan", null, "vanBanID", vanBanID, "loaiVanBan", loaiVanBan);
+
+        /// <summary>
+        /// The caller's note on their open step of the document: its QuaTrinhID, or -1.
+        /// </summary>
+        public Task<int> goSaveXuLyVanBan(string vanBanID, string noiDung)
+            => Post("goSaveXuLyVanBan", -1, "vanBanID", vanBanID, "noiDung", noiDung);
+
+        /// <summary>
+        /// Finishes the step with its final note: 1, or -1 for an unknown step.
+        /// </summary>
+        public Task<int> goSaveKetThucVanBan(string quaTrinhID, string noiDung)
+            => Post("goSaveKetThucVanBan", -1, "quaTrinhID", quaTrinhID, "noiDung", noiDung);
+
+        public Task<QuaTrinhModel> loadDoiDung(string quaTrinhID)
+            => Get<QuaTrinhModel>("loadDoiDung", null, "quaTrinhID", quaTrinhID);
         #endregion
 
         #region -- annotations and forwarding --
+        /// <summary>
+        /// A page (10 rows) of the caller's open steps that still wait for their annotation.
+        /// </summary>
+        public Task<List<LstVanBanModel>> listButPheVanBanCXL(int pageIndex)
+            => Get<List<LstVanBanModel>>("listButPheVanBanCXL", null, "pageIndex", pageIndex.ToString(), "pageSize", "10");
+
+        /// <summary>
+        /// The annotations made on day ngay by the caller or on documents handed to them.
+        /// </summary>
+        public Task<List<VanBanButPhe_Model>> DanhSachButPhe(DateTime ngay)
+            => Get<List<VanBanButPhe_Model>>("DanhSachButPhe", null, "ngay", ngay.ToString("yyyy-MM-dd"));
+
+        /// <summary>
+        /// The step's opinion and deadline; empty for a null or unknown step.
+        /// </summary>
+        public Task<QuaTrinhChuyenHienTai> GetYKXL(string quaTrinhID)
+            => Get<QuaTrinhChuyenHienTai>("GetYKXL", null, "quaTrinhID", quaTrinhID);
+
+        /// <summary>
+        /// Today plus soNgay working days (today for a text that is not a number); now on failure.
+        /// </summary>
+        public Task<DateTime> autoAddDate(string soNgay)
+            => Get("autoAddDate", DateTime.Now, "soNgay", soNgay);
+
+        /// <summary>
+        /// Forwards the document of step quaTrinhID: a new step for each recipient (user id →
+        /// department id; an empty user id is the department) as handler (thamMuu), coordinator
+        /// (phoiHop) or follower (theoDoi), and the annotation noiDung with its image. hanXuLy is
+        /// "HH:mm MM/dd/yyyy". Returns the number of steps made, -1 for an unknown step.
+        /// </summary>
+        public Task<int> Save_VanBanDenChuyen(int userID, string phongBanID, string quaTrinhID, string vanBanID, string noiDung, string yKienXuLy,
+            string isGuiTinNhan, string isGuiHopThu, string isXuLyBoSung, string urlButPhe, string hanXuLy,
+            Dictionary<string, string> thamMuu, Dictionary<string, string> phoiHop, Dictionary<string, string> theoDoi)
+            => Post("Save_VanBanDenChuyen", -1, "userID", userID.ToString(), "phongBanID", phongBanID, "quaTrinhID", quaTrinhID, "vanBanID", vanBanID,
+                "noiDung", noiDung, "yKienXuLy", yKienXuLy, "isGuiTinNhan", isGuiTinNhan, "isGuiHopThu", isGuiHopThu, "isXuLyBoSung", isXuLyBoSung,
+                "urlButPhe", urlButPhe, "hanXuLy", hanXuLy, "thamMuu", JsonConvert.SerializeObject(thamMuu),
+                "phoiHop", JsonConvert.SerializeObject(phoiHop), "theoDoi", JsonConvert.SerializeObject(theoDoi));
+
+        /// <summary>
+        /// The unit's users, as forwarding recipients.
+        /// </summary>
+        public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDung(int donViID, string phongBanID)
+            => Get<List<NguoiDung_ByDonViPhongBan_Model>>("GetDanhSachNguoiDung", null, "donviID", donViID.ToString(), "phongBanID", phongBanID);
         #endregion
 
         #region -- directives --
+        /// <summary>
+        /// The user's open directive steps (dashboard tile "CD"), no paging.
+        /// </summary>
+        public Task<List<ThongKeChiDaoModel>> TK_getListThongKeChiDao(string userID)
+            => Get<List<ThongKeChiDaoModel>>("TK_getListThongKeChiDao", null, "userID", userID);
+
+        /// <summary>
+        /// An incoming document with all its processing steps; vanban null when it is unknown.
+        /// </summary>
+        public Task<ChiTietVanBan_ChiDao_Model> getDetail_ButPheVanBan(string vanBanDenID)
+            => Get<ChiTietVanBan_ChiDao_Model>("getDetail_ButPheVanBan", null, "vanBanDenID", vanBanDenID);
+
+        /// <summary>
+        /// Directives the user gave or was given, created in [tuNgay, denNgay]; pages of 10 from 1.
+        /// </summary>
+        public Task<List<ChiDao_ListApp_Model>> listChiDaoInsApp(DateTime? tuNgay, DateTime? denNgay, string donViThucHienID, string nguoiThucHienID, int pageIndex)
+            => Get<List<ChiDao_ListApp_Model>>("listChiDaoInsApp", null, "tuNgay", tuNgay?.ToString("yyyy-MM-dd"), "denNgay", denNgay?.ToString("yyyy-MM-dd"),
+                "donViThucHienID", donViThucHienID, "nguoiThucHienID", nguoiThucHienID, "pageIndex", pageIndex.ToString(), "pageSize", "10");
+
+        /// <summary>
+        /// A pick list: "DM_DonViThucHien" (the unit's departments), "NguoiThucHienByDonVi" (its users).
+        /// </summary>
+        public Task<List<DanhMuc_Lst>> getListDanhMuc(string loaiDanhMuc, string donViID, string userID)
+            => Get<List<DanhMuc_Lst>>("getListDanhMuc", null, "loaiDanhMuc", loaiDanhMuc, "donviID", donViID, "userID", userID);
+
+        public Task<ChiDao_Deltail_Model> Get_ChiDaoDetail(string chiDaoID)
+            => Get<ChiDao_Deltail_Model>("Get_ChiDaoDetail", null, "chiDaoID", chiDaoID);
+
+        /// <summary>
+        /// hanXuLy is "HH:mm MM/dd/yyyy". The new ChiDaoID, or -1.
+        /// </summary>
+        public Task<long> ThemMoiChiDao(string noiDung, string hanXuLy, string donViThucHienID, string nguoiThucHienID)
+            => Post("ThemMoiChiDao", -1L, "noiDung", noiDung, "hanXuLy", hanXuLy, "donViThucHienID", donViThucHienID, "nguoiThucHienID", nguoiThucHienID);
+
+        public Task<int> SuaChiDao(string chiDaoID, string noiDung, string hanXuLy, string donViThucHienID, string nguoiThucHienID)
+            => Post("SuaChiDao", -1, "chiDaoID", chiDaoID, "noiDung", noiDung, "hanXuLy", hanXuLy, "donViThucHienID", donViThucHienID,
+                "nguoiThucHienID", nguoiThucHienID);
+
+        public Task<int> XoaChiDao(string chiDaoID)
+            => Post("XoaChiDao", -1, "chiDaoID", chiDaoID);
         #endregion
 
         #region -- work schedule --
+        /// <summary>
+        /// Approved entries from this week on: loaiLich "User" (mine), "PH" (my department), "DV" (the unit).
+        /// </summary>
+        public Task<List<Models.LichCongTac.LichCongLamViecModel>> LichCongTac(string loaiLich)
+            => Get<List<Models.LichCongTac.LichCongLamViecModel>>("LichCongTac", null, "loaiLich", loaiLich);
+
+        /// <summary>
+        /// The unit's entries from today on, in every state, for approval.
+        /// </summary>
+        public Task<List<Models.LichCongTac.DanhSachDuyetLich_Model>> Get_DanhSachDuyetLich()
+            => Get<List<Models.LichCongTac.DanhSachDuyetLich_Model>>("Get_DanhSachDuyetLich", null);
+
+        /// <summary>
+        /// trangThai 1 approves, 2 cancels the approval. 1 when done, 0 for an unknown entry.
+        /// </summary>
+        public Task<int> Get_DuyetLich(long lichCongTacID, int trangThai)
+            => Post("Get_DuyetLich", -1, "lichCongTacID", lichCongTacID.ToString(), "trangThai", trangThai.ToString());
+
+        public Task<int> Get_HoanLich(long lichCongTacID)
+            => Post("Get_HoanLich", -1, "lichCongTacID", lichCongTacID.ToString());
+
+        public Task<int> Get_XoaLich(long lichCongTacID)
+            => Post("Get_XoaLich", -1, "lichCongTacID", lichCongTacID.ToString());
+
+        /// <summary>
+        /// Attendees: loai "0" inside the unit (its users), "1" outside.
+        /// </summary>
+        public Task<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>> Get_ListThanhPhanDu(string loai)
+            => Get<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>>("Get_ListThanhPhanDu", null, "loai", loai);
+
+        public Task<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>> Get_ListDiaDiem()
+            => Get<List<Models.LichCongTac.ThanhPhanThamDu_DiaDiem_Model>>("Get_ListDiaDiem", null);
+
+        public Task<List<Models.LichCongTac.NguoiChuTri_Model>> Get_ListNguoiChuTri()
+            => Get<List<Models.LichCongTac.NguoiChuTri_Model>>("Get_ListNguoiChuTri", null);
+
+        public Task<List<Models.LichCongTac.LichCua_Model>> Get_ListLichLamViecCua()
+            => Get<List<Models.LichCongTac.LichCua_Model>>("Get_ListLichLamViecCua", null);
+
+        public Task<Models.LichCongTac.Detail_LichCongTac> Get_ChiTietLichCongTac(string lichCongTacID)
+            => Get<Models.LichCongTac.Detail_LichCongTac>("Get_ChiTietLichCongTac", null, "lichCongTacID", lichCongTacID);
+
+        /// <summary>
+        /// ngayHop is "yyyy/MM/dd HH:mm"; the attendees are codes, each followed by a comma. The new
+        /// entry waits for approval; returns its id.
+        /// </summary>
+        public Task<int> ThemMoiLichCongTac(string noiDung, string thanhPhanTrong, string ngayHop, string maDiaDiem, string tenDiaDiem, string tenChuTri, string canBoIDChuTri, string loaiLichID, string thanhPhanNgoai, string chuanBi)
+            => Post("ThemMoiLichCongTac", -1, "noiDung", noiDung, "thanhPhanTrong", thanhPhanTrong, "ngayHop", ngayHop, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem,
+                "tenChuTri", tenChuTri, "canBoIDChuTri", canBoIDChuTri, "loaiLichID", loaiLichID, "thanhPhanNgoai", thanhPhanNgoai, "chuanBi", chuanBi);
+
+        public Task<int> SuaLichCongTac(string noiDung, string thanhPhanTrong, string ngayHop, string maDiaDiem, string tenDiaDiem, string tenChuTri, string canBoIDChuTri, string loaiLichID, string thanhPhanNgoai, string chuanBi, string lichCongTacID)
+            => Post("SuaLichCongTac", -1, "noiDung", noiDung, "thanhPhanTrong", thanhPhanTrong, "ngayHop", ngayHop, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem,
+                "tenChuTri", tenChuTri, "canBoIDChuTri", canBoIDChuTri, "loaiLichID", loaiLichID, "thanhPhanNgoai", thanhPhanNgoai, "chuanBi", chuanBi, "lichCongTacID", lichCongTacID);
+
+        /// <summary>
+        /// New time ("yyyy/MM/dd HH:mm") and, when given, place, with the reason; the entry waits
+        /// for approval again. -1 for an unknown entry.
+        /// </summary>
+        public Task<int> DoiLich(string lichCongTacID, string ngayGio, string lyDo, string maDiaDiem, string tenDiaDiem)
+            => Post("DoiLich", -1, "lichCongTacID", lichCongTacID, "ngayGio", ngayGio, "lyDo", lyDo, "maDiaDiem", maDiaDiem, "tenDiaDiem", tenDiaDiem);
+
+        /// <summary>
+        /// A personal entry, start and end "HH:mm MM/dd/yyyy"; returns its id.
+        /// </summary>
+        public Task<int> DangKyLichCaNhan(string batDau, string ketThuc, string noiDung)
+            => Post("DangKyLichCaNhan", -1, "batDau", batDau, "ketThuc", ketThuc, "noiDung", noiDung);
         #endregion
 
         #region -- important tasks, reports and search --
+        public Task<List<LoaiVanBan_Model>> Get_ListLoaiVanBan()
+            => Get<List<LoaiVanBan_Model>>("Get_ListLoaiVanBan", null);
+
+        /// <summary>
+        /// The departments of unit donViID (the search's department picker, the forwarding recipients).
+        /// </summary>
+        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
+            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
+
+        public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDungByPhongBan(string phongBanID)
+            => Get<List<NguoiDung_ByDonViPhongBan_Model>>("GetDanhSachNguoiDungByPhongBan", null, "phongBanID", phongBanID);
+
+        /// <summary>
+        /// Incoming ("I": vbden) or outgoing (vbdi) documents of the unit, a page of 10; dates are
+        /// dd/MM/yyyy or null.
+        /// </summary>
+        public Task<VanBanSearch_Model> TimKiemVanBan(string soKyHieu, string trichYeu, string tuNgay, string denNgay, string loaiVanBan, string phongBanID, string nguoiXuLyID, bool flag, string coQuanID, string loaiVanBanID, int pageIndex)
+            => Get<VanBanSearch_Model>("TimKiemVanBan", null, "soKyHieu", soKyHieu, "trichYeu", trichYeu, "tuNgay", tuNgay, "denNgay", denNgay,
+                "loaiVanBan", loaiVanBan, "phongBanID", phongBanID, "nguoiXuLyID", nguoiXuLyID, "flag", flag.ToString(), "coQuanID", coQuanID,
+                "loaiVanBanID", loaiVanBanID, "pageIndex", pageIndex.ToString());
+
+        /// <summary>
+        /// Case files of the unit by receipt number, a page of 10; dates are dd/MM/yyyy or null.
+        /// </summary>
+        public Task<List<HoSoTimKiem_Model>> TimKiemHoSo(string soBienNhan, string tuNgay, string denNgay, int pageIndex)
+            => Get<List<HoSoTimKiem_Model>>("TimKiemHoSo", null, "soBienNhan", soBienNhan, "tuNgay", tuNgay, "denNgay", denNgay, "pageIndex", pageIndex.ToString());
+
+        /// <summary>
+        /// The signed-in user's important tasks; ngayNhacNho ("yyyy/MM/dd HH:mm:ss", or empty for
+        /// all) keeps those that end on or after that day.
+        /// </summary>
+        public Task<List<CongViecTrongDiem>> Menu_GetListNhacNho_TrongDiem(string ngayNhacNho)
+            => Get<List<CongViecTrongDiem>>("Menu_GetListNhacNho_TrongDiem", null, "ngayNhacNho", ngayNhacNho);
+
+        /// <summary>
+        /// Dates are "yyyy/MM/dd HH:mm:ss". The new task's ID, or -1.
+        /// </summary>
+        public Task<long> ThemMoi_ListNhacNho_Ins(string donViID, string tieuDe, string noiDung, string ghiChu, string ngayNhacNho, string ngayKetThuc)
+            => Post("ThemMoi_ListNhacNho_Ins", -1L, "donviID", donViID, "tieuDe", tieuDe, "noiDung", noiDung, "ghiChu", ghiChu,
+                "ngayNhacNho", ngayNhacNho, "ngayKetThuc", ngayKetThuc);
+
+        public Task<int> CongViecTrongDiemUpd(string id, string tieuDe, string noiDung, string ghiChu, string ngayNhacNho, string ngayKetThuc)
+            => Post("CongViecTrongDiemUpd", -1, "id", id, "tieuDe", tieuDe, "noiDung", noiDung, "ghiChu", ghiChu,
+                "ngayNhacNho", ngayNhacNho, "ngayKetThuc", ngayKetThuc);
+
+        /// <summary>
+        /// 1, or -1 when the task is not the user's or does not exist.
+        /// </summary>
+        public Task<int> XoaCongViecQuanTrong(string id)
+            => Post("XoaCongViecQuanTrong", -1, "id", id);
+
+        /// <summary>
+        /// The report catalogue: the groups and their reports.
+        /// </summary>
+        public Task<ThongKeBaoCaoModel> Get_ThongKeBaoCaoHome()
+            => Get<ThongKeBaoCaoModel>("Get_ThongKeBaoCaoHome", null);
         #endregion
 
         #region -- transport --

@@ -52,13 +52,19 @@ namespace CyviRo.ViewModels.Member
                          IsBusy = true;
                          if (!string.IsNullOrEmpty(MatKhau))
                          {
-                             if (MatKhau != App._common.DecodeFrom64(App._appSetting.Password).Replace("SALT_PREFIX_", ""))
+                             if (MatKhau != App._common.DecodeFrom64(App._appSetting.Password).Replace("IXVITEC_", ""))
                              {
                                  _common.Alert("Thông báo", "Mật khẩu cũ không chính xác.", "Chấp nhận");
+                                 _common.HideLoading();
+                                 IsBusy = false;
+                                 return;
                              }
                              else if (MatKhauMoi != NhapLaiMatKhauMoi)
                              {
                                  _common.Alert("Thông báo", "Mật khẩu mới và mật khẩu xác nhận không giống nhau.", "Chấp nhận");
+                                 _common.HideLoading();
+                                 IsBusy = false;
+                                 return;
                              }
                              else
                              {
@@ -67,6 +73,7 @@ namespace CyviRo.ViewModels.Member
                                  if (isOke)
                                  {
                                      await App._connectAPI.LuuLichSuDoiMatKhau(App._appSetting.UserID.ToString());
+                                     App._appSetting.Password = _common.EncodeTo64("IXVITEC_" + MatKhauMoi);
                                  }
                              }
                          }
@@ -107,6 +114,8 @@ namespace CyviRo.ViewModels.Member
                                  UseName = App._appSetting.UserName
                                 ,
                                  AvataBase64 = App._appSetting.Base64Avatar
+                                ,
+                                 PassWord = App._appSetting.Password
                              };
                              await _ilogin.UpdateItemAsync(j);
                              Xamarin.Forms.MessagingCenter.Send("DoiThongTin", "sendInfoUser");

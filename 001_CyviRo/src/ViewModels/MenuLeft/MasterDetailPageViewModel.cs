@@ -102,11 +102,15 @@ namespace CyviRo.ViewModels.MenuLeft
             MenuLeftList.Add(new MenuLeftModel
             { ID = null, TenChucNang = "Thống kê - Báo cáo", Icon = "assignment_turned_in", Navigation = "NavigationPage/ThongKeBaoCaoHomeView" });
             MenuLeftList.Add(new MenuLeftModel
+            { ID = null, TenChucNang = "Danh sách bút phê", Icon = "assignment_turned_in", Navigation = "NavigationPage/DanhSachVanBanButPheView" });
+            MenuLeftList.Add(new MenuLeftModel
             { ID = null, TenChucNang = "Công việc quan trọng", Icon = "assignment_turned_in", Navigation = "NavigationPage/CongViecTrongDiemView"});
             MenuLeftList.Add(new MenuLeftModel
             { ID = null, TenChucNang = "Duyệt lịch", Icon = "assignment_turned_in", Navigation = "NavigationPage/DanhSachSachDuyetLichView" });
             MenuLeftList.Add(new MenuLeftModel
             { ID = null, TenChucNang = "Lịch cá nhân", Icon = "assignment_turned_in", Navigation = "NavigationPage/DangKyLichCaNhanView" });
+            MenuLeftList.Add(new MenuLeftModel
+            { ID = null, TenChucNang = "Danh sách chỉ đạo", Icon = "assignment_turned_in", Navigation = "NavigationPage/Menu_DanhSachChiDaoView" });
             MenuLeftList.Add(new MenuLeftModel
             { ID = "DX", TenChucNang = "Đăng xuất", Icon = "power_settings_new" });
 

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace CyviRo.Views.TimKiem
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TimKiemView : ContentPage
     {        
         private int OldQueryLenght = 0;
@@ -25,11 +24,6 @@ namespace CyviRo.Views.TimKiem
         private Frame FrameTimKiem;
         private Button btn_vanbandi;
         private Button btn_vanbanden;
-
-        public TimKiemView()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {
@@ -67,7 +61,7 @@ namespace CyviRo.Views.TimKiem
                 Text = "\uE6A2",
                 FontSize = 20,
                 TextColor = Color.Blue,
-                FontFamily = (string)Application.Current.Resources["Themify"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["Themify"],
                 BackgroundColor = Color.Transparent
             };
             filterButton.Clicked += Button_Clicked;
@@ -110,6 +104,9 @@ namespace CyviRo.Views.TimKiem
             resultGrid.Children.Add(list);
 
             listVBDi = CreateResultList("DanhSachVanBan_di", "O");
+            // The attachment rows find this list by its name.
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, new Xamarin.Forms.Internals.NameScope());
+            Xamarin.Forms.Internals.NameScope.GetNameScope(this).RegisterName("listVBDi", listVBDi);
             var vanBanDiTemplate = new DataTemplate();
             var vanBanDiLoader = new VanBanDiTemplate
             {
@@ -126,6 +123,7 @@ namespace CyviRo.Views.TimKiem
             resultGrid.Children.Add(loadingMoreView);
 
             ContainFilter.Children.Add(resultGrid);
+            ContainFilter.Children.Add(CreateHoSoList());
 
             // Copy modal
             var modalCopy = new ModalCopy { BackgroundColor = Color.FromHex("#C0909090") };
@@ -148,6 +146,14 @@ namespace CyviRo.Views.TimKiem
             AbsoluteLayout.SetLayoutBounds(FrameTimKiem, new Rectangle(0, 2.8, 1, 0.99));
 
             var filterLayout = new StackLayout();
+
+            // Off: the search looks for case files by receipt number (isVanBan false).
+            var loaiTimKiem = new StackLayout { Orientation = StackOrientation.Horizontal };
+            loaiTimKiem.Children.Add(new Label { Text = "Tìm văn bản", VerticalTextAlignment = TextAlignment.Center });
+            var isVanBanSwitch = new Switch();
+            isVanBanSwitch.SetBinding(Switch.IsToggledProperty, new Binding("isVanBan", BindingMode.TwoWay));
+            loaiTimKiem.Children.Add(isVanBanSwitch);
+            filterLayout.Children.Add(loaiTimKiem);
 
             var filterHeader = new Grid { HorizontalOptions = LayoutOptions.StartAndExpand };
             filterHeader.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
@@ -194,7 +200,7 @@ namespace CyviRo.Views.TimKiem
                 Text = "check_circle",
                 BackgroundColor = Color.Transparent,
                 Padding = new Thickness(0),
-                FontFamily = (string)Application.Current.Resources["MaterialIcons"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["MaterialIcons"],
                 TextColor = Color.Green,
                 FontSize = 50
             };
@@ -208,7 +214,7 @@ namespace CyviRo.Views.TimKiem
                 Text = "highlight_off",
                 BackgroundColor = Color.Transparent,
                 Padding = new Thickness(0),
-                FontFamily = (string)Application.Current.Resources["MaterialIcons"],
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["MaterialIcons"],
                 TextColor = Color.Red,
                 FontSize = 50
             };
@@ -289,7 +295,7 @@ namespace CyviRo.Views.TimKiem
                 FontSize = 30,
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalTextAlignment = TextAlignment.Center,
-                FontFamily = (string)Application.Current.Resources["MaterialIcons"]
+                FontFamily = (OnPlatform<string>)Application.Current.Resources["MaterialIcons"]
             };
             Grid.SetColumn(arrowLabel, 1);
             dateGrid.Children.Add(arrowLabel);
@@ -305,7 +311,7 @@ namespace CyviRo.Views.TimKiem
             filterFields.Children.Add(dateGrid);
 
             filterFields.Children.Add(CreatePickerRow("Phòng ban: ", "LstPhongBan", "Chọn phòng ban", "TenDonVi", "LstPhongBan_item"));
-            filterFields.Children.Add(CreatePickerRow("Chuyên viên: ", "LstNguoiDungByPhongBan", "Chọn chuyên viên", "TenDonVi", "LstNguoiDungByPhongBan_item"));
+            filterFields.Children.Add(CreatePickerRow("Chuyên viên: ", "LstNguoiDungByPhongBan", "Chọn chuyên viên", "TenDonVi", "lstNguoiDungByPhongBan_item"));
 
             var coQuanInput = new EntryHidenPlaceholderView();
             coQuanInput.SetBinding(EntryHidenPlaceholderView.LbTextProperty, new Binding("KeyCoQuanID"));
@@ -348,6 +354,39 @@ namespace CyviRo.Views.TimKiem
             resultList.Triggers.Add(visibleTrigger);
 
             return resultList;
+        }
+
+        /// <summary>
+        /// The case-file results (LstHoSoTimKiem), in the place of the document lists while the
+        /// search is on case files.
+        /// </summary>
+        private ListView CreateHoSoList()
+        {
+            var hoSoList = new ListView(ListViewCachingStrategy.RecycleElement)
+            {
+                HasUnevenRows = true,
+                SelectionMode = ListViewSelectionMode.None,
+                SeparatorVisibility = SeparatorVisibility.None,
+                BackgroundColor = Color.Transparent
+            };
+            AbsoluteLayout.SetLayoutFlags(hoSoList, AbsoluteLayoutFlags.All);
+            AbsoluteLayout.SetLayoutBounds(hoSoList, new Rectangle(0, 0, 1, 1));
+            hoSoList.SetBinding(ListView.ItemsSourceProperty, new Binding("LstHoSoTimKiem"));
+            hoSoList.SetBinding(VisualElement.IsVisibleProperty, new Binding("isVanBan", converter: new DaoNguocBoolConverter()));
+            hoSoList.Behaviors.Add(new InfiniteScrollBehavior());
+            hoSoList.ItemTemplate = new DataTemplate(() =>
+            {
+                var rows = new StackLayout { Spacing = 2 };
+                foreach (var field in new[] { "SoBienNhan|Số biên nhận: {0}", "NguoiDungTenHoSo|Người nộp: {0}", "TenThuTuc|Thủ tục: {0}",
+                    "NgayNhan|Ngày nhận: {0:dd/MM/yyyy}", "NgayHenTra|Ngày hẹn trả: {0:dd/MM/yyyy}", "TinhTrangHoSo|Tình trạng: {0}" })
+                {
+                    var label = new Label();
+                    label.SetBinding(Label.TextProperty, new Binding(field.Split('|')[0], stringFormat: field.Split('|')[1]));
+                    rows.Children.Add(label);
+                }
+                return new ViewCell { View = new Frame { Style = (Style)Application.Current.Resources["BoxStyle"], Content = rows } };
+            });
+            return hoSoList;
         }
 
         /// <summary>
@@ -397,21 +436,6 @@ namespace CyviRo.Views.TimKiem
             var tap = new TapGestureRecognizer();
             tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("GoPageCalendarView"));
             return tap;
-        }
-
-        private void Button_Clicked(object sender, EventArgs e)
-        {
-            
-        }
-
-        private void btn_vanbandi_Clicked(object sender, EventArgs e)
-        {
-            
-        }
-
-        private void btn_vanbanden_Clicked(object sender, EventArgs e)
-        {
-            
         }
     }
 }

@@ -302,6 +302,13 @@ namespace CyviRo.Host
             return refresh == null ? null : (Action)(() => refresh.IsRefreshing = true);
         }
 
+        /// <summary>The badge a tab shows (CyviRo.Tabbars.TabBadge), as " (text)"; none when empty.</summary>
+        static string Badge(Page tab)
+        {
+            string text = CyviRo.Tabbars.TabBadge.GetBadgeText(tab);
+            return string.IsNullOrEmpty(text) ? "" : $" ({text})";
+        }
+
         static T Ancestor<T>(Element e) where T : Element => e == null ? null : e as T ?? Ancestor<T>(e.Parent);
 
         /// <summary>Waits until the app is idle; again when enabling pages let held-back dialogs out.</summary>
@@ -386,7 +393,7 @@ namespace CyviRo.Host
                     Add("[menu] " + (flyout.IsPresented ? "close" : "open"), page, 0).Tap = () => flyout.IsPresented = !flyout.IsPresented;
                 if (page is TabbedPage tabs)
                     foreach (var child in tabs.Children.ToList())
-                        Add($"[tab] {child.Title}" + (child == tabs.CurrentPage ? " *" : ""), child, 0).Tap
+                        Add($"[tab] {child.Title}" + Badge(child) + (child == tabs.CurrentPage ? " *" : ""), child, 0).Tap
                             = () => tabs.CurrentPage = child;
                 foreach (var item in page.ToolbarItems.ToList())
                     Add("[toolbar] " + (item.Text ?? SourceText(item.IconImageSource)), item, 0).Tap = ((IMenuItemController)item).Activate;

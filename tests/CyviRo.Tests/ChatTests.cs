@@ -15,9 +15,11 @@ namespace CyviRo.Tests
         {
             await using var phone = await AppDriver.StartAsync();
 
-            var screen = phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.OpenAs("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
+            var screen = phone.Do("tap " + phone.Find("[tab] Trao đổi"));
 
             Assert.StartsWith("== ChatLichSuView", screen);
+            Assert.Contains("[tab] Trao đổi (1) *", screen);
             Assert.Contains("[row] Hoàng Minh Đức | Dạ, em đã gửi qua email cho anh rồi ạ. | 1 phút | 1\n", screen);
             Assert.Contains("[row] Văn phòng HĐND và UBND | Chiều nay 14h họp giao ban", screen);
         }
@@ -286,6 +288,13 @@ namespace CyviRo.Tests
 
             Assert.StartsWith("== ChatDanhSachNhomView", phone.Screen);
             Assert.Contains("[banner] Nguyễn Văn An: Họp lúc 14h", phone.Screen);
+            phone.Do("banner");
+            phone.Do("wait");
+
+            // App's goPageChat: home, the chat tab, then the conversation with the sender.
+            Assert.StartsWith("== ChatingPrivatedView", phone.Screen);
+            Assert.Contains("[menu] open", phone.Screen);
+            Assert.Contains("[row] Họp lúc 14h", phone.Screen);
         }
 
         static void OpenChatWithDuc(AppDriver phone)

@@ -3,6 +3,7 @@
 // as plain Xamarin.Forms objects; the console (ConsoleUi) reads them.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -38,6 +39,31 @@ namespace CyviRo.Host.Platform
                 DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             });
             Ui.AfterEachWork = RaiseAppearing;
+            // The phone knows when it is on the network: HttpClient reports each request's start and end.
+            DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                    listener.Subscribe(new Observer<KeyValuePair<string, object>>(e =>
+                    {
+                        if (e.Key == "System.Net.Http.Request")
+                            Ui.RequestStarted();
+                        else if (e.Key == "System.Net.Http.Response")
+                            Ui.RequestEnded();
+                    }));
+            }));
+        }
+
+        sealed class Observer<T> : IObserver<T>
+        {
+            readonly Action<T> next;
+
+            public Observer(Action<T> next) => this.next = next;
+
+            public void OnNext(T value) => next(value);
+
+            public void OnError(Exception error) { }
+
+            public void OnCompleted() { }
         }
 
         static Page visible;

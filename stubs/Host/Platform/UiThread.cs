@@ -13,6 +13,7 @@ namespace CyviRo.Host.Platform
         readonly Thread thread;
         int pending;      // posted work not yet run
         int operations;   // async void methods still running (OperationStarted/Completed)
+        int requests;     // HTTP requests of the app still waiting for their answer
 
         public UiThread()
         {
@@ -72,6 +73,11 @@ namespace CyviRo.Host.Platform
 
         public override SynchronizationContext CreateCopy() => this;
 
+        /// <summary>Counts the app's HTTP requests: a task that nothing awaits still keeps it busy.</summary>
+        public void RequestStarted() => Interlocked.Increment(ref requests);
+
+        public void RequestEnded() => Interlocked.Decrement(ref requests);
+
         public void Post(Action action) => Post(_ => action(), null);
 
         /// <summary>Runs the action on the UI thread and waits for it.</summary>
@@ -115,7 +121,7 @@ namespace CyviRo.Host.Platform
             int quiet = 0;
             while (DateTime.UtcNow < end)
             {
-                bool idle = Volatile.Read(ref pending) == 0
+                bool idle = Volatile.Read(ref pending) == 0 && Volatile.Read(ref requests) <= 0
                     && (Volatile.Read(ref operations) <= 0 || IsWaitingForAnswer());
                 quiet = idle ? quiet + 1 : 0;
                 if (quiet >= 3)

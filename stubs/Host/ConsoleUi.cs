@@ -484,7 +484,8 @@ namespace CyviRo.Host
                     return;
                 case Button button:
                     var caption = string.IsNullOrEmpty(button.Text) ? SourceText(button.ImageSource) : button.Text;
-                    Add($"[button] {caption}{off}", e, depth).Tap = button.SendClicked;
+                    // A finger presses, lifts, then clicks, as on the phone.
+                    Add($"[button] {caption}{off}", e, depth).Tap = () => { button.SendPressed(); button.SendReleased(); button.SendClicked(); };
                     return;
                 case ImageButton imageButton:
                     Add($"[button] {SourceText(imageButton.Source)}{off}", e, depth).Tap = imageButton.SendClicked;

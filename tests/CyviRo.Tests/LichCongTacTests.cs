@@ -240,5 +240,20 @@ namespace CyviRo.Tests
             Open(phone, "havt", "LichCongTacView");
             Assert.Contains("23:00 | Thêm vào lịch | Đi công tác cơ sở", phone.Screen);
         }
+
+        [Fact]
+        public async Task PersonalScheduleFromTheMenuTakesTheRangeTheCalendarShows()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/MasterDetailPage_MainView/NavigationPage/MainTabbedPageView");
+            phone.Do("tap " + phone.Find("[menu] open"));
+            phone.Do("tap " + phone.Find("Lịch cá nhân"));
+            phone.Do("tap " + phone.Find(DateTime.Today.ToString("dd/MM/yyyy")));
+            Assert.StartsWith("== CalendarMutiDateView", phone.Screen);
+            phone.Do("tap " + phone.Find("[button] Chọn"));
+
+            Assert.StartsWith("== DangKyLichCaNhanView", phone.Screen);
+            Assert.Equal(2, phone.Screen.Split('\n').Count(l => l.Contains("[tap] " + DateTime.Today.ToString("dd/MM/yyyy"))));
+        }
     }
 }

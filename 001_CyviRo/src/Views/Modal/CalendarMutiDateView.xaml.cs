@@ -16,8 +16,8 @@ namespace CyviRo.Views.Modal{
             
         }
         private void Button_Clicked(object sender, EventArgs e){
-            // Runs before the Button's bound GoSelectedRange command, since Xamarin.Forms raises
-            // Clicked before executing Command, so the calendar's handler acts first.
+            // Runs on Pressed, before the Button's bound GoSelectedRange command (Xamarin.Forms
+            // executes Command before raising Clicked), so the calendar's handler acts first.
             calendar.GetSelectedDateHandler(this,new EventArgs());
         }
 

@@ -85,13 +85,13 @@ namespace ApiServer
                 return Tong(db, items, items.GroupBy(i => (i.XuLyID, i.PhongBanID, (int?)i.Doc.BoSoID)), g => TenBoSo(db, g.Key.Item3));
             });
 
-            // Open incoming steps of the unit ("SO", rows per department) or of the caller's department
-            // (rows per handler); counts as strings.
+            // Open incoming steps to handle ("1", the steps the incoming list shows) of the unit ("SO",
+            // rows per department) or of the caller's department (rows per handler); counts as strings.
             app.Api("getThongKeVanBanDen", (a, db) =>
             {
                 bool so = a.S("phanQuyen") == "SO";
                 int phong = a.I("phongBanID");
-                var items = OpenSteps(db, a.I("donviID"), false).Where(i => so || i.PhongBanID == phong).ToList();
+                var items = OpenSteps(db, a.I("donviID"), false).Where(i => (so || i.PhongBanID == phong) && i.Step.LoaiXuLy == "1").ToList();
                 var rows = items.GroupBy(i => so ? (0, i.PhongBanID) : (i.XuLyID, i.PhongBanID)).Select((g, n) => new
                 {
                     stt = (n + 1).ToString(), phongBanID = g.Key.Item2.ToString(), xuLyID = g.Key.Item1.ToString(),

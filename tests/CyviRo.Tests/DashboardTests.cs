@@ -200,5 +200,23 @@ namespace CyviRo.Tests
             Assert.Null(saved.Location);
             Assert.StartsWith("Daily;", CyviRo.App._dependency.RecurringEvents().GetRecurring(saved));
         }
+
+        [Fact]
+        public async Task IncomingTileCountsTheRowsItsListShows()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            OpenHome(phone, "admin", "[tap] Đang xử lý : | 12");
+            int title = phone.Find("Văn bản đến");
+            Assert.Contains($"{title + 1}. [tap] Đang xử lý : | 12", phone.Screen);
+            Assert.Contains($"{title + 3}. [tap] 1", phone.Screen);
+
+            // The overdue count.
+            phone.Do("tap " + (title + 3));
+            WaitFor(phone, "[row]");
+
+            Assert.StartsWith("== DanhSachVanBanView", phone.Screen);
+            Assert.Single(phone.Screen.Split('\n'), l => l.Contains("[row]"));
+            Assert.Contains("[row] Số văn bản: 1123/SNV-TCBC", phone.Screen);
+        }
     }
 }

@@ -128,6 +128,11 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<Views.Model.CanvesButPheView, ViewModels.Modal.CanvesButPheViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachButPheViewModel>();
             containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachButPhe.DanhSachVanBanButPheView, ViewModels.Dashboard.DanhSachButPhe.DanhSachVanBanButPheViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThongKeChiDaoListDonViView, ViewModels.Dashboard.DanhSachChiDao.ThongKeChiDaoListDonViViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.DanhSachChiDao.ThongKeChiDaoList_ByDonViView, ViewModels.Dashboard.DanhSachChiDao.ThongKeChiDaoList_ByDonViViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Model.Model_CTNhacViecView, ViewModels.Modal.Model_CTNhacViecViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.HoSo.TK_DanhSachHoSoCXLView, ViewModels.Dashboard.HoSo.TK_DanhSachHoSoCXLViewModel>();
+            containerRegistry.RegisterForNavigation<Views.Dashboard.HoSo.ThongKeHoSoListTheoPhongBanView, ViewModels.Dashboard.HoSo.ThongKeHoSoListTheoPhongBanViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatDanhSachNguoiDungView, CyviRo.ViewModels.Chats.ChatDanhSachNguoiDungViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatingPrivatedView, CyviRo.ViewModels.Chats.ChatingPrivatedViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.Modal.ChatModalImageView, CyviRo.ViewModels.Chats.Modal.ChatModalImageViewModel>();

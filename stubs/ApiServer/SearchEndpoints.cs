@@ -18,10 +18,6 @@ namespace ApiServer
                 }).ToList();
             });
 
-            // The departments of unit donviID; TenDonVi is the department's name, NguoiDungID null.
-            app.Api("ListPhongBan", (a, db) => db.PhongBan.Where(p => p.DonViID == a.I("donviID"))
-                .Select(p => new { p.PhongBanID, TenDonVi = p.TenPhongBan, NguoiDungID = (int?)null }).ToList());
-
             // The users of department phongBanID in unit donviID; TenDonVi is the user's name.
             app.Api("GetDanhSachNguoiDungByPhongBan", (a, db) =>
             {
@@ -97,7 +93,7 @@ namespace ApiServer
                 return rows.Skip((page - 1) * 10).Take(10).Select((h, i) => new
                 {
                     h.HoSoID, STT = (page - 1) * 10 + i + 1, DonViNhanID = h.DonViID, unit?.TenDonVi, h.SoBienNhan, h.MaTraCuu, h.NguoiDungTenHoSo,
-                    h.DiaChiDangKy, h.ThongTinLienLac, h.TenThuTuc, h.TenLinhVuc, NgayNhan = (DateTime?)h.NgayNhan, h.NgayHenTra, h.TinhTrangHoSo, h.TrichYeu,
+                    h.DiaChiDangKy, h.ThongTinLienLac, h.TenThuTuc, h.TenLinhVuc, NgayNhan = (DateTime?)h.NgayNhan, NgayHenTra = (DateTime?)h.NgayHenTra, h.TinhTrangHoSo, h.TrichYeu,
                 }).ToList();
             });
 

@@ -43,22 +43,16 @@ namespace CyviRo.Tests
             // As in a new process: the forced profile update of an earlier run is not pending.
             App.loginStart = false;
             App = CyviRo.Host.Program.Start();
+            // A new phone has not downloaded its contacts in this run yet.
+            CyviRo.App.IsDanhBa = false;
             Ui = new ConsoleUi(HeadlessPlatform.Ui, () => App.MainPage, () => CyviRo.Host.Program.GoBack(App)) { Out = TextWriter.Null };
             Screen = Ui.Render();
         }
 
-        /// <summary>
-        /// Quits the app and starts it again on the same phone and server. loggedOut: first leaves the
-        /// settings as the left menu's log-out does when the account is kept (until that menu is here).
-        /// </summary>
-        public void Restart(bool loggedOut = false)
+        /// <summary>Quits the app and starts it again on the same phone and server.</summary>
+        public void Restart()
         {
             CloseDialogs();
-            if (loggedOut)
-            {
-                App._appSetting.IsLogin = false;
-                App._appSetting.IsRemember = true;
-            }
             Launch();
         }
 
@@ -71,10 +65,15 @@ namespace CyviRo.Tests
             SQLite.SQLiteAsyncConnection.ResetPool();
             if (Directory.Exists(dataHome))
                 Directory.Delete(dataHome, true);
-            // The phone's storage exists before the app's types load: they take their database path from it.
+            // The folder must exist when App's database path is read: a missing one reads as "".
             Directory.CreateDirectory(dataHome);
             // As in a new process: the contacts are downloaded again.
             CyviRo.App.IsDanhBa = false;
+            // As in a new process: the new app hooks the push events, not the last test's app.
+            CyviRo.App.IsFirstLoad = false;
+            CyviRo.App.OnReceiverMessage = null;
+            CyviRo.App.OnNotifyOpened = null;
+            Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current = new Plugin.FirebasePushNotification.FirebasePushNotificationManager();
             Plugin.Calendars.CrossCalendars.Current = new Plugin.Calendars.CalendarsImplementation();
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
             await server.StartAsync();
@@ -88,6 +87,7 @@ namespace CyviRo.Tests
         /// </summary>
         public string Do(string command)
         {
+            // Execute prints the screen with its toasts and banners, which a render shows only once.
             var printed = new StringWriter();
             Ui.Out = printed;
             Ui.Execute(command);
@@ -156,6 +156,14 @@ namespace CyviRo.Tests
             s.UserID = u.UserID; s.DonViID = u.DonViID; s.PhongBanID = u.PhongBanID?.ToString(); s.PhanQuyen = u.PhanQuyen;
             s.UserName = u.UserName; s.FullName = u.HoTen; s.IsLogin = true;
             return Open(path, parameters);
+        }
+
+        /// <summary>Logs out from the left menu, answering whether to keep the account.</summary>
+        public string LogOut(bool keep)
+        {
+            Do("tap " + Find("[menu] open"));
+            Do("tap " + Find("Đăng xuất"));
+            return Do(keep ? "yes" : "2");
         }
 
         /// <summary>Fills in the profile page's password fields and taps Lưu.</summary>

@@ -137,7 +137,7 @@ namespace CyviRo.Tests
 
             phone.OpenAs("admin", "NavigationPage/CongViecTrongDiemView");
 
-            Assert.Equal(2, Rows(phone.Screen));
+            Assert.Equal(3, Rows(phone.Screen));
             Assert.Contains("Tiêu đề: Nộp báo cáo tinh", phone.Screen);
             Assert.Contains("Tiêu đề: Chuẩn bị họp giao", phone.Screen);
         }

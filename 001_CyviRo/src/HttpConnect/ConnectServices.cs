@@ -7,6 +7,7 @@ using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
 using CyviRo.Models.DashBoard.ButPhe;
 using CyviRo.Models.DashBoard.ChiDao;
+using CyviRo.Models.DashBoard.HoSo;
 using CyviRo.Models.DashBoard.VanBan;
 using CyviRo.Models.DashBoard.NhacViec;
 using CyviRo.Models.DashBoard.ThongKe_DB;
@@ -152,6 +153,14 @@ namespace CyviRo.HttpConnect
             => Get<List<ListUser>>("GetListUserOnline", null, "donviID", donViID.ToString(), "userID", userID.ToString());
 
         /// <summary>
+        /// The work group of a document or directive (groupCode "1", "4", "5"; ID the entity's id),
+        /// found or made; null on failure.
+        /// </summary>
+        public Task<resultDanhSachNhom> CheckGroupCongViec(string groupName, string groupCode, long ID, int userID, int donViID)
+            => Post<resultDanhSachNhom>("CheckGroupCongViec", null, "groupName", groupName, "groupCode", groupCode, "ID", ID.ToString(),
+                "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
         /// Twenty messages of a conversation, newest first, from the offset pageIndex: the private
         /// one with toUserID (groupCode "6"), else group groupId.
         /// </summary>
@@ -236,14 +245,6 @@ namespace CyviRo.HttpConnect
         /// </summary>
         public Task<bool> MoveGroup(long userID, long donViID, long groupId)
             => Post<bool>("MoveGroup", false, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
-
-        /// <summary>
-        /// The work group of a document or directive (groupCode "1", "4", "5"; ID the entity's id),
-        /// found or made; null on failure.
-        /// </summary>
-        public Task<resultDanhSachNhom> CheckGroupCongViec(string groupName, string groupCode, long ID, int userID, int donViID)
-            => Post<resultDanhSachNhom>("CheckGroupCongViec", null, "groupName", groupName, "groupCode", groupCode, "ID", ID.ToString(),
-                "userID", userID.ToString(), "donviID", donViID.ToString());
         #endregion
 
         #region -- files --
@@ -353,6 +354,31 @@ namespace CyviRo.HttpConnect
         public Task<List<NhacViecModel>> listNhacViec(int userID, int donViID)
             => Get<List<NhacViecModel>>("listNhacViec", null, "userID", userID.ToString(), "donviID", donViID.ToString());
 
+
+        /// <summary>
+        /// The directive items behind a dashboard tile: handler userID ("0": any), unit (a department
+        /// when capDoThongKe), register boSoID; DanhSachXuLy per department and register.
+        /// </summary>
+        public Task<ThongKeChiDaoTongModel> getListChiDao(string userID, string donViID, string boSoID, string loaiThongKe, bool capDoThongKe, string loaiChiDao, string quyen, bool isPhongXuLy_CapDoPhong)
+            => Get<ThongKeChiDaoTongModel>("getListChiDao", null, "userID", userID, "donViID", donViID, "boSoID", boSoID, "loaiThongKe", loaiThongKe,
+                "capDoThongKe", capDoThongKe.ToString(), "loaiChiDao", loaiChiDao, "quyen", quyen, "isPhongXuLy_CapDoPhong", isPhongXuLy_CapDoPhong.ToString());
+
+        /// <summary>
+        /// The directive documents of a department (donViID), register, handler and deadline state
+        /// (tinhTrang: Tong, QH, CH, KH); pages of 10 from pageIndex 1.
+        /// </summary>
+        public Task<List<ThongKeChiDaoList_Model>> ThongKeChiDaoList(string boSoID, string tinhTrang, string nguoiXuLyID, string donViID, string userID, string loaiThongKe, int pageIndex)
+            => Get<List<ThongKeChiDaoList_Model>>("ThongKeChiDaoList", null, "boSoID", boSoID, "tinhTrang", tinhTrang, "nguoiXuLyID", nguoiXuLyID,
+                "donViID", donViID, "userID", userID, "loaiThongKe", loaiThongKe, "pageIndex", pageIndex.ToString(), "pageSize", "10");
+
+        /// <summary>
+        /// Open case files: method "NhacViec" the caller's, "HoSo_So" of department phongBanID ("0":
+        /// all); otherwise of user user_PortalID (type "ND" + state) or of that user's department
+        /// ("PB" + state), state Tong, QH or CH.
+        /// </summary>
+        public Task<List<Item_ISO_Model>> DanhSachHoSoCXL(string method, string phongBanID, string user_PortalID, string type)
+            => Get<List<Item_ISO_Model>>("DanhSachHoSoCXL", null, "Method", method, "PhongBanID", phongBanID, "user_PortalID", user_PortalID, "type", type);
+
         #endregion
 
         #region -- documents --
@@ -429,6 +455,12 @@ namespace CyviRo.HttpConnect
                 "noiDung", noiDung, "yKienXuLy", yKienXuLy, "isGuiTinNhan", isGuiTinNhan, "isGuiHopThu", isGuiHopThu, "isXuLyBoSung", isXuLyBoSung,
                 "urlButPhe", urlButPhe, "hanXuLy", hanXuLy, "thamMuu", JsonConvert.SerializeObject(thamMuu),
                 "phoiHop", JsonConvert.SerializeObject(phoiHop), "theoDoi", JsonConvert.SerializeObject(theoDoi));
+
+        /// <summary>
+        /// The unit's departments, as forwarding recipients.
+        /// </summary>
+        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
+            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
 
         /// <summary>
         /// The unit's users, as forwarding recipients.
@@ -552,12 +584,6 @@ namespace CyviRo.HttpConnect
         #region -- important tasks, reports and search --
         public Task<List<LoaiVanBan_Model>> Get_ListLoaiVanBan()
             => Get<List<LoaiVanBan_Model>>("Get_ListLoaiVanBan", null);
-
-        /// <summary>
-        /// The departments of unit donViID (the search's department picker, the forwarding recipients).
-        /// </summary>
-        public Task<List<LstPhongBan_Model>> ListPhongBan(string userID, string donViID)
-            => Get<List<LstPhongBan_Model>>("ListPhongBan", null, "userID", userID, "donviID", donViID);
 
         public Task<List<NguoiDung_ByDonViPhongBan_Model>> GetDanhSachNguoiDungByPhongBan(string phongBanID)
             => Get<List<NguoiDung_ByDonViPhongBan_Model>>("GetDanhSachNguoiDungByPhongBan", null, "phongBanID", phongBanID);

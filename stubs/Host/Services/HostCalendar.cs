@@ -1,9 +1,12 @@
-// Stand-in for the Android head's ICalendar: the recurrence of the device calendar's events (the
-// Plugin.Calendars stand-in's), kept by event id, and deleting an event from its calendar.
+// Stand-in for the Android head's ICalendar: the repeat rules and the deletion of events in the
+// device calendar (the Plugin.Calendars stand-in). A rule is kept by the event's id in
+// LocalApplicationData/CyviRo/recurrence.json, beside the calendar, as "<Daily|Monthly|Yearly>;UNTIL=yyyyMMdd".
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading.Tasks;
 using CyviRo.Interfaces;
+using Newtonsoft.Json;
 using Plugin.Calendars;
 using Plugin.Calendars.Abstractions;
 
@@ -11,36 +14,38 @@ namespace CyviRo.Host.Services
 {
     public class HostCalendar : ICalendar
     {
-        // Event ExternalID → its rule, the repeat kind first: "Daily;UNTIL=20261231".
-        private readonly Dictionary<string, string> _rules = new Dictionary<string, string>();
+        static string FilePath => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CyviRo", "recurrence.json");
 
-        /// <summary>The event's rule, or null when it does not repeat.</summary>
-        public string GetRecurring(CalendarEvent eventobj)
+        static Dictionary<string, string> Load() => File.Exists(FilePath)
+            ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
+
+        static void Save(Dictionary<string, string> rules)
         {
-            lock (_rules)
-                return eventobj?.ExternalID != null && _rules.TryGetValue(eventobj.ExternalID, out var rule) ? rule : null;
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(rules, Formatting.Indented));
         }
+
+        public string GetRecurring(CalendarEvent eventobj)
+            => eventobj?.ExternalID != null && Load().TryGetValue(eventobj.ExternalID, out var rule) ? rule : null;
 
         public Task SetRecurringCalendar(string loai, CalendarEvent eventobj, DateTime enddate)
         {
-            if (string.IsNullOrEmpty(eventobj?.ExternalID))
-                throw new ArgumentException("The event is not on the device.", nameof(eventobj));
-            lock (_rules)
-                _rules[eventobj.ExternalID] = loai + ";UNTIL=" + enddate.ToString("yyyyMMdd");
+            var rules = Load();
+            rules[eventobj.ExternalID] = loai + ";UNTIL=" + enddate.ToString("yyyyMMdd");
+            Save(rules);
             return Task.CompletedTask;
         }
 
-        /// <summary>Removes the event (and its rule) from whichever calendar holds it; false when none does.</summary>
+        /// <summary>Removes the event (and its rule) from whichever calendar holds it.</summary>
         public async Task<bool> DeleteEvent(CalendarEvent eventobj)
         {
-            if (string.IsNullOrEmpty(eventobj?.ExternalID))
-                return false;
             foreach (var calendar in await CrossCalendars.Current.GetCalendarsAsync())
             {
                 if (await CrossCalendars.Current.DeleteEventAsync(calendar, eventobj))
                 {
-                    lock (_rules)
-                        _rules.Remove(eventobj.ExternalID);
+                    var rules = Load();
+                    rules.Remove(eventobj.ExternalID);
+                    Save(rules);
                     return true;
                 }
             }

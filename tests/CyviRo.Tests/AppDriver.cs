@@ -40,11 +40,14 @@ namespace CyviRo.Tests
 
         void Launch()
         {
-            // As in a new process: the forced profile update of an earlier run is not pending.
+            // As in a new process: the forced profile update of an earlier run is not pending, and
+            // the push handlers that App.OnStart adds once a process belong to this app.
             App.loginStart = false;
+            App.IsFirstLoad = false;
+            App.OnReceiverMessage = null;
+            App.OnNotifyOpened = null;
+            Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current = new Plugin.FirebasePushNotification.FirebasePushNotificationManager();
             App = CyviRo.Host.Program.Start();
-            // A new phone has not downloaded its contacts in this run yet.
-            CyviRo.App.IsDanhBa = false;
             Ui = new ConsoleUi(HeadlessPlatform.Ui, () => App.MainPage, () => CyviRo.Host.Program.GoBack(App)) { Out = TextWriter.Null };
             Screen = Ui.Render();
         }
@@ -69,11 +72,6 @@ namespace CyviRo.Tests
             Directory.CreateDirectory(dataHome);
             // As in a new process: the contacts are downloaded again.
             CyviRo.App.IsDanhBa = false;
-            // As in a new process: the new app hooks the push events, not the last test's app.
-            CyviRo.App.IsFirstLoad = false;
-            CyviRo.App.OnReceiverMessage = null;
-            CyviRo.App.OnNotifyOpened = null;
-            Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current = new Plugin.FirebasePushNotification.FirebasePushNotificationManager();
             Plugin.Calendars.CrossCalendars.Current = new Plugin.Calendars.CalendarsImplementation();
             var server = ApiServerHost.Build(new[] { "--urls", "http://127.0.0.1:0" });
             await server.StartAsync();

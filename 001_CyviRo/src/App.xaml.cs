@@ -144,6 +144,7 @@ namespace CyviRo
             containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatNhomCaNhan, CyviRo.ViewModels.Chats.ChatNhomCaNhanViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatUserInGroupView, CyviRo.ViewModels.Chats.ChatUserInGroupViewModel>();
             containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatSuaNhomView, CyviRo.ViewModels.Chats.ChatSuaNhomViewModel>();
+            containerRegistry.RegisterForNavigation<CyviRo.Views.Chats.ChatCongViecView, CyviRo.ViewModels.Chats.ChatCongViecViewModel>();
         }
 
         protected override async void OnInitialized()

@@ -211,6 +211,65 @@ namespace ApiServer
                 return g != null && g.Members.Remove(a.I("userID"));
             });
 
+            // The work group of a document or directive (groupCode, ID), made when missing with userID
+            // and the users of the document's processing steps.
+            app.Api("CheckGroupCongViec", (a, db) =>
+            {
+                int me = a.I("userID");
+                string code = a.S("groupCode");
+                long id = a.I("ID");
+                if (db.User(me) == null || id <= 0)
+                    return null;
+                var g = db.ChatGroups.FirstOrDefault(x => !x.IsDelete && x.groupCode == code && x.ID == id);
+                if (g == null)
+                {
+                    var steps = code == "5" ? new List<QuaTrinh>() : db.QuaTrinh.Where(q => q.VanBanDenID == id).ToList();
+                    g = new ChatGroup
+                    {
+                        groupId = db.ChatGroups.Select(x => x.groupId).DefaultIfEmpty(0).Max() + 1, groupName = a.S("groupName"), groupCode = code,
+                        ID = id, CreatedUserID = me, donviID = db.User(me).DonViID,
+                        Members = steps.SelectMany(q => new[] { q.NguoiChuyenID, q.NguoiXuLyID }).Prepend(me).Where(u => u > 0).Distinct().ToList(),
+                    };
+                    db.ChatGroups.Add(g);
+                }
+                return Group(g);
+            });
+
+            // GetInfoGroup's reply for groupId, or for the work group (groupCode, ID flagGroup) when groupId <= 0.
+            app.Api("GetAllInfoGroup", (a, db) =>
+            {
+                var g = db.ChatGroups.FirstOrDefault(x => !x.IsDelete && (a.I("groupId") > 0 ? x.groupId == a.I("groupId")
+                    : x.groupCode == a.S("groupCode") && x.ID == a.I("flagGroup")));
+                return g == null ? null : new
+                {
+                    ThongBao = (long)g.CreatedUserID, g.IsDelete, Exixts = g.Members.Contains(a.I("userID")) ? 1 : 0, SoLuong = g.Members.Count,
+                    ListUserID = string.Concat(g.Members.Select(m => m + ",")),
+                };
+            });
+
+            // userID joins the work group: its member ids "a,b,", or null when there is no such group.
+            app.Api("CheckUserInGroup", (a, db) =>
+            {
+                var g = db.ChatGroups.FirstOrDefault(x => x.groupId == a.I("groupId") && !x.IsDelete);
+                if (g == null || db.User(a.I("userID")) == null)
+                    return null;
+                if (!g.Members.Contains(a.I("userID")))
+                    g.Members.Add(a.I("userID"));
+                return string.Concat(g.Members.Select(m => m + ","));
+            });
+
+            // A case file as the work-group chat shows it (groupCode "3").
+            app.Api("GetThongTinHoSo_BaoCao_ChiTiet", (a, db) =>
+            {
+                var h = db.HoSo.FirstOrDefault(x => x.HoSoID == a.I("hoSoID"));
+                return h == null ? null : new
+                {
+                    h.HoSoID, h.SoBienNhan, h.MaTraCuu, h.NguoiDungTenHoSo, h.DiaChiDangKy, h.ThongTinLienLac, h.TenThuTuc, h.TenLinhVuc,
+                    DonViNhanID = h.DonViID, db.DonVi.FirstOrDefault(d => d.DonViID == h.DonViID)?.TenDonVi, NgayNhan = (DateTime?)h.NgayNhan,
+                    NgayHenTra = (DateTime?)h.NgayHenTra, NgayHoanTatHoSo = h.NgayHoanTat, h.TenTinhTrang, h.TrichYeu,
+                };
+            });
+
             // The pushes waiting for a device token; fetching them takes them out.
             app.Api("_push", (a, db) =>
             {

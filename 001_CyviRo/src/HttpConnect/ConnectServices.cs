@@ -235,6 +235,25 @@ namespace CyviRo.HttpConnect
             => Get<resultGroupInfo>("GetInfoGroup", null, "userID", userID.ToString(), "donviID", donViID.ToString(), "groupId", groupId.ToString());
 
         /// <summary>
+        /// GetInfoGroup's reply for groupId, or for the work group (groupCode, flagGroup) when groupId is 0.
+        /// </summary>
+        public Task<resultGroupInfo> GetAllInfoGroup(long userID, long groupId, string groupCode, string flagGroup, string donViID)
+            => Get<resultGroupInfo>("GetAllInfoGroup", null, "userID", userID.ToString(), "groupId", groupId.ToString(), "groupCode", groupCode,
+                "flagGroup", flagGroup, "donviID", donViID);
+
+        /// <summary>
+        /// userID joins the work group: its member ids "a,b,", null when there is no such group.
+        /// </summary>
+        public Task<string> CheckUserInGroup(long groupId, long userID, long donViID)
+            => Post<string>("CheckUserInGroup", null, "groupId", groupId.ToString(), "userID", userID.ToString(), "donviID", donViID.ToString());
+
+        /// <summary>
+        /// A case file shown in its work group (groupCode "3").
+        /// </summary>
+        public Task<ChiTietHoSo_Model> GetThongTinHoSo_BaoCao_ChiTiet(string hoSoID)
+            => Get<ChiTietHoSo_Model>("GetThongTinHoSo_BaoCao_ChiTiet", null, "hoSoID", hoSoID);
+
+        /// <summary>
         /// The members of a group.
         /// </summary>
         public Task<List<ListUser>> GetListUserByGroupId_ListUser(long userID, long donViID, long groupId)

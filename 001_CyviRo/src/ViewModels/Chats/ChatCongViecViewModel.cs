@@ -303,7 +303,7 @@ namespace CyviRo.ViewModels.Chats
                     {
                         foreach (MediaFile_Custom photo in listPath)
                         {
-                            if (photo.Type == MediaFileType_Custom.Image)
+                            if (photo.Type == CyviRo.Models.Media.MediaFileType.Image)
                             {
                                 await Image_Up(photo.Path);
                             }

@@ -297,6 +297,42 @@ namespace CyviRo.Tests
             Assert.Contains("[row] Họp lúc 14h", phone.Screen);
         }
 
+        [Fact]
+        public async Task DirectiveDetailChatOpensItsWorkGroupWithTheDocument()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/ChiTietVanBan_ChiDaoView", "ButPheVanBanID", "2", "QuaTrinhID", null);
+
+            // The chat button, last on the page, has an icon and no text.
+            phone.Do("tap " + phone.Screen.TrimEnd().Split('\n').Last().TrimStart().Split('.')[0]);
+
+            Assert.StartsWith("== ChatCongViecView", phone.Screen);
+            Assert.Contains("Số: 1123/SNV-TCBC", phone.Screen);
+            Assert.Contains("(3 thành viên)", phone.Screen);
+            var g = phone.Server.ChatGroups.Single(x => x.groupCode == "4" && x.ID == 2);
+            Assert.Equal(new[] { 1, 2, 4 }, g.Members.OrderBy(m => m));
+        }
+
+        [Fact]
+        public async Task WorkGroupJoinsNewcomerOnFirstMessageNotOnEmptyOne()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("havt", "/ChiTietVanBan_ChiDaoView", "ButPheVanBanID", "1", "QuaTrinhID", null);
+            phone.Do("tap " + phone.Screen.TrimEnd().Split('\n').Last().TrimStart().Split('.')[0]);
+            Assert.Contains("[row] Giao Văn phòng chủ trì", phone.Screen);
+
+            int send = phone.Find("Nhập tin nhắn") + 1;
+            phone.Do("tap " + send);
+            Assert.DoesNotContain(6, phone.Server.ChatGroups.Single(x => x.groupId == 3).Members);
+            phone.Do("type " + phone.Find("Nhập tin nhắn") + " Phòng Tài chính đã nhận");
+            phone.Do("tap " + send);
+
+            Assert.Contains("[row] Phòng Tài chính đã nhận", phone.Screen);
+            Assert.Contains("(4 thành viên)", phone.Screen);
+            Assert.Contains(6, phone.Server.ChatGroups.Single(x => x.groupId == 3).Members);
+            Assert.Equal("Phòng Tài chính đã nhận", phone.Server.ChatMessages.Single(m => m.groupId == 3 && m.senderID == 6).Message);
+        }
+
         static void OpenChatWithDuc(AppDriver phone)
         {
             phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");

@@ -103,6 +103,9 @@ namespace CyviRo.Tests
             var device = phone.Server.DeviceTokens.Single(t => t.Token == App._appSetting.Token_Old);
             Assert.True(device.UserID == 2 && device.Activated && device.Online);
             Assert.Equal("Trần Thị Bình", (await new LoginSQLite().GetItemAsync("binhtt")).FullName);
+            phone.Do("ok");
+            phone.Do("tap " + phone.Find("[menu] open"));
+            Assert.StartsWith(AfterSignIn, phone.Do("tap " + phone.Find("Trang chủ")));
         }
 
         [Fact]
@@ -184,8 +187,6 @@ namespace CyviRo.Tests
             phone.Do("ok");
             Assert.Contains("Cập nhật thành công", phone.ChangePassword("123456", "moi12345", "moi12345"));
             phone.Do("ok");
-            // The page covers the app from its root ("/NavigationPage/…"): the app starts again to reach the menu.
-            phone.Restart();
             phone.LogOut(keep: true);
 
             phone.Do("tap " + phone.Find("Dùng tài khoản khác"));

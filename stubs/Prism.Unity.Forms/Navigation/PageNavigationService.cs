@@ -25,9 +25,14 @@ namespace Prism.Navigation
         public Task<INavigationResult> NavigateAsync(Uri uri, INavigationParameters parameters = null, bool? useModalNavigation = null, bool animated = true)
         {
             // OriginalString for both kinds: a relative Uri offers nothing else, and an absolute
-            // "/X" reads file:///X on Linux. An absolute Uri (the app's logout) always starts anew.
+            // "/X" reads file:///X on Linux. An absolute Uri (the app's logout) always starts anew. A
+            // relative "/A/B" is relative navigation, as in Prism (from the menu it replaces Detail);
+            // a relative "/X" covers the screen as a string "/X" does.
             bool reset = uri != null && uri.IsAbsoluteUri;
-            return engine.RunAsync(() => engine.NavigateAsync(page, uri?.OriginalString, parameters, useModalNavigation == true, animated, reset));
+            string path = uri?.OriginalString;
+            if (!reset && path != null && path.Trim('/').Contains("/"))
+                path = path.TrimStart('/');
+            return engine.RunAsync(() => engine.NavigateAsync(page, path, parameters, useModalNavigation == true, animated, reset));
         }
 
         public Task<INavigationResult> GoBackAsync(INavigationParameters parameters = null)

@@ -47,8 +47,8 @@ namespace ApiServer
 
         public static void Map(WebApplication app)
         {
-            // Incoming (or directive) documents by handling step, or outgoing documents by issue
-            // state; newest first, a page of pageSize.
+            // Incoming documents by handling step, or outgoing documents by issue state; newest
+            // first, a page of pageSize.
             app.Api("listVanBanCXL", (a, db) =>
             {
                 int donViID = a.I("donviID");
@@ -73,8 +73,7 @@ namespace ApiServer
                     {
                         var v = db.VanBanDen.First(d => d.VanBanDenID == q.VanBanDenID);
                         bool open = !q.XuLyCuoi;
-                        return v.DonViID == donViID && (!string.IsNullOrEmpty(loaiVanBan) || v.IsVanBanChiDao)
-                            && (all || q.NguoiXuLyID == handler) && (phongBan == null || q.PhongBanNhanID == phongBan)
+                        return v.DonViID == donViID && (all || q.NguoiXuLyID == handler) && (phongBan == null || q.PhongBanNhanID == phongBan)
                             && (loaiXuLy == "4" ? q.XuLyCuoi : open && (string.IsNullOrEmpty(loaiXuLy) || q.LoaiXuLy == loaiXuLy))
                             && (trangThai == "CH" ? open && q.HanXuLy >= DateTime.Today
                                 : trangThai == "QH" ? open && q.HanXuLy < DateTime.Today

@@ -402,9 +402,9 @@ namespace CyviRo.HttpConnect
 
         #region -- documents --
         /// <summary>
-        /// A page (10 rows) of documents. Incoming (or, with an empty loaiVanBan, directive
-        /// documents): the handling steps of type loaiXuLy ("4": finished), of nguoiXuLyID ("0":
-        /// the caller; isCheckClickTong: anyone), by deadline state trangThai (QH, CH, KH, Tong).
+        /// A page (10 rows) of documents. Incoming (also with an empty loaiVanBan): the handling
+        /// steps of type loaiXuLy ("4": finished), of nguoiXuLyID ("0": the caller;
+        /// isCheckClickTong: anyone), by deadline state trangThai (QH, CH, KH, Tong).
         /// Outgoing ("VanBanDi"): CPH waiting to be issued, DPH issued.
         /// </summary>
         public Task<List<LstVanBanModel>> listVanBanCXL(string loaiXuLy, string loaiVanBan, string phongBanID, string nguoiXuLyID, string trangThai, int pageIndex, bool isCheckClickTong)

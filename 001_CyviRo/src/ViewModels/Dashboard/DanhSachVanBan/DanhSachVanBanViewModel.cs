@@ -18,7 +18,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
 {
 	/// <summary>
 	/// Lists official documents one page at a time; LoaiVanBan picks incoming ("VanBanDen"),
-	/// outgoing ("VanBanDi") or, when empty, the directive list.
+	/// outgoing ("VanBanDi") or, when empty, the user's pending incoming documents.
 	/// </summary>
 	public class DanhSachVanBanViewModel : ViewModelBase
 	{
@@ -184,7 +184,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
 						IsBusy = true;
 						long ID = 0;
 						// Chat groups are keyed by the outgoing ID only for "VanBanDi"; every
-						// other list, including the directive list, uses the incoming ID.
+						// other list, including the pending one, uses the incoming ID.
 						if (LoaiVanBan != "VanBanDi")
 						{
 							ID = obj.VanBanDenID;
@@ -238,7 +238,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
 					if (IsBusy) return;
 					IsBusy = true;
 					var parameters = new NavigationParameters();
-					// An empty LoaiVanBan means the directive list, which opens the directive
+					// An empty LoaiVanBan means the pending list, which opens the directive
 					// detail with no process ID.
 					if (string.IsNullOrEmpty(LoaiVanBan))
 					{

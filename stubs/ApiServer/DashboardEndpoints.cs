@@ -105,7 +105,8 @@ namespace ApiServer
             });
 
             // Outgoing documents: "SO" one row per drafting department, otherwise per drafter of the
-            // caller's department.
+            // caller's department; TongCong counts those of the caller's department awaiting
+            // publication (the list the total opens).
             app.Api("getThongKeVanBanDi", (a, db) => VanBanDi(a, db, a.S("phanQuyen") == "SO"));
 
             // The caller's department's outgoing documents per drafter.
@@ -230,7 +231,7 @@ namespace ApiServer
                 {
                     XuLyID = (long)g.Key.Item1, XuLy = so ? TenPhongBan(db, g.Key.Item1) : db.User(g.Key.Item2)?.HoTen ?? "",
                     NguoiSoanID = (long)g.Key.Item2, DaPhatHanh = g.Count(v => v.NgayPhatHanh != null), ChoPhatHanh = g.Count(v => v.NgayPhatHanh == null),
-                    TongCong = g.Count(), UserIDLogin = (long)a.I("userID"), DonViIDLogin = (long)a.I("donviID"),
+                    TongCong = g.Count(v => v.NgayPhatHanh == null && v.DonViSoanID == phong), UserIDLogin = (long)a.I("userID"), DonViIDLogin = (long)a.I("donviID"),
                 })
                 .ToList();
         }

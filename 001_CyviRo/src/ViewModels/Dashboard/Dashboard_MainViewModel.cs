@@ -650,8 +650,8 @@ namespace CyviRo.ViewModels.Dashboard
                     System.Collections.Generic.List<ThongKeVanBanDi> value2 = await App._connectAPI.getThongKeVanBanDi(_appSetting.PhongBanID, _appSetting.UserID.ToString(), _appSetting.DonViID.ToString());
 
                     // The outgoing totals are summed over every row. Rows with (2 issued, 1
-                    // waiting) and (3, 0) give 5 issued, 1 waiting and 6 in total. With no rows,
-                    // the previous totals stay.
+                    // waiting) and (3, 0) give 5 issued and 1 waiting; the total sums the rows'
+                    // TongCong, what its tap lists. With no rows, the previous totals stay.
                     if (value2?.Count >= 1)
                     {
                         ThongKeVanBanDi = new ThongKeVanBanDi();
@@ -660,9 +660,8 @@ namespace CyviRo.ViewModels.Dashboard
                         {
                             ThongKeVanBanDi.DaPhatHanh += item.DaPhatHanh;
                             ThongKeVanBanDi.ChoPhatHanh += item.ChoPhatHanh;
+                            ThongKeVanBanDi.TongCong += item.TongCong;
                         }
-
-                        ThongKeVanBanDi.TongCong = ThongKeVanBanDi.DaPhatHanh + ThongKeVanBanDi.ChoPhatHanh;
                     }
 
                     // "SO" reuses the rows just fetched, while other roles make a separate list

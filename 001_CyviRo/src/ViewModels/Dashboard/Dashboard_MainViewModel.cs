@@ -321,6 +321,25 @@ namespace CyviRo.ViewModels.Dashboard
                 });
             }
         }
+        /// <summary>
+        /// A personal reminder card (a device calendar event) opens the same detail, its time
+        /// shown as the meeting reminders show theirs ("08:00 15/03").
+        /// </summary>
+        public Command XemThemCommand_Local
+        {
+            get
+            {
+                return new Command<CalendarEvent>(async (obj) =>
+                {
+                    if (IsBusy) { return; }
+                    IsBusy = true;
+                    var param = new NavigationParameters();
+                    param.Add("NhacViecObj", new NhacViecModel { TieuDe = obj.Name, NgayHop = obj.Start.ToString("HH:mm dd/MM"), GioHop = obj.Start.ToString("HH:mm"), NoiDungCongViec = obj.Description });
+                    await NavigationService.NavigateAsync("/Model_CTNhacViecView", param);
+                    IsBusy = false;
+                });
+            }
+        }
 
         /// <summary>
         /// Copies server reminders into a per-user device calendar, rebuilds DSNhacViec_Local, then

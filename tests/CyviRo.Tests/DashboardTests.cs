@@ -21,9 +21,11 @@ namespace CyviRo.Tests
             WaitFor(phone, text);
         }
 
-        static void WaitFor(AppDriver phone, string text)
+        static void WaitFor(AppDriver phone, string text) => WaitFor(phone, () => phone.Screen.Contains(text));
+
+        static void WaitFor(AppDriver phone, Func<bool> done)
         {
-            for (int i = 0; i < 50 && !phone.Screen.Contains(text); i++)
+            for (int i = 0; i < 50 && !done(); i++)
             {
                 System.Threading.Thread.Sleep(100);
                 phone.Do("wait");
@@ -143,7 +145,7 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task ReminderOpensItsDetail()
+        public async Task RemindersOpenTheirDetail()
         {
             await using var phone = await AppDriver.StartAsync();
             OpenHome(phone, "admin", "[tap] Đang xử lý : | 4");
@@ -153,6 +155,28 @@ namespace CyviRo.Tests
             Assert.StartsWith("== Model_CTNhacViecView", phone.Screen);
             Assert.Contains("08:00 " + DateTime.Today.ToString("dd/MM"), phone.Screen);
             Assert.Contains("Họp giao ban lãnh đạo UBND Quận", phone.Screen);
+            phone.Do("back");
+
+            // Two personal reminders: each card opens its own title and time.
+            var added = new[] { ("Họp chi bộ", 0, "14:30"), ("Nộp báo cáo quý", 1, "16:00") };
+            foreach (var (title, day, time) in added)
+            {
+                phone.Do("tap " + phone.Find("Thêm nhắc việc"));
+                phone.Do("type " + phone.Find("Nhập tiêu đề") + " " + title);
+                phone.Do("pick " + (phone.Find("B.Đầu") + 1) + " " + DateTime.Today.AddDays(day).ToString("yyyy-MM-dd"));
+                phone.Do("pick " + (phone.Find("B.Đầu") + 2) + " " + time);
+                phone.Do("pick " + (phone.Find("K.Thúc") + 1) + " " + DateTime.Today.AddDays(day + 1).ToString("yyyy-MM-dd"));
+                phone.Do("tap " + phone.Find("[button] Thêm"));
+            }
+            foreach (var (title, day, time) in added)
+            {
+                WaitFor(phone, "| " + title);
+                phone.Do("tap " + phone.Find("| " + title));
+                Assert.StartsWith("== Model_CTNhacViecView", phone.Screen);
+                Assert.Contains(time + " " + DateTime.Today.AddDays(day).ToString("dd/MM") + "\n", phone.Screen);
+                Assert.Contains(title, phone.Screen);
+                phone.Do("back");
+            }
         }
 
         [Fact]
@@ -202,13 +226,17 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task IncomingTileCountsTheRowsItsListShows()
+        public async Task TilesCountTheRowsTheirListsShow()
         {
             await using var phone = await AppDriver.StartAsync();
+            int Rows() => phone.Screen.Split('\n').Count(l => l.Contains("[row]"));
             OpenHome(phone, "admin", "[tap] Đang xử lý : | 12");
             int title = phone.Find("Văn bản đến");
             Assert.Contains($"{title + 1}. [tap] Đang xử lý : | 12", phone.Screen);
             Assert.Contains($"{title + 3}. [tap] 1", phone.Screen);
+            // The outgoing total counts the department's documents awaiting publication: admin's has none.
+            WaitFor(phone, () => phone.Screen.Contains($"{phone.Find("Đã phát hành") + 1}. [tap] 1\n"));
+            Assert.Contains($"{phone.Find("Văn bản đi") + 1}. [tap] Đang xử lý : | 0\n", phone.Screen);
 
             // The overdue count.
             phone.Do("tap " + (title + 3));
@@ -217,6 +245,27 @@ namespace CyviRo.Tests
             Assert.StartsWith("== DanhSachVanBanView", phone.Screen);
             Assert.Single(phone.Screen.Split('\n'), l => l.Contains("[row]"));
             Assert.Contains("[row] Số văn bản: 1123/SNV-TCBC", phone.Screen);
+
+            // The pending-work tile: its count over the tabs, the first one a page of 10 and the rest on scroll.
+            phone.Do("back");
+            phone.Do("tap " + phone.Find("13 | Văn bản"));
+            Assert.Equal(10, Rows());
+            phone.Do("tap " + phone.Find("[button] Phối hợp"));
+            int others = Rows();
+            phone.Do("tap " + phone.Find("[button] Theo dõi"));
+            others += Rows();
+            phone.Do("tap " + phone.Find("[button] Xử lý"));
+            phone.Do("scroll " + phone.Find("[row]"));
+            Assert.Equal(13, Rows() + others);
+
+            // havt's department has one awaiting publication: the total opens it.
+            OpenHome(phone, "havt", "Văn bản đi");
+            WaitFor(phone, () => phone.Screen.Contains($"{phone.Find("Chờ phát hành") + 1}. [tap] 1\n"));
+            int outgoing = phone.Find("Văn bản đi") + 1;
+            Assert.Contains($"{outgoing}. [tap] Đang xử lý : | 1\n", phone.Screen);
+            phone.Do("tap " + outgoing);
+            Assert.StartsWith("== DanhSachVanBanView", phone.Screen);
+            Assert.Equal(1, Rows());
         }
     }
 }

@@ -27,9 +27,8 @@ namespace CyviRo.ViewModels.TimKiem
 	internal class TimKiemViewModel : ViewModelBase
 	{
 		/// <summary>
-		/// One counter is shared by the incoming, outgoing and case-file lists. No Init method
-		/// resets it, so a new search starts from whatever page the previous search's scrolling
-		/// reached.
+		/// One counter is shared by the incoming, outgoing and case-file lists. Each Init method
+		/// resets it to 1, so a new search starts from its first page.
 		/// </summary>
 		private int PageIndex = 1;
 
@@ -468,6 +467,7 @@ namespace CyviRo.ViewModels.TimKiem
 				#region Danh sách biến
 				IsLoadingInit = true;// Loading Full trang
 				IsHaveData = true;
+				PageIndex = 1;
 				#endregion
 				DanhSachVanBan = new InfiniteScrollCollection<LstVanBanModel>()
 				{
@@ -477,8 +477,7 @@ namespace CyviRo.ViewModels.TimKiem
 						return IsPhanTrang;//<--- part of loading
 					}
 				};
-				// The first page is requested with the current PageIndex, not with 1. The dates go
-				// as dd/MM/yyyy strings, and every unset filter goes as null.
+				// The dates go as dd/MM/yyyy strings, and every unset filter goes as null.
 				var data = await App._connectAPI.TimKiemVanBan(keySoHieu, keyTrichYeu, TuNgay?.ToString("dd/MM/yyyy"), DenNgay?.ToString("dd/MM/yyyy"), LoaiVanBan,LstPhongBan_item?.PhongBanID.ToString(), lstNguoiDungByPhongBan_item?.NguoiDungID.ToString(), false, KeyCoQuanID, LstLoaiVanBan_item?.LoaiVanBanID.ToString(), PageIndex);
 				List<LstVanBanModel> _objData = data.vbden;
 				if (_objData != null)
@@ -634,6 +633,7 @@ namespace CyviRo.ViewModels.TimKiem
 				#region Danh sách biến
 				IsLoadingInit = true;// Loading Full trang
 				IsHaveData = true;
+				PageIndex = 1;
 				// When a date is missing, outgoing searches default to the last 30 days. GoTimKiem
 				// has already set DenNgay, so in that path only TuNgay can still be null here.
 				if(TuNgay==null)
@@ -750,6 +750,7 @@ namespace CyviRo.ViewModels.TimKiem
 				#region Danh sách biến
 				IsLoadingInit = true;// Loading Full trang
 				IsHaveData = true;
+				PageIndex = 1;
 				#endregion
 				LstHoSoTimKiem = new InfiniteScrollCollection<HoSoTimKiem_Model>()
 				{

@@ -609,11 +609,11 @@ namespace CyviRo.HttpConnect
 
         /// <summary>
         /// Incoming ("I": vbden) or outgoing (vbdi) documents of the unit, a page of 10; dates are
-        /// dd/MM/yyyy or null.
+        /// dd/MM/yyyy or null; no department (null) goes empty, not as the user's own.
         /// </summary>
         public Task<VanBanSearch_Model> TimKiemVanBan(string soKyHieu, string trichYeu, string tuNgay, string denNgay, string loaiVanBan, string phongBanID, string nguoiXuLyID, bool flag, string coQuanID, string loaiVanBanID, int pageIndex)
             => Get<VanBanSearch_Model>("TimKiemVanBan", null, "soKyHieu", soKyHieu, "trichYeu", trichYeu, "tuNgay", tuNgay, "denNgay", denNgay,
-                "loaiVanBan", loaiVanBan, "phongBanID", phongBanID, "nguoiXuLyID", nguoiXuLyID, "flag", flag.ToString(), "coQuanID", coQuanID,
+                "loaiVanBan", loaiVanBan, "phongBanID", phongBanID ?? "", "nguoiXuLyID", nguoiXuLyID, "flag", flag.ToString(), "coQuanID", coQuanID,
                 "loaiVanBanID", loaiVanBanID, "pageIndex", pageIndex.ToString());
 
         /// <summary>

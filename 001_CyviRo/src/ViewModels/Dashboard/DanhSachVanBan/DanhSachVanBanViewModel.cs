@@ -420,8 +420,8 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
 					OnCanLoadMore = () => IsPhanTrang
 				};
 
-				// The first page is fetched with the current PageIndex, so repeated calls to
-				// InitData keep using the last page reached.
+				// Each call (a new module) starts again from the first page.
+				PageIndex = 1;
 				var lst = await App._connectAPI.listVanBanCXL(_loaixuly, LoaiVanBan, phongBanID, nguoiXuLyID, trangThai, PageIndex, isCheckClickTong);
 				if (lst != null)
 				{

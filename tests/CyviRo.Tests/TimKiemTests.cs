@@ -47,6 +47,42 @@ namespace CyviRo.Tests
         }
 
         [Fact]
+        public async Task ANewSearchAfterScrollingStartsAtItsFirstPage()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/TimKiemView");
+
+            phone.Do("tap " + phone.Find("[button] Tìm"));
+            Assert.Equal(10, Rows(phone.Screen));
+            phone.Do("scroll " + phone.Find("[row]"));
+            Assert.Equal(13, Rows(phone.Screen));
+            phone.Do("type 1 1123");
+
+            Assert.Equal(1, Rows(phone.Screen));
+            Assert.Contains("Số văn bản: 1123/SNV-TCBC", phone.Screen);
+        }
+
+        [Fact]
+        public async Task AnOutgoingSearchWithoutADepartmentFindsEveryDepartmentsDocuments()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/TimKiemView");
+
+            phone.Do("tap 3");
+            phone.Do("tap " + phone.Find("Văn bản đi"));
+            phone.Do("tap " + phone.Find("check_circle"));
+            Assert.Equal(2, Rows(phone.Screen));
+            Assert.Contains("Số văn bản: 215/UBND-VP", phone.Screen);
+            Assert.Contains("Trích yếu: Báo cáo kết quả thu ngân sách quý", phone.Screen);
+
+            phone.Do("tap 3");
+            phone.Do("pick " + phone.Find("Chọn phòng ban") + " 3");
+            phone.Do("tap " + phone.Find("check_circle"));
+            Assert.Equal(1, Rows(phone.Screen));
+            Assert.Contains("Trích yếu: Báo cáo kết quả thu ngân sách quý", phone.Screen);
+        }
+
+        [Fact]
         public async Task TheChosenSpecialistNarrowsTheSearch()
         {
             await using var phone = await AppDriver.StartAsync();

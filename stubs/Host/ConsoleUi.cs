@@ -40,6 +40,7 @@ namespace CyviRo.Host
         List<Line> building;
         Dictionary<(Element, object), (DataTemplate, View)> rowViews = new Dictionary<(Element, object), (DataTemplate, View)>();
         Dictionary<(Element, object), (DataTemplate, View)> nextRowViews;
+        Dictionary<ListView, (int top, List<Cell> rows)> views = new Dictionary<ListView, (int top, List<Cell> rows)>();
         Picker expanded;                         // the picker whose items the next render lists
         Application hooked;
         Task backTask;
@@ -268,14 +269,91 @@ namespace CyviRo.Host
             return null;
         }
 
-        /// <summary>Scrolling to the end: every row of a ListView appears; a CollectionView reaches its threshold.</summary>
-        static Action Scroll(Element element)
+        /// <summary>Scrolling to the end: every row of a ListView not yet drawn appears; a CollectionView reaches its threshold.</summary>
+        Action Scroll(Element element)
         {
             var list = Ancestor<ListView>(element);
             if (list != null)
-                return () => Cells(list).Where(c => c.index >= 0).ToList().ForEach(c => list.SendCellAppearing(c.cell));
+                return () =>
+                {
+                    var cells = Cells(list).ToList();
+                    views.TryGetValue(list, out var view);
+                    cells.Where(c => c.index >= 0 && view.rows?.Contains(c.cell) != true).ToList().ForEach(c => list.SendCellAppearing(c.cell));
+                    views[list] = (TopFor(list, cells.Count - 1), cells.Select(c => c.cell).ToList());
+                };
             var items = Ancestor<ItemsView>(element);
             return items == null ? null : (Action)items.SendRemainingItemsThresholdReached;
+        }
+
+        /// <summary>
+        /// What a phone's ListView does as it draws: the rows that come into its screen, from the row
+        /// at its top down, raise ItemAppearing; ScrollTo moves its top. True if any row appeared.
+        /// </summary>
+        bool DrawRows()
+        {
+            var leaf = Visible().LastOrDefault();
+            var menu = Visible().Select(Menu).FirstOrDefault(m => m != null);
+            var lists = new[] { leaf, menu == null ? null : Chain(menu).Last() }.Where(p => p != null)
+                .SelectMany(p => p.Descendants().OfType<ListView>()).Where(Shown).ToList();
+            bool appeared = false;
+            foreach (var list in views.Keys.Except(lists).ToList())
+                views[list] = (views[list].top, null);   // covered: drawn again when shown
+            foreach (var list in lists)
+            {
+                if (!views.ContainsKey(list))
+                {
+                    views[list] = (0, null);
+                    ((IListViewController)list).ScrollToRequested += (sender, e) => ScrolledTo(list, e);
+                    list.IsPlatformEnabled = true;      // as a renderer comes: a ScrollTo asked before is done now
+                }
+                var view = views[list];
+                var cells = Cells(list).ToList();
+                var rows = new List<Cell>();
+                double room = Device.Info.ScaledScreenSize.Height;
+                for (int i = Math.Max(0, Math.Min(view.top, cells.Count - 1)); i < cells.Count && room > 0; i++)
+                {
+                    rows.Add(cells[i].cell);
+                    room -= RowHeight(list, cells[i].cell);
+                    if (cells[i].index >= 0 && view.rows?.Contains(cells[i].cell) != true)
+                    {
+                        list.SendCellAppearing(cells[i].cell);
+                        appeared = true;
+                    }
+                }
+                views[list] = (view.top, rows);
+            }
+            return appeared;
+        }
+
+        void ScrolledTo(ListView list, ScrollToRequestedEventArgs e)
+        {
+            int i = Cells(list).ToList().FindIndex(c => c.index >= 0 && Equals(c.cell.BindingContext, ((ITemplatedItemsListScrollToRequestedEventArgs)e).Item));
+            if (i >= 0)
+                views[list] = (e.Position == ScrollToPosition.Start ? i : TopFor(list, i), views[list].rows);
+        }
+
+        /// <summary>The row at the top when row last is at the bottom of the screen.</summary>
+        static int TopFor(ListView list, int last)
+        {
+            var cells = Cells(list).Select(c => c.cell).ToList();
+            if (last < 0)
+                return 0;
+            double room = Device.Info.ScaledScreenSize.Height - RowHeight(list, cells[last]);
+            int top = last;
+            while (top > 0 && room - RowHeight(list, cells[top - 1]) >= 0)
+                room -= RowHeight(list, cells[--top]);
+            return top;
+        }
+
+        /// <summary>A row's height: the list's, the cell's, or its view's as laid out on the phone's width.</summary>
+        static double RowHeight(ListView list, Cell cell)
+        {
+            if (!list.HasUnevenRows && list.RowHeight > 0)
+                return list.RowHeight;
+            if (cell.Height > 0 || !(cell is ViewCell viewCell) || viewCell.View == null)
+                return cell.Height > 0 ? cell.Height : Cell.DefaultCellHeight;
+            viewCell.View.Descendants().OfType<VisualElement>().Append(viewCell.View).ToList().ForEach(v => v.IsPlatformEnabled = true);
+            return viewCell.View.Measure(Device.Info.ScaledScreenSize.Width, double.PositiveInfinity, MeasureFlags.IncludeMargins).Request.Height;
         }
 
         static long finger;
@@ -311,6 +389,8 @@ namespace CyviRo.Host
 
         static T Ancestor<T>(Element e) where T : Element => e == null ? null : e as T ?? Ancestor<T>(e.Parent);
 
+        static bool Shown(Element e) => e == null || (!(e is VisualElement v) || v.IsVisible) && Shown(e.Parent);
+
         /// <summary>Waits until the app is idle; again when enabling pages let held-back dialogs out.</summary>
         void Settle()
         {
@@ -325,7 +405,7 @@ namespace CyviRo.Host
             }
         }
 
-        /// <summary>What the renderers do for the pages in the tree: they become platform-enabled. True if any did.</summary>
+        /// <summary>What the renderers do for the pages in the tree: they become platform-enabled, and the lists draw their rows. True if any did.</summary>
         bool SyncScreen()
         {
             var app = Application.Current;
@@ -339,7 +419,8 @@ namespace CyviRo.Host
             var root = mainPage();
             if (root == null)
                 return false;
-            return new[] { root }.Concat(root.Navigation.ModalStack).Select(Enable).ToList().Contains(true);
+            bool enabled = new[] { root }.Concat(root.Navigation.ModalStack).Select(Enable).ToList().Contains(true);
+            return DrawRows() || enabled;
         }
 
         static bool Enable(Element element)

@@ -84,7 +84,6 @@ namespace CyviRo.Tests
             phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
             phone.Do("tap " + phone.Find("[row] Hoàng Minh Đức"));
 
-            phone.Do("scroll " + phone.Find("Đức gửi giúp anh"));
             phone.Do("hold " + phone.Find("[tap] Đức gửi giúp anh"));
             phone.Do("tap " + phone.Find("Xóa"));
             phone.Do("yes");
@@ -141,7 +140,6 @@ namespace CyviRo.Tests
 
             phone.OpenAs("ducmh", "/NavigationPage/ChatLichSuView");
             phone.Do("tap " + phone.Find("[row] Nguyễn Văn An"));
-            phone.Do("scroll " + phone.Find("to-trinh.txt"));
             phone.Do("tap " + (phone.Find("to-trinh.txt") + 1));
             Assert.Contains("to-trinh.txt | Nguyễn Văn An | Mở", phone.Screen);
             phone.Do("tap " + phone.Find("to-trinh.txt | Nguyễn Văn An | Mở (hold)"));
@@ -162,7 +160,6 @@ namespace CyviRo.Tests
 
             phone.OpenAs("ducmh", "/NavigationPage/ChatLichSuView");
             phone.Do("tap " + phone.Find("[row] Nguyễn Văn An"));
-            phone.Do("scroll " + phone.Find("[tap] image"));
             phone.Do("tap " + phone.Find("[tap] image"));
             Assert.StartsWith("== ChatModalImageView", phone.Screen);
             phone.Do("tap " + phone.Find("ic_download_white.png"));
@@ -182,7 +179,6 @@ namespace CyviRo.Tests
             phone.Do("answer " + video);
             phone.Do("wait");
 
-            phone.Do("scroll " + phone.Find("[tap] AbsoluteLayout"));
             phone.Do("tap " + phone.Find("[tap] AbsoluteLayout"));
 
             Assert.StartsWith("== Modal_ViewMedia \"Đính kèm 1/1\"", phone.Screen);
@@ -196,7 +192,6 @@ namespace CyviRo.Tests
             await using var phone = await AppDriver.StartAsync();
             OpenChatWithDuc(phone);
 
-            phone.Do("scroll " + phone.Find("[tap] Dạ, em đã gửi"));
             phone.Do("hold " + phone.Find("[tap] Dạ, em đã gửi"));
             phone.Do("tap " + phone.Find("Chuyển tiếp"));
             phone.Do("tap " + phone.Find("[tap] Văn phòng HĐND và UBND"));
@@ -331,6 +326,26 @@ namespace CyviRo.Tests
             Assert.Contains("(4 thành viên)", phone.Screen);
             Assert.Contains(6, phone.Server.ChatGroups.Single(x => x.groupId == 3).Members);
             Assert.Equal("Phòng Tài chính đã nhận", phone.Server.ChatMessages.Single(m => m.groupId == 3 && m.senderID == 6).Message);
+        }
+
+        [Fact]
+        public async Task MessageArrivingInOpenGroupAnswersLongPressWithCopyAndForward()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("binhtt", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Văn phòng HĐND và UBND"));
+
+            Send("InsertMessageInGroup", "userID=1&senderId=1&groupId=1&groupCode=2&imgFlag=0&message=Ch%C3%A0o%20B%C3%ACnh",
+                "{\"data\":{\"text\":\"Chào Bình\",\"imgFlag\":\"0\",\"userID\":\"1\",\"fullName\":\"Nguyễn Văn An\",\"avatar\":\"\",\"groupId\":\"1\",\"groupCode\":\"2\",\"groupName\":\"Văn phòng HĐND và UBND\",\"flagGroup\":\"0\"}}");
+            HostPushReceiver.Fetch();
+            phone.Do("wait");
+            phone.Do("hold " + phone.Find("[tap] Chào Bình"));
+            phone.Do("tap " + phone.Find("Sao chép"));
+            Assert.Contains("[toast] Đã sao chép", phone.Screen);
+            phone.Do("hold " + phone.Find("[tap] Chào Bình"));
+            phone.Do("tap " + phone.Find("Chuyển tiếp"));
+
+            Assert.StartsWith("== ChatSharedImageView", phone.Screen);
         }
 
         static void OpenChatWithDuc(AppDriver phone)

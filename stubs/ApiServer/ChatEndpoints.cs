@@ -59,8 +59,8 @@ namespace ApiServer
                     .Select(m => new
                     {
                         m.MessageID, m.Message, m.MessageType, senderID = (long)m.senderID, FullName = db.User(m.senderID)?.HoTen,
-                        Avatar = db.User(m.senderID)?.Avatar, m.CreateDate, m.Viewer, m.IsDelete,
-                        ViewerNumber = m.Viewer.Split(',', StringSplitOptions.RemoveEmptyEntries).Count(v => v != m.senderID.ToString()),
+                        Avatar = db.User(m.senderID)?.Avatar, m.CreateDate, Viewer = string.Concat(Readers(m).Select(v => v + ",")), m.IsDelete,
+                        ViewerNumber = Readers(m).Count(),
                     }).ToList();
             });
 
@@ -333,6 +333,11 @@ namespace ApiServer
         /// </summary>
         static ChatGroup Private(Store db, int a, int b)
             => db.ChatGroups.FirstOrDefault(g => !g.IsDelete && g.groupCode == "6" && g.Members.Contains(a) && g.Members.Contains(b));
+
+        /// <summary>
+        /// Who read the message: the ids of its Viewer list but its sender's.
+        /// </summary>
+        static IEnumerable<string> Readers(ChatMessage m) => m.Viewer.Split(',', StringSplitOptions.RemoveEmptyEntries).Where(v => v != m.senderID.ToString());
 
         /// <summary>
         /// Whether userID is in the message's comma-terminated Viewer list.

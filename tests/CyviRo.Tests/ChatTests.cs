@@ -348,6 +348,48 @@ namespace CyviRo.Tests
             Assert.StartsWith("== ChatSharedImageView", phone.Screen);
         }
 
+        [Fact]
+        public async Task GroupViewerCountListsWhoReadTheMessage()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Văn phòng HĐND và UBND"));
+            phone.Do("type " + phone.Find("Nhập tin nhắn") + " Chiều nay họp nhé");
+            phone.Do("tap " + (phone.Find("Nhập tin nhắn") + 1));
+
+            phone.OpenAs("binhtt", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Văn phòng HĐND và UBND"));
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Văn phòng HĐND và UBND"));
+            Assert.Contains("[row] Chiều nay họp nhé | 1 người đã xem", phone.Screen);
+            phone.Do("tap " + phone.Find("[tap] 1 người đã xem"));
+
+            Assert.EndsWith(". [tap] Trần Thị Bình", phone.Screen.TrimEnd());
+        }
+
+        [Fact]
+        public async Task WorkGroupViewerCountListsWhoReadTheMessage()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            OpenWorkGroup(phone, "admin");
+            phone.Do("type " + phone.Find("Nhập tin nhắn") + " Văn phòng nhận chủ trì");
+            phone.Do("tap " + (phone.Find("Nhập tin nhắn") + 1));
+
+            OpenWorkGroup(phone, "binhtt");
+            OpenWorkGroup(phone, "admin");
+            Assert.Contains("[row] Văn phòng nhận chủ trì | 1 người đã xem", phone.Screen);
+            phone.Do("tap " + phone.Find("[tap] 1 người đã xem"));
+
+            Assert.EndsWith(". [tap] Trần Thị Bình", phone.Screen.TrimEnd());
+        }
+
+        /// <summary>Directive 1's work group, from the chat button last on its page.</summary>
+        static void OpenWorkGroup(AppDriver phone, string user)
+        {
+            phone.OpenAs(user, "/ChiTietVanBan_ChiDaoView", "ButPheVanBanID", "1", "QuaTrinhID", null);
+            phone.Do("tap " + phone.Screen.TrimEnd().Split('\n').Last().TrimStart().Split('.')[0]);
+        }
+
         static void OpenChatWithDuc(AppDriver phone)
         {
             phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");

@@ -60,5 +60,10 @@ namespace CyviRo.Views.Chats
             mdl_taptin.IsVisible = false;
             DependencyService.Get<IHideKeyboard>().OnHide(true);
         }
+
+        void click_HideViewer(object sender, System.EventArgs e)
+        {
+            viewModel?.ListViewer?.Clear();
+        }
     }
 }

@@ -137,5 +137,10 @@ namespace CyviRo.Views.Chats
             mdl_taptin.IsVisible = false;
             DependencyService.Get<IHideKeyboard>().OnHide(true);
         }
+
+        void click_HideViewer(System.Object sender, System.EventArgs e)
+        {
+            viewModel?.ListViewer?.Clear();
+        }
     }
 }

@@ -5,6 +5,7 @@ using Prism.Navigation;
 using System;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using CyviRo.ViewModels;
 using CyviRo.HttpConnect;
@@ -124,6 +125,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
 
         private string keygetDMNguoiThucHien = "NguoiThucHienByDonVi";
         private string keygetDMDonVI = "DM_DonViThucHien";
+        private Task _dmLoaded;
 
         public Menu_SuaChiDaoViewModel(INavigationService navigationService) : base(navigationService)
         {
@@ -133,10 +135,9 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
 
             DmNguoiThucHien = new ObservableCollection<DanhMuc_Lst>();
 
-            // Both lists start loading as fire-and-forget calls and may finish in either order,
-            // possibly after init has already set the selected items.
-            GetDanhSachDonViThucHien();
-            GetDanhSachNguoiThucHien();
+            // Both lists start loading here; init waits for them before it sets the selected
+            // items, as a picker clears its selection when its list fills afterwards.
+            _dmLoaded = Task.WhenAll(GetDanhSachDonViThucHien(), GetDanhSachNguoiThucHien());
 
         }
 
@@ -168,6 +169,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
             {
                 App._common.ShowLoading("...");
                 ChiDao_Deltail_Model chidaoitem = await App._connectAPI.Get_ChiDaoDetail(_ChidaoID);
+                await _dmLoaded;
                 if(chidaoitem!=null)
                 {
                     NoiDung = chidaoitem.NoiDungCongViec;
@@ -198,7 +200,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
             App._common.HideLoading();
         }
 
-        public async void GetDanhSachNguoiThucHien()
+        public async Task GetDanhSachNguoiThucHien()
         {
             try
             {
@@ -219,7 +221,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
                 Debugger.Break();
             }
         }
-        public async void GetDanhSachDonViThucHien()
+        public async Task GetDanhSachDonViThucHien()
         {
 
             try

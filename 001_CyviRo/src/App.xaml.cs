@@ -452,7 +452,7 @@ namespace CyviRo
                     param.Add("infoGroup", lichSu);
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await NavigationService.NavigateAsync(new Uri("MasterDetailPage_MainView/" +
+                        await NavigationService.NavigateAsync(new Uri("/MasterDetailPage_MainView/" +
                             "NavigationPage/MainTabbedPageView?selectedTab=ChatLichSuView/ChatNhomCaNhan",
                             UriKind.Relative), param);
                     });
@@ -467,7 +467,7 @@ namespace CyviRo
 
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await NavigationService.NavigateAsync(new Uri("MasterDetailPage_MainView/" +
+                        await NavigationService.NavigateAsync(new Uri("/MasterDetailPage_MainView/" +
                             "NavigationPage/MainTabbedPageView?selectedTab=ChatLichSuView/ChatCongViecView",
                             UriKind.Relative), param);
                     });

@@ -68,7 +68,7 @@ namespace CyviRo.Tests
 
             Assert.Contains("[opens file]", phone.Screen);
             string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-                "CyviRo", "Pictures", "filedataGarmeto", "QLVB_CV_1123_TinhGianBienChe.pdf");
+                "CyviRo", "Pictures", "filedataGarmeto", "QLVB_2_CV_1123_TinhGianBienChe.pdf");
             Assert.StartsWith("%PDF", File.ReadAllText(path));
         }
 

@@ -102,15 +102,15 @@ namespace CyviRo.Commons
             {
                 ShowLoading("Đang tải tập tin");
 
-                // The cache name is loai plus "_" plus file name, so a second open of the same
-                // file reuses the local copy and skips the download.
-                string filename = loai + "_" + tenfile;
+                // The cache name is loai plus "_" plus file id plus "_" plus file name, so a second
+                // open of the same file reuses the local copy and skips the download.
+                string filename = loai + "_" + fileid + "_" + tenfile;
                 string filedir = GetPathFile(filename);
                 string fbase64;
                 if (!File.Exists(filedir))
                 {
                     if (isLinkOnline)
-                        fbase64 = ConvertURLToBase64(url);
+                        fbase64 = await Task.Run(() => ConvertURLToBase64(url));
                     else
                         fbase64 = System.Convert.ToBase64String((await App._connectAPI.downloadFile(fileid, loai)).bytes);
 
@@ -158,7 +158,7 @@ namespace CyviRo.Commons
                 if (!File.Exists(filedir))
                 {
                     if (isLinkOnline)
-                        fbase64 = ConvertURLToBase64(url);
+                        fbase64 = await Task.Run(() => ConvertURLToBase64(url));
                     else
                         fbase64 = await _connectServices.DownloadFileBase64(url);
 

@@ -15,6 +15,7 @@ namespace CyviRo.CustomCell
         private readonly INavigation navigation;
         public ChatOutgoingViewCell_Img(INavigation navigation)
         {
+            InitializeComponent();
             this.navigation = navigation;
         }
         public ChatOutgoingViewCell_Img()

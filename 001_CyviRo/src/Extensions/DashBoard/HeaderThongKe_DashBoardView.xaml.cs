@@ -176,9 +176,9 @@ namespace CyviRo.Extensions.DashBoard
             }
         }
 
-        public string Title_BackgroundColor
+        public Color Title_BackgroundColor
         {
-            get { return (string) GetValue(Title_BackgroundColorProperty); }
+            get { return (Color) GetValue(Title_BackgroundColorProperty); }
             set { SetValue(Title_BackgroundColorProperty, value); }
         }
 

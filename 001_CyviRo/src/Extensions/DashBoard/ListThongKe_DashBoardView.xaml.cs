@@ -8,9 +8,12 @@ namespace CyviRo.Extensions.DashBoard
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListThongKe_DashBoardView : ContentView
     {
+        private readonly Color _quaHanBackground;
+
         public ListThongKe_DashBoardView()
         {
             InitializeComponent();
+            _quaHanBackground = fm_QuaHan.BackgroundColor;
         }
 
         /// <summary>
@@ -119,6 +122,7 @@ namespace CyviRo.Extensions.DashBoard
                     // branch, and the tap handler will also accept it.
                     if (newValue.ToString() == "0")
                     {
+                        obj.fm_QuaHan.BackgroundColor = obj._quaHanBackground;
                         obj.lb_intQuaHan.TextColor = Color.Gray;
                     }
                     else

@@ -158,7 +158,7 @@ namespace CyviRo.HttpConnect
 						Content = content,
 					};
 				}                
-			} catch (HttpRequestException e) {
+			} catch (Exception e) when (e is HttpRequestException || e is OperationCanceledException) {
 				if (ConnectionFailed != null)
 					ConnectionFailed (this, new ExceptionEventArgs (e, request.RequestUri.OriginalString));
 			}

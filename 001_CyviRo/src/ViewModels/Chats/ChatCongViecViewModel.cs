@@ -871,8 +871,9 @@ namespace CyviRo.ViewModels.Chats
             //Gửi tin nhắn
             MessagingCenter.Subscribe<objdata>(this, "sendMessage_CV", (listItem) =>
             {
-                // A push arriving while IsBusy is set is dropped, not queued.
-                if (IsBusy == false)
+                // A push is shown even while IsBusy is set; the earlier IsBusy value is restored
+                // afterwards.
+                bool wasBusy = IsBusy;
                 {
                     IsBusy = true;
 
@@ -922,7 +923,7 @@ namespace CyviRo.ViewModels.Chats
                         UpdateMessageUnRead();
                     }
 
-                    IsBusy = false;
+                    IsBusy = wasBusy;
                 }
 
             }
@@ -1089,7 +1090,11 @@ namespace CyviRo.ViewModels.Chats
             }
         }
 
-        private async void sendMessage(string imgFlag, string tbody)
+        private void sendMessage(string imgFlag, string tbody)
+        {
+            sendMessage(imgFlag, tbody, CurrencyList?.LastOrDefault());
+        }
+        private async void sendMessage(string imgFlag, string tbody, ListMessageDetail pendingRow)
         {
             try
             {
@@ -1109,16 +1114,17 @@ namespace CyviRo.ViewModels.Chats
                     if (!string.IsNullOrEmpty(str))
                     {
                         listIdString = str;
-                        SendMessageLast(imgFlag, tbody, title);
+                        SendMessageLast(imgFlag, tbody, title, pendingRow);
                     }
 
                 }
                 else
                 {
-                    // Membership is checked by looking for "id," in the comma-terminated id list;
+                    // Membership is checked by looking for ",id," in the comma-terminated id list
+                    // with a comma prepended;
                     // if absent the user is added to the group first. With "12,34," and user 34
                     // the message goes straight out.
-                    if (listIdString.LastIndexOf(IDCrrrent + ",") == -1)
+                    if (("," + listIdString).IndexOf("," + IDCrrrent + ",") == -1)
                     {
                         SoLuong += 1;
                         listIdString += IDCrrrent.ToString() + ",";
@@ -1129,13 +1135,13 @@ namespace CyviRo.ViewModels.Chats
                         if (str != null)
                         {
                             listIdString = str;
-                            SendMessageLast(imgFlag, tbody, title);
+                            SendMessageLast(imgFlag, tbody, title, pendingRow);
                         }
 
                     }
                     else
                     {
-                        SendMessageLast(imgFlag, tbody, title);
+                        SendMessageLast(imgFlag, tbody, title, pendingRow);
                     }
                 }
 
@@ -1149,7 +1155,7 @@ namespace CyviRo.ViewModels.Chats
                 App.flag_check = 0;
             }
         }
-        private async void SendMessageLast(string imgFlag, string tbody, string title)
+        private async void SendMessageLast(string imgFlag, string tbody, string title, ListMessageDetail pendingRow)
         {
             try
             {
@@ -1157,10 +1163,8 @@ namespace CyviRo.ViewModels.Chats
                 Fbase.notification = new objNotifis();
                 Fbase.data = new objdata();
 
-                // Index of the optimistic row that the callers added just before sending;
-                // MessageID or the failure flag is written onto this row, so no other row may be
-                // appended between the add and this line.
-                int count = CurrencyList.Count() - 1;
+                // MessageID or the failure flag is written onto pendingRow, the optimistic row that
+                // the caller added for this send.
                 if (imgFlag == "0" && IsShowReply)
                 {
                     // Replies are sent as name, quoted text and body joined by "☹", the same
@@ -1192,15 +1196,15 @@ namespace CyviRo.ViewModels.Chats
                 // with sended.
                 if (Item.groupId == 0)
                 {
-                    CurrencyList[count].sended = true;
+                    pendingRow.sended = true;
                 }
                 else
                 {
                     ResultInsertMessage Rs_Message = await App._connectAPI.InsertMessageInGroup(IDCrrrent, donviID, IDCrrrent, listIdString, tbody, imgFlag, Item.groupId, Item.groupCode, Fbase);
                     if (Rs_Message != null)
                     {
-                        CurrencyList[count].MessageID = Rs_Message.MessageID;
-                        CurrencyList[count].IsShowDelete = true;
+                        pendingRow.MessageID = Rs_Message.MessageID;
+                        pendingRow.IsShowDelete = true;
 
                         LichSuModel ItemExsits = await _historySQLite.GetItemAsync(Item.groupId);
                         var url_Icon = App._common.GetIconGroup(Item.groupCode, Item.groupId);
@@ -1238,7 +1242,7 @@ namespace CyviRo.ViewModels.Chats
                     {
                         // A null insert result leaves the row without a MessageID and marks it
                         // with sended.
-                        CurrencyList[count].sended = true;
+                        pendingRow.sended = true;
                     }
 
                 }
@@ -1320,15 +1324,16 @@ namespace CyviRo.ViewModels.Chats
         {
             CurrencyList.Add(new ListMessageDetail() { Message = path, CreateDate = DateTime.Now, Avatar = urlAvatarCurrent, StrDate = DateTime.Now.ToString("HH:mm dd/MM", CultureInfo.InvariantCulture), IsIncoming = true, MessageType = "1", IsGroup = true });
             GoBottom?.Execute(CurrencyList.LastOrDefault());
+            var pendingRow = CurrencyList.LastOrDefault();
 
             string result = await App._connectAPI.UploadFile(path, "ChatImg_", false);
             if (!string.IsNullOrEmpty(result))
             {
                 string urlAfter = result.Replace("~", "");
-                sendMessage("1", urlAfter);
+                sendMessage("1", urlAfter, pendingRow);
             }
             else
-                CurrencyList.LastOrDefault().sended = true;
+                pendingRow.sended = true;
         }
         private async Task Video_Up(string path)
         {
@@ -1339,9 +1344,10 @@ namespace CyviRo.ViewModels.Chats
                 _folderNew = CreateDirectoryHelper.CreateNewVideoPath();
 
                 // The local path and a thumbnail are shown at once as a pending row; failures
-                // later mark that row through LastOrDefault, which is the last row at that moment.
+                // later mark that row.
                 CurrencyList.Add(new ListMessageDetail() { Message = path, CreateDate = DateTime.Now, Avatar = urlAvatarCurrent, StrDate = DateTime.Now.ToString("HH:mm dd/MM", CultureInfo.InvariantCulture), imageSource = DependencyService.Get<IThumbnailVideo>().GenerateThumbImage(path, 1), IsIncoming = true, MessageType = "2", IsGroup = true });
                 GoBottom?.Execute(CurrencyList.LastOrDefault());
+                var pendingRow = CurrencyList.LastOrDefault();
 
                 // Compression and upload run off the calling thread; the caller returns once the
                 // placeholder row is shown, so IsBusy in CM_ChooseVideo clears before the upload
@@ -1358,15 +1364,15 @@ namespace CyviRo.ViewModels.Chats
                             // last character before use, unlike the image upload which only drops
                             // "~".
                             string urlAfter = result.Substring(1, result.Length - 2);
-                            sendMessage("2", urlAfter);
+                            sendMessage("2", urlAfter, pendingRow);
                         }
                         else
                         {
-                            CurrencyList.LastOrDefault().sended = true;
+                            pendingRow.sended = true;
                         }
                     }
                     else
-                        CurrencyList.LastOrDefault().sended = true;
+                        pendingRow.sended = true;
                 });
 
 
@@ -1397,17 +1403,18 @@ namespace CyviRo.ViewModels.Chats
                         DateTime dateTime = DateTime.Now;
                         CurrencyList.Add(new ListMessageDetail() { Message = File_New.FilePath, CreateDate = dateTime, Avatar = urlAvatarCurrent, StrDate = dateTime.ToString("HH:mm dd/MM", CultureInfo.InvariantCulture), IsIncoming = true, MessageType = "4", fileName = File_New.FileName, IsGroup = true });
                         GoBottom?.Execute(CurrencyList.LastOrDefault());
+                        var pendingRow = CurrencyList.LastOrDefault();
 
                         string result = await App._connectAPI.UploadFileByte(File_New.FileName, File_New.DataArray);
                         if (string.IsNullOrEmpty(result) == false)
                         {
                             string urlAfter = result.Substring(1, result.Length - 2);
-                            CurrencyList.LastOrDefault().Message = App._connectAPI.Url_Web + urlAfter;
-                            sendMessage("4", urlAfter);
+                            pendingRow.Message = App._connectAPI.Url_Web + urlAfter;
+                            sendMessage("4", urlAfter, pendingRow);
                         }
                         else
                         {
-                            CurrencyList.LastOrDefault().sended = true;
+                            pendingRow.sended = true;
                         }
 
 

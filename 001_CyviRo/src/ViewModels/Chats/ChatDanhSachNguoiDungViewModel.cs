@@ -32,7 +32,7 @@ namespace CyviRo.ViewModels.Chats
         /// Flat directory list as read from SQLite; the filters and search scan this, not the
         /// grouped view.
         /// </summary>
-        private List<DanhBaObject> _datanotgroup;
+        private List<DanhBaObject> _datanotgroup = new List<DanhBaObject>();
         private IDanhBaSQLite danhbasqlite = new DanhBaSQLite();
         public ObservableCollection<Grouping<string, DanhBaObject>> DanhbaGrouped
         {
@@ -76,7 +76,7 @@ namespace CyviRo.ViewModels.Chats
                 {
                     // When departments were selected, positions narrow that result; otherwise
                     // positions are matched against the whole directory.
-                    if (danhbalist?.Count > 0)
+                    if (App.listSearches?.Count > 0)
                     {
                         foreach (var cv in App.listSearches_CV)
                         {
@@ -173,8 +173,8 @@ namespace CyviRo.ViewModels.Chats
                 // Matching ignores case and diacritics on both sides, so a search for "nguyen"
                 // finds "Nguyễn".
                 string keyword = App._common.RemoveUnicode(text.ToLower());
-                // Throws if the directory has not finished loading, because _datanotgroup is still
-                // null.
+                // Finds nothing if the directory has not finished loading, because _datanotgroup is
+                // still empty.
                 var danhbalist = _datanotgroup.Where(x => App._common.RemoveUnicode(x.FullName).ToLower().Contains(keyword)).ToList();
                 var q = from danhba in danhbalist
                         orderby danhba.FullName
@@ -185,7 +185,7 @@ namespace CyviRo.ViewModels.Chats
             }
             else
             {
-                DanhbaGrouped = new ObservableCollection<Grouping<string, DanhBaObject>>(dataAll);
+                DanhbaGrouped = new ObservableCollection<Grouping<string, DanhBaObject>>(dataAll ?? new List<Grouping<string, DanhBaObject>>());
             }
             IsLoading = false;
             IsBusy = false;

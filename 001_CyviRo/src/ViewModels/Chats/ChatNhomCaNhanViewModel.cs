@@ -905,7 +905,12 @@ namespace CyviRo.ViewModels.Chats
         /// Sends one message to the server with its push payload, then upserts the group's local
         /// history row. The caller must already have appended the matching row to CurrencyList.
         /// </summary>
-        public async void sendMessage(string imgFlag, string tbody)
+        public void sendMessage(string imgFlag, string tbody)
+        {
+            sendMessage(imgFlag, tbody, CurrencyList.LastOrDefault());
+        }
+
+        private async void sendMessage(string imgFlag, string tbody, ListMessageDetail row)
         {
             try
             {
@@ -920,7 +925,7 @@ namespace CyviRo.ViewModels.Chats
 
                 // The row index is taken before any await, so rows added while the request is in
                 // flight do not take the server MessageID.
-                int countCurrency = CurrencyList.Count - 1;
+                int countCurrency = CurrencyList.IndexOf(row);
 
 
                 if (imgFlag == "0" && IsShowReply)
@@ -949,7 +954,7 @@ namespace CyviRo.ViewModels.Chats
                 clsFb.data.logout = "No";
                 clsFb.data.flagGroup = "0";
 
-                TextMessage = "";
+                if (imgFlag == "0") TextMessage = "";
 
                 // A groupId of 0 is never sent to the server. The row is only marked with sended.
                 if (Item.groupId != 0)
@@ -1043,6 +1048,7 @@ namespace CyviRo.ViewModels.Chats
                             });
                             GoBottom?.Execute(CurrencyList.LastOrDefault());
 
+                            var fileRow = CurrencyList.LastOrDefault();
                             var filePath = await App._connectAPI.UploadFileByte(fileData.FileName, fileData.DataArray);
                             if (!string.IsNullOrEmpty(filePath))
                             {
@@ -1050,12 +1056,12 @@ namespace CyviRo.ViewModels.Chats
                                 // stripped. For example, a 12-character response leaves the 10
                                 // characters in between.
                                 string path = filePath.Substring(1, filePath.Length - 2);
-                                CurrencyList.LastOrDefault().Message = App._connectAPI.Url_Web + path;
-                                sendMessage("4", path);
+                                fileRow.Message = App._connectAPI.Url_Web + path;
+                                sendMessage("4", path, fileRow);
                             }
                             else
                             {
-                                CurrencyList.LastOrDefault().sended = true;
+                                fileRow.sended = true;
                             }
                         }
                         else
@@ -1094,6 +1100,7 @@ namespace CyviRo.ViewModels.Chats
                     IsGroup = true
                 });
                 GoBottom?.Execute(CurrencyList.LastOrDefault());
+                var videoRow = CurrencyList.LastOrDefault();
                 _ = Task.Run(async () =>
                 {
                     var CompressVideo = await DependencyService.Get<IMobileFeature>().CompressVideo(path, _folderNew);
@@ -1103,7 +1110,7 @@ namespace CyviRo.ViewModels.Chats
                         if (!string.IsNullOrEmpty(filePath))
                         {
                             string paths = filePath.Substring(1, filePath.Length - 2);
-                            sendMessage("2", paths);
+                            sendMessage("2", paths, videoRow);
                         }
                         else
                         {

@@ -470,7 +470,7 @@ namespace CyviRo.ViewModels.Chats
         #region Chọn tất cả thành viên
         /// <summary>
         /// Toggles select-all over the visible Items only, so with a filter active it affects just
-        /// the filtered people. Selecting adds entries without checking for ones already there.
+        /// the filtered people. Selecting adds entries only for people not already there.
         /// Deselecting removes each visible person's entry.
         /// </summary>
         public Command GoCheckAll => new Command(async () =>
@@ -491,7 +491,7 @@ namespace CyviRo.ViewModels.Chats
                     foreach (var item in Items)
                     {
                         item.IsSelected = true;
-                        if (item.UserID != IDCrrrent)
+                        if (item.UserID != IDCrrrent && !ListItemSelected.Any(x => x.UserID == item.UserID))
                         {
                             ListItemSelected.Add(new DanhBaObject
                             {
@@ -519,6 +519,8 @@ namespace CyviRo.ViewModels.Chats
             }
             catch (Exception ex)
             {
+                _common.HideLoading();
+                IsBusy = false;
                 Debugger.Break();
             }
         });

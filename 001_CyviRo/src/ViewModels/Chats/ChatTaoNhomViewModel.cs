@@ -28,7 +28,7 @@ namespace CyviRo.ViewModels.Chats
         private bool _isSelectedAll;
         private ICommon _common;
         private ObservableCollection<DanhBaObject> _item;
-        private ObservableCollection<DanhBaObject> dataAll;
+        private ObservableCollection<DanhBaObject> dataAll = new ObservableCollection<DanhBaObject>();
         private ObservableCollection<DanhBaObject> _itemSelected;
 
         private ObservableCollection<ListDonVi> _listDV;
@@ -111,9 +111,8 @@ namespace CyviRo.ViewModels.Chats
             base.OnNavigatedTo(parameters);
             if (parameters.GetNavigationMode() == NavigationMode.New)
             {
-                // getDanhBa is async void and is not awaited, so dataAll stays null until it
-                // finishes; a return navigation before then reaches dataAll while it is still
-                // null.
+                // getDanhBa is async void and is not awaited, so dataAll stays empty until it
+                // finishes; a return navigation before then filters an empty directory.
                 getDanhBa();
                 // Both lookups are async void, so this task ends before _listDV and _listCV are
                 // filled; GoFilter can pass null lists if it runs first.
@@ -291,12 +290,11 @@ namespace CyviRo.ViewModels.Chats
                         {
                             ListItemSelected = new ObservableCollection<DanhBaObject>();
                         }
-                        // Rows that are already selected are added again, so selecting one person
-                        // and then using select-all lists that person twice.
+                        // Rows that are already selected are not added again.
                         foreach (var item in Items)
                         {
                             item.IsSelected = true;
-                            if (item.UserID != IDCrrrent)
+                            if (item.UserID != IDCrrrent && !ListItemSelected.Any(x => x.UserID == item.UserID))
                             {
                                 ListItemSelected.Add(new DanhBaObject
                                 {

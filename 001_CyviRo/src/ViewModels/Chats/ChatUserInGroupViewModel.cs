@@ -107,13 +107,13 @@ namespace CyviRo.ViewModels.Chats
                     {
                         var keyword = App._common.RemoveUnicode(text.ToLower());
                         // The search ignores case and diacritics on both sides. dataAll stays null
-                        // until GetListData finishes, so a search before then throws.
-                        var ds = dataAll.Where(x => App._common.RemoveUnicode(x.FullName).ToLower().Contains(keyword)).ToList();
+                        // until GetListData finishes, so a search before then finds nothing.
+                        var ds = (dataAll ?? new List<ListUser>()).Where(x => App._common.RemoveUnicode(x.FullName).ToLower().Contains(keyword)).ToList();
                         Items = new ObservableCollection<ListUser>(ds);
                     }
                     else
                     {
-                        Items = new ObservableCollection<ListUser>(dataAll);
+                        Items = new ObservableCollection<ListUser>(dataAll ?? new List<ListUser>());
                     }
                     IsLoading = false;
                     IsBusy = false;

@@ -1011,7 +1011,12 @@ namespace CyviRo.ViewModels.Chats
             }
         }
 
-        public async void sendMessageAsync(string imgFlag, string tbody)
+        public void sendMessageAsync(string imgFlag, string tbody)
+        {
+            sendMessageAsync(imgFlag, tbody, CurrencyList.LastOrDefault());
+        }
+
+        private async void sendMessageAsync(string imgFlag, string tbody, ListMessageDetail row)
         {
             try
             {
@@ -1025,10 +1030,9 @@ namespace CyviRo.ViewModels.Chats
                     notification = new objNotifis(),
                     data = new objdata()
                 };
-                // The index of the last list item is captured before any await, so the server
-                // MessageID is written to the item that was last when sending began, not to
-                // whatever is last when the reply arrives.
-                int lastMessage = CurrencyList.Count - 1;
+                // The index of the caller's row is captured before any await, so the server
+                // MessageID is written to that row, not to whatever is last when the reply arrives.
+                int lastMessage = CurrencyList.IndexOf(row);
 
                
                     // Replies are sent as name ☹ quoted text ☹ new text; the receiving side and
@@ -1206,6 +1210,7 @@ namespace CyviRo.ViewModels.Chats
 
                 // đi tới dòng từ tin nhắn cuối cùng
                 GoBottom?.Execute(CurrencyList.LastOrDefault());
+                var imageRow = CurrencyList.LastOrDefault();
 
                 // chèn hình
                 string subPath = await App._connectAPI.UploadFile(path, "ChatImg_", false);
@@ -1216,7 +1221,7 @@ namespace CyviRo.ViewModels.Chats
                     // Image upload results are only stripped of "~", unlike video and file
                     // results, which drop their first and last characters.
                     string subFullPath = subPath.Replace("~", "");
-                    sendMessageAsync("1", subFullPath);
+                    sendMessageAsync("1", subFullPath, imageRow);
                 }
                 else
                 {

@@ -47,9 +47,9 @@ namespace CyviRo.ViewModels.Chats.Modal
                     {
                         
                         // The file name is the text after the last '/'. For a name with no dot,
-                        // Split('.')[1] throws before the try block, and IsBusy then stays true.
+                        // no MIME type is looked up.
                         string nameFile = UrlImage.Split('/').Last();
-                        var ss = App._common.GetTypeMime(nameFile.Split('.')[1]);
+                        var ss = nameFile.Contains(".") ? App._common.GetTypeMime(nameFile.Split('.')[1]) : null;
                         _common.ShowLoading("Đang tải ảnh");
                         // If a file with this name already exists, the download is skipped and
                         // only a toast is shown, so re-saving the same image never overwrites it.

@@ -126,7 +126,7 @@ namespace CyviRo.ViewModels.Chats.Modal
                     rs.ID = item.DonViID;
                     DanhSachNhom.Add(rs);
                 }
-
+                _dsNhomAll = DanhSachNhom.ToList();
             }
         }
         #region -- Public helpers --
@@ -185,10 +185,8 @@ namespace CyviRo.ViewModels.Chats.Modal
                         {
                             var keyword = App._common.RemoveUnicode(value.ToLower());
                             _keyword = keyword;
-                            // Searches only _dsNhomAll, so unit entries added in getDSNhom never
-                            // appear in results and are only restored when the keyword is
-                            // cleared... no: clearing also uses _dsNhomAll, so after any search
-                            // the unit entries are gone from the list.
+                            // Searches _dsNhomAll, which holds the server groups and the unit
+                            // entries added in getDSNhom; clearing the keyword restores them all.
                             var arr = _dsNhomAll
                             .Where(x => _common.RemoveUnicode(x.groupName).ToLower().Contains(_keyword))
                             .OrderByDescending(x => x.groupId)
@@ -274,11 +272,14 @@ namespace CyviRo.ViewModels.Chats.Modal
                                 {
                                     item.groupName = rs.groupName;
                                     item.groupId = rs.groupId;
-                                    // Not awaited: IsBusy is cleared before the send completes,
-                                    // and the loading indicator is hidden only inside
-                                    // SendDataToServer on success, so a failed send leaves it
-                                    // showing.
+                                    // Not awaited: SendDataToServer clears IsBusy and hides the
+                                    // loading indicator when the send ends.
                                     SendDataToServer(item);
+                                }
+                                else
+                                {
+                                    _common.HideLoading();
+                                    IsBusy = false;
                                 }
 
                             }
@@ -286,7 +287,6 @@ namespace CyviRo.ViewModels.Chats.Modal
                             {
                                 SendDataToServer(item);
                             }
-                            IsBusy = false;
                         }
                     }
                     catch (Exception)
@@ -300,6 +300,8 @@ namespace CyviRo.ViewModels.Chats.Modal
         }
         public async void SendDataToServer(resultDanhSachNhom item)
         {
+            try
+            {
             // The server base URL is stripped so the message carries a relative path.
             var textB = urlImage.Replace(App._connectAPI.Url_Web, "");
             // A known imgFlag supplies the notification text; otherwise the path itself is used.
@@ -360,6 +362,16 @@ namespace CyviRo.ViewModels.Chats.Modal
                 }
                 _common.HideLoading();
                 
+            }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("share " + ex.ToString());
+            }
+            finally
+            {
+                _common.HideLoading();
+                IsBusy = false;
             }
         }
         /// <summary>

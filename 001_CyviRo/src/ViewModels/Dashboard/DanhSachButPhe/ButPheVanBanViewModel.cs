@@ -395,7 +395,8 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
                                 {
                                     // Appending "" turns a null ID into an empty string rather
                                     // than a null key.
-                                    ListNguoiDung_ThamMuu.Add(items.NguoiDungID + "", items.PhongBanID + "");
+                                    if (items.isCheck)
+                                        ListNguoiDung_ThamMuu.Add(items.NguoiDungID + "", items.PhongBanID + "");
                                 }
                             }
                             Dictionary<string, string> ListNguoiDung_PhoiHop = new Dictionary<string, string>();
@@ -403,7 +404,8 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
                             {
                                 foreach (var items in _lstDanhSachNguoiDung_phoihop)
                                 {
-                                    ListNguoiDung_PhoiHop.Add(items.NguoiDungID + "", items.PhongBanID + "");
+                                    if (items.isCheck)
+                                        ListNguoiDung_PhoiHop.Add(items.NguoiDungID + "", items.PhongBanID + "");
                                 }
                             }
 
@@ -412,7 +414,8 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
                             {
                                 foreach (var items in _lstDanhSachNguoiDung_theodoi)
                                 {
-                                    ListNguoiDung_TheoDoi.Add(items.NguoiDungID + "", items.PhongBanID + "");
+                                    if (items.isCheck)
+                                        ListNguoiDung_TheoDoi.Add(items.NguoiDungID + "", items.PhongBanID + "");
                                 }
                             }
                             if (await App._connectAPI

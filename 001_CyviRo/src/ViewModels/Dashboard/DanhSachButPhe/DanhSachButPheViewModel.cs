@@ -227,8 +227,8 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
                 };
 
                 List<LstVanBanModel> temp = await App._connectAPI.listButPheVanBanCXL(PageIndex);
-                // When the first request returns null, IsLoadingInit stays true and IsHaveData
-                // stays true, so the empty state is never shown.
+                // When the first request returns null, the spinner is cleared and the empty
+                // state is shown.
                 if (temp != null)
                 {
                     foreach (LstVanBanModel item in temp)
@@ -256,9 +256,14 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
                     }
                     DanhSachButPhe.AddRange(temp);
                     IsPhanTrang = temp?.Count >= 10 ? true : false;
-                    // IsHaveData drives the empty state; it is false only when the first page came
-                    // back with no items.
+                    // IsHaveData drives the empty state; it is false when the first page came
+                    // back with no items or the request failed.
                     IsHaveData = temp?.Count > 0 ? true : false;
+                    IsLoadingInit = false;
+                }
+                else
+                {
+                    IsHaveData = false;
                     IsLoadingInit = false;
                 }
             }

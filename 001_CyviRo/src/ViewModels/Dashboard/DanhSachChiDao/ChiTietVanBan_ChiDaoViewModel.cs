@@ -59,12 +59,11 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
 			{
 				return new Xamarin.Forms.Command(async () =>
 				{
-					if (IsBusy) return;
+					if (IsBusy || ChiTiet_QuaTrinh?.vanban == null) return;
 					IsBusy = true;
 
 					var parameters = new NavigationParameters();
-					// Needs ChiTiet_QuaTrinh loaded; tapping before the detail arrives throws on
-					// the null model.
+					// Needs ChiTiet_QuaTrinh loaded; taps before the detail arrives are ignored.
 					parameters.Add("ButPheVanBanID", ChiTiet_QuaTrinh.vanban.vanBanDenID);
 					parameters.Add("QuaTrinhID", _QuaTrinhID);
 					parameters.Add("Model", ChiTiet_QuaTrinh.vanban);
@@ -148,13 +147,12 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
 			{
 				return new Xamarin.Forms.Command(async () =>
 				{
-					// The overlay is shown before the IsBusy check, so a tap while busy leaves it
-					// visible.
-					_common.ShowLoading("Đang vào nhóm...");
+					// The overlay is shown only once the IsBusy check has passed.
 					try
 					{
 						if (IsBusy) return;
 						IsBusy = true;
+						_common.ShowLoading("Đang vào nhóm...");
 						Models.Chats.resultDanhSachNhom infoGr = null;
 						long ID;
 						// Uses the incoming ID whenever it is zero or above, so the outgoing ID is

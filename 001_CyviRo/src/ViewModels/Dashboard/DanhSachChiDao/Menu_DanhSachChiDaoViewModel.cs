@@ -345,9 +345,12 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
                             return IsPhanTrang;
                         }
                     };
+                    var danhSach = DanhSachChiDao;
                     // Fetches the first page with the same filters that later pages use. A null
                     // unit or executor is passed as null.
                     var result = await App._connectAPI.listChiDaoInsApp(TuNgay, DenNgay, DonViItem?.Value?.ToString(), NguoiThucHienItem?.Value?.ToString(), PageIndex);
+                    if (danhSach != DanhSachChiDao)
+                        return;
                     if (result != null)
                     {
                         foreach (var item in result)

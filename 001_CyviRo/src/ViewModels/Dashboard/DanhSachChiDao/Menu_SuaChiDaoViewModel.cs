@@ -103,15 +103,18 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
                             // Unlike the create screen, the assignee is read without null checks
                             // here, so a save with no assignee item or value ends in the catch
                             // instead of sending an empty assignee.
-                            await App._connectAPI.SuaChiDao(_ChidaoID, NoiDung, hanxulySent, DonViItem.Value.ToString(), NguoiThucHienItem.Value.ToString());
-                            // The page is left only after the update call returns; if it throws,
-                            // the catch runs and the user stays on the form.
-                            await NavigationService.GoBackAsync();
+                            // The page is left only when the update succeeds; otherwise the user
+                            // stays on the form with a message.
+                            if (await App._connectAPI.SuaChiDao(_ChidaoID, NoiDung, hanxulySent, DonViItem.Value.ToString(), NguoiThucHienItem.Value.ToString()) != -1)
+                                await NavigationService.GoBackAsync();
+                            else
+                                App._common.Toast("Lưu không thành công", 3000, 1, "style", "background");
                         }
                     }
                     catch (Exception ex)
                     {
                         Debugger.Break();
+                        App._common.Toast("Lưu không thành công", 3000, 1, "style", "background");
                     }
                     // Loading is hidden and IsBusy cleared after both the validation toasts and
                     // the catch, so a failed save does not leave the command locked.
@@ -191,10 +194,13 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
                     // were.
                     HanXuLy = DateTime.Parse(chidaoitem.HanXuLy);
                 }
+                else
+                    App._common.Toast("Tải dữ liệu không thành công", 3000, 1, "style", "background");
             }
             catch (Exception ex)
             {
                 Debugger.Break();
+                App._common.Toast("Tải dữ liệu không thành công", 3000, 1, "style", "background");
             }
 
             App._common.HideLoading();

@@ -89,14 +89,14 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
             {
                 return new Command<ThongKeChiDaoList_Model>(async (obj) =>
                 {
-                    // The overlay is shown before the IsBusy check. An early return leaves it up.
-                    _common.ShowLoading("Đang vào nhóm...");
+                    // The overlay is shown after the IsBusy check.
                     try
                     {
                         if (IsBusy)
                             return;
 
                         IsBusy = true;
+                        _common.ShowLoading("Đang vào nhóm...");
 
                         long ID = obj.VanBanDenID;
                         // "1" is passed unchanged as the second argument, the same as in the user
@@ -212,9 +212,8 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
                             {
                                 //file đính kèm
                                 item.Lst_FileDinhKem = new List<FileDinhKem>();
-                                // A null TrangThai throws here. The exception goes to the
-                                // infinite-scroll collection, not to InitData's catch.
-                                item.TrangThai = item.TrangThai.Replace("<br/>", " ");
+                                // A null TrangThai stays null.
+                                item.TrangThai = item.TrangThai?.Replace("<br/>", " ");
                                 if (!string.IsNullOrEmpty(item.DinhKem))
                                 {
                                     // This uses the same "ID|FileName" entries separated by '☺' as
@@ -265,7 +264,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
                     {
                         //file đính kèm
                         item.Lst_FileDinhKem = new List<FileDinhKem>();
-                        item.TrangThai = item.TrangThai.Replace("<br/>", " ");
+                        item.TrangThai = item.TrangThai?.Replace("<br/>", " ");
                         if (!string.IsNullOrEmpty(item.DinhKem))
                         {
                             string[] arrFile = item.DinhKem.Split('☺');

@@ -125,21 +125,21 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
             {
                 return new Command(async () =>
                 {
-                    // The loading overlay appears before the IsBusy check, so a second tap while
-                    // busy leaves it showing.
-                    _common.ShowLoading("Đang vào nhóm...");
+                    // The loading overlay appears only after the IsBusy check, so a second tap
+                    // while busy does not show it.
                     try
                     {
                         if (!IsBusy)
                         {
                             IsBusy = true;
-                            // A VanBanDenID of 0 picks the incoming ID here, but the title and
-                            // type below need it to be above 0. So a 0 ID joins with the outgoing
-                            // title and type "5".
+                            _common.ShowLoading("Đang vào nhóm...");
+                            // A VanBanDenID of 0 picks the incoming ID here, and the title and
+                            // type below use the same test. So a 0 ID joins with the incoming
+                            // title and type "4".
                             long FlagIDGroup = ChiTiet_QuaTrinh.vbden?.VanBanDenID >= 0 ? long.Parse(ChiTiet_QuaTrinh.vbden?.VanBanDenID.ToString()) : long.Parse(ChiTiet_QuaTrinh.vbdi?.VanBanDiID?.ToString());
                             var info = await App._connectAPI.CheckGroupCongViec(
-                                ChiTiet_QuaTrinh.vbden?.VanBanDenID > 0 ? ChiTiet_QuaTrinh.vbden?.TrichYeu : ChiTiet_QuaTrinh.vbdi?.TrichYeu,
-                                ChiTiet_QuaTrinh.vbden?.VanBanDenID > 0 ? "4" : "5",
+                                ChiTiet_QuaTrinh.vbden?.VanBanDenID >= 0 ? ChiTiet_QuaTrinh.vbden?.TrichYeu : ChiTiet_QuaTrinh.vbdi?.TrichYeu,
+                                ChiTiet_QuaTrinh.vbden?.VanBanDenID >= 0 ? "4" : "5",
                                 FlagIDGroup,
                                 App._appSetting.UserID,
                                 App._appSetting.DonViID);

@@ -436,7 +436,7 @@ namespace CyviRo.ViewModels.Dashboard
                 var _event = new CalendarEvent();
                 var reminder = new CalendarEventReminder
                 {
-                    TimeBefore = item.NgayNhacNho.TimeOfDay,
+                    TimeBefore = TimeSpan.Zero,
                     Method = CalendarReminderMethod.Alert
                 };
 

@@ -93,7 +93,7 @@ namespace CyviRo.ViewModels.LichCongTac
                     IsBusy = true;
                     try
                     {
-                        bool isRec = false;
+                        bool isRec = true;
                         var comf = await UserDialogs.Instance.ConfirmAsync(new ConfirmConfig
                         {
                             Message = "Xác nhận xóa ?",
@@ -119,13 +119,14 @@ namespace CyviRo.ViewModels.LichCongTac
                                 // A calendar event is matched to the reminder by its Location
                                 // holding the reminder ID.
                                 var currEvent = events.Where(x => x.Location == obj.ID.ToString()).FirstOrDefault();
-                                isRec = await App._dependency.RecurringEvents()?.DeleteEvent(currEvent);
+                                if (currEvent != null)
+                                    isRec = await App._dependency.RecurringEvents()?.DeleteEvent(currEvent);
                                 Thread.Sleep(1500);
                             }
 
                             // Success needs both the server delete (status not -1) and the
-                            // calendar delete. With no events in range isRec stays false, so the
-                            // failure toast shows.
+                            // calendar delete. With no matching event in range isRec stays true, so
+                            // only the server result decides.
                             if (status != -1 && isRec)
                             {
                                 this.InitData();

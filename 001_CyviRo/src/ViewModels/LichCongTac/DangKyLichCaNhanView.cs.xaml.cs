@@ -109,10 +109,10 @@ namespace CyviRo.ViewModels.LichCongTac
                     IsBusy = true;
                     try
                     {
-                        // Unlike the constructor, these keep the current time of day, so adding
-                        // Gio afterwards shifts the sent time past the chosen hour.
-                        NgayGio = DateTime.Now;
-                        NgayGio_end = DateTime.Now.AddDays(1);
+                        // Like the constructor, these keep only the date, so adding Gio
+                        // afterwards gives the chosen hour.
+                        NgayGio = DateTime.Now.Date;
+                        NgayGio_end = DateTime.Now.AddDays(1).Date;
 
                     }
                     catch (Exception ex)
@@ -164,6 +164,8 @@ namespace CyviRo.ViewModels.LichCongTac
                     }
                     catch (Exception ex)
                     {
+                        App._common.HideLoading();
+                        App._common.Toast("Lỗi đường truyền..!.", 2000, 1, "style", "background");
                         System.Diagnostics.Debugger.Break();
                     }
                     IsBusy = false;

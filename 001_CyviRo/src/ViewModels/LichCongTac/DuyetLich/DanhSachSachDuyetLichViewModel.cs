@@ -46,14 +46,16 @@ namespace CyviRo.ViewModels.LichCongTac.DuyetLich
 
         /// <summary>
         /// Each command shares the IsBusy gate, so a second tap while a dialog or request is open
-        /// is dropped. IsBusy is reset only after the awaited steps finish, so an exception thrown
-        /// there would leave it stuck true.
+        /// is dropped. GoDuyet resets IsBusy even when an awaited step throws; the other commands
+        /// reset it only after their awaited steps finish.
         /// </summary>
         public Command GoDuyet => new Command<DanhSachDuyetLich_Model>(async (obj) =>
         {
             if (IsBusy)
                 return;
             IsBusy = true;
+            try
+            {
             var result = await UserDialogs.Instance.ConfirmAsync(new ConfirmConfig()
             {
                 Message = "Ông/Bà có chắc muốn duyệt?",
@@ -77,7 +79,15 @@ namespace CyviRo.ViewModels.LichCongTac.DuyetLich
                     App._common.Toast("Duyệt không thành công.", 2000, 3, "style", "background");
                 }
             }
-            IsBusy = false;
+            }
+            catch (Exception)
+            {
+                Debugger.Break();
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         });
 
         public Command GoHuyDuyet => new Command<DanhSachDuyetLich_Model>(async (obj) =>

@@ -98,12 +98,14 @@ namespace CyviRo.ViewModels.LichCongTac.DuyetLich
                     MessagingCenter.Send("", "reloadDanhSachDuyetLich");
                     await NavigationService.GoBackAsync();
                 }
-                // If an exception is thrown, this line is skipped and the loading overlay stays
-                // visible.
+                // If an exception is thrown, this line is skipped and the catch block hides the
+                // loading overlay.
                 App._common.HideLoading();
             }
             catch (Exception)
             {
+                App._common.HideLoading();
+                App._common.Toast("Lỗi đường truyền..!.", 2000, 1, "style", "background");
                 Debugger.Break();
             }
             IsBusy = false;

@@ -42,13 +42,12 @@ namespace CyviRo.ViewModels.LichCongTac.DuyetLich
 
             IsBusy = true;
             IsLoading = true;
-            // Empty search text leaves the current grouping as is; it does not restore the full
-            // list.
-            if (!string.IsNullOrEmpty(text))
+            // Empty search text matches every item, so the full list is shown again.
+            if (!string.IsNullOrEmpty(text) || dataSearch_Last?.Count > 0)
             {
                 // Both the keyword and the names are lowercased and diacritics are removed, so
                 // "Nguyen" matches "Nguyễn".
-                var keyword = text.ToLower();
+                var keyword = (text ?? string.Empty).ToLower();
                 keyword = App._common.RemoveUnicode(keyword);
                 if (dataSearch_Last?.Count > 0)
                 {

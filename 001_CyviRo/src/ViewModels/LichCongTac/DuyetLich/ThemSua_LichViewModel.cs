@@ -341,7 +341,7 @@ namespace CyviRo.ViewModels.LichCongTac.DuyetLich
                     {
                         foreach (var item in LstThanhPhanThamDu_trong)
                         {
-                            if (_thanhphan.Contains(item.Ma))
+                            if (("," + _thanhphan).Contains("," + item.Ma + ","))
                             {
                                 item.isCheck = true;
                             }
@@ -353,7 +353,7 @@ namespace CyviRo.ViewModels.LichCongTac.DuyetLich
 
                         foreach (var item in LstThanhPhanThamDu_Ngoai)
                         {
-                            if (_thanhphanngoai.Contains(item.Ma))
+                            if (("," + _thanhphanngoai).Contains("," + item.Ma + ","))
                             {
                                 item.isCheck = true;
                             }
@@ -448,6 +448,11 @@ namespace CyviRo.ViewModels.LichCongTac.DuyetLich
                     getDanhSachLichCua(result);
                     getDanhSachNguoiChuTri(result);
                 }
+                else
+                {
+                    App._common.Toast("Tải dữ liệu không thành công", 1000, 1, "style", "background");
+                    await NavigationService.GoBackAsync();
+                }
                    
                 
                 IsLoadingInit = false;
@@ -456,6 +461,8 @@ namespace CyviRo.ViewModels.LichCongTac.DuyetLich
             {
                 IsLoadingInit = false;
                 System.Diagnostics.Debugger.Break();
+                App._common.Toast("Tải dữ liệu không thành công", 1000, 1, "style", "background");
+                await NavigationService.GoBackAsync();
             }
         }
         /// <summary>

@@ -56,8 +56,10 @@ namespace CyviRo.ViewModels.MenuLeft.BaoCaoThongKe
         }
         public async void innit()
         {
-
+            try
+            {
             var lstTaiLieu = await App._connectAPI.Get_ThongKeBaoCaoHome();
+            if (lstTaiLieu == null) return;
             foreach (DanhSachLoaiChucNang DSLoaiChucNang in lstTaiLieu.danhSachLoaiChucNang)
             {
                 DSLoaiChucNang.danhSachChucNang_con = new List<DanhSachChucNang>();
@@ -73,6 +75,11 @@ namespace CyviRo.ViewModels.MenuLeft.BaoCaoThongKe
                 }
             }
             ThongKeBaoCao = lstTaiLieu;
+            }
+            catch (Exception)
+            {
+                return;
+            }
         }
     }
 }

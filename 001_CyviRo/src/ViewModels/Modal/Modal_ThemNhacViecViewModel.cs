@@ -390,10 +390,9 @@ namespace CyviRo.ViewModels.Modal
                         ButtomText = "Đồng ý";
                         if (newevent.Reminders?.Count > 0)
                         {
-                            // Overwrites the stored lead time with the start time of day before
-                            // matching it to a picker entry, so only entries equal to that value
-                            // get selected.
-                            ThoiGianThongBao = (newevent.Reminders.FirstOrDefault()).TimeBefore = GioBatDau;
+                            // Takes the stored lead time and matches it to a picker entry, so only
+                            // entries equal to that value get selected.
+                            ThoiGianThongBao = (newevent.Reminders.FirstOrDefault()).TimeBefore;
                             foreach (var item in SourcePiker)
                             {
                                 if (item.Time == newevent.Reminders.FirstOrDefault().TimeBefore)

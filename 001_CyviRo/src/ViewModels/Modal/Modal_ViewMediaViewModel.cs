@@ -97,9 +97,9 @@ namespace CyviRo.ViewModels.Modal
                             {
 
                                 // IDs are one-based, and single quotes are trimmed from both ends
-                                // of the stored URL, while the type and thumbnail are worked out
-                                // from the untrimmed string.
-                                ArrayImage arr = new ArrayImage { ID = i + 1, ImageURL = objcam[i].Trim(new char[] { '\'' }), LoaiFile = GetLoaiFile(objcam[i]), VideoThumb = GetVideoThumb(objcam[i]) };
+                                // of the stored URL, and the type and thumbnail are worked out
+                                // from the trimmed string.
+                                ArrayImage arr = new ArrayImage { ID = i + 1, ImageURL = objcam[i].Trim(new char[] { '\'' }), LoaiFile = GetLoaiFile(objcam[i].Trim(new char[] { '\'' })), VideoThumb = GetVideoThumb(objcam[i].Trim(new char[] { '\'' })) };
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
                                     ArrImage.Add(arr);
@@ -120,7 +120,9 @@ namespace CyviRo.ViewModels.Modal
 			}
             catch (Exception)
 			{
-                // Any exception here skips HideLoading, so the loading indicator stays visible.
+                // Any exception here still hides the loading indicator.
+                _common.HideLoading();
+                _common.Toast("Đường dẫn file Không tồn tại!", 2000, 2, "style", "background");
                 Debugger.Break();
             }
 
@@ -213,7 +215,8 @@ namespace CyviRo.ViewModels.Modal
                                 // The file name is the last URL segment and its extension is taken
                                 // as the text after the first dot, so "a.b.jpg" gives "b".
                                 string filename = myUri.Split('/').Last();
-                                App._common.GetTypeMime(filename.Split('.')[1]);
+                                if (filename.Contains("."))
+                                    App._common.GetTypeMime(filename.Split('.')[1]);
                                 _common.ShowLoading("Đang tải ảnh");
                                 string path = App._common.GetPathFileBase64(filename, filename);
                              

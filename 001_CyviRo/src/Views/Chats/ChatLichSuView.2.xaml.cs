@@ -171,7 +171,7 @@ namespace CyviRo.Views.Chats
                 var px = btnChatBot.TranslationX;
                 var py = btnChatBot.TranslationY;
 
-                if ((px > 0 && px < 40) || (px > ((widthPx / scaleFactor) - (btnChatBot.Width - 15)) && px < ((widthPx / scaleFactor) - (btnChatBot.Width - 15))))
+                if ((px > 0 && px < 40) || (px > ((widthPx / scaleFactor) - (btnChatBot.Width - 15)) && px < (widthPx / scaleFactor)))
                 {
                     // The button starts with RemoveSizeButton="50" in XAML and takes 60 after a
                     // snap.

@@ -15,7 +15,8 @@ namespace CyviRo.Views.DanhBa
         public DanhBaView()
         {
             InitializeComponent();
-            GorollDanhBa += (obj, e) =>
+            // Assigned, not added: only the newest contacts page is kept and scrolled.
+            GorollDanhBa = (obj, e) =>
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {

@@ -100,7 +100,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             label3.SetBinding(Label.IsVisibleProperty, new Binding("HanXuLy", converter: new CyviRo.Converters.CheckNullConverter()));
             Grid.SetRow(label3, 3);
             
-            var spanTitle3 = new Span { Text = "Ngày chỉ đạo: " };
+            var spanTitle3 = new Span { Text = "Hạn xử lý: " };
             spanTitle3.Style = FindResource("SpanBold") as Style;
             var spanDesc3 = new Span();
             spanDesc3.SetBinding(Span.TextProperty, new Binding("HanXuLy"));

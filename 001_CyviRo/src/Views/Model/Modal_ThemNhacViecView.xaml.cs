@@ -16,12 +16,16 @@ namespace CyviRo.Views.Model
 		{
 			// Subscribers must register with sender type object; SelectedItem is null when the
 			// selection is cleared.
-			MessagingCenter.Send<object>((sender as Picker).SelectedItem, "ThoiGianNhacNho");
+			var selectedItem = (sender as Picker).SelectedItem;
+			if (selectedItem != null)
+				MessagingCenter.Send<object>(selectedItem, "ThoiGianNhacNho");
 		}
 
 		void Picker_ItemRecurringSelected (object sender, EventArgs e)
 		{
-			MessagingCenter.Send<object> ((sender as Picker).SelectedItem, "Recurring");
+			var selectedItem = (sender as Picker).SelectedItem;
+			if (selectedItem != null)
+				MessagingCenter.Send<object> (selectedItem, "Recurring");
 		}
 
 		async void btnCapNhat_Clicked (object sender, EventArgs e)

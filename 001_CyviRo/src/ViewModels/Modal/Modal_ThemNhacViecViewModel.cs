@@ -349,9 +349,9 @@ namespace CyviRo.ViewModels.Modal
 
                         var event_tam = new CalendarEvent();
                         CalendarEventReminder reminder = new CalendarEventReminder();
-                        // Uses the time of day of the reminder date as the lead time, e.g. a
-                        // reminder at 08:30 gives 8 h 30 min before.
-                        reminder.TimeBefore = _congViecTrongDiem.NgayNhacNho.TimeOfDay;
+                        // The server keeps no lead time, so the alert fires at the start, as
+                        // when the dashboard copies the task into the calendar.
+                        reminder.TimeBefore = TimeSpan.Zero;
                         reminder.Method = CalendarReminderMethod.Alert;
                         _reminders = reminder;
                         event_tam.Start = _congViecTrongDiem.NgayNhacNho;

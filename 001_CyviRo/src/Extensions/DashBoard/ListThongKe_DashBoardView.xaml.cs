@@ -159,6 +159,7 @@ namespace CyviRo.Extensions.DashBoard
                     // Uses the same exact "0" text test as intQuaHan, with blue in place of red.
                     if (newValue.ToString() == "0")
                     {
+                        obj.fm_ConHan.BackgroundColor = Color.Default;
                         obj.lb_intConHan.TextColor = Color.Gray;
                     }
                     else
@@ -195,6 +196,7 @@ namespace CyviRo.Extensions.DashBoard
                     // of red.
                     if (newValue.ToString() == "0")
                     {
+                        obj.fm_KhongHan.BackgroundColor = Color.Default;
                         obj.lb_intKhongHan.TextColor = Color.Gray;
                     }
                     else

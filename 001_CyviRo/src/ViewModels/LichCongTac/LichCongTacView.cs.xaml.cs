@@ -251,7 +251,7 @@ namespace CyviRo.ViewModels.LichCongTac
 
                 var reminder = new CalendarEventReminder
                 {
-                    TimeBefore = (item.ngayhopStr.AddDays(-1)).TimeOfDay,
+                    TimeBefore = TimeSpan.FromDays(1),
                     Method = CalendarReminderMethod.Alert
                 };
 

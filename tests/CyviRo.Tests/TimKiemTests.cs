@@ -238,5 +238,40 @@ namespace CyviRo.Tests
             Assert.True(task.IsDeleted);
             Assert.Empty(DeviceEvents(1));
         }
+
+        [Fact]
+        public async Task EditingATaskKeepsItsAlertLeadTime()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "NavigationPage/CongViecTrongDiemView");
+            phone.Do("tap " + phone.Find("[toolbar]"));
+            phone.Do("type " + phone.Find("Nhập tiêu đề") + " Việc B");
+            phone.Do("pick " + phone.Find("Chọn thời gian") + " 4");
+            phone.Do("tap " + phone.Find("[button] Thêm"));
+
+            phone.Do("tap " + (phone.Find("Tiêu đề: Việc B") + 2));
+            Assert.Contains("[picker] Chọn thời gian: Trước 15 phút", phone.Screen);
+            phone.Do("type " + phone.Find("Nhập tiêu đề") + " Việc B sửa");
+            phone.Do("tap " + phone.Find("[button] Đồng ý"));
+
+            Assert.Contains("Tiêu đề: Việc B sửa", phone.Screen);
+            var calendar = (await Plugin.Calendars.CrossCalendars.Current.GetCalendarsAsync()).Single(c => c.Name == "Dashboard_Q11_1");
+            var saved = (await Plugin.Calendars.CrossCalendars.Current.GetEventsAsync(calendar, DateTime.Today, DateTime.Today.AddDays(30))).Single();
+            Assert.Equal(TimeSpan.FromMinutes(15), Assert.Single(saved.Reminders).TimeBefore);
+        }
+
+        [Fact]
+        public async Task DeletingATaskThatIsNotInTheDeviceCalendar()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "NavigationPage/CongViecTrongDiemView");
+
+            phone.Do("tap " + (phone.Find("Tiêu đề: Chuẩn bị họp giao") + 1));
+            phone.Do("yes");
+
+            Assert.Contains("Xóa thành công.", phone.Screen);
+            Assert.DoesNotContain("Chuẩn bị họp giao", phone.Screen);
+            Assert.True(phone.Server.CongViecTrongDiem.Single(c => c.ID == 2).IsDeleted);
+        }
     }
 }

@@ -109,11 +109,11 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
             {
                 return new Command<LstVanBanModel>(async (obj) =>
                 {
-                    _common.ShowLoading("Đang vào nhóm...");
                     try
                     {
                         if (IsBusy) return;
                         IsBusy = true;
+                        _common.ShowLoading("Đang vào nhóm...");
                         var infoGr = await App._connectAPI.CheckGroupCongViec(obj.TrichYeu, "4", obj.VanBanDenID, App._appSetting.UserID, App._appSetting.DonViID);
                         _common.HideLoading();
                         if (infoGr != null)

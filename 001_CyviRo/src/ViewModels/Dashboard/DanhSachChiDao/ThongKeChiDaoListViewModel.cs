@@ -111,15 +111,14 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
             {
                 return new Command<ThongKeChiDaoModel>(async (obj) =>
                 {
-                    // The loading overlay is shown before the IsBusy check. When that check
-                    // returns early, the overlay is not hidden here.
-                    _common.ShowLoading("Đang vào nhóm...");
+                    // The loading overlay is shown after the IsBusy check.
                     try
                     {
                         if (IsBusy)
                             return;
 
                         IsBusy = true;
+                        _common.ShowLoading("Đang vào nhóm...");
 
                         long ID = obj.VanBanDenID;
                         // A null result means there is no group to join. The overlay is hidden and

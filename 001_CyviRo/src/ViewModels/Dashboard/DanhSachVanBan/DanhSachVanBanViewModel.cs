@@ -175,13 +175,12 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
 			{
 				return new Xamarin.Forms.Command<Models.DashBoard.VanBan.LstVanBanModel>(async (obj) =>
 				{
-					// The loading overlay is shown before the IsBusy check, so a tap while busy
-					// returns with the overlay still up.
-					_common.ShowLoading("Đang vào nhóm...");
+					// The loading overlay is shown only once the IsBusy check has passed.
 					try
 					{
 						if (IsBusy) return;
 						IsBusy = true;
+						_common.ShowLoading("Đang vào nhóm...");
 						long ID = 0;
 						// Chat groups are keyed by the outgoing ID only for "VanBanDi"; every
 						// other list, including the pending one, uses the incoming ID.

@@ -265,9 +265,8 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
                         //file đính kèm
                         item.Lst_FileDinhKem = new List<FileDinhKem>();
                         // TrangThai arrives with HTML line breaks, which are flattened to spaces
-                        // for plain display. A null TrangThai throws here and ends the load
-                        // through the catch.
-                        item.TrangThai = item.TrangThai.Replace("<br/>", " ");
+                        // for plain display. A null TrangThai stays null.
+                        item.TrangThai = item.TrangThai?.Replace("<br/>", " ");
                         if (!string.IsNullOrEmpty(item.DinhKem))
                         {
                             // DinhKem holds entries separated by '☺', each written "ID|FileName".

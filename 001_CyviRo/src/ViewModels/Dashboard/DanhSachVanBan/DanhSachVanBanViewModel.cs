@@ -477,9 +477,13 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
 					}
 					DanhSachVanBan.AddRange(lst);
 					IsPhanTrang = (lst?.Count >= 10) ? true : false;
-					// With a null result IsLoadingInit stays true and IsHaveData keeps its
-					// optimistic true.
+					// A null result clears the spinner and shows the empty state too (below).
 					IsHaveData = (lst?.Count > 0) ? true : false;
+					IsLoadingInit = false;
+				}
+				else
+				{
+					IsHaveData = false;
 					IsLoadingInit = false;
 				}
 

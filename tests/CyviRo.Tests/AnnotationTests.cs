@@ -106,5 +106,25 @@ namespace CyviRo.Tests
             using (var png = NewestPng(phone))
                 Assert.All(png.Pixels, p => Assert.Equal(0, p.Alpha));
         }
+
+        [Fact]
+        public async Task ForwardLeavesOutADepartmentTickedThenUnticked()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/DanhSachVanBanView", "PhongBanID", "0", "nguoiXuLyID", "0", "trangThai", "QH", "LoaiVanBan", "VanBanDen", "isCheckClickTong", true);
+            phone.Do("tap " + phone.Find("[button] send"));
+            int steps = phone.Server.QuaTrinh.Count;
+
+            phone.Do("tap " + phone.Find("Tham mưu/Xử lý"));
+            phone.Do("tap " + phone.Find("Phòng ban"));
+            phone.Do("tap " + phone.Find("[tap] Phòng Nội vụ"));
+            phone.Do("tap " + phone.Find("[tap] Phòng Tài chính - Kế hoạch"));
+            phone.Do("tap " + phone.Find("[tap] Phòng Tài chính - Kế hoạch"));
+            phone.Do("tap " + phone.Find("Lưu"));
+            phone.Do("tap " + phone.Find("[button] Chuyển"));
+            phone.Do("yes");
+
+            Assert.DoesNotContain(phone.Server.QuaTrinh.Skip(steps), q => q.PhongBanNhanID == 3);
+        }
     }
 }

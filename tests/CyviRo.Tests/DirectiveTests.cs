@@ -154,5 +154,22 @@ namespace CyviRo.Tests
             Assert.DoesNotContain("Rà soát hồ sơ đất đai", phone.Screen);
             Assert.True(phone.Server.ChiDao.Single(c => c.ChiDaoID == 2).IsDeleted);
         }
+
+        [Fact]
+        public async Task ListLabelsTheDeadlineAndAnEditOfADeletedDirectiveSaysItFailed()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("binhtt", Browse);
+            Assert.Contains("Rà soát hồ sơ đất đai tồn đọng trên địa bàn | Nơi phát hành: | Hạn xử lý: ", phone.Screen);
+            Assert.DoesNotContain("Ngày chỉ đạo", phone.Screen);
+
+            phone.Do("tap " + After(phone, "Rà soát hồ sơ đất đai", "description"));
+            phone.Server.ChiDao.Single(c => c.ChiDaoID == 2).IsDeleted = true;
+            phone.Do("type " + phone.Find("Nhập nội dung") + " Rà soát hồ sơ đất đai năm nay");
+            phone.Do("tap " + phone.Find("Lưu"));
+
+            Assert.StartsWith("== Menu_SuaChiDaoView", phone.Screen);
+            Assert.Contains("[toast] Lưu không thành công", phone.Screen);
+        }
     }
 }

@@ -45,19 +45,29 @@ namespace CyviRo.ViewModels.Member
                     }
                     if (IsBusy) return;
                     IsBusy = true;
-                    _common.ShowLoading("Đang xử lý");
-                    if (await App._connectAPI.guiMaXacNhan(Item.UserID, Item.SoDT, Item.Email) > 0)
+                    try
                     {
-                        TitleMessage = "Mã xác thực đã được gửi đến email và số điện thoại. Vui lòng nhập mã xác thực. !";
-                        _common.Alert("", "Mã kích hoạt đã được gửi lại cho bạn vui lòng kiểm tra.", "Ok");
+                        _common.ShowLoading("Đang xử lý");
+                        if (await App._connectAPI.guiMaXacNhan(Item.UserID, Item.SoDT, Item.Email) > 0)
+                        {
+                            TitleMessage = "Mã xác thực đã được gửi đến email và số điện thoại. Vui lòng nhập mã xác thực. !";
+                            _common.Alert("", "Mã kích hoạt đã được gửi lại cho bạn vui lòng kiểm tra.", "Ok");
+                        }
+                        else
+                        {
+                            TitleMessage = "Mã xác thực chưa được gửi đến email và số điện thoại. Vui lòng nhập mã xác thực. !";
+                            await Application.Current.MainPage.DisplayAlert("Thông báo", "Có lỗi xảy ra. Vui lòng thử lại.", "Đóng");
+                        }
                     }
-                    else
+                    catch (Exception)
                     {
-                        TitleMessage = "Mã xác thực chưa được gửi đến email và số điện thoại. Vui lòng nhập mã xác thực. !";
-                        await Application.Current.MainPage.DisplayAlert("Thông báo", "Có lỗi xảy ra. Vui lòng thử lại.", "Đóng");
+                        Debugger.Break();
                     }
-                    _common.HideLoading();
-                    IsBusy = false;
+                    finally
+                    {
+                        _common.HideLoading();
+                        IsBusy = false;
+                    }
                 });
             }
         }
@@ -122,7 +132,9 @@ namespace CyviRo.ViewModels.Member
             }
             catch (Exception)
             {
+                _common.HideLoading();
                 Debugger.Break();
+                await Application.Current.MainPage.DisplayAlert("Thông báo", "Có lỗi xảy ra. Vui lòng thử lại.", "Đóng");
             }
         }
 
@@ -176,7 +188,9 @@ namespace CyviRo.ViewModels.Member
             }
             catch (Exception)
             {
+                _common.HideLoading();
                 Debugger.Break();
+                await Application.Current.MainPage.DisplayAlert("Thông báo", "Có lỗi xảy ra. Vui lòng thử lại.", "Đóng");
             }
         }
     }

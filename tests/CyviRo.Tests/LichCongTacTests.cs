@@ -255,5 +255,46 @@ namespace CyviRo.Tests
             Assert.StartsWith("== DangKyLichCaNhanView", phone.Screen);
             Assert.Equal(2, phone.Screen.Split('\n').Count(l => l.Contains("[tap] " + DateTime.Today.ToString("dd/MM/yyyy"))));
         }
+
+        [Fact]
+        public async Task EditingAnEntryGoneFromTheServerGoesBackInsteadOfABlankForm()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            Open(phone, "admin", "NavigationPage/DanhSachSachDuyetLichView");
+            phone.Server.LichCongTac.Single(l => l.LichCongTacID == 1).IsDeleted = true;
+
+            phone.Do("tap " + RowButton(phone, "08:00:00", "edit"));
+
+            Assert.Contains("[toast] Tải dữ liệu không thành công", phone.Screen);
+            Assert.StartsWith("== DanhSachSachDuyetLichView", phone.Screen);
+        }
+
+        [Fact]
+        public async Task AttendeePickerShowsAllAgainWhenTheSearchIsClearedAndTicksOnlyTheChosenCodes()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.Server.ThanhPhanNgoai.Add(new ApiServer.KhachMoi { Ma = "N11", Ten = "UBND Phường 11", NameSort = "Phường" });
+            Open(phone, "admin", "LichCongTacView");
+            phone.Do("tap " + phone.Find("DraggableViewCustom"));
+            phone.Do("tap " + phone.Find("playlist_add"));
+            phone.Do("tap " + (phone.Find("[row] Hoàng Minh Đức") + 1));
+            phone.Do("tap " + phone.Find("[toolbar] Lưu"));
+            int outside = int.Parse(phone.Screen.Split('\n').Where(l => l.Contains("playlist_add")).ElementAt(1).TrimStart().Split('.')[0]);
+
+            phone.Do("tap " + outside);
+            phone.Do("type " + phone.Find("Tìm kiếm thành viên") + " 11");
+            Assert.DoesNotContain("Sở Nội vụ", phone.Screen);
+            phone.Do("type " + phone.Find("Tìm kiếm thành viên") + " ");
+            Assert.Contains("Sở Nội vụ", phone.Screen);
+            phone.Do("tap " + (phone.Find("[row] UBND Phường 11") + 1));
+            phone.Do("tap " + phone.Find("[toolbar] Lưu"));
+            // Opened again and left with the back key: the ticks follow the chosen codes, "N11,".
+            phone.Do("tap " + outside);
+            phone.Do("back");
+            phone.Do("tap " + outside);
+            phone.Do("tap " + phone.Find("[toolbar] Lưu"));
+
+            Assert.Contains("[entry] Chọn thành phần tham dự ngoài cơ quan: UBND Phường 11,", phone.Screen);
+        }
     }
 }

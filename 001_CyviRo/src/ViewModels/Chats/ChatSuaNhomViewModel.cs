@@ -192,12 +192,12 @@ namespace CyviRo.ViewModels.Chats
                     }
                 }
 
-                // The position filter narrows the unit matches when any exist; otherwise it
-                // searches the whole contact book. With no position filter, the unit matches are
-                // used as they stand.
+                // The position filter narrows the unit matches when units were selected;
+                // otherwise it searches the whole contact book. With no position filter, the unit
+                // matches are used as they stand.
                 if (App.listSearches_CV?.Count != 0)
                 {
-                    if (donvi?.Count > 0)
+                    if (App.listSearches?.Count > 0)
                     {
                         foreach (var item3 in App.listSearches_CV)
                         {

@@ -149,10 +149,10 @@ namespace CyviRo.ViewModels.Chats
                 }
                 if (App.listSearches_CV?.Count != 0)
                 {
-                    // Position ids narrow the unit matches when there are any; with no unit
-                    // matches they are applied to the whole directory. For example, unit {5} and
+                    // Position ids narrow the unit matches when units were selected; with no unit
+                    // selected they are applied to the whole directory. For example, unit {5} and
                     // position {2} keep only members of unit 5 who hold position 2.
-                    if (e?.Count > 0)
+                    if (App.listSearches?.Count > 0)
                     {
                         foreach (string item in App.listSearches_CV)
                         {

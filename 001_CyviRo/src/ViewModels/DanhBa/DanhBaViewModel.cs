@@ -282,10 +282,9 @@ namespace CyviRo.ViewModels.DanhBa
                     }
                     if (App.listSearches_CV?.Count != 0)
                     {
-                        // Position filtering narrows the department result when it found anyone;
-                        // if it found no one, positions are matched against the whole directory
-                        // instead.
-                        if (listDonvi?.Count > 0)
+                        // Position filtering narrows the department result when departments were
+                        // selected; otherwise positions are matched against the whole directory.
+                        if (App.listSearches?.Count > 0)
                         {
                             foreach (var chucvu in App.listSearches_CV)
                             {

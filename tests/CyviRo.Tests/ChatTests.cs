@@ -414,5 +414,69 @@ namespace CyviRo.Tests
             var url = Environment.GetEnvironmentVariable("CYVIRO_API_URL") + "api/" + action + "?" + query + "&push=" + Uri.EscapeDataString(push);
             Assert.True(http.PostAsync(url, null).Result.IsSuccessStatusCode);
         }
+
+        [Fact]
+        public async Task DirectoryFilterOnADepartmentWithNobodyAndAPositionFindsNobody()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            lock (phone.Server)
+                phone.Server.PhongBan.Add(new ApiServer.PhongBan { PhongBanID = 5, DonViID = 1, MaPhongBan = "TP", TenPhongBan = "Phòng Tư pháp" });
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("MenuItem1"));
+            phone.Do("tap " + phone.Find("Trò chuyện mới"));
+
+            phone.Do("tap " + phone.Find("[button] \uE6A2"));
+            phone.Do("tap " + phone.Find("Phòng Tư pháp | 0 thành viên"));
+            phone.Do("tap " + phone.Find("Chức vụ"));
+            phone.Do("tap " + phone.Find("Chuyên viên"));
+            phone.Do("tap " + phone.Find("Đồng ý"));
+
+            Assert.StartsWith("== ChatDanhSachNguoiDungView", phone.Screen);
+            Assert.Contains("Không có kết quả", phone.Screen);
+            Assert.DoesNotContain("Lê Hoàng Cường", phone.Screen);
+        }
+
+        [Fact]
+        public async Task SelectAllAddsAlreadyPickedMembersOnlyOnce()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("MenuItem1"));
+            phone.Do("tap " + phone.Find("Tạo nhóm"));
+            phone.Do("tap " + phone.Find("[row] Hoàng Minh Đức"));
+            phone.Do("tap " + phone.Find("[button] \uE6A2"));
+            phone.Do("tap " + phone.Find("Chức vụ"));
+            phone.Do("tap " + phone.Find("Chuyên viên"));
+            phone.Do("tap " + phone.Find("Đồng ý"));
+            phone.Do("tap " + phone.Find("Chọn tất cả"));
+            Assert.Equal(2, phone.Screen.Split("[tap] Đức").Length);
+            Assert.Equal(2, phone.Screen.Split("[tap] Cường").Length);
+
+            // Editing a group: its members are loaded as picked.
+            phone.Do("back");
+            phone.Open("ChatSuaNhomView", "infoGroup", new CyviRo.Models.Chats.resultDanhSachNhom { ID = 1, groupId = 1, groupName = "Văn phòng HĐND và UBND", groupCode = "2" });
+            Assert.Equal(2, phone.Screen.Split("[tap] Bình").Length);
+            phone.Do("tap " + phone.Find("[button] \uE6A2"));
+            phone.Do("tap " + phone.Find("Chức vụ"));
+            phone.Do("tap " + phone.Find("Chủ tịch"));
+            phone.Do("tap " + phone.Find("Đồng ý"));
+            phone.Do("tap " + phone.Find("Chọn tất cả"));
+            Assert.Equal(2, phone.Screen.Split("[tap] Bình").Length);
+        }
+
+        [Fact]
+        public async Task ShareToGroupSearchClearedListsTheDepartmentsAgain()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Open("/Chat_ShareText_Image", "myUrl", "http://127.0.0.1/Uploads/a.png", "img", "1", "typeShow", "Groups");
+            Assert.Contains("[row] Phòng Nội vụ | 1 thành viên", phone.Screen);
+
+            phone.Do("type " + phone.Find("Tìm kiếm") + " van");
+            Assert.DoesNotContain("Phòng Nội vụ", phone.Screen);
+            phone.Do("type " + phone.Find("Tìm kiếm") + " ");
+            Assert.Contains("[row] Phòng Nội vụ | 1 thành viên", phone.Screen);
+            Assert.Contains("[row] Phòng Tài nguyên và Môi trường | 1 thành viên", phone.Screen);
+        }
     }
 }

@@ -459,6 +459,7 @@ namespace CyviRo.ViewModels.Chats
 
                                 // đi tới dòng từ tin nhắn cuối cùng
                                 GoBottom?.Execute(CurrencyList.LastOrDefault());
+                                var fileRow = CurrencyList.LastOrDefault();
 
                                 // tải file lên
                                 string subPath = await App._connectAPI.UploadFileByte(file.FileName, file.DataArray);
@@ -470,13 +471,13 @@ namespace CyviRo.ViewModels.Chats
                                     // characters. A result shorter than 2 characters makes
                                     // Substring throw.
                                     string subFullPath = subPath.Substring(1, subPath.Length - 2);
-                                    CurrencyList.LastOrDefault().Message = App._connectAPI.Url_Web + subFullPath;
-                                    sendMessageAsync("4", subFullPath);
+                                    fileRow.Message = App._connectAPI.Url_Web + subFullPath;
+                                    sendMessageAsync("4", subFullPath, fileRow);
                                 }
                                 else
                                 {
                                     // sended marks a message that did not reach the server.
-                                    CurrencyList.LastOrDefault().sended = true;
+                                    fileRow.sended = true;
                                 }
                             }
                             else
@@ -1158,14 +1159,13 @@ namespace CyviRo.ViewModels.Chats
 
                 // đi tới dòng từ tin nhắn cuối cùng
                 GoBottom?.Execute(CurrencyList.LastOrDefault());
+                var videoRow = CurrencyList.LastOrDefault();
                 // Compression and upload run on a background task that is not awaited, so the
                 // caller's IsBusy is cleared before the video is sent.
                 Task.Run(async () =>
                 {
                     // nén lại video rồi tải lên server
                     bool success = await DependencyService.Get<IMobileFeature>().CompressVideo(path, _folderNew);
-                    // CurrencyList.LastOrDefault() is read after compression, so the failure flag
-                    // goes to whatever is last at that time, which may not be this video.
                     if (success)
                     {
                         string subPath = await App._connectAPI.UploadFile(_folderNew, "ChatVideo_", true);
@@ -1174,16 +1174,16 @@ namespace CyviRo.ViewModels.Chats
                             // Same trimming as the file upload: the first and last characters of
                             // the returned path are dropped.
                             string subFullPath = subPath.Substring(1, subPath.Length - 2);
-                            sendMessageAsync("2", subFullPath);
+                            sendMessageAsync("2", subFullPath, videoRow);
                         }
                         else
                         {
-                            CurrencyList.LastOrDefault().sended = true;
+                            videoRow.sended = true;
                         }
                     }
                     else
                     {
-                        CurrencyList.LastOrDefault().sended = true;
+                        videoRow.sended = true;
                     }
                 });
             }
@@ -1225,7 +1225,7 @@ namespace CyviRo.ViewModels.Chats
                 }
                 else
                 {
-                    CurrencyList.LastOrDefault().sended = true;
+                    imageRow.sended = true;
                 }
                
             }

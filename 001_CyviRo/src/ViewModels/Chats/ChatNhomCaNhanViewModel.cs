@@ -1114,15 +1114,12 @@ namespace CyviRo.ViewModels.Chats
                         }
                         else
                         {
-                            // The failure flag goes on the last row at the time the upload fails.
-                            // If another message has been added since, that later row gets the
-                            // flag.
-                            CurrencyList.LastOrDefault().sended = true;
+                            videoRow.sended = true;
                         }
                     }
                     else
                     {
-                        CurrencyList.LastOrDefault().sended = true;
+                        videoRow.sended = true;
                     }
                 });
             }
@@ -1147,17 +1144,18 @@ namespace CyviRo.ViewModels.Chats
                     IsGroup = true
                 });
                 GoBottom?.Execute(CurrencyList.LastOrDefault());
+                var imageRow = CurrencyList.LastOrDefault();
                 var filePath = await App._connectAPI.UploadFile(path, "ChatImg_");
                 if (!string.IsNullOrEmpty(filePath))
                 {
                     // The image upload response has "~" removed, not its first and last characters
                     // stripped as with files and videos.
                     string paths = filePath.Replace("~", "");
-                    sendMessage("1", paths);
+                    sendMessage("1", paths, imageRow);
                 }
                 else
                 {
-                    CurrencyList.LastOrDefault().sended = true;
+                    imageRow.sended = true;
                 }
             }
             catch (Exception)

@@ -669,11 +669,11 @@ namespace CyviRo.ViewModels.Chats
         }
         private void RegisterMessageCenter()
         {
-            // Pushed messages from other members are shown only when they arrive for this group
-            // and the view model is not busy. A message that comes in while busy is not added.
+            // Pushed messages from other members are shown only when they arrive for this group,
+            // also while the view model is busy; the earlier IsBusy value is restored afterwards.
             MessagingCenter.Subscribe<Models.Chats.objdata>(this, "sendMessage_Room", (listItem) =>
             {
-                if (IsBusy == false)
+                bool wasBusy = IsBusy;
                 {
 
                     IsBusy = true;
@@ -737,7 +737,7 @@ namespace CyviRo.ViewModels.Chats
                         // open.
                         UpdateMessageUnRead();
                     }
-                    IsBusy = false;
+                    IsBusy = wasBusy;
                 }
             });
             MessagingCenter.Subscribe<string>(this, "reloadData_Room", (sender) =>

@@ -1189,7 +1189,7 @@ namespace CyviRo.ViewModels.Chats
                 Fbase.data.groupName = Item.groupName;
                 Fbase.data.flagGroup = Item.FlagIDGroup.ToString();
                 Fbase.data.logout = "No";
-                TextMessage = "";
+                if (imgFlag == "0") TextMessage = "";
 
 
                 // With no group id there is nothing to post to, so the pending row is only marked

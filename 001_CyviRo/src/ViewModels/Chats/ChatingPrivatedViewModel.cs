@@ -1062,7 +1062,7 @@ namespace CyviRo.ViewModels.Chats
                 push.data.groupName = "";
                 push.data.logout = "No";
                 push.data.flagGroup = "0";
-                TextMessage = "";
+                if (imgFlag == "0") TextMessage = "";
                 
                 // Without a group id the message is not sent to the server and the last item is
                 // only flagged as sended.

@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
+using CyviRo.Host.Platform;
 using CyviRo.Host.Services;
+using Prism.Common;
 using Xunit;
 
 namespace CyviRo.Tests
@@ -381,6 +383,98 @@ namespace CyviRo.Tests
             phone.Do("tap " + phone.Find("[tap] 1 người đã xem"));
 
             Assert.EndsWith(". [tap] Trần Thị Bình", phone.Screen.TrimEnd());
+        }
+
+        [Fact]
+        public async Task WorkGroupJoinsNewcomerWhoseIdEndsAnotherMembersId()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            // Member 16's "16," holds "6,", yet havt (user 6) is not a member.
+            lock (phone.Server)
+                phone.Server.ChatGroups.Single(x => x.groupId == 3).Members.Add(16);
+            OpenWorkGroup(phone, "havt");
+            Assert.Contains("(4 thành viên)", phone.Screen);
+
+            phone.Do("type " + phone.Find("Nhập tin nhắn") + " Phòng Tài chính đã nhận");
+            phone.Do("tap " + (phone.Find("Nhập tin nhắn") + 1));
+
+            Assert.Contains("(5 thành viên)", phone.Screen);
+            Assert.Contains(6, phone.Server.ChatGroups.Single(x => x.groupId == 3).Members);
+        }
+
+        [Fact]
+        public async Task WorkGroupKeepsMessagesPushedWhilePhotoIsTakenOrFileUploads()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string photo = Path.Combine(Path.GetTempPath(), "anh-hien-truong.png"), file = Path.Combine(Path.GetTempPath(), "ke-hoach.txt");
+            File.WriteAllBytes(photo, new byte[] { 0x89, 0x50, 0x4E, 0x47, 7 });
+            File.WriteAllText(file, "Kế hoạch chuyển đổi số");
+            OpenWorkGroup(phone, "admin");
+
+            // Bình writes while the camera is open.
+            Attach(phone, "Chụp hình");
+            phone.Do("yes");
+            Send("InsertMessageInGroup", "userID=2&senderId=2&groupId=3&groupCode=4&imgFlag=0&message=Anh%20xem%20gi%C3%BAp",
+                "{\"data\":{\"text\":\"Anh xem giúp\",\"imgFlag\":\"0\",\"userID\":\"2\",\"fullName\":\"Trần Thị Bình\",\"avatar\":\"\",\"groupId\":\"3\",\"groupCode\":\"4\",\"groupName\":\"Kế hoạch chuyển đổi số\",\"flagGroup\":\"1\"}}");
+            HostPushReceiver.Fetch();
+            phone.Do("answer " + photo);
+            Assert.Contains("[row] Anh xem giúp", phone.Screen);
+
+            // Bình writes again while the file is on its way: the server holds the upload.
+            Attach(phone, "Tập tin");
+            int rows = Rows(phone);
+            System.Threading.Monitor.Enter(phone.Server);
+            var answering = Task.Run(() => phone.Do("answer " + file));
+            Until(() => Rows(phone) == rows + 1);
+            HeadlessPlatform.Ui.Post(() => CyviRo.App.OnReceiverMessage?.Invoke(new System.Collections.Generic.Dictionary<string, string>
+            {
+                ["text"] = "Đã nhận", ["imgFlag"] = "0", ["userID"] = "2", ["fullName"] = "Trần Thị Bình", ["avatar"] = "", ["groupId"] = "3",
+                ["groupCode"] = "4", ["groupName"] = "Kế hoạch chuyển đổi số", ["flagGroup"] = "1", ["messageId"] = "99", ["key"] = "",
+            }, EventArgs.Empty));
+            Until(() => Rows(phone) == rows + 2);
+            System.Threading.Monitor.Exit(phone.Server);
+            answering.Wait();
+            phone.Do("wait");
+
+            var sent = phone.Server.ChatMessages.Single(m => m.groupId == 3 && m.MessageType == "4");
+            Assert.EndsWith("/ke-hoach.txt", sent.Message);
+            // The long-press menu shows the message's own text, not the file's address.
+            phone.Do("hold " + phone.Find("[tap] Đã nhận"));
+            Assert.Contains(". Đã nhận\n", phone.Screen);
+        }
+
+        [Fact]
+        public async Task GroupKeepsMessagePushedWhilePhotoIsTaken()
+        {
+            await using var phone = await AppDriver.StartAsync();
+            string photo = Path.Combine(Path.GetTempPath(), "anh-to.png");
+            File.WriteAllBytes(photo, new byte[] { 0x89, 0x50, 0x4E, 0x47, 8 });
+            phone.OpenAs("admin", "/NavigationPage/ChatLichSuView");
+            phone.Do("tap " + phone.Find("[row] Văn phòng HĐND và UBND"));
+
+            Attach(phone, "Chụp hình");
+            phone.Do("yes");
+            Send("InsertMessageInGroup", "userID=2&senderId=2&groupId=1&groupCode=2&imgFlag=0&message=Em%20g%E1%BB%ADi%20bi%C3%AAn%20b%E1%BA%A3n",
+                "{\"data\":{\"text\":\"Em gửi biên bản\",\"imgFlag\":\"0\",\"userID\":\"2\",\"fullName\":\"Trần Thị Bình\",\"avatar\":\"\",\"groupId\":\"1\",\"groupCode\":\"2\",\"groupName\":\"Văn phòng HĐND và UBND\",\"flagGroup\":\"0\"}}");
+            HostPushReceiver.Fetch();
+            phone.Do("answer " + photo);
+
+            Assert.StartsWith("== ChatNhomCaNhan", phone.Screen);
+            Assert.Contains("[row] Em gửi biên bản", phone.Screen);
+        }
+
+        /// <summary>The rows of the open conversation's list.</summary>
+        static int Rows(AppDriver phone) => HeadlessPlatform.Ui.Invoke(() =>
+        {
+            var model = PageUtilities.GetCurrentPage(phone.App.MainPage).BindingContext;
+            return ((System.Collections.ICollection)model.GetType().GetProperty("CurrencyList").GetValue(model)).Count;
+        });
+
+        /// <summary>Waits (at most 10 s) until the app has come that far.</summary>
+        static void Until(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++)
+                System.Threading.Thread.Sleep(100);
         }
 
         /// <summary>Directive 1's work group, from the chat button last on its page.</summary>

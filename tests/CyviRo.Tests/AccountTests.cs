@@ -13,7 +13,7 @@ namespace CyviRo.Tests
         const string AfterSignIn = "== Dashboard_MainView";
 
         [Fact]
-        public async Task J01_StartReportsTheNetworkAndGoesHomeWithASession()
+        public async Task StartReportsTheNetworkAndGoesHomeWithASession()
         {
             await using var phone = await AppDriver.StartAsync();
             Assert.StartsWith("== LoginView", phone.Screen);
@@ -26,7 +26,7 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task J02_RightPasswordOnANewDeviceAsksForTheActivationCode()
+        public async Task RightPasswordOnANewDeviceAsksForTheActivationCode()
         {
             await using var phone = await AppDriver.StartAsync();
 
@@ -60,7 +60,7 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task J03_RememberedAccountSignsInWithATapOrLeadsToAnotherAccount()
+        public async Task RememberedAccountSignsInWithATapOrLeadsToAnotherAccount()
         {
             await using var phone = await AppDriver.StartAsync();
             phone.SignIn("admin", "123456");
@@ -77,7 +77,7 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task J04_ResendingReplacesTheCodeAndTheNewOneActivates()
+        public async Task ResendingReplacesTheCodeAndTheNewOneActivates()
         {
             await using var phone = await AppDriver.StartAsync();
             phone.SignIn("binhtt", "123456", activate: false);
@@ -92,7 +92,7 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task J05_WaitingPageSavesSessionTokenAndAccount()
+        public async Task WaitingPageSavesSessionTokenAndAccount()
         {
             await using var phone = await AppDriver.StartAsync();
 
@@ -109,7 +109,7 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task J06_FirstLoginSavesOnlyWithANewPasswordThenAsksForTheCode()
+        public async Task FirstLoginSavesOnlyWithANewPasswordThenAsksForTheCode()
         {
             await using var phone = await AppDriver.StartAsync();
             phone.SignIn("cuonglh", "123456");
@@ -152,7 +152,7 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task J07_PersonalInfoSavesPhoneAndAvatarAndKeepsTheSavedAccount()
+        public async Task PersonalInfoSavesPhoneAndAvatarAndKeepsTheSavedAccount()
         {
             await using var phone = await AppDriver.StartAsync();
             phone.SignIn("binhtt", "123456");
@@ -176,7 +176,7 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task J08_PasswordChangeLetsOnlyTheNewPasswordIn()
+        public async Task PasswordChangeLetsOnlyTheNewPasswordIn()
         {
             await using var phone = await AppDriver.StartAsync();
             phone.SignIn("binhtt", "123456");
@@ -197,7 +197,7 @@ namespace CyviRo.Tests
         }
 
         [Fact]
-        public async Task J09_LogOutForgettingTheAccountLeavesTheDeviceOffline()
+        public async Task LogOutForgettingTheAccountLeavesTheDeviceOffline()
         {
             await using var phone = await AppDriver.StartAsync();
             phone.SignIn("binhtt", "123456");

@@ -10,12 +10,12 @@ namespace CyviRo.Views.TimKiem
         /// </summary>
         private object CreateFileDinhKemView()
         {
-            return new u.v { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+            return new FileDinhKemTemplate.Loader { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
         }
 
-        private sealed partial class u
+        private sealed partial class FileDinhKemTemplate
         {
-            internal sealed class v
+            internal sealed class Loader
             {
                 internal object[] parentValues;
 

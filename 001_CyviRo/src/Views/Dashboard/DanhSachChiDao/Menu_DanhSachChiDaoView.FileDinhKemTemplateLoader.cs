@@ -6,15 +6,15 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
 {
 	public partial class Menu_DanhSachChiDaoView : ContentPage
 	{
-		private sealed partial class ba
+		private sealed partial class FileDinhKemTemplate
 		{
-			internal sealed class bb
+			internal sealed class Loader
 			{
 				internal object[] parentValues;
 
 				internal Menu_DanhSachChiDaoView root;
 
-				public bb()
+				public Loader()
 				{
 				}
 

@@ -265,7 +265,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
         // Item template of the attachment rows inside a directive card
         private object BuildFileDinhKemViewCell()
         {
-            return new ba.bb { root = this, parentValues = new object[] { list, this } }.LoadDataTemplate();
+            return new FileDinhKemTemplate.Loader { root = this, parentValues = new object[] { list, this } }.LoadDataTemplate();
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             icon.SetValue(Xamarin.Forms.Label.TextProperty, "attach_file");
             // Throws if the MaterialIcons, ColorPrimary or LabelNormal resources are absent from
             // the application dictionary.
-            icon.FontFamily = (string)(OnPlatform<string>)global::Xamarin.Forms.Application.Current.Resources["MaterialIcons"];
+            icon.FontFamily = (OnPlatform<string>)global::Xamarin.Forms.Application.Current.Resources["MaterialIcons"];
             icon.TextColor = (Color)global::Xamarin.Forms.Application.Current.Resources["ColorPrimary"];
             icon.SetValue(Xamarin.Forms.View.VerticalOptionsProperty, Xamarin.Forms.LayoutOptions.CenterAndExpand);
             icon.SetValue(Xamarin.Forms.View.HorizontalOptionsProperty, Xamarin.Forms.LayoutOptions.CenterAndExpand);

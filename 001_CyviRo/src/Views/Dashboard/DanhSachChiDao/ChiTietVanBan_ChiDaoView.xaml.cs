@@ -201,7 +201,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             btnXuLy.SetBinding(VisualElement.IsVisibleProperty, new Binding("QuaTrinhID", converter: new CheckNullConverter()));
             btnXuLy.Text = "\uF2BD";
             btnXuLy.VerticalOptions = LayoutOptions.FillAndExpand;
-            btnXuLy.FontFamily = (string)(OnPlatform<string>)FindResource("IonIcons");
+            btnXuLy.FontFamily = (OnPlatform<string>)FindResource("IonIcons");
             btnXuLy.FontSize = 24;
             btnXuLy.TextColor = Color.FromHex("#757575");
             btnXuLy.BorderColor = Color.White;
@@ -216,7 +216,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
                 Padding = new Thickness(0),
                 Text = "\uF2B6",
                 VerticalOptions = LayoutOptions.FillAndExpand,
-                FontFamily = (string)(OnPlatform<string>)FindResource("IonIcons"),
+                FontFamily = (OnPlatform<string>)FindResource("IonIcons"),
                 FontSize = 24,
                 TextColor = Color.FromHex("#757575"),
                 BorderColor = Color.White,

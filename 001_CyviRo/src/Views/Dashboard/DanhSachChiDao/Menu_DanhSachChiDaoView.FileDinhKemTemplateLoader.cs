@@ -35,7 +35,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
 
 					Label iconLabel = new Label();
 					iconLabel.Text = "attach_file";
-					iconLabel.FontFamily = (string)(OnPlatform<string>)FindResource("MaterialIcons");
+					iconLabel.FontFamily = (OnPlatform<string>)FindResource("MaterialIcons");
 					iconLabel.TextColor = (Color)FindResource("ColorPrimary");
 					iconLabel.VerticalOptions = LayoutOptions.CenterAndExpand;
 					iconLabel.HorizontalOptions = LayoutOptions.CenterAndExpand;

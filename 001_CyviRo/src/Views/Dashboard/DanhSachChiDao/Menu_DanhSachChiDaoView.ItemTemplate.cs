@@ -214,7 +214,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             var del = new Button
             {
                 Text = "delete_forever",
-                FontFamily = (string)(OnPlatform<string>)FindResource("MaterialIcons"),
+                FontFamily = (OnPlatform<string>)FindResource("MaterialIcons"),
                 FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("24"),
                 TextColor = new Color(0.4588235318660736, 0.4588235318660736, 0.4588235318660736, 1.0),
                 BorderColor = Color.White,
@@ -233,7 +233,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             var view = new Button
             {
                 Text = "description",
-                FontFamily = (string)(OnPlatform<string>)FindResource("MaterialIcons"),
+                FontFamily = (OnPlatform<string>)FindResource("MaterialIcons"),
                 FontSize = (double)new FontSizeConverter().ConvertFromInvariantString("24"),
                 TextColor = new Color(0.4588235318660736, 0.4588235318660736, 0.4588235318660736, 1.0),
                 BorderColor = Color.White,

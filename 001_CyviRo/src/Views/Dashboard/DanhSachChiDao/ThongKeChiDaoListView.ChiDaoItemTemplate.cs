@@ -39,7 +39,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao {
 				Margin = new Thickness (4),
 				Padding = new Thickness (0),
 				Text = icon,
-				FontFamily = (string)(OnPlatform<string>)FindStaticResource (fontKey),
+				FontFamily = (OnPlatform<string>)FindStaticResource (fontKey),
 				FontSize = 24,
 				TextColor = Color.FromHex ("#757575"),
 				BorderColor = Color.White,
@@ -215,7 +215,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao {
 
 			grid.Children.Add (new Label {
 				FontSize = 24,
-				FontFamily = (string)(OnPlatform<string>)FindStaticResource ("MaterialIcons"),
+				FontFamily = (OnPlatform<string>)FindStaticResource ("MaterialIcons"),
 				Text = "attach_file",
 				TextColor = (Color)FindStaticResource ("ColorPrimary"),
 				VerticalOptions = LayoutOptions.CenterAndExpand,

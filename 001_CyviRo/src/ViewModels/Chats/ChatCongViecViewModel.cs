@@ -17,6 +17,7 @@ using Plugin.Settings;
 using Prism.Navigation;
 using Prism.Services;
 using CyviRo.Commons;
+using CyviRo.Commons.Settings;
 using CyviRo.HttpConnect;
 using CyviRo.Interfaces;
 using CyviRo.Models;
@@ -232,7 +233,7 @@ namespace CyviRo.ViewModels.Chats
                 {
                     IsModalCopy = false;
                     CrossClipboard.Current.SetText(TextCopy);
-                    _common.Toast("Đã sao chép", 2000, 3, "", "");
+                    _common.Toast("Đã sao chép", 2000, ThongBao.MessageType.Success, "", "");
                 });
             }
         }

@@ -13,6 +13,7 @@ using Plugin.FilePicker;
 using Plugin.FilePicker.Abstractions;
 using Prism.Navigation;
 using CyviRo.Commons;
+using CyviRo.Commons.Settings;
 using CyviRo.Interfaces;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
@@ -143,7 +144,7 @@ namespace CyviRo.ViewModels.Chats
 
         public Command ClickCloseModalCopy => new Command(() => { IsModalCopy = false; IsShowReply = false; IsControlFile = true; });
 
-        public Command ClickCopyText => new Command(() => { IsModalCopy = false; CrossClipboard.Current.SetText(TextCopy); _common.Toast("Đã sao chép", 2000, 3); });
+        public Command ClickCopyText => new Command(() => { IsModalCopy = false; CrossClipboard.Current.SetText(TextCopy); _common.Toast("Đã sao chép", 2000, ThongBao.MessageType.Success); });
 
         public Command ShareApp => new Command(async () =>
         {

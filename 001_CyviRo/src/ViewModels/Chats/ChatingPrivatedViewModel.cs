@@ -5,6 +5,7 @@ using Plugin.FilePicker;
 using Plugin.FilePicker.Abstractions;
 using Plugin.Media.Abstractions;
 using CyviRo.Commons;
+using CyviRo.Commons.Settings;
 using CyviRo.Interfaces;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
@@ -218,7 +219,7 @@ namespace CyviRo.ViewModels.Chats
                 {
                     IsModalCopy = false;
                     CrossClipboard.Current.SetText(TextCopy);
-                    _common.Toast("Đã sao chép", 2000, 3, "", "");
+                    _common.Toast("Đã sao chép", 2000, ThongBao.MessageType.Success, "", "");
                 });
             }
         }

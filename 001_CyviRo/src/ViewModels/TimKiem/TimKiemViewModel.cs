@@ -2,6 +2,7 @@ using Acr.UserDialogs;
 using Plugin.Connectivity;
 using Prism.Common;
 using Prism.Navigation;
+using CyviRo.Commons.Settings;
 using CyviRo.HttpConnect;
 using CyviRo.InfiniteScrolling;
 using CyviRo.Models.DashBoard.VanBan;
@@ -814,7 +815,7 @@ namespace CyviRo.ViewModels.TimKiem
 			// TextCopy is set by ClickOpenModalCopy. If the modal was never opened, it can still
 			// be null here.
 			Plugin.Clipboard.CrossClipboard.Current.SetText(TextCopy);
-			App._common.Toast("Đã sao chép", 3000, 3, "", "");
+			App._common.Toast("Đã sao chép", 3000, ThongBao.MessageType.Success, "", "");
 		});
 		public Command ShareApp => new Command(async () =>
 		{

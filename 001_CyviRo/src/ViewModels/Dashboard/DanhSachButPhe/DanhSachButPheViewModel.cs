@@ -315,7 +315,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
                 // The modal is closed before copying so it does not stay open behind the toast.
                 IsModalCopy = false;
                 Plugin.Clipboard.CrossClipboard.Current.SetText(TextCopy);
-                _common.Toast("Đã sao chép", 3000, 3, "", "");
+                _common.Toast("Đã sao chép", 3000, ThongBao.MessageType.Success, "", "");
             });
         }
 

@@ -1,3 +1,4 @@
+using CyviRo.Commons.Settings;
 using CyviRo.Models.DashBoard.ButPhe;
 using System;
 using System.Collections.ObjectModel;
@@ -160,7 +161,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
             // TextCopy is set by ClickOpenModalCopy; copying or sharing before it is opened uses
             // null.
             CrossClipboard.Current.SetText(TextCopy);
-            App._common.Toast("Đã sao chép", 3000, 3);
+            App._common.Toast("Đã sao chép", 3000, ThongBao.MessageType.Success);
         });
         public Command ShareApp => new Command(async () =>
         {

@@ -2,6 +2,7 @@ using Plugin.Clipboard;
 using Prism.Commands;
 using Prism.Navigation;
 using CyviRo.Commons;
+using CyviRo.Commons.Settings;
 using CyviRo.Models.Chats;
 using CyviRo.Models.Chats.Lichsu;
 using CyviRo.Models.DashBoard.ChiDao;
@@ -321,7 +322,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
 				{
 					IsModalCopy = false;
 					CrossClipboard.Current.SetText(TextCopy);
-					_common.Toast("Đã sao chép", 3000, 3, "", "");
+					_common.Toast("Đã sao chép", 3000, ThongBao.MessageType.Success, "", "");
 
 				});
 			}

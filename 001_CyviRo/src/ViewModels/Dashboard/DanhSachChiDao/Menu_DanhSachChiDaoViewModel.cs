@@ -1,5 +1,6 @@
 using Acr.UserDialogs;
 using Prism.Navigation;
+using CyviRo.Commons.Settings;
 using CyviRo.InfiniteScrolling;
 using CyviRo.Models.DashBoard.ChiDao;
 using CyviRo.Models.DashBoard.VanBan;
@@ -424,7 +425,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachChiDao
         {
             IsModalCopy = false;
             CrossClipboard.Current.SetText(TextCopy);
-            App._common.Toast("Đã sao chép", 3000, 3);
+            App._common.Toast("Đã sao chép", 3000, ThongBao.MessageType.Success);
         });
         public Command ShareApp => new Command(async () =>
         {

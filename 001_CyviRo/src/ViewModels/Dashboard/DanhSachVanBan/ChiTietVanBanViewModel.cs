@@ -13,6 +13,7 @@ using Xamarin.Essentials;
 using Plugin.Clipboard;
 using CyviRo.Models.DashBoard.VanBan;
 using CyviRo.Commons;
+using CyviRo.Commons.Settings;
 using CyviRo.Models.DashBoard.ChiDao;
 using CyviRo.Models.Chats.Lichsu;
 
@@ -238,7 +239,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
         {
             IsModalCopy = false;
             CrossClipboard.Current.SetText(TextCopy);
-            _common.Toast("Đã sao chép", 3000, 3);
+            _common.Toast("Đã sao chép", 3000, ThongBao.MessageType.Success);
         });
         public Command ShareApp => new Command(async () =>
         {

@@ -563,7 +563,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
 				{
 					IsModalCopy = false;
 					CrossClipboard.Current.SetText(TextCopy);
-					_common.Toast("Đã sao chép", 3000, 3, "", "");
+					_common.Toast("Đã sao chép", 3000, ThongBao.MessageType.Success, "", "");
 
 				});
 			}

@@ -10,31 +10,31 @@ namespace CyviRo.Views.Dashboard
         /// </summary>
         object LoadThongKeTemplate()
         {
-            var vmDashBoard_Main = new ListThongKe_DashBoardView();
+            var view = new ListThongKe_DashBoardView();
 
-            vmDashBoard_Main.SetBinding(ListThongKe_DashBoardView.intQuaHanProperty, "ChuaXuLyQuaHan");
+            view.SetBinding(ListThongKe_DashBoardView.intQuaHanProperty, "ChuaXuLyQuaHan");
 
-            vmDashBoard_Main.SetBinding(ListThongKe_DashBoardView.intConHanProperty, "ChuaXuLyConHan");
+            view.SetBinding(ListThongKe_DashBoardView.intConHanProperty, "ChuaXuLyConHan");
 
-            vmDashBoard_Main.SetBinding(ListThongKe_DashBoardView.intKhongHanProperty, "ChuaXuLyKhongCoHan");
+            view.SetBinding(ListThongKe_DashBoardView.intKhongHanProperty, "ChuaXuLyKhongCoHan");
 
-            vmDashBoard_Main.SetBinding(ListThongKe_DashBoardView.TitleProperty, "TenBoSo");
+            view.SetBinding(ListThongKe_DashBoardView.TitleProperty, "TenBoSo");
 
             // An item's BindingContext is its department row, so the page command is reached
             // through listCDN's BindingContext; all three counts share that one command.
-            vmDashBoard_Main.SetBinding(ListThongKe_DashBoardView.QuaHan_TappedProperty,
+            view.SetBinding(ListThongKe_DashBoardView.QuaHan_TappedProperty,
                 new Binding("BindingContext.goThongKeChiDao_Nguon_DanhSach", source: listCDN));
 
-            vmDashBoard_Main.SetBinding(ListThongKe_DashBoardView.ConHan_TappedProperty,
+            view.SetBinding(ListThongKe_DashBoardView.ConHan_TappedProperty,
                 new Binding("BindingContext.goThongKeChiDao_Nguon_DanhSach", source: listCDN));
 
-            vmDashBoard_Main.SetBinding(ListThongKe_DashBoardView.KhongHan_TappedProperty,
+            view.SetBinding(ListThongKe_DashBoardView.KhongHan_TappedProperty,
                 new Binding("BindingContext.goThongKeChiDao_Nguon_DanhSach", source: listCDN));
 
             // "." passes the whole row as the parameter, which is how the shared command knows
             // which department was tapped.
-            vmDashBoard_Main.SetBinding(ListThongKe_DashBoardView.TappedCommandParamProperty, ".");
-            return vmDashBoard_Main;
+            view.SetBinding(ListThongKe_DashBoardView.TappedCommandParamProperty, ".");
+            return view;
         }
     }
 }

@@ -143,12 +143,10 @@ namespace CyviRo.Views.Chats
 
         private void ImageButton_Clicked(object sender, EventArgs e)
         {
-            var ModaProvider = BindingContext as ChatLichSuVM;
         }
 
         private void btnChatBot_Dragging(object sender, EventArgs e)
         {
-            var ModaProvider = BindingContext as ChatLichSuVM;
         }
         private static int sizeRadiusChatbot = 60;
         private void btnChatBot_DragEnd(object sender, EventArgs e)

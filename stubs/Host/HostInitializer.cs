@@ -1,4 +1,4 @@
-// Stand-in for 002_CyviRoDroid's AndroidInitializer: makes the same registrations, and registers
+// Stand-in for CyviRo.Droid's AndroidInitializer: makes the same registrations, and registers
 // with DependencyService what the Android head would supply for the app's Interfaces/.
 using CyviRo.Host.Services;
 using CyviRo.Interfaces;

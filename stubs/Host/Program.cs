@@ -1,4 +1,4 @@
-// The start: plays MainActivity of the Android head (002_CyviRoDroid). It sets up the headless
+// The start: plays MainActivity of the Android head (CyviRo.Droid). It sets up the headless
 // Xamarin.Forms platform, answers the plugins' questions at the console, loads the app as
 // LoadApplication(new App(new AndroidInitializer())) does, and runs the text console.
 using System;

@@ -193,6 +193,8 @@ namespace CyviRo.Tests
             Assert.Equal(new[] { "1", "2" }, events.Select(e => e.Location).OrderBy(l => l));   // the ended task 4 stays out, none is doubled
             Assert.Equal("Nộp báo cáo tinh giản biên chế", events.Single(e => e.Location == "1").Name);
             Assert.DoesNotContain("Nộp báo cáo tinh giản biên chế", phone.Screen);   // server tasks are not the personal cards
+            // Task 1 starts at 08:00 and task 2 at 14:00: the server gives no lead time, so each alerts at its start.
+            Assert.Equal(new[] { TimeSpan.Zero, TimeSpan.Zero }, events.OrderBy(e => e.Location).Select(e => Assert.Single(e.Reminders).TimeBefore));
         }
 
         [Fact]
@@ -266,21 +268,6 @@ namespace CyviRo.Tests
             phone.Do("tap " + outgoing);
             Assert.StartsWith("== DanhSachVanBanView", phone.Screen);
             Assert.Equal(1, Rows());
-        }
-
-        [Fact]
-        public async Task ImportantTasksCopiedIntoTheCalendarAlertAtTheirStart()
-        {
-            await using var phone = await AppDriver.StartAsync();
-            await CrossCalendars.Current.AddOrUpdateCalendarAsync(new Calendar { Name = "Dashboard_Q11_1" });
-
-            OpenHome(phone, "admin", "[tap] Đang xử lý : | 4");
-            phone.Do("tap " + phone.Find("Đồng bộ"));
-
-            var calendar = (await CrossCalendars.Current.GetCalendarsAsync()).Single(c => c.Name == "Dashboard_Q11_1");
-            var events = await CrossCalendars.Current.GetEventsAsync(calendar, DateTime.Today, DateTime.Today.AddDays(30));
-            // Task 1 starts at 08:00 and task 2 at 14:00: the server gives no lead time.
-            Assert.Equal(new[] { TimeSpan.Zero, TimeSpan.Zero }, events.OrderBy(e => e.Location).Select(e => Assert.Single(e.Reminders).TimeBefore));
         }
     }
 }

@@ -99,7 +99,8 @@ namespace CyviRo.ViewModels.Modal
                                 // IDs are one-based, and single quotes are trimmed from both ends
                                 // of the stored URL, and the type and thumbnail are worked out
                                 // from the trimmed string.
-                                ArrayImage arr = new ArrayImage { ID = i + 1, ImageURL = objcam[i].Trim(new char[] { '\'' }), LoaiFile = GetLoaiFile(objcam[i].Trim(new char[] { '\'' })), VideoThumb = GetVideoThumb(objcam[i].Trim(new char[] { '\'' })) };
+                                string url = objcam[i].Trim(new char[] { '\'' });
+                                ArrayImage arr = new ArrayImage { ID = i + 1, ImageURL = url, LoaiFile = GetLoaiFile(url), VideoThumb = GetVideoThumb(url) };
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
                                     ArrImage.Add(arr);

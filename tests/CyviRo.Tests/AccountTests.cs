@@ -100,6 +100,7 @@ namespace CyviRo.Tests
 
             Assert.True(App._appSetting.IsLogin);
             Assert.Equal(2, App._appSetting.UserID);
+            Assert.DoesNotContain("Password", File.ReadAllText(new Plugin.Settings.SettingsImplementation().FilePath));
             var device = phone.Server.DeviceTokens.Single(t => t.Token == App._appSetting.Token_Old);
             Assert.True(device.UserID == 2 && device.Activated && device.Online);
             Assert.Equal("Trần Thị Bình", (await new LoginSQLite().GetItemAsync("binhtt")).FullName);
@@ -185,6 +186,12 @@ namespace CyviRo.Tests
 
             Assert.Contains("Mật khẩu cũ không chính xác", phone.ChangePassword("000000", "moi12345", "moi12345"));
             phone.Do("ok");
+            var user = phone.Server.Users.Single(u => u.UserName == "binhtt");
+            user.Password = "khac1234";
+            Assert.Contains("Cập nhật không thành công", phone.ChangePassword("123456", "moi12345", "moi12345"));
+            Assert.DoesNotContain("Cập nhật thành công", phone.Screen);
+            phone.Do("ok");
+            user.Password = "123456";
             Assert.Contains("Cập nhật thành công", phone.ChangePassword("123456", "moi12345", "moi12345"));
             phone.Do("ok");
             phone.LogOut(keep: true);

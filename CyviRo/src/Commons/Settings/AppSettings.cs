@@ -47,10 +47,10 @@ namespace CyviRo.Commons.Settings
         }
         public string Password
         {
-            // Kept in the same plain settings store as the other values, with no transformation
-            // applied here.
-            get => _appSettings.GetValueOrDefault(nameof(Password), string.Empty);
-            set => _appSettings.AddOrUpdateValue(nameof(Password), value);
+            // Kept in the platform's secure store, not in the plain settings store of the other
+            // values.
+            get => Xamarin.Essentials.SecureStorage.GetAsync(nameof(Password)).Result ?? string.Empty;
+            set => Xamarin.Essentials.SecureStorage.SetAsync(nameof(Password), value).Wait();
         }
         public int UserID
         {

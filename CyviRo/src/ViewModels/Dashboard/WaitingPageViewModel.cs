@@ -64,9 +64,7 @@ namespace CyviRo.ViewModels.Dashboard
             {
                 Progress = "0";
                 _appSetting.UserID = userInfo.UserID;
-                // A null DonViID throws here, and nothing after it runs, so the main screen never
-                // opens.
-                _appSetting.DonViID = int.Parse(userInfo.DonViID?.ToString());
+                _appSetting.DonViID = userInfo.DonViID ?? 0;
                 _appSetting.FullName = userInfo.HoTen;
                 _appSetting.IsLogin = true;
                 _appSetting.PhanQuyen = userInfo.PhanQuyen;
@@ -75,7 +73,7 @@ namespace CyviRo.ViewModels.Dashboard
                 Progress = "20";
                 // Awaited before the local save so Token_Old already holds the new token when
                 // LoginObject is built.
-                await InsertTokenAsync(userInfo.UserID, long.Parse(userInfo.DonViID.ToString()));
+                await InsertTokenAsync(userInfo.UserID, userInfo.DonViID ?? 0);
                 var loginInfo = new LoginObject
                 {
                     FullName = userInfo.HoTen,

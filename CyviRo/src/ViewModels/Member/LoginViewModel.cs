@@ -107,7 +107,7 @@ namespace CyviRo.ViewModels.Member
                     {
                         _appSetting.UserID = userInfo.UserID;
                         _appSetting.UserName = _common.DecodeFrom64(encodeUserName).Replace("IXVITEC_", "");
-                        _appSetting.DonViID = int.Parse(userInfo.DonViID?.ToString());
+                        _appSetting.DonViID = userInfo.DonViID ?? 0;
                         _appSetting.Password = encodePassword;
                         _common.HideLoading();
                         NavigationParameters param = new NavigationParameters();

@@ -75,6 +75,13 @@ namespace CyviRo.ViewModels.Member
                                      await App._connectAPI.LuuLichSuDoiMatKhau(App._appSetting.UserID.ToString());
                                      App._appSetting.Password = _common.EncodeTo64("IXVITEC_" + MatKhauMoi);
                                  }
+                                 else
+                                 {
+                                     _common.Alert("Thông báo", "Cập nhật không thành công.", "Chấp nhận");
+                                     _common.HideLoading();
+                                     IsBusy = false;
+                                     return;
+                                 }
                              }
                          }
                          else

@@ -201,6 +201,11 @@ namespace CyviRo.Tests
             Assert.Contains("[toast] Đã chuyển đến Văn phòng HĐND và UBND", phone.Screen);
             var m = phone.Server.ChatMessages.Single(x => x.MessageID > 4);
             Assert.Equal((1L, "0", "Dạ, em đã gửi qua email cho anh rồi ạ."), (m.groupId, m.MessageType, m.Message));
+
+            // The group was deleted meanwhile: the server takes nothing and the page is usable again.
+            phone.Server.ChatGroups.Single(g => g.groupId == 1).IsDelete = true;
+            phone.Do("tap " + phone.Find("[tap] Văn phòng HĐND và UBND"));
+            Assert.False(((Acr.UserDialogs.UserDialogsImplementation)Acr.UserDialogs.UserDialogs.Instance).IsLoading);
         }
 
         [Fact]

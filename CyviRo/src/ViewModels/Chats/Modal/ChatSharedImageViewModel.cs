@@ -160,8 +160,6 @@ namespace CyviRo.ViewModels.Chats.Modal
                     firebases.data.logout = "No";
                     firebases.data.flagGroup = "0";
                     ResultInsertMessage Rs_Message = await App._connectAPI.InsertMessageInGroup(IDCrrrent, donviID, IDCrrrent, "", textLink, imgFlag, item.groupId, item.groupCode, firebases);
-                    // A null result leaves the loading overlay on screen, because HideLoading is
-                    // only called on success or on an exception.
                     if (Rs_Message != null)
                     {
                         _common.Toast("Đã chuyển đến " + item.groupName, 2000, 3);
@@ -193,8 +191,8 @@ namespace CyviRo.ViewModels.Chats.Modal
                         {
                             await _historySQLite.SaveOneItemAsync(_item);
                         }
-                        _common.HideLoading();
                     }
+                    _common.HideLoading();
                     IsBusy = false;
                 }
             }

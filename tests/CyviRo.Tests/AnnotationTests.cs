@@ -120,11 +120,18 @@ namespace CyviRo.Tests
             phone.Do("tap " + phone.Find("[tap] Phòng Nội vụ"));
             phone.Do("tap " + phone.Find("[tap] Phòng Tài chính - Kế hoạch"));
             phone.Do("tap " + phone.Find("[tap] Phòng Tài chính - Kế hoạch"));
+            phone.Do("tap " + phone.Find("Người dùng"));
+            phone.Do("tap " + phone.Find("[tap] Trần Thị Bình"));
+            phone.Do("tap " + phone.Find("Lưu"));
+            phone.Do("tap " + phone.Find("Tham mưu: Phòng Nội vụ, Trần Thị Bình,"));
+            var picker = (CyviRo.ViewModels.Dashboard.DanhSachButPhe.DanhSachNguoiDungViewModel)Prism.Common.PageUtilities.GetCurrentPage(phone.App.MainPage).BindingContext;
+            Assert.Equal(new[] { "Phòng Nội vụ", "Trần Thị Bình" }, picker.DanhbaGrouped.SelectMany(g => g.ObjectModel).Where(x => x.isCheck).Select(x => x.TenNguoiDungOrPhongBan));
             phone.Do("tap " + phone.Find("Lưu"));
             phone.Do("tap " + phone.Find("[button] Chuyển"));
             phone.Do("yes");
 
             Assert.DoesNotContain(phone.Server.QuaTrinh.Skip(steps), q => q.PhongBanNhanID == 3);
+            Assert.Contains(phone.Server.QuaTrinh.Skip(steps), q => q.PhongBanNhanID == 2);
         }
     }
 }

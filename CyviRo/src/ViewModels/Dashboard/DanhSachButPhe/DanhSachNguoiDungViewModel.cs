@@ -84,8 +84,8 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
         });
 
         /// <summary>
-        /// Toggles a tick and mirrors it in the selection list. Removal matches by NguoiDungID, so
-        /// a department entry whose NguoiDungID equals another entry's can remove the wrong one.
+        /// Toggles a tick and mirrors it in the selection list. Removal matches by NguoiDungID and
+        /// PhongBanID: department entries have no NguoiDungID.
         /// </summary>
         public Command DanhbaItem => new Command<ObjectNguoiDungPhongBanModel>(async (obj) =>
         {
@@ -98,7 +98,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
                 if (obj.isCheck)
                     dataSearch_Last_RollBack.Add(obj);
                 else
-                    dataSearch_Last_RollBack.Remove(dataSearch_Last_RollBack.Where(x => x.NguoiDungID == obj.NguoiDungID).FirstOrDefault());
+                    dataSearch_Last_RollBack.Remove(dataSearch_Last_RollBack.Where(x => x.NguoiDungID == obj.NguoiDungID && x.PhongBanID == obj.PhongBanID).FirstOrDefault());
             }
             catch (Exception)
             {
@@ -226,17 +226,16 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachButPhe
                         {
                             foreach (var item_active in Model)
                             {
-                                if (item.ObjectModel.Where(x => x.NguoiDungID == item_active.NguoiDungID).Count() > 0)
+                                if (item_active.NguoiDungID != null && item.ObjectModel.Where(x => x.NguoiDungID == item_active.NguoiDungID).Count() > 0)
                                 {
                                     item.ObjectModel.Where(x => x.NguoiDungID == item_active.NguoiDungID).FirstOrDefault().isCheck = true;
                                 }
 
-                                // An entry is also ticked when only its PhongBanID matches, so a
-                                // chosen user can tick the first department or user sharing that
-                                // PhongBanID. Only the first match per rule is ticked.
-                                if (item.ObjectModel.Where(x => x.PhongBanID == item_active.PhongBanID).Count() > 0)
+                                // A chosen department (no NguoiDungID) ticks the department entry
+                                // with its PhongBanID.
+                                if (item_active.NguoiDungID == null && item.ObjectModel.Where(x => x.NguoiDungID == null && x.PhongBanID == item_active.PhongBanID).Count() > 0)
                                 {
-                                    item.ObjectModel.Where(x => x.PhongBanID == item_active.PhongBanID).FirstOrDefault().isCheck = true;
+                                    item.ObjectModel.Where(x => x.NguoiDungID == null && x.PhongBanID == item_active.PhongBanID).FirstOrDefault().isCheck = true;
                                 }
                             }
                         }

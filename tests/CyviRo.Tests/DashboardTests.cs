@@ -259,6 +259,15 @@ namespace CyviRo.Tests
             phone.Do("tap " + phone.Find("[button] Xử lý"));
             phone.Do("scroll " + phone.Find("[row]"));
             Assert.Equal(13, Rows() + others);
+            // Xử lý, then Theo dõi before Xử lý's rows came: only Theo dõi's row shows.
+            CyviRo.Host.Platform.HeadlessPlatform.Ui.Invoke(() =>
+            {
+                var list = (CyviRo.ViewModels.Dashboard.DanhSachVanBan.DanhSachVanBanViewModel)Prism.Common.PageUtilities.GetCurrentPage(phone.App.MainPage).BindingContext;
+                list.ClickModule.Execute("1");
+                list.ClickModule.Execute("3");
+            });
+            phone.Do("wait");
+            Assert.Equal(1, Rows());
 
             // havt's department has one awaiting publication: the total opens it.
             OpenHome(phone, "havt", "Văn bản đi");

@@ -337,7 +337,7 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
 					isVanBanDi = true;
 				}
 
-				DanhSachVanBan = new InfiniteScrollCollection<LstVanBanModel>
+				var danhSach = DanhSachVanBan = new InfiniteScrollCollection<LstVanBanModel>
 				{
 					OnLoadMore = async () =>
 					{
@@ -422,6 +422,8 @@ namespace CyviRo.ViewModels.Dashboard.DanhSachVanBan
 				// Each call (a new module) starts again from the first page.
 				PageIndex = 1;
 				var lst = await App._connectAPI.listVanBanCXL(_loaixuly, LoaiVanBan, phongBanID, nguoiXuLyID, trangThai, PageIndex, isCheckClickTong);
+				// A later module's load replaced the list while this one waited: its rows are dropped.
+				if (danhSach != DanhSachVanBan) return;
 				if (lst != null)
 				{
 					foreach (var item in lst)

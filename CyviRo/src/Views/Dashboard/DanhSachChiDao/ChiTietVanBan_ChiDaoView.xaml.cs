@@ -73,7 +73,7 @@ namespace CyviRo.Views.Dashboard.DanhSachChiDao
             mainGrid.Children.Add(activityView);
 
             var detailScroll = new ScrollView { IsVisible = false };
-            Grid.SetRow(detailScroll, 1);
+            Grid.SetRow(detailScroll, 2);
             var detailTrigger = new MultiTrigger(typeof(ScrollView));
             detailTrigger.Conditions.Add(new BindingCondition { Binding = new Binding("LoaiChiTiet"), Value = "1" });
             detailTrigger.Conditions.Add(new BindingCondition { Binding = new Binding("IsLoadingInit"), Value = "False" });

@@ -68,7 +68,7 @@ namespace CyviRo.Views.Dashboard.DanhSachVanBan {
             mainGrid.Children.Add(activityView);
 
             var scrollView = new ScrollView { IsVisible = false };
-            Grid.SetRow(scrollView, 1);
+            Grid.SetRow(scrollView, 2);
             var scrollTrigger = new MultiTrigger(typeof(ScrollView));
             scrollTrigger.Conditions.Add(new BindingCondition { Binding = new Binding("LoaiChiTiet"), Value = "1" });
             scrollTrigger.Conditions.Add(new BindingCondition { Binding = new Binding("IsLoadingInit"), Value = "False" });

@@ -25,7 +25,7 @@ namespace ApiServer
                     .OrderBy(l => l.NgayHop)
                     .Select(l => new
                     {
-                        LichCongTacID = (long)l.LichCongTacID, NgayHop = l.NgayHop.ToString("dd/MM/yyyy"), GioHop = l.NgayHop.ToString("HH:mm"),
+                        LichCongTacID = (long)l.LichCongTacID, NgayHop = l.NgayHop.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), GioHop = l.NgayHop.ToString("HH:mm"),
                         TieuDe = l.NoiDungCongViec, l.NoiDungCongViec, l.ThanhPhanThamDu,
                         NguoiChuTri = db.User(l.CanBoID_ChuTri ?? 0)?.HoTen,
                         // "" without a room: the app's calendar check reads the room name as text.

@@ -66,12 +66,24 @@ namespace CyviRo.Tests
             phone.Do("tap " + phone.Find("Phòng ban"));
             Assert.DoesNotContain("Họp Phòng Tài nguyên và Môi trường", phone.Screen);
             Assert.Contains("Họp giao ban lãnh đạo UBND Quận", phone.Screen);
+
+            // A phone set to another calendar (ar-SA: Umm al-Qura) reads the server's dd/MM/yyyy all the same.
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("ar-SA");
+            try
+            {
+                Assert.Contains("Họp Phòng Tài nguyên và Môi trường", phone.Do("tap " + phone.Find("Cá nhân")));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.DefaultThreadCurrentCulture = null;
+            }
         }
 
         [Fact]
         public async Task AddingAnEntryToTheDeviceCalendarTwiceGivesTheDuplicateToast()
         {
             await using var phone = await AppDriver.StartAsync();
+            phone.Server.LichCongTac.Single(l => l.LichCongTacID == 2).TrangThaiDuyet = 1;
             Open(phone, "admin", "LichCongTacView");
 
             int add = phone.Find("Họp Phòng Tài nguyên và Môi trường") + 1;
@@ -79,10 +91,14 @@ namespace CyviRo.Tests
             Assert.Contains("[toast] Thêm vào lịch thành công", phone.Screen);
             phone.Do("tap " + add);
             Assert.Contains("[toast] Đã được thêm vào lịch", phone.Screen);
+            // Another meeting in the same room is not the one added.
+            phone.Do("tap " + phone.Find("Phòng ban"));
+            phone.Do("tap " + (phone.Find("Tiếp công dân định kỳ") + 1));
+            Assert.Contains("[toast] Thêm vào lịch thành công", phone.Screen);
 
             var calendar = (await CrossCalendars.Current.GetCalendarsAsync()).Single(c => c.Name == "Dashboard_TALLERIA_LichTrinh1");
             var events = await CrossCalendars.Current.GetEventsAsync(calendar, DateTime.Today, DateTime.Today.AddDays(30));
-            Assert.Equal(DateTime.Today.AddDays(1).AddHours(8.5), Assert.Single(events, e => e.Name == "Hội trường UBND Quận").Start);
+            Assert.Equal(new[] { 8.5, 14 }.Select(h => DateTime.Today.AddDays(1).AddHours(h)), events.Where(e => e.Name == "Hội trường UBND Quận").Select(e => e.Start).OrderBy(d => d));
         }
 
         [Fact]

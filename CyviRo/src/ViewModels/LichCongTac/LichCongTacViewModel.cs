@@ -124,7 +124,7 @@ namespace CyviRo.ViewModels.LichCongTac
                             {
                                 // NgayHop must be "dd/MM/yyyy"; GioHop must start with "HH:mm",
                                 // and only its first five characters are added to the date.
-                                item.ngayhopStr = DateTime.ParseExact(item.NgayHop, "dd/MM/yyyy", null);
+                                item.ngayhopStr = DateTime.ParseExact(item.NgayHop, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                             }
 
                             if (!string.IsNullOrEmpty(item?.GioHop))
@@ -217,10 +217,9 @@ namespace CyviRo.ViewModels.LichCongTac
                         {
                             foreach (var item in eee)
                             {
-                                // An entry counts as already added when an event name contains the
-                                // room name, so any event with that room in its name blocks
-                                // another.
-                                if (item.Name.Contains(obj.TenPhongHop))
+                                // An entry counts as already added when an event has its room name
+                                // and its start.
+                                if (item.Name == obj.TenPhongHop && item.Start == obj.ngayhopStr)
                                 {
                                     App._common.Toast("Đã được thêm vào lịch", 2000, 1);
                                     IsBusy = false;

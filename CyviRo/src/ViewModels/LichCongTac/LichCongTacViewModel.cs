@@ -227,7 +227,7 @@ namespace CyviRo.ViewModels.LichCongTac
                                 }
                             }
                         }
-                        insertCalender_local(obj, checkca, eee);
+                        await insertCalender_local(obj, checkca, eee);
                     }
                     else
                     {
@@ -239,10 +239,10 @@ namespace CyviRo.ViewModels.LichCongTac
         }
 
         /// <summary>
-        /// async void: the caller does not wait, so IsBusy is cleared before the insert ends and
-        /// failures only show a toast.
+        /// The caller waits for it, so IsBusy is cleared after the insert ends; failures only show
+        /// a toast.
         /// </summary>
-        public async void insertCalender_local(LichCongLamViecModel item, Calendar _calendar, IList<CalendarEvent> eee)
+        public async Task insertCalender_local(LichCongLamViecModel item, Calendar _calendar, IList<CalendarEvent> eee)
         {
             try
             {
